@@ -1,0 +1,7 @@
+namespace MiniWebSites
+{
+    public partial class Default
+    {
+        protected global::MiniWebSites.UserControls.MiniWebWUCHome Home1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace MiniWebSites.UserControls
+{
+    public partial class MinWebWUCCompanyProfile
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divIntroduction;
+    }
+}

@@ -1,0 +1,7 @@
+namespace MiniWebSites
+{
+    public partial class companyprofile
+    {
+        protected global::MiniWebSites.UserControls.MinWebWUCCompanyProfile CompanyProfil1;
+    }
+}

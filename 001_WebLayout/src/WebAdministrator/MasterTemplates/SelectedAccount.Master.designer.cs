@@ -1,0 +1,13 @@
+namespace WebAdministrator.MasterTemplates
+{
+    public partial class SelectedAccount
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.WebControls.Literal HeaderFiles;
+        protected global::System.Web.UI.HtmlControls.HtmlForm Form1;
+        protected global::System.Web.UI.WebControls.Button btnSignOut;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl lblLoggedName;
+        protected global::System.Web.UI.WebControls.ContentPlaceHolder Content_Authenticated;
+        protected global::WebAdministrator.Authenticated.UserControls.UserRightMenu UserRightMenu1;
+    }
+}

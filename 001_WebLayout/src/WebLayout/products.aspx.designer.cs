@@ -1,0 +1,7 @@
+namespace WebLayout
+{
+    public partial class products
+    {
+        protected global::WebLayout.usercontrols.WUCProductListByCategoryID ProductList1;
+    }
+}

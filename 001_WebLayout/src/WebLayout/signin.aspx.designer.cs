@@ -1,0 +1,7 @@
+namespace WebLayout
+{
+    public partial class SignIn
+    {
+        protected global::WebLayout.usercontrols.WUCSignIn SignInControl1;
+    }
+}

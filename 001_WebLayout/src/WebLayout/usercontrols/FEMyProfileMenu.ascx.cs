@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace WebLayout.usercontrols
+{
+    public partial class FEMyProfileMenu : System.Web.UI.UserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                if (Request.Url.OriginalString.Contains("userpersonaldetail.aspx"))
+                {
+
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace WebLayout
+{
+    public partial class usermembership
+    {
+        protected global::WebLayout.usercontrols.FEMyProfileMenu Menu1;
+    }
+}

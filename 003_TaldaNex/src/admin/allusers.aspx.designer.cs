@@ -1,0 +1,20 @@
+namespace TaldaNex.admin
+{
+    public partial class allusers
+    {
+        protected global::System.Web.UI.WebControls.Button btn_exportusercourselist;
+        protected global::System.Web.UI.WebControls.Button btn_exportuserlist;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl viewCoursesnone;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl viewCourses;
+        protected global::System.Web.UI.WebControls.Repeater rpt_users;
+        protected global::System.Web.UI.WebControls.LinkButton lb_First;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Previous;
+        protected global::System.Web.UI.WebControls.Repeater rptPager;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Next;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Last;
+        protected global::System.Web.UI.WebControls.HiddenField hf_type;
+        protected global::System.Web.UI.WebControls.HiddenField hf_currentPage;
+        protected global::System.Web.UI.WebControls.HiddenField hf_LastPage;
+        protected global::System.Web.UI.WebControls.HiddenField hf_recordCount;
+    }
+}

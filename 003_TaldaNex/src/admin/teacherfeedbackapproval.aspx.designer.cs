@@ -1,0 +1,18 @@
+namespace TaldaNex.admin
+{
+    public partial class teacherfeedbackapproval
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl viewCoursesnone;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl viewCourses;
+        protected global::System.Web.UI.WebControls.Repeater rptfeedback;
+        protected global::System.Web.UI.WebControls.LinkButton lb_First;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Previous;
+        protected global::System.Web.UI.WebControls.Repeater rptPager;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Next;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Last;
+        protected global::System.Web.UI.WebControls.HiddenField hf_type;
+        protected global::System.Web.UI.WebControls.HiddenField hf_currentPage;
+        protected global::System.Web.UI.WebControls.HiddenField hf_LastPage;
+        protected global::System.Web.UI.WebControls.HiddenField hf_recordCount;
+    }
+}

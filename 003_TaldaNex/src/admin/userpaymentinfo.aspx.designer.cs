@@ -1,0 +1,7 @@
+namespace TaldaNex.admin
+{
+    public partial class paymentsettings
+    {
+        protected global::System.Web.UI.WebControls.HiddenField hdn_AdminUserId;
+    }
+}

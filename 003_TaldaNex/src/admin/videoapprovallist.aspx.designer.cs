@@ -1,0 +1,16 @@
+namespace TaldaNex.admin
+{
+    public partial class videoapprovallist
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl viewCoursesnone;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl viewCourses;
+        protected global::System.Web.UI.WebControls.Repeater rptPendingVideos;
+        protected global::System.Web.UI.WebControls.LinkButton lb_First;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Previous;
+        protected global::System.Web.UI.WebControls.Repeater rptPager;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Next;
+        protected global::System.Web.UI.WebControls.LinkButton lb_Last;
+        protected global::System.Web.UI.WebControls.HiddenField hf_currentPage;
+        protected global::System.Web.UI.WebControls.HiddenField hf_LastPage;
+    }
+}

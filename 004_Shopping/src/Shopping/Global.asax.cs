@@ -1,0 +1,30 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+
+namespace Shopping
+{
+    public class Global : System.Web.HttpApplication
+    {
+        private void Application_Start(object sender, EventArgs e)
+        {
+        }
+
+        private void Application_End(object sender, EventArgs e)
+        {
+        }
+
+        private void Application_Error(object sender, EventArgs e)
+        {
+        }
+
+        private void Session_Start(object sender, EventArgs e)
+        {
+        }
+
+        private void Session_End(object sender, EventArgs e)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace DotNetVersion
+{
+    public partial class Default
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divPopup;
+    }
+}

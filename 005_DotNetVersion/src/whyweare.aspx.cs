@@ -1,0 +1,17 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace DotNetVersion
+{
+    public partial class Whyweare : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            HtmlGenericControl divPageRefer = (HtmlGenericControl)Master.FindControl("divCurrentPage");
+            divPageRefer.InnerText = "whyweare";
+        }
+    }
+}

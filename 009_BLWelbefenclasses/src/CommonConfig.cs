@@ -1,0 +1,14 @@
+using System.Configuration;
+
+namespace BLWelbefen.classes
+{
+    public class CommonConfig
+    {
+        public CommonConfig()
+        {
+        }
+
+        public static string RootPath = ConfigurationManager.AppSettings["UploadFolder"];
+
+    }
+}
