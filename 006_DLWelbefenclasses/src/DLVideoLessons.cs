@@ -177,9 +177,9 @@ namespace DLWelbefen.classes
                 // to 11.
                 dbManager.CreateParameters(12);
                 // VideoGroup is a string compared with the enum member's name, exactly and
-                // case-sensitively. Only a value equal to the Promo name takes the promo branch.
+                // case-sensitively. Only a value equal to the PROMO name takes the promo branch.
                 // Anything else, including null, is saved as a lesson video.
-                if (VideoLessonPLObj.VideoGroup == Enum.GetName(typeof(ZennoRio.Enumerator.VideoGroup), ZennoRio.Enumerator.VideoGroup.Promo))
+                if (VideoLessonPLObj.VideoGroup == Enum.GetName(typeof(ZennoRio.Enumerator.VideoGroup), ZennoRio.Enumerator.VideoGroup.PROMO))
                 {
                     dbManager.AddParameters(0, "@ActionName", "SavePromoVideo");
                 }
@@ -599,9 +599,9 @@ namespace DLWelbefen.classes
             {
                 dbManager.Open();
                 dbManager.CreateParameters(12);
-                // Only the Promo group sets an action name here. It is SavePromoVideo, the same
+                // Only the PROMO group sets an action name here. It is SavePromoVideo, the same
                 // action SaveVideo sends for promo videos.
-                if (VideoLessonPLObj.VideoGroup == Enum.GetName(typeof(ZennoRio.Enumerator.VideoGroup), ZennoRio.Enumerator.VideoGroup.Promo))
+                if (VideoLessonPLObj.VideoGroup == Enum.GetName(typeof(ZennoRio.Enumerator.VideoGroup), ZennoRio.Enumerator.VideoGroup.PROMO))
                 {
                     dbManager.AddParameters(0, "@ActionName", "SavePromoVideo");
                 }

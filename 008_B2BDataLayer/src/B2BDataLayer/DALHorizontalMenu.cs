@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Configuration;
-using B2BLib;
+using DBMaster;
 
 
 namespace B2BDataLayer

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Web;
 using B2BDLFE.Interfaces;
-using B2BLib;
+using DBMaster;
 using System.Configuration;
 
 namespace B2BDLFE.Classes

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using B2BLib;
+using DBMaster;
 
-using B2BLib;
+using DBMaster;
 using System.Configuration;
 using B2BPropLayer;
 using B2BDataLayer.Interfaces;

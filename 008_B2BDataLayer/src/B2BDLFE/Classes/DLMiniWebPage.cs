@@ -1,7 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
-using B2BLib;
+using DBMaster;
 using B2BDLFE.Interfaces;
 
 namespace B2BDLFE.Classes

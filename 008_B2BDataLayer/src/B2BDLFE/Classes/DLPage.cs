@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using B2BLib;
+using DBMaster;
 
 namespace B2BDLFE.Classes
 {

@@ -3,7 +3,7 @@ using System.Configuration;
 using System.Data;
 using B2BPLFE.Classes;
 using B2BDLFE.Interfaces;
-using B2BLib;
+using DBMaster;
 using Utilities;
 namespace B2BDLFE.Classes
 {

@@ -1,7 +1,7 @@
 using System;
 using B2BDataLayer.Interfaces;
 using System.Data;
-using B2BLib;
+using DBMaster;
 using System.Configuration;
 using B2BPropLayer.Classes;
 

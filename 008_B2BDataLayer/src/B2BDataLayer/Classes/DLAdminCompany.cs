@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using B2BDataLayer.Interfaces;
 using B2BPropLayer.Classes;
-using B2BLib;
+using DBMaster;
 
 namespace B2BDataLayer.Classes
 {

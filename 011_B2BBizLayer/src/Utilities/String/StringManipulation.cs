@@ -74,7 +74,7 @@ namespace Utilities.String
             { return null; }
         }
 
-        public static string GetMD5HashData(String data)
+        public static string GetMD5HashData(string data)
         {
             System.Security.Cryptography.MD5 md5Hasher = System.Security.Cryptography.MD5.Create();
             Byte[] hashedBytes = md5Hasher.ComputeHash(System.Text.Encoding.Default.GetBytes(data));
