@@ -53,7 +53,7 @@ namespace WebAdministrator.Authenticated
             LoggedAccount();
             if (pladminUser.Selected_UserId > 0)
             {
-                DataSet ds = bladminProduct.SelectProduct(pageIndex, pageSize, out rowCount, pladminUser.Selected_UserId);
+                DataSet ds = bladminProduct.SelectProduct(pageIndex, pageSize, ref rowCount, pladminUser.Selected_UserId);
                 if (ds.Tables.Count > 0)
                 {
                     rptProducts.DataSource = ds.Tables[0].DefaultView;

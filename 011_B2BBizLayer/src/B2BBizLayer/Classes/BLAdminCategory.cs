@@ -138,10 +138,9 @@ namespace B2BBizLayer.Classes
         /// <param name="pageSize">Page Size</param>
         /// <param name="rowCount">Row Count</param>
         /// <returns>DataSet</returns>
-        public DataSet GetCategoryList(int pageIndex, int pageSize, out int rowCount)
+        public DataSet GetCategoryList(int pageIndex, int pageSize, ref int rowCount)
         {
-            // C# requires an out parameter to be assigned on every path, including the catch. A
-            // failure before the data layer sets rowCount leaves it at 0.
+            // A failure before the data layer sets rowCount leaves it at 0.
             rowCount = 0;
             try
             {
@@ -180,10 +179,9 @@ namespace B2BBizLayer.Classes
         /// Returns a count and, through categoryPhoto, a photo value from the data layer.
         /// actionName is passed through unchanged.
         /// </summary>
-        public int DeleteCategoryPhoto(int category_Id, out string categoryPhoto, string actionName)
+        public int DeleteCategoryPhoto(int category_Id, ref string categoryPhoto, string actionName)
         {
-            // Preset to empty so a failure returns an empty photo value along with 0, and the out
-            // parameter is assigned on the catch path.
+            // Preset to empty so a failure returns an empty photo value along with 0.
             categoryPhoto = string.Empty;
             try
             {
@@ -204,9 +202,9 @@ namespace B2BBizLayer.Classes
         /// This Method is used to Select Admin Category
         /// </summary>
         /// <returns>DataSet</returns>
-        public DataSet SelectCategory(int categoryId, int pageIndex, int pageSize, out int rowCount)
+        public DataSet SelectCategory(int categoryId, int pageIndex, int pageSize, ref int rowCount)
         {
-            // The out parameter is assigned up front because the data layer call below takes only
+            // rowCount is assigned up front because the data layer call below takes only
             // categoryId.
             rowCount = 0;
             try

@@ -29,7 +29,7 @@ namespace B2BBizLayer.Classes
             }
         }
 
-        public int CompanyDetailSaveChanges(PLAdminCompany plAdminCompany, out string randomId)
+        public int CompanyDetailSaveChanges(PLAdminCompany plAdminCompany, ref string randomId)
         {
             randomId = string.Empty;
             try
@@ -81,7 +81,7 @@ namespace B2BBizLayer.Classes
             }
         }
 
-        public int DeleteCompanyLogo(int user_Id, out string randomId, out string CompanyLogo)
+        public int DeleteCompanyLogo(int user_Id, ref string randomId, ref string CompanyLogo)
         {
             randomId = string.Empty;
             CompanyLogo = string.Empty;

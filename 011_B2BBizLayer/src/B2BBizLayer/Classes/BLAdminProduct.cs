@@ -11,7 +11,7 @@ namespace B2BBizLayer.Classes
         public BLAdminProduct() { }
 
         #region Product Setting
-        public int InsertProduct(PLAdminProduct product, out int product_Id)
+        public int InsertProduct(PLAdminProduct product, ref int product_Id)
         {
             product_Id = 0;
             try
@@ -76,7 +76,7 @@ namespace B2BBizLayer.Classes
                 dladminProduct = null;
             }
         }
-        public DataSet SelectProduct(int pageIndex, int pageSize, out int rowCount)
+        public DataSet SelectProduct(int pageIndex, int pageSize, ref int rowCount)
         {
             rowCount = 0;
             try
@@ -93,7 +93,7 @@ namespace B2BBizLayer.Classes
                 dladminProduct = null;
             }
         }
-        public DataSet SelectProduct(int pageIndex, int pageSize, out int rowCount, int user_Id)
+        public DataSet SelectProduct(int pageIndex, int pageSize, ref int rowCount, int user_Id)
         {
             rowCount = 0;
             try
@@ -143,7 +143,7 @@ namespace B2BBizLayer.Classes
             }
         }
 
-        public int DeleteProductPhoto(int product_Id, out string primaryPhoto)
+        public int DeleteProductPhoto(int product_Id, ref string primaryPhoto)
         {
             primaryPhoto = string.Empty;
             try

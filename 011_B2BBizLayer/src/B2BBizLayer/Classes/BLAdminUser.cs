@@ -10,7 +10,7 @@ namespace B2BBizLayer.Classes
         public BLAdminUser()
         { }
 
-        public int InsertUser(PLAdminUser member, out int userId)
+        public int InsertUser(PLAdminUser member, ref int userId)
         {
             userId = 0;
             try
@@ -28,7 +28,7 @@ namespace B2BBizLayer.Classes
             }
         }
 
-        public int UpdateUser(PLAdminUser member, out string randomId)
+        public int UpdateUser(PLAdminUser member, ref string randomId)
         {
             randomId = string.Empty;
             try
@@ -80,7 +80,7 @@ namespace B2BBizLayer.Classes
             }
         }
 
-        public DataSet SelectUser(int pageIndex, int pageSize, out int rowCount)
+        public DataSet SelectUser(int pageIndex, int pageSize, ref int rowCount)
         {
             rowCount = 0;
             try
@@ -132,7 +132,7 @@ namespace B2BBizLayer.Classes
             }
         }
 
-        public int DeleteMyPhoto(int user_Id, out string randomId, out string primaryPhoto)
+        public int DeleteMyPhoto(int user_Id, ref string randomId, ref string primaryPhoto)
         {
             randomId = string.Empty;
             primaryPhoto = string.Empty;
