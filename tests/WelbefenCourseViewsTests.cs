@@ -13,60 +13,55 @@ namespace Program.Tests
     /// <summary>
     /// Welbefen_CourseViews, Welbefen_ManageVideoLessons and Welbefen_ManageCommunity through the 009
     /// business layer against the MariaDB that scripts/db.sh starts. Users, courses, enrolments and
-    /// reviews are made by plain SQL (Seed); every test makes its own rows.
+    /// reviews are made by the part-1 calls (Seed); every test makes its own rows.
     /// </summary>
     public class WelbefenCourseViewsTests
     {
-        /// <summary>Rows the tests need that other procedures own.</summary>
+        /// <summary>
+        /// Rows the tests need that other procedures own, made through the part-1 business-layer calls;
+        /// a new category by plain SQL (no call adds one).
+        /// </summary>
         static class Seed
         {
-            static object Scalar(string sql, params object[] values)
+            public static int User(string firstName, string lastName)
             {
+                return new BLUsers().InsertNewUser(new PLUsers { Email = Guid.NewGuid().ToString("N") + "@example.org", Password = "x",
+                    FirstName = firstName, LastName = lastName, Createddate = DateTime.Now });
+            }
+
+            public static int Category(out string name)
+            {
+                name = "Cat" + Guid.NewGuid().ToString("N");
                 using (MySqlConnection c = new MySqlConnection(ConfigurationManager.ConnectionStrings["WelbefenDBConn"].ConnectionString))
                 {
                     c.Open();
-                    MySqlCommand command = new MySqlCommand(sql, c);
-                    for (int i = 0; i < values.Length; i++)
-                        command.Parameters.AddWithValue("@p" + i, values[i]);
-                    return command.ExecuteScalar();
+                    MySqlCommand command = new MySqlCommand("INSERT INTO Categories (CategoryName) VALUES (@name); SELECT LAST_INSERT_ID()", c);
+                    command.Parameters.AddWithValue("@name", name);
+                    return Convert.ToInt32(command.ExecuteScalar());
                 }
             }
 
-            static int Insert(string sql, params object[] values)
-            {
-                return Convert.ToInt32(Scalar(sql + "; SELECT LAST_INSERT_ID()", values));
-            }
-
-            public static int User(string firstName, string lastName)
-            {
-                return Insert("INSERT INTO Users (Email, FirstName, LastName) VALUES (@p0, @p1, @p2)",
-                    Guid.NewGuid().ToString("N") + "@example.org", firstName, lastName);
-            }
-
-            public static int Category()
-            {
-                return Insert("INSERT INTO Categories (CategoryName) VALUES (@p0)", "Cat" + Guid.NewGuid().ToString("N"));
-            }
-
+            /// <summary>A course proposal of the teacher (its newest course), approved unless approval is 0.</summary>
             public static int Course(int teacher, string title, int category = 1, decimal price = 0m, int approval = 1)
             {
-                return Insert("INSERT INTO Courses (User_Id, Title, Category_Id, TicketPrice, ApprovalStatus) VALUES (@p0, @p1, @p2, @p3, @p4)",
-                    teacher, title, category, price, approval);
+                BLCourse courses = new BLCourse();
+                Assert.True(courses.SubmitCourseProposal(new PLCourseProposal { CourseName = title, CourseDescription = "Desde cero",
+                    CategoryId = category, Price = price, User_Id = teacher, Language = "Español" }) > 0);
+                int course = Convert.ToInt32(courses.GetMyTeachings(teacher).Tables[0].Rows[0]["Course_Id"]);
+                if (approval > 0)
+                    Assert.True(courses.Approval_Status(course, approval) > 0);
+                return course;
             }
 
             public static void Enrol(int user, int course)
             {
-                Scalar("INSERT INTO Learnings (User_Id, Course_Id) VALUES (@p0, @p1)", user, course);
+                Assert.True(new BLCourse().InsertLearnings(user, course) > 0);
             }
 
             public static void Review(int user, int course, int stars)
             {
-                Scalar("INSERT INTO CourseReviews (Course_Id, User_Id, RatingStar, ApprovalStatus) VALUES (@p0, @p1, @p2, 1)", course, user, stars);
-            }
-
-            public static string CategoryName(int category)
-            {
-                return (string)Scalar("SELECT CategoryName FROM Categories WHERE Category_Id = @p0", category);
+                Assert.True(new BLCourseReview().SaveCourseReview(new PLCourseReview { Course_Id = course, User_Id = user, RatingStar = stars,
+                    ReviewDescription = "Muy bueno", ApprovalStatus = 1 }) > 0);
             }
         }
 
@@ -106,8 +101,9 @@ namespace Program.Tests
         [Fact]
         public void CatalogueFiltersACategoryAndPagesThroughIt()
         {
-            int category = Seed.Category();
-            string slug = Seed.CategoryName(category).ToLower();
+            string slug;
+            int category = Seed.Category(out slug);
+            slug = slug.ToLower();
             int teacher = Seed.User("Pro", "Fe"), student = Seed.User("Alum", "No");
             int free = Seed.Course(teacher, Unique("Libre "), category);
             int paid = Seed.Course(teacher, Unique("Pago "), category, 25m);
