@@ -19,7 +19,7 @@ namespace Program.Tests
     {
         /// <summary>
         /// Rows the tests need that other procedures own, made through the part-1 business-layer calls;
-        /// a new category by plain SQL (no call adds one).
+        /// a new category by plain SQL (no call adds one), inactive so that no dropdown offers it.
         /// </summary>
         static class Seed
         {
@@ -35,7 +35,7 @@ namespace Program.Tests
                 using (MySqlConnection c = new MySqlConnection(ConfigurationManager.ConnectionStrings["WelbefenDBConn"].ConnectionString))
                 {
                     c.Open();
-                    MySqlCommand command = new MySqlCommand("INSERT INTO Categories (CategoryName) VALUES (@name); SELECT LAST_INSERT_ID()", c);
+                    MySqlCommand command = new MySqlCommand("INSERT INTO Categories (CategoryName, ActiveStatus) VALUES (@name, 0); SELECT LAST_INSERT_ID()", c);
                     command.Parameters.AddWithValue("@name", name);
                     return Convert.ToInt32(command.ExecuteScalar());
                 }
