@@ -1,4 +1,5 @@
--- Roles of the B2B sites (CheckWork_ManageRoles), in MariaDB's dialect.
+-- Roles of the B2B sites (CheckWork_ManageRoles), in MariaDB's dialect. TypeName 'Member' marks the
+-- member types that registration offers (FE_ManageMyAccounts GET_ROLES).
 CREATE TABLE Roles (
   Id INT AUTO_INCREMENT PRIMARY KEY,
   RoleName VARCHAR(50) NOT NULL,
@@ -7,7 +8,8 @@ CREATE TABLE Roles (
 );
 INSERT INTO Roles (RoleName, TypeName, Description) VALUES
   ('Administrator', 'Admin', 'Manages the marketplace'),
-  ('Member', 'User', 'Registered member');
+  ('Supplier', 'Member', 'Sells products'),
+  ('Buyer', 'Member', 'Buys products');
 
 DELIMITER //
 CREATE PROCEDURE CheckWork_ManageRoles(IN ActionName VARCHAR(50), IN RoleName VARCHAR(50), IN TypeName VARCHAR(50),
