@@ -255,7 +255,7 @@ namespace B2BDLFE.Classes
                 dbManager.AddParameters(1, "@User_Id", _userPLObj.User_Id);
                 dbManager.AddParameters(2, "@FirstName", _userPLObj.FirstName);
                 dbManager.AddParameters(3, "@LastName", _userPLObj.LastName);
-                dbManager.AddParameters(4, "@Gender", _userPLObj.MyPhoto);
+                dbManager.AddParameters(4, "@Gender", _userPLObj.Gender);
                 dbManager.AddParameters(5, "@DOB", _userPLObj.DateOfBirth);
                 dbManager.AddParameters(6, "@MyPhoto", _userPLObj.MyPhoto);
                 

@@ -39,10 +39,10 @@ namespace B2BDataLayer.Classes
             try
             {
                 dbManager.Open();
-                // This count must equal the number of AddParameters calls, here indexes 0 to 18.
+                // This count must equal the number of AddParameters calls, here indexes 0 to 19.
                 // Adding a field means raising the count and keeping the output at the index that
                 // is read below.
-                dbManager.CreateParameters(19);
+                dbManager.CreateParameters(20);
                 dbManager.AddParameters(0, "@ActionName", "INSERT_PRODUCT");
                 dbManager.AddParameters(1, "@ProductName", product.ProductName);
                 dbManager.AddParameters(2, "@ShortDescription", product.ShortDescription);
@@ -65,6 +65,7 @@ namespace B2BDataLayer.Classes
                 // supplies the id.
                 dbManager.AddParameters(18, "@Product_Id", 0);
                 dbManager.Parameters[18].Direction = ParameterDirection.Output;
+                dbManager.AddParameters(19, "@User_Id", product.User_Id);
                 int result = dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "CheckWork_ManageProducts");
                 // A DBNull output becomes an empty string here, so TryParse fails and product_Id
                 // stays 0.
@@ -86,14 +87,14 @@ namespace B2BDataLayer.Classes
         //This method is used to update Product
         public int UpdateProduct(PLAdminProduct product)
         {
-            // Takes the same 19 values as the insert, with two differences: @Date_Modified
+            // Takes the same 20 values as the insert, with two differences: @Date_Modified
             // replaces @Date_Created, and @Product_Id is an input that picks the row. The indexes
             // are in a different order from the insert, and only the names tie each value to the
             // procedure.
             try
             {
                 dbManager.Open();
-                dbManager.CreateParameters(19);
+                dbManager.CreateParameters(20);
                 dbManager.AddParameters(0, "@ActionName", "UPDATE_PRODUCT");
                 dbManager.AddParameters(1, "@ProductName", product.ProductName);
                 dbManager.AddParameters(2, "@ShortDescription", product.ShortDescription);
@@ -113,6 +114,7 @@ namespace B2BDataLayer.Classes
                 dbManager.AddParameters(16, "@ProductDiscountAmount", product.ProductDiscountAmount);
                 dbManager.AddParameters(17, "@ProductDiscountPercentage", product.ProductDiscountPercentage);
                 dbManager.AddParameters(18, "@Category_Id", product.Category_Id);
+                dbManager.AddParameters(19, "@User_Id", product.User_Id);
                 // Returns 0 both when nothing was changed and when the call threw.
                 return dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "CheckWork_ManageProducts");
             }

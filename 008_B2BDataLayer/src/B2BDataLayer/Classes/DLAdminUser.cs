@@ -193,7 +193,7 @@ namespace B2BDataLayer.Classes
                 dbManager.AddParameters(0, "@ActionName", "Login");
                 dbManager.AddParameters(1, "@Email_Id", emailId);
                 dbManager.AddParameters(2, "@RandomId", username);
-                dbManager.AddParameters(3, "@hashedPassword ", hashedPassword);
+                dbManager.AddParameters(3, "@hashedPassword", hashedPassword);
                 return dbManager.ExecuteDataSet(CommandType.StoredProcedure, "CheckWork_AdminLogin");
             }
             catch (Exception ex)
