@@ -1,0 +1,108 @@
+#!/usr/bin/env bash
+# Builds, deploys and serves one site (or `all`): bash scripts/start.sh SITE
+# Each site is nginx-light (HTTP port) in front of fastcgi-mono-server4 (FastCGI port), both on
+# 127.0.0.1, with their configuration, logs and pids under .run/SITE. Starting a site that runs
+# already restarts it. scripts/stop.sh stops every site and stand-in.
+set -euo pipefail
+ROOT=$(cd "$(dirname "$0")/.." && pwd)
+RUN="$ROOT/.run"
+export MONO_IOMAP=all
+
+# One case per site. APPS: one "URLPATH SITEDIR CSPROJ" line per application (SITEDIR holds the
+# code-behind and markup and gets the build of CSPROJ in its bin/; paths relative to the repo).
+# PORT/FCGI: nginx and FastCGI ports. DB=1: the site needs MariaDB (scripts/db.sh).
+# STANDINS: names from standin() below. INDEX: default document of the root application.
+site() {
+  APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"
+  case "$1" in
+    dotnetversion)
+      APPS="/ 005_DotNetVersion/src 005_DotNetVersion/src/DotNetVersion.csproj"
+      PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
+    *) return 1 ;;
+  esac
+}
+SITES="b2b minisites shopping welbefen dotnetversion zallelor testing"
+
+# One case per stand-in: print its port and the command that serves it (run from the repo root),
+# e.g.  video) echo "8090 mono stubs/VideoService/bin/Debug/net48/VideoService.exe" ;;
+standin() {
+  case "$1" in
+    *) echo "unknown stand-in $1" >&2; return 1 ;;
+  esac
+}
+
+start_standin() { # name
+  local cmd port
+  read -r port cmd < <(standin "$1")
+  local pidf="$RUN/standins/$1.pid"
+  [ -f "$pidf" ] && kill "$(cat "$pidf")" 2>/dev/null && sleep 0.5
+  mkdir -p "$RUN/standins"
+  daemon "$RUN/standins/$1" bash -c "$cmd"
+  wait_http "http://127.0.0.1:$port/" "$1" "$RUN/standins/$1.log"
+}
+
+daemon() { # pid/log path without extension, command...: runs it in its own session from the repo root
+  local base=$1; shift
+  rm -f "$base.pid"
+  (cd "$ROOT" && setsid bash -c 'echo $$ >"$0.pid"; exec "$@"' "$base" "$@" >"$base.log" 2>&1 </dev/null &)
+  for _ in $(seq 1 50); do [ -s "$base.pid" ] && return 0; sleep 0.1; done
+}
+
+wait_http() { # url, name, log
+  local code
+  for _ in $(seq 1 600); do
+    code=$(curl -s -o /dev/null -w '%{http_code}' --max-time 60 "$1" || true)
+    case "$code" in 000|502|503|504) sleep 0.2 ;; *) return 0 ;; esac
+  done
+  echo "$2 does not answer at $1; see $3" >&2; tail -n 30 "$3" >&2; return 1
+}
+
+stop_site() { # name
+  local f
+  for f in "$RUN/$1/nginx.pid" "$RUN/$1/fastcgi.pid"; do
+    if [ -f "$f" ]; then
+      kill "$(cat "$f")" 2>/dev/null || true
+      for _ in $(seq 1 50); do kill -0 "$(cat "$f")" 2>/dev/null || break; sleep 0.1; done
+      rm -f "$f"
+    fi
+  done
+}
+
+start_site() { # name
+  local name=$1 dir=$RUN/$1 apps="" locations="" url path sdir proj rootdir="" s
+  site "$name" || { echo "no such site: $name" >&2; return 1; }
+  [ -n "$APPS" ] || { echo "site $name has no case in scripts/start.sh yet" >&2; return 1; }
+  stop_site "$name"
+  mkdir -p "$dir"
+  while read -r path sdir proj; do
+    [ -n "$path" ] || continue
+    dotnet build "$ROOT/$proj" -nologo -v q
+    mkdir -p "$ROOT/$sdir/bin"
+    cp "$ROOT/$(dirname "$proj")"/bin/Debug/net48/*.dll "$ROOT/$sdir/bin/"
+    apps="$apps${apps:+,}$path:$ROOT/$sdir"
+    if [ "$path" = / ]; then
+      rootdir="$ROOT/$sdir"
+    else
+      locations="$locations    location ^~ $path/ { alias $ROOT/$sdir/; include $dir/fastcgi.inc; }\n"
+    fi
+  done <<<"$APPS"
+  [ "$DB" = 1 ] && bash "$ROOT/scripts/db.sh"
+  for s in $STANDINS; do start_standin "$s"; done
+  ln -sfn "$RUN" /tmp/program-run
+  mkdir -p "$RUN/mail/$name" "$dir/nginx"
+  printf '      fastcgi_index %s;\n      fastcgi_pass 127.0.0.1:%s;\n      include /etc/nginx/fastcgi_params;\n      fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name;\n      fastcgi_param PATH_INFO "";\n' \
+    "$INDEX" "$FCGI" >"$dir/fastcgi.inc"
+  sed -e "s|@RUN@|$dir|g" -e "s|@PORT@|$PORT|g" -e "s|@ROOTDIR@|$rootdir|g" -e "s|@INDEX@|$INDEX|g" \
+    -e "s|@LOCATIONS@|$locations|" "$ROOT/scripts/nginx.conf.in" >"$dir/nginx.conf"
+  daemon "$dir/fastcgi" fastcgi-mono-server4 --applications="$apps" --socket="tcp:127.0.0.1:$FCGI" --loglevels=Standard --printlog
+  daemon "$dir/nginx" nginx -c "$dir/nginx.conf" -p "$dir/nginx"
+  wait_http "http://127.0.0.1:$PORT/" "$name" "$dir/fastcgi.log"
+  echo "$name: http://127.0.0.1:$PORT/"
+}
+
+[ $# -eq 1 ] || { echo "usage: $0 SITE|all   (SITE: $SITES)" >&2; exit 2; }
+if [ "$1" = all ]; then
+  for s in $SITES; do site "$s" && [ -n "$APPS" ] && start_site "$s"; done
+else
+  start_site "$1"
+fi
