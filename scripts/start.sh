@@ -69,14 +69,13 @@ stop_site() { # name
 }
 
 start_site() { # name
-  local name=$1 dir=$RUN/$1 apps="" locations="" url path sdir proj rootdir="" s
+  local name=$1 dir=$RUN/$1 apps="" locations="" path sdir proj rootdir="" s out
   site "$name" || { echo "no such site: $name" >&2; return 1; }
   [ -n "$APPS" ] || { echo "site $name has no case in scripts/start.sh yet" >&2; return 1; }
-  stop_site "$name"
   mkdir -p "$dir"
   while read -r path sdir proj; do
     [ -n "$path" ] || continue
-    dotnet build "$ROOT/$proj" -nologo -v q
+    out=$(dotnet build "$ROOT/$proj" -nologo -v q 2>&1) || { echo "$out" >&2; return 1; }
     mkdir -p "$ROOT/$sdir/bin"
     cp "$ROOT/$(dirname "$proj")"/bin/Debug/net48/*.dll "$ROOT/$sdir/bin/"
     apps="$apps${apps:+,}$path:$ROOT/$sdir"
@@ -86,6 +85,7 @@ start_site() { # name
       locations="$locations    location ^~ $path/ { alias $ROOT/$sdir/; include $dir/fastcgi.inc; }\n"
     fi
   done <<<"$APPS"
+  stop_site "$name"
   [ "$DB" = 1 ] && bash "$ROOT/scripts/db.sh"
   for s in $STANDINS; do start_standin "$s"; done
   ln -sfn "$RUN" /tmp/program-run

@@ -122,6 +122,7 @@ namespace DotNetVersion
                 };
                 MailMessage message = new MailMessage(FormObj.EmailAddress, Receiver, FormObj.FirstName + " " + FormObj.LastName + " has sent message" , MailText);
                 message.IsBodyHtml = isHtml;
+                MailSettings.Apply(smtp);
                 smtp.Send(message);
 
             }
@@ -162,6 +163,7 @@ namespace DotNetVersion
                 };
                 MailMessage message = new MailMessage(Sender, FormObj.EmailAddress, "Thank you for registration with Riverside Learning Centre, Pondicherry", MailText);
                 message.IsBodyHtml = isHtml;
+                MailSettings.Apply(smtp);
                 smtp.Send(message);
 
             }

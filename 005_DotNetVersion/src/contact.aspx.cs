@@ -74,6 +74,7 @@ namespace DotNetVersion
             /*Assigning which host are you using*/
             objSmptClient.Host = "mail.learningcentre.example";
             objSmptClient.EnableSsl = false;
+            MailSettings.Apply(objSmptClient);
             try
             {
                 objSmptClient.Send(objMailMessage);/*Method to send email*/
