@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts MariaDB (standing in for SQL Server) with its own data folder under .run/mariadb, on
-# 127.0.0.1:${DB_PORT:-3306}, creates the databases b2b, welbefen and zallelor with the user the
-# Web.config files name, and loads each data layer's schema into a database that has none yet.
+# 127.0.0.1:${DB_PORT:-3306}, creates the databases b2b and welbefen with the user the Web.config files
+# name, and loads each data layer's schema into a database that has none yet. zallelor is created by
+# Entity Framework on first use (its initializer refuses an existing database without its model).
 # --fresh drops and reloads b2b and welbefen.
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
@@ -26,7 +27,6 @@ $SQL <<'SQLEOF'
 CREATE USER IF NOT EXISTS 'program'@'127.0.0.1' IDENTIFIED BY 'Pr0gram!';
 CREATE USER IF NOT EXISTS 'program'@'localhost' IDENTIFIED BY 'Pr0gram!';
 GRANT ALL PRIVILEGES ON *.* TO 'program'@'127.0.0.1', 'program'@'localhost';
-CREATE DATABASE IF NOT EXISTS zallelor;
 SQLEOF
 load() { # database, folder of .sql files
   if [ "${1:-}" != "" ] && { [ "${FRESH:-}" = 1 ] || [ -z "$($SQL -N -e "SHOW DATABASES LIKE '$1'")" ]; }; then

@@ -89,8 +89,7 @@ namespace ZalleLor.Controllers
                     // AccessModel stays.
                     if ((accessResult.PublisherUserId > 0) && (accessResult.RoleId > 0))
                     {
-                        // Null becomes empty; unlike the access-link sign-in, no /CompanyLogos/
-                        // prefix is added.
+                        // Null becomes empty; the pages add the /CompanyLogos/ prefix.
                         accessResult.PublisherCompanyLogo = !string.IsNullOrEmpty(accessResult.PublisherCompanyLogo) ? accessResult.PublisherCompanyLogo : string.Empty;
 
                         //set sessions for publisher
@@ -126,7 +125,7 @@ namespace ZalleLor.Controllers
                     if (ValidatAccesseLinkAndSignIn(accessRequest, accessCodePassword))
                     {
                         //sign in success, redirect
-                        return RedirectToAction("BuildClass", "Publisher", new { editId = accessAccount.ClassId});
+                        return RedirectToAction("BuildClass", "Publisher", new { id = accessAccount.ClassId});
                     }
 
                     // On success the redirect above reads ClassId from accessAccount, which the
@@ -158,8 +157,8 @@ namespace ZalleLor.Controllers
                 // untouched.
                 if (accessResult.CurrentUserId > 0)
                 {
-                    // An empty or null logo stays empty rather than becoming a bare folder path.
-                    accessResult.PublisherCompanyLogo = !string.IsNullOrEmpty(accessResult.PublisherCompanyLogo) ? "/CompanyLogos/" + accessResult.PublisherCompanyLogo : "";
+                    // An empty or null logo stays empty; the pages add the /CompanyLogos/ prefix.
+                    accessResult.PublisherCompanyLogo = !string.IsNullOrEmpty(accessResult.PublisherCompanyLogo) ? accessResult.PublisherCompanyLogo : "";
 
                     //set sessions for publisher
                     Session["AccessModel"] = accessResult;

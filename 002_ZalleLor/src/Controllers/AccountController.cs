@@ -167,7 +167,7 @@ namespace ZalleLor.Controllers
             {
                 model.ValidationMessage = pagemessage;
                 model.ValidationMessageType = pagemessagetype;
-                return View("signin", model);
+                return View("SignIn", model);
             }
         }
 
@@ -243,8 +243,7 @@ namespace ZalleLor.Controllers
                 this.stringCryptography = new StringCryptography();
                 string _key = this.stringCryptography.Encryptdata(Convert.ToString(model.UserForm.UserId));
 
-                string localhostportnum = Request.Url.Host.Contains("localhost") ? ":" + Request.Url.Port + "/" : string.Empty;
-                string hosturlpath = (Request.Url.Host + localhostportnum).EndsWith("/") ? Request.Url.Host + localhostportnum : Request.Url.Host + "/";
+                string hosturlpath = Request.Url.GetLeftPart(UriPartial.Authority) + "/";
 
                 MailMessage mail = new MailMessage("no-reply@portal.example", model.UserForm.Email);
                 mail.Subject = "Password reset request";
@@ -379,10 +378,10 @@ namespace ZalleLor.Controllers
                     string logoFileName;
                     string logoFilePath;
 
-                    string location = mainFolder + "\\CompanyLogoFolder";
-                    if (!location.EndsWith("\\"))
+                    string location = mainFolder + "/CompanyLogoFolder";
+                    if (!location.EndsWith("/"))
                     {
-                        location += "\\";
+                        location += "/";
                     }
 
                     if (!Directory.Exists(location))
@@ -390,7 +389,7 @@ namespace ZalleLor.Controllers
                         Directory.CreateDirectory(location);
                     }
 
-                    logoFilePath = location + DateTime.Now.ToString("yyyy") + "\\" + DateTime.Now.ToString("MM") + "\\" + DateTime.Now.ToString("dd") + "\\";
+                    logoFilePath = location + DateTime.Now.ToString("yyyy") + "/" + DateTime.Now.ToString("MM") + "/" + DateTime.Now.ToString("dd") + "/";
                     if (!Directory.Exists(logoFilePath))
                     {
                         Directory.CreateDirectory(logoFilePath);
@@ -401,7 +400,7 @@ namespace ZalleLor.Controllers
                     string fullLogoFilePath = logoFilePath + logoFileName + imgextension;
                     Request.Files["ModifyLogo"].SaveAs(fullLogoFilePath);
 
-                    return fullLogoFilePath;
+                    return fullLogoFilePath.Substring(location.Length);
                 }
             }
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using ZalleLor.Models;
-using ZalleLor.Helpers;
 using ZalleLor.Repository;
 
 #endregion

@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using System.Web.Security;
 using ZalleLor.Repository;
 using ZalleLor.Models;
-using ZalleLor.Resources;
 using System.Data.Entity.Infrastructure;
 using System.IO;
 

@@ -2,9 +2,7 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using ZalleLor.Models;
-using ZalleLor.Repository.Models;
 using System.Data.Entity;
-using System.Data.Objects;
 using ZalleLor.Repository;
 using System.Web.Security;
 

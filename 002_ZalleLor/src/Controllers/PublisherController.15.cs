@@ -5,13 +5,6 @@ using System.Web.Security;
 using System.Transactions;
 
 using ZalleLor.Models;
-using ZalleLor.Models.Authentication;
-using ZalleLor.Models.Common;
-using ZalleLor.Models.Grammar;
-using ZalleLor.Models.Writing;
-using ZalleLor.Models.Reading;
-using ZalleLor.Models.Vocabulary;
-using ZalleLor.Models.ManagePublisher;
 
 namespace ZalleLor.Controllers
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using ZalleLor.Models;
-using ZalleLor.Library;
 using ZalleLor.Repository;
 using System.Net.Mail;
 using System.Web.UI;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web.Mvc;
 using System.Data;
 using ZalleLor.Models;
-using ZalleLor.Services;
 using ZalleLor.Repository;
 using ZalleLor.Utilities;
 using ZalleLor;

@@ -6,10 +6,8 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using ZalleLor.Library;
 using ZalleLor.Models;
 using ZalleLor.Repository;
-using ZalleLor.Block;
 using System.Drawing;
 
 namespace ZalleLor.Controllers
@@ -408,7 +406,7 @@ namespace ZalleLor.Controllers
                     {
                         var questionid = 0;
                         int.TryParse(formCollection.GetValues("question_checkbox")[i].ToString(), out questionid);
-                        questionRepository.UpdateStatus(questionid, true);
+                        questionRepository.UpdateStatus(questionid, 1);
                         pagemessage = "Changes has been made";
                         pagemessagetype = "success";
                     }
@@ -418,7 +416,7 @@ namespace ZalleLor.Controllers
                     {
                         var questionid = 0;
                         int.TryParse(formCollection.GetValues("question_checkbox")[i].ToString(), out questionid);
-                        questionRepository.UpdateStatus(questionid, false);
+                        questionRepository.UpdateStatus(questionid, 0);
                         pagemessage = "Changes has been made";
                         pagemessagetype = "success";
                     }

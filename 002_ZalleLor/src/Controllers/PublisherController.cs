@@ -6,7 +6,6 @@ using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using ZalleLor.Models;
-using ZalleLor.Models.ContentModel;
 using ZalleLor.Repository;
 using ZalleLor.Utilities;
 

@@ -11,7 +11,7 @@ namespace ZalleLor.Controllers
         /// Page name wins for the title; otherwise main and side menu names are joined; DefaultName
         /// is used only when all three are null or empty.
         /// </summary>
-        private void SetMenuProperties(string DefaultName, string mainmenu_name, string sidemenu_name, string pagenavigation_name)
+        private void SetMenuProperties(string DefaultName, string mainmenu_name, string sidemenu_name = "", string pagenavigation_name = "")
         {
             ViewBag.Title = "ZalleLor - " + pagenavigation_name;
             ViewBag.DefaultName = DefaultName;

@@ -5,11 +5,9 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using ZalleLor.Repository;
-using ZalleLor.Infrastructure;
 using ZalleLor.Models;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using System.Data.EntityClient;
 using System.Web.Configuration;
 #endregion
 namespace ZalleLor.Controllers

@@ -8,9 +8,7 @@ namespace ZalleLor.Controllers
     using System.Web.UI;
     using ZalleLor.Repository;
     using ZalleLor.Models;
-    using ZalleLor.CommonTELDANEXLibrary.Resources;
     using System.Net.Mail;
-    using ZalleLor.CommonTELDANEXLibrary;
 
     public partial class ReaderController : Controller
     {

@@ -7,7 +7,7 @@ using System.Web.Mvc;
 
 namespace ZalleLor.Controllers
 {
-    public class ReaderController : Controller
+    public partial class ReaderController : Controller
     {
         [HttpPost]
         public ActionResult Dashboard(ReaderModel model, List<ReaderContentModel> list, FormCollection collection, string id, string btnSubmit, string Subscribeid, string SendRequestid)

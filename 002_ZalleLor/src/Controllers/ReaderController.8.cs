@@ -98,7 +98,7 @@ namespace ZalleLor.Controllers
                                 // is saved instead of an answer value.
                                 UserAns.Value = "0";
                                 fillinblanks = editType;
-                                var getAnswers = CorrectAns.Answers.Where(Ans => Ans.IsCorrectAnswer == true).OrderBy(Ans => Ans.OrderBy).ToList();
+                                var getAnswers = CorrectAns.Answers.Where(Ans => Ans.CorrectAnswer == true).OrderBy(Ans => Ans.OrderBy).ToList();
                                 string strItem = string.Empty;
                                 foreach (var correct in getAnswers)
                                 {

@@ -15,7 +15,6 @@ using System.Web.UI.WebControls;
 using System.IO.Compression;
 using System.Transactions;
 using System.Security.Authentication;
-using ZalleLor.Utilities.Controller;
 #endregion
 
 
@@ -41,7 +40,7 @@ namespace ZalleLor.Controllers
             string Type = string.Empty;
             string CopyInfo = string.Empty;
 
-            ReaderRepository.GetAllClass(accessAccount.CurrentUserId, out ReaderModel.ReaderClasses, out ReaderModel.ReaderPublisher, out ReaderModel.ReaderContents, out CopyInfo, out Type, ClassId);
+            ReaderRepository.GetAllClass(accessAccount.CurrentUserId, ref ReaderModel.ReaderClasses, ref ReaderModel.ReaderPublisher, ref ReaderModel.ReaderContents, ref CopyInfo, ref Type, ClassId);
             // Get MonthsList 
             List<SelectListItem> MonthNames = new List<SelectListItem>();
             for (int i = 1; i <= 12; i++)
@@ -119,7 +118,7 @@ namespace ZalleLor.Controllers
                 string CopyInfo = string.Empty;
 
 
-                ReaderRepository.GetAllClass(accessAccount.CurrentUserId, out model.ReaderClasses, out model.ReaderPublisher, out model.ReaderContents, out CopyInfo, out Type, model.ClassPay.ClassId.Value);
+                ReaderRepository.GetAllClass(accessAccount.CurrentUserId, ref model.ReaderClasses, ref model.ReaderPublisher, ref model.ReaderContents, ref CopyInfo, ref Type, model.ClassPay.ClassId.Value);
 
 
                 // Get MonthsList 

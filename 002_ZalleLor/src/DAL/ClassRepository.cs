@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Transactions;
 using ZalleLor.Models;
-using ZalleLor.DomainModels;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
 using System.Data.Common;

@@ -5,12 +5,11 @@ using System.Data.Entity;
 using System.Linq;
 using System.Web;
 using ZalleLor.Repository;
-using ZalleLor.HelperFunctions;
 using ZalleLor.Models;
 
 namespace ZalleLor.DAL
 {
-    public class ContentRepository : IContentRepository
+    public partial class ContentRepository : IContentRepository
     {
         private SQLDBContext sqldbcontext;
         private bool disposed = false;

@@ -43,7 +43,7 @@ namespace ZalleLor.DAL
         {
             // Marking the whole entity as Modified makes Save write every column, not just the
             // changed ones.
-            sqldbcontext.Entry(Quiz).State = System.Data.EntityState.Modified;
+            sqldbcontext.Entry(Quiz).State = System.Data.Entity.EntityState.Modified;
 
         }
         /// <summary>
@@ -318,7 +318,7 @@ namespace ZalleLor.DAL
 
         public void UpdateClsSub(ClassSubscription ClsSub)
         {
-            sqldbcontext.Entry(ClsSub).State = System.Data.EntityState.Modified;
+            sqldbcontext.Entry(ClsSub).State = System.Data.Entity.EntityState.Modified;
 
         }
 

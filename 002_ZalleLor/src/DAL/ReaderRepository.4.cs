@@ -129,15 +129,14 @@ namespace ZalleLor.DAL
                                     {
                                         ClassId = a.ClassId,
                                         ClassName = a.ClassName,
-                                        IsActive = a.IsActive,
-                                        ClassStatus = a.ClassStatus,
-                                        ClassSubject = a.ClassSubject,
-                                        CategoryName = q.CategoryName,
-                                        ContentId = b.ContentId,
-                                        ContTitle = Conts.ContentTitle,
+                                        ClassDesc = a.ClassDescription,
+                                        ClassType = a.ClassType,
+                                        PublishedDate = a.PublishedDate,
+                                        ContentId = b.ContentId ?? 0,
+                                        ContentTitle = Conts.ContentTitle,
                                         PublisherUserId = a.PublisherUserId,
                                         CreatedDate = a.CreatedDate,
-                                        PublisherName = pb.UserName
+                                        AuthorName = pb.FirstName + " " + pb.LastName
                                     };
 
                 ClassContentData = readerCntData.ToList();
@@ -170,12 +169,12 @@ namespace ZalleLor.DAL
                                     {
                                         ClassId = a.ClassId,
                                         ClassName = a.ClassName,
-                                        IsActive = a.IsActive,
-                                        ClassStatus = a.ClassStatus,
-                                        ClassSubject = a.ClassSubject,
+                                        ClassDesc = a.ClassDescription,
+                                        ClassType = a.ClassType,
+                                        PublishedDate = a.PublishedDate,
                                         PublisherUserId = a.PublisherUserId,
                                         CreatedDate = a.CreatedDate,
-                                        PublisherName = pb.UserName
+                                        AuthorName = pb.FirstName + " " + pb.LastName
                                     };
 
                 ClsNames = readerClsData.ToList();

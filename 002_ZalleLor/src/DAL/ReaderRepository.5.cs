@@ -6,7 +6,6 @@ using ZalleLor.Repository;
 using System.Transactions;
 using System.Data.Entity;
 using System.Web.Mvc;
-using ZalleLor.Common;
 
 namespace ZalleLor.DAL
 {
@@ -133,12 +132,12 @@ namespace ZalleLor.DAL
                 primarylist = todos.Select(a => new ReaderContentModel
                 {
                     ClassId = a.a.a.a.a.ClsNames.ClassId,
-                    ClassNameFromDB = a.a.a.a.a.ClsNames.ClassName,
-                    StartDate = a.a.a.a.a.ClsNames.StartDate.Value.ToShortDateString(),
-                    EndDate = a.a.a.a.a.ClsNames.EndDate.Value.ToShortDateString(),
-                    Points = a.a.a.a.a.ClsNames.Points.Value,
-                    PublisherUserName = a.a.a.a.a.PubNames.PublisherName,
-                    ClassContentsCount = a.a.a.a.a.ClsNames.ClassContents.Count(),
+                    ClassName = a.a.a.a.a.ClsNames.ClassName,
+                    ClassDesc = a.a.a.a.a.ClsNames.ClassDescription,
+                    ClassType = a.a.a.a.a.ClsNames.ClassType,
+                    PublishedDate = a.a.a.a.a.ClsNames.PublishedDate,
+                    AuthorName = a.a.a.a.a.PubNames.FirstName + " " + a.a.a.a.a.PubNames.LastName,
+                    Count = sqldbcontext.ClassContents.Count(cc => cc.ClassId == a.a.a.a.a.ClsNames.ClassId),
                     PublisherUserId = a.a.a.a.a.PubNames.UserId
                 }).ToList();
                 // The joins give one row per matching content and category pair. For example, a
@@ -159,12 +158,13 @@ namespace ZalleLor.DAL
                 sublist = result.Select(a => new ReaderContentModel
                 {
                     ClassId = a.ClsNames.ClassId,
-                    ClassNameFromDB = a.ClsNames.ClassName,
-                    StartDate = a.ClsNames.StartDate.Value.ToShortDateString(),
-                    EndDate = a.ClsNames.EndDate.Value.ToShortDateString(),
-                    PublisherUserName = a.PubNames.PublisherName,
-                    Points = (int)a.ClsNames.Points,
-                    ClassContentsCount = a.ClsNames.ClassContents.Count()
+                    ClassName = a.ClsNames.ClassName,
+                    ClassDesc = a.ClsNames.ClassDescription,
+                    ClassType = a.ClsNames.ClassType,
+                    PublishedDate = a.ClsNames.PublishedDate,
+                    AuthorName = a.PubNames.FirstName + " " + a.PubNames.LastName,
+                    Count = sqldbcontext.ClassContents.Count(cc => cc.ClassId == a.ClsNames.ClassId),
+                    PublisherUserId = a.PubNames.UserId
                 }).ToList();
                 finallist = sublist;
             }

@@ -4,6 +4,7 @@ using System.Web;
 using ZalleLor.Models;
 using ZalleLor.Repository;
 using System.Data;
+using System.Data.Entity;
 using ZalleLor.Enums;
 
 namespace ZalleLor.DAL

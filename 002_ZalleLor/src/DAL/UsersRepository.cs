@@ -13,15 +13,11 @@ using System.Xml.Linq;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using ZalleLor.Models;
-using ZalleLor.Utility.ExtensionClasses;
 using System.Dynamic;
-using System.Linq.Dynamic;
-using ZalleLor.Utility;
-using ZalleLor.Resources;
 
 namespace ZalleLor.DAL
 {
-    public class UsersRepository : Repository.IUsersRepository
+    public partial class UsersRepository : Repository.IUsersRepository
     {
         public SQLDBContext sqldbcontext;
         public UsersRepository(SQLDBContext _sqldbcontext)
@@ -221,7 +217,7 @@ namespace ZalleLor.DAL
                 user.ModifiedDate = System.DateTime.Now;
                 user.ModifiedUserId = userModel.ModifiedUserId;
 
-                sqldbcontext.Entry(user).State = System.Data.EntityState.Modified;
+                sqldbcontext.Entry(user).State = System.Data.Entity.EntityState.Modified;
             }
 
             return true;
@@ -229,7 +225,7 @@ namespace ZalleLor.DAL
 
         public bool UpdateUser(RefUsers refuser)
         {
-            sqldbcontext.Entry(refuser).State = System.Data.EntityState.Modified;
+            sqldbcontext.Entry(refuser).State = System.Data.Entity.EntityState.Modified;
             sqldbcontext.SaveChanges();
             return true;
         }
@@ -245,11 +241,11 @@ namespace ZalleLor.DAL
                 user.ModifiedDate = System.DateTime.Now;
                 user.ModifiedUserId = model.User.ModifiedUserId;
             }
-            sqldbcontext.Entry(user).State = System.Data.EntityState.Modified;
+            sqldbcontext.Entry(user).State = System.Data.Entity.EntityState.Modified;
             this.sqldbcontext.SaveChanges();
 
             model.RefUser.CreatedDate = System.DateTime.Now;
-            this.sqldbcontext.Entry(model.RefUser).State = System.Data.EntityState.Modified;
+            this.sqldbcontext.Entry(model.RefUser).State = System.Data.Entity.EntityState.Modified;
             this.sqldbcontext.SaveChanges();
             return true;
         }
@@ -347,7 +343,7 @@ namespace ZalleLor.DAL
         }
         public bool MyProfileUpdate(ZalleLor.Models.Users userInfo)
         {
-            this.sqldbcontext.Entry(userInfo).State = System.Data.EntityState.Modified;
+            this.sqldbcontext.Entry(userInfo).State = System.Data.Entity.EntityState.Modified;
             if (this.sqldbcontext.SaveChanges() > 0) return true;
             else return false;
         }
@@ -364,7 +360,7 @@ namespace ZalleLor.DAL
             if (user != null)
             {
                 user.Password = model.NewPassword;
-                this.sqldbcontext.Entry(user).State = System.Data.EntityState.Modified;
+                this.sqldbcontext.Entry(user).State = System.Data.Entity.EntityState.Modified;
                 this.sqldbcontext.SaveChanges();
 
                 return true;

@@ -19,6 +19,7 @@ namespace ZalleLor.Models
         public System.Nullable<int> PublisherUserId { get; set; }
         public System.Nullable<int> QuizId { get; set; }
         public System.Nullable<int> ContentStatus { get; set; }
+        public string ContentDescription { get; set; }
 
 
     }

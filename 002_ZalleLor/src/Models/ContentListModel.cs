@@ -1,4 +1,3 @@
-using ZalleLor.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Web.Mvc;

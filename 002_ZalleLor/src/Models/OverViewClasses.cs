@@ -7,6 +7,7 @@ namespace ZalleLor.Models
     {
         public int ClasId { get; set; }
         public string ClassName { get; set; }
+        public string CategoryName { get; set; }
         public string ClassDescription { get; set; }
         public bool? ClassType { get; set; }
         public int? ClassStatus { get; set; }

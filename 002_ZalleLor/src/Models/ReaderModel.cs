@@ -79,6 +79,7 @@ namespace ZalleLor.Models
         public bool? Search { get; set; }
         public Quizzes QuizForm { get; set; }
         public List<QuestionAnswerModel> QuestAns { get; set; }
+        public List<int> CorrectQuestionId { get; set; }
         public List<QuestionAnswerModel> QuestAnsData { get; set; }
         public List<QuestionAnswerModel> RandomQuestAns { get; set; }
         public List<QuestionAnswers> GroupB { get; set; }
