@@ -2,7 +2,8 @@
 # Stand-in for an SMTP server (outside service): Mono 6.8's SmtpClient ignores the deliveryMethod of
 # <mailSettings> and always sends over the network, so Web.config names this server as the SMTP host
 # (<network host="127.0.0.1" port="..."/>), and it writes each message it accepts, as sent, into a pickup
-# folder (one .eml file per message), as SpecifiedPickupDirectory delivery would.
+# folder (one .eml file per message), as SpecifiedPickupDirectory delivery would. An HTTP GET on the same
+# port (a client that speaks first) answers 200 with the folder's message count, for start scripts that wait.
 # usage: smtp_pickup.py PORT FOLDER
 import asyncio, os, sys, time, uuid
 
@@ -13,6 +14,16 @@ async def session(reader, writer):
     def reply(line):
         writer.write((line + "\r\n").encode())
 
+    try:
+        first = await asyncio.wait_for(reader.readline(), 0.3)
+    except asyncio.TimeoutError:
+        first = None
+    if first is not None and first.split(b" ")[0] in (b"GET", b"HEAD"):
+        count = len([f for f in os.listdir(FOLDER) if f.endswith(".eml")]) if os.path.isdir(FOLDER) else 0
+        writer.write(b"HTTP/1.0 200 OK\r\nContent-Type: text/plain\r\n\r\nstand-in SMTP, %d message(s) in %s\r\n" % (count, FOLDER.encode()))
+        await writer.drain()
+        writer.close()
+        return
     reply("220 localhost stand-in SMTP ready")
     sender, recipients = None, []
     while True:
