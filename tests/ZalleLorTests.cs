@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace Program.Tests
@@ -149,8 +148,7 @@ namespace Program.Tests
             Assert.Contains("No Account Found with that Email", b.PostText("/Account/ForgotPassword", "Email", NewEmail()));
             Assert.Contains("A link to reset your password has been sent", b.PostText("/Account/ForgotPassword", "Email", email));
 
-            string folder = Path.Combine(RepoRoot, ".run", "mail", "zallelor");
-            string mail = Directory.GetFiles(folder, "*.eml").Select(File.ReadAllText).Single(t => t.Contains("To: " + email));
+            string mail = MailTo(email);
             string link = Regex.Match(mail, @"href='(http://[^']+/Account/ResetPassword\?token=[^']+)'").Groups[1].Value;
             Assert.StartsWith(Site + "/Account/ResetPassword?token=", link);
 
@@ -210,36 +208,41 @@ namespace Program.Tests
             Assert.EndsWith("/Reader/Dashboard", SignIn(new Browser(), email, "chg12345"));
         }
 
+        /// <summary>The mail the stand-in SMTP server has put in the pickup folder for this address (the newest one).</summary>
+        static string MailTo(string email)
+        {
+            string folder = Path.Combine(RepoRoot, ".run", "mail", "zallelor");
+            return Directory.GetFiles(folder, "*.eml").OrderBy(f => f).Select(File.ReadAllText).Last(t => t.Contains("To: " + email));
+        }
+
         [Fact]
         public void Job8_SignInWithClassRequestAccessCode()
         {
-            int publisherId = Register(new Browser(), NewEmail(), "secret1");
-            int invitedId = Register(new Browser(), NewEmail(), "secret1");
-            string code = Guid.NewGuid().ToString("N").Substring(0, 25);
-            long classId;
-            using (MySqlConnection c = new MySqlConnection(ConfigurationManager.ConnectionStrings["SQLDBContext"].ConnectionString))
-            {
-                c.Open();
-                // what the publisher's "send request" stores: an access code and password for the invited user
-                MySqlCommand cmd = new MySqlCommand("INSERT INTO Classes (ClassName, ClassStatus, PublisherUserId, AccessCode, AccessCodePwd, AssignedUserId, AssignedUserAttempts, AssignedUserRequestDate) " +
-                    "VALUES (@name, 0, @publisher, @code, @pwd, @invited, 0, NOW())", c);
-                cmd.Parameters.AddWithValue("@name", "Requested class");
-                cmd.Parameters.AddWithValue("@publisher", publisherId);
-                cmd.Parameters.AddWithValue("@code", code);
-                cmd.Parameters.AddWithValue("@pwd", "pw123456");
-                cmd.Parameters.AddWithValue("@invited", invitedId);
-                cmd.ExecuteNonQuery();
-                classId = cmd.LastInsertedId;
-            }
+            Browser publisher = new Browser();
+            Register(publisher, NewEmail(), "secret1");
+            string invited = NewEmail();
+            Register(new Browser(), invited, "secret1");
+            string page = publisher.PostText("/Publisher/BuildClass", "ClassModel.ClassId", "0", "ClassModel.ClassName", "Requested class", "ClassModel.ClassType", "false",
+                "IsRequestMailEnabled", "true", "RequestMail", invited, "btnSubmit", "send_request");
+            Assert.Contains("Request has been sent to " + invited, page);
+            string classId = Regex.Match(page, "name=\"ClassModel.ClassId\" value=\"(\\d+)\"").Groups[1].Value;
+
+            string mail = MailTo(invited);
+            string link = Regex.Match(mail, @"href='(http://[^']+/Access/\?accessRequest=[A-Za-z0-9]+)'").Groups[1].Value;
+            string code = link.Substring(link.IndexOf('=') + 1);
+            string password = Regex.Match(mail, @"Access Password : ([A-Za-z0-9]+)").Groups[1].Value;
+            Assert.StartsWith(Site + "/Access/", link);
 
             Browser b = new Browser();
             Assert.EndsWith("/Account/SignIn", Location(b.Get("/Access/Index")));
-            Assert.Contains("action=\"/Access/Index?accessRequest=" + code + "\"", b.GetText("/Access/Index?accessRequest=" + code));
+            Assert.Contains("action=\"/Access/Index?accessRequest=" + code + "\"", b.GetText(link.Substring(Site.Length)));
             Assert.Contains("Invalid Access Code/ Password.", b.PostText("/Access/Index?accessRequest=" + code, "AccessCodePwd", "wrong"));
-            for (int attempt = 0; attempt < 3; attempt++)
-                Assert.EndsWith("/Publisher/BuildClass/" + classId, Location(new Browser().Post("/Access/Index?accessRequest=" + code, "AccessCodePwd", "pw123456")));
+            Assert.EndsWith("/Publisher/BuildClass/" + classId, Location(b.Post("/Access/Index?accessRequest=" + code, "AccessCodePwd", password)));
+            Assert.Contains("name=\"ClassModel.ClassName\" value=\"Requested class\"", b.GetText("/Publisher/BuildClass/" + classId));
             // three sign-ins per request
-            Assert.Contains("Invalid Access Code/ Password.", new Browser().PostText("/Access/Index?accessRequest=" + code, "AccessCodePwd", "pw123456"));
+            for (int attempt = 1; attempt < 3; attempt++)
+                Location(new Browser().Post("/Access/Index?accessRequest=" + code, "AccessCodePwd", password));
+            Assert.Contains("Invalid Access Code/ Password.", new Browser().PostText("/Access/Index?accessRequest=" + code, "AccessCodePwd", password));
         }
 
         [Fact]

@@ -445,13 +445,10 @@ namespace ZalleLor.Controllers
             string emailMessage = null;
             if (model.IsRequestMailEnabled && storeType == "send_request")
             {
-                //Get Local Port no using only for local host
-                string local_port = Request.Url.Host.Contains("localhost") ? ":" + Request.Url.Port.ToString() + "/" : string.Empty;
-
                 string server_base_url = Request.Url.Host.Contains("localhost") ? "http://portal.example/" : Request.Url.Host + "/";
 
 
-                string host_port = (Request.Url.Host + local_port).EndsWith("/") ? Request.Url.Host + local_port : Request.Url.Host + "/";
+                string host_port = Request.Url.GetLeftPart(UriPartial.Authority) + "/";
 
                 if (model.RefUser.RoleId == 3)
                 {

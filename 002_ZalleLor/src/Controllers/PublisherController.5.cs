@@ -124,7 +124,7 @@ namespace ZalleLor.Controllers
             }
             else if (btnSubmit == "send_request")
             {
-                BuildClassSave(model, "send_request");
+                classId = BuildClassSave(model, "send_request");
             }      
             BuildClassDataLoad(ref model, classId);
             SetMenuProperties("Build", "Class Tools", "Build Class");

@@ -105,14 +105,11 @@ namespace ZalleLor.Controllers
             // IsRequestMailEnabled was posted true.
             if (model.IsRequestMailEnabled && storeType == "send_request")
             {
-                string portName = Request.Url.Host.Contains("localhost") ? ":" + Request.Url.Port.ToString() + "/" : string.Empty;
                 // Image links in the mail use the fixed portal address on localhost, and the
                 // request host otherwise.
                 string host_link = Request.Url.Host.Contains("localhost") ? "http://portal.example/" : Request.Url.Host + "/";
-                // portName ends with "/" only on localhost, so this gives "localhost:PORT/" there
-                // and "host/" everywhere else. The result has no scheme, and the mail links are
-                // built on it.
-                string baseUrl = ((Request.Url.Host + portName).EndsWith("/") ? Request.Url.Host + portName : Request.Url.Host + "/");
+                // The mail links are built on the scheme, host and port of the request.
+                string baseUrl = Request.Url.GetLeftPart(UriPartial.Authority) + "/";
 
                 string messageBody = "<br/> <br/>You have been requested to compose contents for " + accessAccount.DisplayName + "<br/> <br/> \r\n                \r\n                                    Please <a href='" + baseUrl + "Access/?accessRequest=" + model.ClassModel.AccessCode + "'>click here</a> to access the requested class details.<br/>" + "Access Password : " + model.ClassModel.AccessCodePwd + "<br/> \r\n                \r\n                                    If any problem to view the link please copy & paste the below url to continue.<br/> \r\n                                    " + baseUrl + "Access/?accessRequest=" + model.ClassModel.AccessCode + "<br/><br/> ";
 

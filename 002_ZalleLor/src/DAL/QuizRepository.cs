@@ -120,7 +120,9 @@ namespace ZalleLor.DAL
         {
             // This keeps only quizzes with QuizStatus 1, the same filter GetPublishedQuizzes uses,
             // sorted by title.
-            var model_data = (from c in sqldbcontext.Quizzes where c.PublisherUserId == publisherId && c.QuizStatus==1
+            // The quizzes are read first and the counts run one query each: MariaDB cannot run the
+            // distinct attempt count as a subquery nested inside one statement.
+            var model_data = (from c in sqldbcontext.Quizzes.Where(c => c.PublisherUserId == publisherId && c.QuizStatus == 1).ToList()
                               select new QuizListModel
                               {
                                   QuizId = c.QuizId,
