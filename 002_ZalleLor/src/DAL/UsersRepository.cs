@@ -280,7 +280,8 @@ namespace ZalleLor.DAL
 
         public IEnumerable<PageRightDataModel> GetModules()
         {
-            List<PageRightDataModel> list = sqldbcontext.Rights
+            // Grouped in memory: the MySQL provider cannot translate this grouping for MariaDB.
+            List<PageRightDataModel> list = sqldbcontext.Rights.ToList()
                 .GroupBy(right => right.ModuleName)
                 .Select(g => new PageRightDataModel()
                 {
