@@ -207,18 +207,18 @@ namespace ZalleLor.Controllers
                 // Here, model is read from form containing question images.
                 if (Request.Files.Count > 0)
                 {
-                    if (Request.Files[0].ContentLength > 0)
+                    if (Request.Files["questionimages"].ContentLength > 0)
                     {
-                        string FolderPathROOT = mainFolder + "\\QuestionImageFolder"; // Folder to store question images.
+                        string FolderPathROOT = mainFolder + "/QuestionImageFolder"; // Folder to store question images.
 
-                        if (!FolderPathROOT.EndsWith("\\")) { FolderPathROOT += "\\"; }
+                        if (!FolderPathROOT.EndsWith("/")) { FolderPathROOT += "/"; }
 
                         if (!System.IO.Directory.Exists(FolderPathROOT))
                         {
                             System.IO.Directory.CreateDirectory(FolderPathROOT);
                         }
 
-                        string FolderPath = FolderPathROOT + DateTime.Now.ToString("yyyy") + "\\" + DateTime.Now.ToString("MM") + "\\" + DateTime.Now.ToString("dd") + "\\";
+                        string FolderPath = FolderPathROOT + DateTime.Now.ToString("yyyy") + "/" + DateTime.Now.ToString("MM") + "/" + DateTime.Now.ToString("dd") + "/";
 
                         if (!System.IO.Directory.Exists(FolderPath))
                         {
@@ -338,7 +338,7 @@ namespace ZalleLor.Controllers
                         {
                             var img_photo = Image.FromStream(Request.Files["questionimages"].InputStream, true, true);
 
-                            if (img_photo.Width > 448 && img_photo.Height > 261)
+                            if (img_photo.Width > 448 || img_photo.Height > 261)
                             {
                                 pagemessage += "* Maximum dimension of image cannot be more than 448x261.<br/>";
                                 validation = false;
@@ -371,7 +371,7 @@ namespace ZalleLor.Controllers
                         {
                             var img_photo = Image.FromStream(Request.Files["questionimages"].InputStream, true, true);
 
-                            if (img_photo.Width > 448 && img_photo.Height > 261)
+                            if (img_photo.Width > 448 || img_photo.Height > 261)
                             {
                                 validation = false;
                             }

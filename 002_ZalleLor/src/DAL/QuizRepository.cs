@@ -95,8 +95,8 @@ namespace ZalleLor.DAL
 
         public IEnumerable<QuizListModel> GetAllQuiz(int publisherId)
         {
-            var model_data = (from c in sqldbcontext.Quizzes
-                              where c.PublisherUserId == publisherId
+            // The quizzes are read first and the counts run one query each, as in GetQuizList.
+            var model_data = (from c in sqldbcontext.Quizzes.Where(c => c.PublisherUserId == publisherId).ToList()
                               select new QuizListModel
                               {
                                   QuizId = c.QuizId,
