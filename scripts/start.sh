@@ -11,10 +11,16 @@ export MONO_IOMAP=all
 # One case per site. APPS: one "URLPATH SITEDIR CSPROJ" line per application (SITEDIR holds the
 # code-behind and markup and gets the build of CSPROJ in its bin/; paths relative to the repo).
 # PORT/FCGI: nginx and FastCGI ports. DB=1: the site needs MariaDB (scripts/db.sh).
-# STANDINS: names from standin() below. INDEX: default document of the root application.
+# STANDINS: names from standin() below. INDEX: default document of the root application (empty for
+# an MVC site: its routes take every path, "/" and "Access/" included).
+# ALIASES: one "URLPATH RUNDIR" line per folder under .run/ that nginx serves as static files (uploads).
 site() {
-  APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"
+  APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"; ALIASES=""
   case "$1" in
+    zallelor)
+      APPS="/ 002_ZalleLor/src 002_ZalleLor/src/ZalleLor.csproj"
+      PORT=8086; FCGI=9086; DB=1; STANDINS="smtp-zallelor"; INDEX=""
+      ALIASES="/CompanyLogos upload/zallelor/CompanyLogoFolder" ;;
     dotnetversion)
       APPS="/ 005_DotNetVersion/src 005_DotNetVersion/src/DotNetVersion.csproj"
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
@@ -27,6 +33,7 @@ SITES="b2b minisites shopping welbefen dotnetversion zallelor testing"
 # e.g.  video) echo "8090 mono stubs/VideoService/bin/Debug/net48/VideoService.exe" ;;
 standin() {
   case "$1" in
+    smtp-zallelor) echo "2586 python3 stubs/smtp/smtp_pickup.py 2586 .run/mail/zallelor" ;;
     *) echo "unknown stand-in $1" >&2; return 1 ;;
   esac
 }
@@ -85,14 +92,20 @@ start_site() { # name
       locations="$locations    location ^~ $path/ { alias $ROOT/$sdir/; include $dir/fastcgi.inc; }\n"
     fi
   done <<<"$APPS"
+  while read -r path sdir; do
+    [ -n "$path" ] || continue
+    mkdir -p "$RUN/$sdir"
+    locations="$locations    location ^~ $path/ { alias $RUN/$sdir/; }\n"
+  done <<<"$ALIASES"
   stop_site "$name"
   [ "$DB" = 1 ] && bash "$ROOT/scripts/db.sh"
   for s in $STANDINS; do start_standin "$s"; done
   ln -sfn "$RUN" /tmp/program-run
   mkdir -p "$RUN/mail/$name" "$dir/nginx"
-  printf '      fastcgi_index %s;\n      fastcgi_pass 127.0.0.1:%s;\n      include /etc/nginx/fastcgi_params;\n      fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name;\n      fastcgi_param PATH_INFO "";\n' \
-    "$INDEX" "$FCGI" >"$dir/fastcgi.inc"
-  sed -e "s|@RUN@|$dir|g" -e "s|@PORT@|$PORT|g" -e "s|@ROOTDIR@|$rootdir|g" -e "s|@INDEX@|$INDEX|g" \
+  { [ -n "$INDEX" ] && printf '      fastcgi_index %s;\n' "$INDEX"
+    printf '      fastcgi_pass 127.0.0.1:%s;\n      include /etc/nginx/fastcgi_params;\n      fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name;\n      fastcgi_param PATH_INFO "";\n' \
+    "$FCGI"; } >"$dir/fastcgi.inc"
+  sed -e "s|@RUN@|$dir|g" -e "s|@PORT@|$PORT|g" -e "s|@ROOTDIR@|$rootdir|g" -e "s|@INDEX@|${INDEX:-index.html}|g" \
     -e "s|@LOCATIONS@|$locations|" "$ROOT/scripts/nginx.conf.in" >"$dir/nginx.conf"
   daemon "$dir/fastcgi" fastcgi-mono-server4 --applications="$apps" --socket="tcp:127.0.0.1:$FCGI" --loglevels=Standard --printlog
   daemon "$dir/nginx" nginx -c "$dir/nginx.conf" -p "$dir/nginx"
