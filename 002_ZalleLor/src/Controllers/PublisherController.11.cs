@@ -122,7 +122,7 @@ namespace ZalleLor.Controllers
                         if (model.PageRights._edit_content)
                         {
                             TempData["ContentModel"] = model;
-                            return RedirectToAction("EditContent", "Publisher", new { id = model.ContentId });
+                            return RedirectToAction("EditContent", "Publisher", new { ContentId = model.ContentId });
                         }
                         else if (!model.PageRights._edit_content)
                         {
@@ -212,7 +212,7 @@ namespace ZalleLor.Controllers
                         if (model.PageRights._edit_content)
                         {
                             TempData["ContentModel"] = model;
-                            return RedirectToAction("EditContent", "Publisher", new { id = model.ContentId });
+                            return RedirectToAction("EditContent", "Publisher", new { ContentId = model.ContentId });
                         }
                         else if (!model.PageRights._edit_content)
                         {
@@ -525,7 +525,7 @@ namespace ZalleLor.Controllers
                         return View("BuildContent", model);
                         #endregion
                     }
-                    else if (model.Form.CategoryName != model.Form.CategoryName)
+                    else if (catid != model.Form.CategoryId)
                     {
                         model.MessageType = "warning";
                         model.Message = "Category already exists";

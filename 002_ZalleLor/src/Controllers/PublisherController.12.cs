@@ -373,7 +373,7 @@ namespace ZalleLor.Controllers
                     }
                     else
                     {
-                        if (model.Form.CategoryName != model.Form.CategoryName)
+                        if (intResult != model.Form.CategoryId)
                         {
                             model.MessageType = "warning";
                             model.Message = "Category already exists";
@@ -417,7 +417,7 @@ namespace ZalleLor.Controllers
                             {
                                 for (int j = 0; j < AllImagesName.Count; j++)
                                 {
-                                    String imageFilePath = Server.MapPath("~/Content/ContentImages\\" + AllImagesName[j]);
+                                    String imageFilePath = Server.MapPath("~/Content/ContentImages/" + AllImagesName[j]);
                                     FileInfo originalImage = new FileInfo(imageFilePath);
                                     if (originalImage.Exists)
                                     {

@@ -468,6 +468,7 @@ namespace ZalleLor.Controllers
                             createdDate = string.Format("{0:MM/dd/yyyy}", time);
                             cont.DateAdded = createdDate;
                         }
+                        cont.Status = (int)content.ContentStatus;
                         cont.ContentId = (int)content.ContentId;
                         cont.Category = ContentRepository.GetCategoryName((int)content.ContentId);
                         var author = ContentRepository.GetUsername((int)content.PublisherUserId);
@@ -530,6 +531,7 @@ namespace ZalleLor.Controllers
                                     createdDate = string.Format("{0:MM/dd/yyyy}", time);
                                     cont.DateAdded = createdDate;
                                 }
+                                cont.Status = (int)content.ContentStatus;
                                 cont.ContentId = (int)content.ContentId;
                                 cont.Category = ContentRepository.GetCategoryName((int)content.ContentId);
                                 var author = ContentRepository.GetUsername((int)content.PublisherUserId);

@@ -9,13 +9,14 @@ namespace ZalleLor.Controllers
     public partial class PublisherController : Controller
     {
         /// <summary>
-        /// Splits the editor's HTML into pages at its page breaks (a div with page-break-after); empty pages are dropped.
+        /// Splits the editor's HTML into pages after each page break (a div with page-break-after), which stays at the
+        /// end of its page so that the pages joined again give the editor's HTML; empty pages are dropped.
         /// </summary>
         private List<string> LoadContentPages(ContentModel model)
         {
             string html = model.PageDesc ?? string.Empty;
-            string[] pages = Regex.Split(html, @"<div[^>]*page-break-after[^>]*>.*?</div>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            return pages.Where(p => !string.IsNullOrWhiteSpace(p)).ToList();
+            string[] pages = Regex.Split(html, @"(?<=<div[^>]*page-break-after[^>]*>.*?</div>)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            return pages.Where(p => !string.IsNullOrWhiteSpace(Regex.Replace(p, @"<div[^>]*page-break-after[^>]*>.*?</div>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline))).ToList();
         }
     }
 }

@@ -384,9 +384,9 @@ namespace ZalleLor.Controllers
             var path = Server.MapPath("~/Content/ContentImages");
 
 
-            upload.SaveAs(path + "\\" + g);
+            upload.SaveAs(path + "/" + g);
 
-            path = path + "\\" + g;
+            path = path + "/" + g;
             FileInfo File = new FileInfo(path);
             if (File.Exists)
             {

@@ -205,7 +205,7 @@ namespace ZalleLor.DAL
                     // Content links are replaced wholesale: all existing rows for the class are
                     // removed, then the submitted list is inserted, so an empty
                     // Assigned_ContentList leaves the class with no contents.
-                    var _ccList = sqldbcontext.ClassContents.Where(item => item.ClassId == model.ClassModel.ClassId);
+                    var _ccList = sqldbcontext.ClassContents.Where(item => item.ClassId == model.ClassModel.ClassId).ToList();
                     foreach (var item in _ccList)
                     {
                         sqldbcontext.ClassContents.Remove(item);
@@ -225,7 +225,7 @@ namespace ZalleLor.DAL
 
                     // Only direct assignments (RequestedDate null) are cleared and rebuilt;
                     // subscriptions that carry a RequestedDate survive the update.
-                    var _csList = sqldbcontext.ClassSubscriptions.Where(item => item.ClassId == model.ClassModel.ClassId && item.RequestedDate == null);
+                    var _csList = sqldbcontext.ClassSubscriptions.Where(item => item.ClassId == model.ClassModel.ClassId && item.RequestedDate == null).ToList();
                     foreach (var item in _csList)
                     {
                         sqldbcontext.ClassSubscriptions.Remove(item);

@@ -176,7 +176,7 @@ namespace ZalleLor.DAL
 
             var ContCategoryId = (from c in sqldbcontext.ContentCategories
                                   where c.ContentId == ContId
-                                  select c.ContCatId);
+                                  select c.ContCatId).ToList();
 
             if (ContCategoryId != null)
             {
@@ -190,7 +190,7 @@ namespace ZalleLor.DAL
 
             var ClassContId = (from c in sqldbcontext.ClassContents
                                where c.ContentId == ContId
-                               select c.ClassContentId);
+                               select c.ClassContentId).ToList();
 
             if (ClassContId != null)
             {
@@ -323,7 +323,7 @@ namespace ZalleLor.DAL
         {
             var ContCategoryId = (from c in sqldbcontext.ContentCategories
                                   where c.ContentId == ContentId
-                                  select c.ContCatId);
+                                  select c.ContCatId).ToList();
             foreach (var CatgdId in ContCategoryId)
             {
                 var CatgId = CatgdId;
@@ -343,7 +343,7 @@ namespace ZalleLor.DAL
         {
             var ContPageId = (from c in sqldbcontext.ContentPages
                               where c.ContentId == ContentId
-                              select c.ContentPageId);
+                              select c.ContentPageId).ToList();
             foreach (var pageId in ContPageId)
             {
                 var CatgId = pageId;
@@ -596,7 +596,7 @@ namespace ZalleLor.DAL
         {
             var CatClassIds = (from c in sqldbcontext.ClassContents
                                where c.ContentId == ContentId
-                               select c.ClassContentId);
+                               select c.ClassContentId).ToList();
             foreach (var CatgdId in CatClassIds)
             {
                 var CatgId = CatgdId;
