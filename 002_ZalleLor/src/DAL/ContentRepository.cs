@@ -616,6 +616,11 @@ namespace ZalleLor.DAL
             {
                 ClasId = classes.ClassId,
                 ClassName = classes.ClassName,
+                CategoryName = string.Join(", ", (from cc in sqldbcontext.ClassContents
+                                                  join ct in sqldbcontext.ContentCategories on cc.ContentId equals ct.ContentId
+                                                  join cat in sqldbcontext.Categories on ct.CategoryId equals cat.CategoryId
+                                                  where cc.ClassId == classes.ClassId
+                                                  select cat.CategoryName).Distinct().ToList()),
                 ClassDescription = classes.ClassDescription,
                 ClassType = classes.ClassType,
                 ClassStatus = classes.ClassStatus,

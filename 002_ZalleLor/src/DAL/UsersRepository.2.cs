@@ -42,8 +42,8 @@ namespace ZalleLor.DAL
         public IEnumerable<UserListModel> GetUsersSearchResults(int accessAccountId, string searchquery, int roleId)
         {
             var users = RefUserList(accessAccountId).Where(u => u.Email.Contains(searchquery) || u.FirstName.Contains(searchquery) || u.LastName.Contains(searchquery));
-            // Role 3 lists the students, any other role the administrative users.
-            users = roleId == 3 ? users.Where(u => u.RoleId == 3) : users.Where(u => u.RoleId != 3);
+            // A role id narrows the search to that role; 0 searches all the publisher's users.
+            if (roleId > 0) users = users.Where(u => u.RoleId == roleId);
             return users.OrderBy(u => u.Email).ToList();
         }
 
