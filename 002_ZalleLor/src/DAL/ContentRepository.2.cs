@@ -50,8 +50,8 @@ namespace ZalleLor.DAL
             {
                 var options = answers.Where(a => a.QuestionId == x.q.QuestionId).ToList();
                 var correct = options.Where(a => a.CorrectAnswer == true).ToList();
-                int selected;
-                int.TryParse(x.i.Answer, out selected);
+                // The reader's answer is stored as the chosen or typed value (matching: the order of the choices).
+                int selected = options.Where(a => a.AnswerValue == x.i.Answer).Select(a => a.AnswerId).FirstOrDefault();
                 return new StudentQuestionAnswer()
                 {
                     QuestionId = x.q.QuestionId,
@@ -62,7 +62,7 @@ namespace ZalleLor.DAL
                     ModifiedDate = x.q.ModifiedDate,
                     Answers = options,
                     UserSelectAnswerId = selected,
-                    UserSelectAnswerValue = options.Where(a => a.AnswerId == selected).Select(a => a.AnswerValue).FirstOrDefault() ?? x.i.Answer,
+                    UserSelectAnswerValue = x.i.Answer,
                     CorrectAnswerId = correct.Select(a => a.AnswerId).FirstOrDefault(),
                     CorrectAnswerValue = string.Join(", ", correct.Select(a => a.AnswerValue)),
                     QuestionImage = images.Where(m => m.QuestionId == x.q.QuestionId).ToList(),

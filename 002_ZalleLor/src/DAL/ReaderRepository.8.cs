@@ -107,7 +107,6 @@ namespace ZalleLor.DAL
                     join q in questions on i.QuestionId equals q.QuestionId
                     let options = answers.Where(a => a.QuestionId == q.QuestionId).ToList()
                     let correct = options.Where(a => a.CorrectAnswer == true).ToList()
-                    let selectedIds = (i.Answer ?? "").Split(',').Select(x => { int n; return int.TryParse(x, out n) ? n : 0; }).ToList()
                     select new QuestionAnswerModel()
                     {
                         QuestionId = q.QuestionId,
@@ -118,9 +117,9 @@ namespace ZalleLor.DAL
                         ModifiedDate = q.ModifiedDate,
                         Answers = options,
                         QuestionImage = images.Where(m => m.QuestionId == q.QuestionId).ToList(),
-                        UserSelectAnswerId = selectedIds.FirstOrDefault(),
-                        UserSelectAnswerValue = options.Any(a => selectedIds.Contains(a.AnswerId))
-                            ? string.Join(", ", options.Where(a => selectedIds.Contains(a.AnswerId)).Select(a => a.AnswerValue)) : i.Answer,
+                        // the reader's answer is stored as the chosen or typed value (matching: the order of the choices)
+                        UserSelectAnswerId = options.Where(a => a.AnswerValue == i.Answer).Select(a => a.AnswerId).FirstOrDefault(),
+                        UserSelectAnswerValue = i.Answer,
                         CorrectAnswerId = correct.Select(a => a.AnswerId).FirstOrDefault(),
                         CorrectAnswerValue = string.Join(", ", correct.Select(a => a.AnswerValue)),
                         QuestionAnswerInfoId = i.QuestionAnswerInfoId,
