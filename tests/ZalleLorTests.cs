@@ -13,7 +13,7 @@ namespace Program.Tests
     /// ZalleLor (002) as a user meets it: the site that `bash scripts/start.sh zallelor` serves on port 8086,
     /// its MariaDB database zallelor and its mail pickup folder (.run/mail/zallelor).
     /// </summary>
-    public class ZalleLorTests
+    public partial class ZalleLorTests
     {
         const string Site = "http://127.0.0.1:8086";
         static readonly string RepoRoot = FindRepoRoot();
