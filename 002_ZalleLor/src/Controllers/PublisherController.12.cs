@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using System.Web.Security;
 using ZalleLor.Repository;
 using ZalleLor.Models;
-using ZalleLor.Resources;
 using System.Data.Entity.Infrastructure;
 using System.IO;
 
@@ -374,7 +373,7 @@ namespace ZalleLor.Controllers
                     }
                     else
                     {
-                        if (model.Form.CategoryName != model.Form.CategoryName)
+                        if (intResult != model.Form.CategoryId)
                         {
                             model.MessageType = "warning";
                             model.Message = "Category already exists";
@@ -418,7 +417,7 @@ namespace ZalleLor.Controllers
                             {
                                 for (int j = 0; j < AllImagesName.Count; j++)
                                 {
-                                    String imageFilePath = Server.MapPath("~/Content/ContentImages\\" + AllImagesName[j]);
+                                    String imageFilePath = Server.MapPath("~/Content/ContentImages/" + AllImagesName[j]);
                                     FileInfo originalImage = new FileInfo(imageFilePath);
                                     if (originalImage.Exists)
                                     {

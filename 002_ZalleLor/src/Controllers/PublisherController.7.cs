@@ -6,10 +6,8 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using ZalleLor.Library;
 using ZalleLor.Models;
 using ZalleLor.Repository;
-using ZalleLor.Block;
 using System.Drawing;
 
 namespace ZalleLor.Controllers
@@ -209,18 +207,18 @@ namespace ZalleLor.Controllers
                 // Here, model is read from form containing question images.
                 if (Request.Files.Count > 0)
                 {
-                    if (Request.Files[0].ContentLength > 0)
+                    if (Request.Files["questionimages"].ContentLength > 0)
                     {
-                        string FolderPathROOT = mainFolder + "\\QuestionImageFolder"; // Folder to store question images.
+                        string FolderPathROOT = mainFolder + "/QuestionImageFolder"; // Folder to store question images.
 
-                        if (!FolderPathROOT.EndsWith("\\")) { FolderPathROOT += "\\"; }
+                        if (!FolderPathROOT.EndsWith("/")) { FolderPathROOT += "/"; }
 
                         if (!System.IO.Directory.Exists(FolderPathROOT))
                         {
                             System.IO.Directory.CreateDirectory(FolderPathROOT);
                         }
 
-                        string FolderPath = FolderPathROOT + DateTime.Now.ToString("yyyy") + "\\" + DateTime.Now.ToString("MM") + "\\" + DateTime.Now.ToString("dd") + "\\";
+                        string FolderPath = FolderPathROOT + DateTime.Now.ToString("yyyy") + "/" + DateTime.Now.ToString("MM") + "/" + DateTime.Now.ToString("dd") + "/";
 
                         if (!System.IO.Directory.Exists(FolderPath))
                         {
@@ -340,7 +338,7 @@ namespace ZalleLor.Controllers
                         {
                             var img_photo = Image.FromStream(Request.Files["questionimages"].InputStream, true, true);
 
-                            if (img_photo.Width > 448 && img_photo.Height > 261)
+                            if (img_photo.Width > 448 || img_photo.Height > 261)
                             {
                                 pagemessage += "* Maximum dimension of image cannot be more than 448x261.<br/>";
                                 validation = false;
@@ -373,7 +371,7 @@ namespace ZalleLor.Controllers
                         {
                             var img_photo = Image.FromStream(Request.Files["questionimages"].InputStream, true, true);
 
-                            if (img_photo.Width > 448 && img_photo.Height > 261)
+                            if (img_photo.Width > 448 || img_photo.Height > 261)
                             {
                                 validation = false;
                             }
@@ -408,7 +406,7 @@ namespace ZalleLor.Controllers
                     {
                         var questionid = 0;
                         int.TryParse(formCollection.GetValues("question_checkbox")[i].ToString(), out questionid);
-                        questionRepository.UpdateStatus(questionid, true);
+                        questionRepository.UpdateStatus(questionid, 1);
                         pagemessage = "Changes has been made";
                         pagemessagetype = "success";
                     }
@@ -418,7 +416,7 @@ namespace ZalleLor.Controllers
                     {
                         var questionid = 0;
                         int.TryParse(formCollection.GetValues("question_checkbox")[i].ToString(), out questionid);
-                        questionRepository.UpdateStatus(questionid, false);
+                        questionRepository.UpdateStatus(questionid, 0);
                         pagemessage = "Changes has been made";
                         pagemessagetype = "success";
                     }

@@ -5,12 +5,11 @@ using System.Data.Entity;
 using System.Linq;
 using System.Web;
 using ZalleLor.Repository;
-using ZalleLor.HelperFunctions;
 using ZalleLor.Models;
 
 namespace ZalleLor.DAL
 {
-    public class ContentRepository : IContentRepository
+    public partial class ContentRepository : IContentRepository
     {
         private SQLDBContext sqldbcontext;
         private bool disposed = false;
@@ -177,7 +176,7 @@ namespace ZalleLor.DAL
 
             var ContCategoryId = (from c in sqldbcontext.ContentCategories
                                   where c.ContentId == ContId
-                                  select c.ContCatId);
+                                  select c.ContCatId).ToList();
 
             if (ContCategoryId != null)
             {
@@ -191,7 +190,7 @@ namespace ZalleLor.DAL
 
             var ClassContId = (from c in sqldbcontext.ClassContents
                                where c.ContentId == ContId
-                               select c.ClassContentId);
+                               select c.ClassContentId).ToList();
 
             if (ClassContId != null)
             {
@@ -324,7 +323,7 @@ namespace ZalleLor.DAL
         {
             var ContCategoryId = (from c in sqldbcontext.ContentCategories
                                   where c.ContentId == ContentId
-                                  select c.ContCatId);
+                                  select c.ContCatId).ToList();
             foreach (var CatgdId in ContCategoryId)
             {
                 var CatgId = CatgdId;
@@ -344,7 +343,7 @@ namespace ZalleLor.DAL
         {
             var ContPageId = (from c in sqldbcontext.ContentPages
                               where c.ContentId == ContentId
-                              select c.ContentPageId);
+                              select c.ContentPageId).ToList();
             foreach (var pageId in ContPageId)
             {
                 var CatgId = pageId;
@@ -597,7 +596,7 @@ namespace ZalleLor.DAL
         {
             var CatClassIds = (from c in sqldbcontext.ClassContents
                                where c.ContentId == ContentId
-                               select c.ClassContentId);
+                               select c.ClassContentId).ToList();
             foreach (var CatgdId in CatClassIds)
             {
                 var CatgId = CatgdId;
@@ -617,6 +616,11 @@ namespace ZalleLor.DAL
             {
                 ClasId = classes.ClassId,
                 ClassName = classes.ClassName,
+                CategoryName = string.Join(", ", (from cc in sqldbcontext.ClassContents
+                                                  join ct in sqldbcontext.ContentCategories on cc.ContentId equals ct.ContentId
+                                                  join cat in sqldbcontext.Categories on ct.CategoryId equals cat.CategoryId
+                                                  where cc.ClassId == classes.ClassId
+                                                  select cat.CategoryName).Distinct().ToList()),
                 ClassDescription = classes.ClassDescription,
                 ClassType = classes.ClassType,
                 ClassStatus = classes.ClassStatus,

@@ -43,7 +43,7 @@ namespace ZalleLor.DAL
         {
             // Marking the whole entity as Modified makes Save write every column, not just the
             // changed ones.
-            sqldbcontext.Entry(Quiz).State = System.Data.EntityState.Modified;
+            sqldbcontext.Entry(Quiz).State = System.Data.Entity.EntityState.Modified;
 
         }
         /// <summary>
@@ -95,8 +95,8 @@ namespace ZalleLor.DAL
 
         public IEnumerable<QuizListModel> GetAllQuiz(int publisherId)
         {
-            var model_data = (from c in sqldbcontext.Quizzes
-                              where c.PublisherUserId == publisherId
+            // The quizzes are read first and the counts run one query each, as in GetQuizList.
+            var model_data = (from c in sqldbcontext.Quizzes.Where(c => c.PublisherUserId == publisherId).ToList()
                               select new QuizListModel
                               {
                                   QuizId = c.QuizId,
@@ -120,7 +120,9 @@ namespace ZalleLor.DAL
         {
             // This keeps only quizzes with QuizStatus 1, the same filter GetPublishedQuizzes uses,
             // sorted by title.
-            var model_data = (from c in sqldbcontext.Quizzes where c.PublisherUserId == publisherId && c.QuizStatus==1
+            // The quizzes are read first and the counts run one query each: MariaDB cannot run the
+            // distinct attempt count as a subquery nested inside one statement.
+            var model_data = (from c in sqldbcontext.Quizzes.Where(c => c.PublisherUserId == publisherId && c.QuizStatus == 1).ToList()
                               select new QuizListModel
                               {
                                   QuizId = c.QuizId,
@@ -318,7 +320,7 @@ namespace ZalleLor.DAL
 
         public void UpdateClsSub(ClassSubscription ClsSub)
         {
-            sqldbcontext.Entry(ClsSub).State = System.Data.EntityState.Modified;
+            sqldbcontext.Entry(ClsSub).State = System.Data.Entity.EntityState.Modified;
 
         }
 
