@@ -44,7 +44,7 @@ start_standin() { # name
 daemon() { # pid/log path without extension, command...: runs it in its own session from the repo root
   local base=$1; shift
   rm -f "$base.pid"
-  (cd "$ROOT" && setsid bash -c 'echo $$ >"$0.pid"; exec "$@"' "$base" "$@" >"$base.log" 2>&1 </dev/null &)
+  (cd "$ROOT" && exec setsid bash -c 'echo $$ >"$0.pid"; exec "$@"' "$base" "$@") >"$base.log" 2>&1 </dev/null &
   for _ in $(seq 1 50); do [ -s "$base.pid" ] && return 0; sleep 0.1; done
 }
 
@@ -86,6 +86,9 @@ start_site() { # name
     fi
   done <<<"$APPS"
   stop_site "$name"
+  if curl -s -o /dev/null --max-time 2 "http://127.0.0.1:$PORT/"; then
+    echo "port $PORT is held by a process that scripts/start.sh did not start here" >&2; return 1
+  fi
   [ "$DB" = 1 ] && bash "$ROOT/scripts/db.sh"
   for s in $STANDINS; do start_standin "$s"; done
   ln -sfn "$RUN" /tmp/program-run
@@ -97,12 +100,19 @@ start_site() { # name
   daemon "$dir/fastcgi" fastcgi-mono-server4 --applications="$apps" --socket="tcp:127.0.0.1:$FCGI" --loglevels=Standard --printlog
   daemon "$dir/nginx" nginx -c "$dir/nginx.conf" -p "$dir/nginx"
   wait_http "http://127.0.0.1:$PORT/" "$name" "$dir/fastcgi.log"
+  for s in fastcgi nginx; do
+    kill -0 "$(cat "$dir/$s.pid")" 2>/dev/null || { echo "$s of $name stopped; see $dir/$s.log" >&2; tail -n 20 "$dir/$s.log" >&2; return 1; }
+  done
   echo "$name: http://127.0.0.1:$PORT/"
 }
 
 [ $# -eq 1 ] || { echo "usage: $0 SITE|all   (SITE: $SITES)" >&2; exit 2; }
 if [ "$1" = all ]; then
-  for s in $SITES; do site "$s" && [ -n "$APPS" ] && start_site "$s"; done
+  for s in $SITES; do
+    site "$s" || continue
+    [ -n "$APPS" ] || continue
+    start_site "$s"
+  done
 else
   start_site "$1"
 fi
