@@ -42,7 +42,7 @@ namespace TaldaNex.courses
         private void BindDefaultData()
         {
             CourseBLObj = new BLCourse();
-            System.Data.DataSet ds = CourseBLObj.GetCategory(ZennoRio.Enumerator.Category.online);
+            System.Data.DataSet ds = CourseBLObj.GetCategory(ZennoRio.Enumerator.Category.Active);
             ddlCategory.Items.Clear();
             ddlCategory.Items.Add(new ListItem("--selecciona categoría--", "0"));
             ddlCategory.AppendDataBoundItems = true;

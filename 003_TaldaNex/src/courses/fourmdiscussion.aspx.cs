@@ -12,7 +12,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.Text.RegularExpressions;
-using TaldaNex.classes;
 using BLWelbefen;
 using ZennoRio;
 using ZennoRio.classes;

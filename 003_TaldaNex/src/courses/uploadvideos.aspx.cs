@@ -12,7 +12,6 @@ using System.Web.UI.WebControls.WebParts;
 using ZennoRio.classes;
 using BLWelbefen.classes;
 using Enumerator = ZennoRio.Enumerator;
-using flikncommon;
 using System.Net;
 using System.IO;
 

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using TaldaNex.classes;
 using ZennoRio.classes;
 using BLWelbefen.classes;
 using System.Text.RegularExpressions;
