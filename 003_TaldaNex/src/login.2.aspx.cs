@@ -31,8 +31,51 @@ namespace TaldaNex
             
         }
 
+        /// <summary>
+        /// Signs the user in with UserLogin (the password goes hashed, as ResetPassword stores it),
+        /// keeps the account in the session and, with "remember me" ticked, the Login cookie;
+        /// then opens the page named by redirect.
+        /// </summary>
         protected void btn_Click(object sender, EventArgs e)
         {
+            string email = txt_chldsinginemail.Value.Trim();
+            string password = txt_chldsiginpwd.Text;
+            if (email == string.Empty || password == string.Empty)
+            {
+                lbl_loginerror.Text = "Introduce tu correo electrónico y tu contraseña.";
+                return;
+            }
+            PLUsers usersPLObj = new PLUsers();
+            usersPLObj.Email = email;
+            usersPLObj.Password = new StringCryptography().GetMD5HashData(password);
+            System.Data.DataSet ds = new BLUsers().GetSignInDetails(usersPLObj);
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+            {
+                lbl_loginerror.Text = "El correo electrónico o la contraseña no son correctos.";
+                return;
+            }
+            System.Data.DataRow row = ds.Tables[0].Rows[0];
+            LoggedUserAccount account = new LoggedUserAccount();
+            account.User_Id = Convert.ToInt32(row["User_Id"]);
+            account.Email = row["Email"].ToString();
+            account.FirstName = row["FirstName"].ToString();
+            account.LastName = row["LastName"].ToString();
+            account.ProfileImage = row["ProfilePhoto"].ToString();
+            Session["LoggedUserAccount"] = account;
+
+            HttpCookie loginCookie = new HttpCookie("Login");
+            if (txt_chldsiginCheckbox.Checked)
+            {
+                loginCookie.Values["email"] = email;
+                loginCookie.Values["password"] = password;
+                loginCookie.Expires = DateTime.Now.AddDays(30);
+            }
+            else
+                loginCookie.Expires = DateTime.Now.AddDays(-1);
+            Response.Cookies.Add(loginCookie);
+
+            string redirect = Request.QueryString["redirect"];
+            Response.Redirect(redirect != null && redirect.StartsWith("/") ? redirect : "/panel/aprendo");
         }
 
 

@@ -9,5 +9,7 @@ namespace TaldaNex
         protected global::System.Web.UI.WebControls.TextBox txt_chldsiginpwd;
 
         protected global::System.Web.UI.HtmlControls.HtmlInputCheckBox txt_chldsiginCheckbox;
+
+        protected global::System.Web.UI.WebControls.Label lbl_loginerror;
     }
 }

@@ -52,5 +52,43 @@ namespace TaldaNex
             
             }
         }
+
+        /// <summary>
+        /// Registers the user with UserRegistration (the password hashed as sign-in checks it)
+        /// and signs the new account in under the id it returns; an e-mail already registered
+        /// gets no id.
+        /// </summary>
+        protected void btnSignup_Click(object sender, EventArgs e)
+        {
+            email = txt_chldSingupEmail.Text.Trim();
+            string firstName = txt_chldSingupFirstName.Text.Trim();
+            string lastName = txt_chldSingupLastName.Text.Trim();
+            string password = txt_chldSingupPwd.Text;
+            if (email == string.Empty || firstName == string.Empty || lastName == string.Empty || password == string.Empty)
+            {
+                lbl_signuperror.Text = "Todos los campos son obligatorios.";
+                return;
+            }
+            PLUsers usersPLObj = new PLUsers();
+            usersPLObj.Email = email;
+            usersPLObj.FirstName = firstName;
+            usersPLObj.LastName = lastName;
+            usersPLObj.Password = new StringCryptography().GetMD5HashData(password);
+            usersPLObj.Createddate = DateTime.Now;
+            int userId = new BLUsers().InsertNewUser(usersPLObj);
+            if (userId <= 0)
+            {
+                lbl_signuperror.Text = "Este correo electrónico ya está registrado.";
+                return;
+            }
+            LoggedUserAccount account = new LoggedUserAccount();
+            account.User_Id = userId;
+            account.Email = email;
+            account.FirstName = firstName;
+            account.LastName = lastName;
+            Session["LoggedUserAccount"] = account;
+            string redirect = Request.QueryString["redirect"];
+            Response.Redirect(redirect != null && redirect.StartsWith("/") ? redirect : "/panel/aprendo");
+        }
     }
 }

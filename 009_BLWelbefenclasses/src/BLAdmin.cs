@@ -177,5 +177,18 @@ namespace BLWelbefen.classes
         {
             return AdminDLObj.RefundHistory("RefundHistoryByCoursePaged", "@Course_Id", id, pageIndex, pageSize);
         }
+
+        /// <summary>
+        /// The admin whose e-mail and password match (AdminLogin); null when the call fails.
+        /// </summary>
+        public DataSet GetAdminDetails(PLAdmin AdminPLObj)
+        {
+            return AdminDLObj.GetAdminDetails(AdminPLObj);
+        }
+
+        public DataSet GetAdminEmailInfo(string adminemail)
+        {
+            return AdminDLObj.GetAdminEmailInfo(adminemail);
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Web;
 using BLWelbefen.classes;
@@ -63,6 +65,13 @@ namespace TaldaNex
                 message.IsBodyHtml = isHtml;
                 using (SmtpClient client = new SmtpClient())
                 {
+                    // Mono's SmtpClient does not read mailSettings, so its pickup folder is set here.
+                    SmtpSection smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                    if (smtp != null && smtp.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                    {
+                        client.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
+                        client.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                    }
                     client.Send(message);
                 }
             }
