@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Xml.Linq;
+using MySqlConnector;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The Welbefen site (003_TaldaNex) as a visitor uses it, served at http://127.0.0.1:8084 by
+    /// `bash scripts/start.sh welbefen`. Forms go through their ViewState round trip.
+    /// </summary>
+    public class TaldaNexSiteTests
+    {
+        const string Site = "http://127.0.0.1:8084";
+        static readonly string WelbefenDB = ConfigurationManager.ConnectionStrings["WelbefenDBConn"].ConnectionString;
+
+        /// <summary>A visitor with its own cookies; redirects are not followed.</summary>
+        class Visitor
+        {
+            public readonly CookieContainer Cookies = new CookieContainer();
+            public HttpStatusCode Status;
+            public string Location;
+            public string Html;
+
+            public Visitor Get(string path)
+            {
+                return Send(path, null);
+            }
+
+            /// <summary>Posts the form of the page at path: fields are named by the end of their control name.</summary>
+            public Visitor Post(string path, params string[] fields)
+            {
+                Get(path);
+                StringBuilder body = new StringBuilder();
+                foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                    body.Append(m.Groups[1].Value + "=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(m.Groups[2].Value)) + "&");
+                foreach (string field in fields)
+                {
+                    string key = field.Substring(0, field.IndexOf('='));
+                    string name = Regex.Match(Html, "name=\"([^\"]*\\$" + key + "|" + key + ")\"").Groups[1].Value;
+                    Assert.False(name == "", "no field " + key + " on " + path);
+                    body.Append(HttpUtility.UrlEncode(name) + "=" + HttpUtility.UrlEncode(field.Substring(key.Length + 1)) + "&");
+                }
+                return Send(path, body.ToString());
+            }
+
+            Visitor Send(string path, string form)
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + path);
+                request.CookieContainer = Cookies;
+                request.AllowAutoRedirect = false;
+                request.Timeout = 120000;
+                if (form != null)
+                {
+                    request.Method = "POST";
+                    request.ContentType = "application/x-www-form-urlencoded";
+                    byte[] data = Encoding.UTF8.GetBytes(form);
+                    using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
+                }
+                HttpWebResponse response;
+                try { response = (HttpWebResponse)request.GetResponse(); }
+                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+                using (response)
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    Status = response.StatusCode;
+                    Location = response.Headers["Location"];
+                    Html = reader.ReadToEnd();
+                }
+                return this;
+            }
+
+            public string Text(string id)
+            {
+                return HttpUtility.HtmlDecode(Regex.Match(Html, "<span id=\"[^\"]*" + id + "\">([^<]*)</span>").Groups[1].Value);
+            }
+
+            public string Tag(string id)
+            {
+                return Regex.Match(Html, "<[a-z]+ [^>]*id=\"[^\"]*" + id + "\"[^>]*>").Value;
+            }
+        }
+
+        static string NewEmail(string who)
+        {
+            return who + "-" + Guid.NewGuid().ToString("N").Substring(0, 12) + "@example.org";
+        }
+
+        static Visitor SignUp(string email, string password)
+        {
+            Visitor v = new Visitor().Post("/signup", "txt_chldSingupFirstName=Ana", "txt_chldSingupLastName=Pérez",
+                "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=" + password, "btnSignup=Regístrate");
+            Assert.Equal(HttpStatusCode.Found, v.Status);
+            return v;
+        }
+
+        static Visitor SignIn(Visitor v, string email, string password, string page = "/login")
+        {
+            return v.Post(page, "txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + password, "btn=Ingresar");
+        }
+
+        static string PathOf(string location)
+        {
+            return new Uri(new Uri(Site), location).AbsolutePath;
+        }
+
+        static string RepoRoot()
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        /// <summary>The decoded bodies of the mails the site dropped in its pickup folder for this address.</summary>
+        static List<string> MailsTo(string address)
+        {
+            XDocument config = XDocument.Load(Path.Combine(RepoRoot(), "003_TaldaNex/src/Web.config"));
+            string folder = config.Descendants("specifiedPickupDirectory").First().Attribute("pickupDirectoryLocation").Value;
+            List<string> mails = new List<string>();
+            foreach (string file in Directory.GetFiles(folder, "*.eml"))
+            {
+                string mail = File.ReadAllText(file);
+                if (!Regex.IsMatch(mail, "^To: .*" + Regex.Escape(address), RegexOptions.Multiline)) continue;
+                string body = mail.Substring(mail.IndexOf("\r\n\r\n") + 4);
+                if (mail.Contains("Content-Transfer-Encoding: base64"))
+                    body = Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\r\n", "")));
+                mails.Add(mail.Substring(0, mail.IndexOf("\r\n\r\n")) + "\n" + body);
+            }
+            return mails;
+        }
+
+        [Fact]
+        public void SignUpRefusesAUsedEmailAndAnEmptyField()
+        {
+            string email = NewEmail("alta");
+            Assert.Equal("/panel/aprendo", PathOf(SignUp(email, "secreto1").Location));
+
+            Visitor again = new Visitor().Post("/signup", "txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
+                "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
+            Assert.Equal("Este correo electrónico ya está registrado.", again.Text("lbl_signuperror"));
+
+            Visitor empty = new Visitor().Post("/signup", "txt_chldSingupFirstName=", "txt_chldSingupLastName=Vez",
+                "txt_chldSingupEmail=" + NewEmail("vacio"), "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
+            Assert.Equal("Todos los campos son obligatorios.", empty.Text("lbl_signuperror"));
+        }
+
+        [Fact]
+        public void SignInRefusesAWrongPasswordOpensTheRedirectAndSignsOut()
+        {
+            string email = NewEmail("entra");
+            SignUp(email, "secreto1");
+            Visitor v = new Visitor();
+            Assert.Equal("El correo electrónico o la contraseña no son correctos.", SignIn(v, email, "otra").Text("lbl_loginerror"));
+            Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
+
+            SignIn(v, email, "secreto1", "/login?redirect=/about");
+            Assert.Equal(HttpStatusCode.Found, v.Status);
+            Assert.Equal("/about", PathOf(v.Location));
+            Assert.Contains("display:none", v.Get("/about").Tag("toploginbox"));
+
+            Assert.Equal("/", PathOf(v.Get("/signout").Location));
+            Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
+        }
+
+        [Fact]
+        public void RememberMePrefillsTheSignInForm()
+        {
+            string email = NewEmail("recuerda");
+            SignUp(email, "secreto1");
+            Visitor v = new Visitor();
+            v.Post("/login", "txt_chldsinginemail=" + email, "txt_chldsiginpwd=secreto1", "txt_chldsiginCheckbox=on", "btn=Ingresar");
+            Assert.Equal(HttpStatusCode.Found, v.Status);
+            v.Get("/signout").Get("/login");
+            Assert.Contains("value=\"" + email + "\"", v.Tag("txt_chldsinginemail"));
+            Assert.Contains("value=\"secreto1\"", v.Tag("txt_chldsiginpwd"));
+            Assert.Contains("checked", v.Tag("txt_chldsiginCheckbox"));
+
+            Assert.DoesNotContain("value=", new Visitor().Get("/login").Tag("txt_chldsiginpwd"));
+        }
+
+        [Fact]
+        public void ForgotPasswordMailsALinkThatSetsANewPassword()
+        {
+            Visitor unknown = new Visitor().Post("/settings/forgotpassword", "txt_forgotemail=" + NewEmail("nadie"), "btnForgot=Enviar");
+            Assert.Equal("Este correo electrónico no está registrado.", unknown.Text("lbl_forgotmessage"));
+
+            string email = NewEmail("olvida");
+            SignUp(email, "secreto1");
+            new Visitor().Post("/settings/forgotpassword", "txt_forgotemail=" + email, "btnForgot=Enviar");
+            string mail = Assert.Single(MailsTo(email));
+            string link = Regex.Match(mail, "href=\"http://[^/\"]+(/settings/ResetPassword\\?token=[0-9a-f]+)\"").Groups[1].Value;
+            Assert.NotEqual("", link);
+
+            Visitor reset = new Visitor().Post(link, "txt_restpasswrd=nueva22", "txt_Newrestpasswrd=nueva22", "btnSubmitProposal=Guardar");
+            Assert.Contains("display:block", reset.Tag("divsuccesupdated"));
+            Assert.Contains("display:block", new Visitor().Get(link).Tag("divlinkexpired"));
+
+            Assert.Equal(HttpStatusCode.OK, SignIn(new Visitor(), email, "secreto1").Status);
+            Assert.Equal(HttpStatusCode.Found, SignIn(new Visitor(), email, "nueva22").Status);
+        }
+
+        [Fact]
+        public void AdminSignsInAndTheAdminSiteOpens()
+        {
+            Visitor v = new Visitor();
+            Assert.Equal("/adminlogin", PathOf(v.Get("/newcourses").Location));
+            v.Post("/adminlogin", "txt_adminemail=admin@welbefen.local", "txt_adminpwd=otra", "btnAdminLogin=Ingresar");
+            Assert.Equal("El correo electrónico o la contraseña no son correctos.", v.Text("lbl_adminerror"));
+
+            v.Post("/adminlogin", "txt_adminemail=admin@welbefen.local", "txt_adminpwd=Admin#Welbefen1", "btnAdminLogin=Ingresar");
+            Assert.Equal("/newcourses", PathOf(v.Location));
+            v.Get("/newcourses");
+            Assert.Equal(HttpStatusCode.OK, v.Status);
+            Assert.Contains("<h1>Cursos nuevos</h1>", v.Html);
+            Assert.Contains("display:block", v.Tag("topadminbox"));
+        }
+
+        [Fact]
+        public void ContactStoresTheMessageAndMailsTheAdministrator()
+        {
+            string email = NewEmail("contacto");
+            string subject = "Consulta " + Guid.NewGuid().ToString("N");
+            Visitor v = new Visitor().Post("/contacts", "txtName=Ana", "txtEmail=" + email, "txtPhone=600100200",
+                "txtSubject=" + subject, "txtMessage=¿Hay cursos de cocina?", "btnSave=Enviar");
+            Assert.StartsWith("Gracias", v.Text("lblSuccessMessage"));
+
+            string mail = Assert.Single(MailsTo("admin@welbefen.local"), m => m.Contains(subject));
+            Assert.Contains("From: " + email, mail);
+            Assert.Contains("¿Hay cursos de cocina?", mail);
+
+            using (MySqlConnection db = new MySqlConnection(WelbefenDB))
+            {
+                db.Open();
+                MySqlCommand select = new MySqlCommand("SELECT Email, Message FROM Contacts WHERE Subject = @subject", db);
+                select.Parameters.AddWithValue("@subject", subject);
+                using (MySqlDataReader row = select.ExecuteReader())
+                {
+                    Assert.True(row.Read());
+                    Assert.Equal(email, row.GetString(0));
+                    Assert.Equal("¿Hay cursos de cocina?", row.GetString(1));
+                }
+            }
+        }
+
+        [Fact]
+        public void StaticPagesOpenAtTheirUrls()
+        {
+            var pages = new Dictionary<string, string>
+            {
+                { "/about", "Acerca de Welbefen" }, { "/privacypolicy", "Política de privacidad" },
+                { "/termsandconditions", "Términos y condiciones" }, { "/team", "Nuestro equipo" },
+                { "/teach", "Enseña con Welbefen" }, { "/404", "Página no encontrada (404)" },
+                { "/502", "Se ha producido un error (502)" }, { "/no/such/page", "Página no encontrada (404)" },
+            };
+            foreach (var page in pages)
+            {
+                Visitor v = new Visitor().Get(page.Key);
+                Assert.Equal(HttpStatusCode.OK, v.Status);
+                Assert.Contains("<h1>" + page.Value + "</h1>", v.Html);
+            }
+            Assert.Equal("/404", PathOf(new Visitor().Get("/about.aspx").Location));
+        }
+    }
+}
