@@ -62,6 +62,7 @@ namespace TaldaNex
             account.LastName = row["LastName"].ToString();
             account.ProfileImage = row["ProfilePhoto"].ToString();
             Session["LoggedUserAccount"] = account;
+            Session["usertype"] = "user";
 
             HttpCookie loginCookie = new HttpCookie("Login");
             if (txt_chldsiginCheckbox.Checked)

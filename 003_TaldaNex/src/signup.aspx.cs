@@ -87,6 +87,7 @@ namespace TaldaNex
             account.FirstName = firstName;
             account.LastName = lastName;
             Session["LoggedUserAccount"] = account;
+            Session["usertype"] = "user";
             string redirect = Request.QueryString["redirect"];
             Response.Redirect(redirect != null && redirect.StartsWith("/") ? redirect : "/panel/aprendo");
         }

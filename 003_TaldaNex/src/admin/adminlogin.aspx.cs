@@ -54,6 +54,7 @@ namespace TaldaNex.admin
             account.AdminUser_Id = Convert.ToInt32(info.Tables[0].Rows[0]["AdminUser_Id"]);
             account.AdminEmail = info.Tables[0].Rows[0]["Email"].ToString();
             Session["LoggedAdminUserAccount"] = account;
+            Session["usertype"] = "admin";
             Response.Redirect("/newcourses");
         }
         #endregion
