@@ -18,6 +18,9 @@ site() {
     dotnetversion)
       APPS="/ 005_DotNetVersion/src 005_DotNetVersion/src/DotNetVersion.csproj"
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
+    welbefen)
+      APPS="/ 003_TaldaNex/src 003_TaldaNex/src/TaldaNex.csproj"
+      PORT=8084; FCGI=9084; DB=1; INDEX="Default1.aspx" ;;
     *) return 1 ;;
   esac
 }
