@@ -2,11 +2,10 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Com.Lanvivo;
 
 namespace WebLayout
 {
-    public partial class categories : Com.Lanvivo.BasePage
+    public partial class categories : BasePage
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using B2BUTIL.Classes;
 namespace WebLayout
 {
     public partial class products : BasePage 

@@ -11,7 +11,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using B2BBLFE.Classes;
-using Com.Lanvivo;
 
 namespace WebLayout.MasterPages
 {

@@ -8,7 +8,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using B2BBLFE.Classes;
-using B2BUTIL.Classes;
 using System.Linq;
 
 namespace WebLayout.usercontrols

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using B2BBLFE.Classes;
 using B2BPLFE.Classes;
 using System.Data;
-using Com.Lanvivo;
 
 namespace WebLayout.usercontrols
 {

@@ -33,6 +33,7 @@ namespace B2BPropLayer.Classes
         /// </summary>
         public DateTime Date_Created { get; set; }
         public DateTime Date_Modified { get; set; }
+        public DateTime Date_ActiveAction { get; set; }
         public Boolean IsActive { get; set; }
     }
 }
