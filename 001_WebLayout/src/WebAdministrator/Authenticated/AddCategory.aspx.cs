@@ -152,7 +152,7 @@ namespace WebAdministrator.Authenticated
 
                     bannerNewPath = GetUserUploadPath("Common/Categories/Banners");
 
-                    bannerNewPath = bannerNewPath + "\\" + UniqueId + fileExtention;
+                    bannerNewPath = bannerNewPath + "/" + UniqueId + fileExtention;
 
                     pladminCategory.Banner = UniqueId + fileExtention;
                 }
@@ -170,7 +170,7 @@ namespace WebAdministrator.Authenticated
 
                     iconNewPath = GetUserUploadPath("Common/Categories/Icons");
 
-                    iconNewPath = iconNewPath + "\\" + UniqueId + fileExtention;
+                    iconNewPath = iconNewPath + "/" + UniqueId + fileExtention;
 
                     pladminCategory.Icon = UniqueId + fileExtention;
                 }
@@ -266,7 +266,7 @@ namespace WebAdministrator.Authenticated
             {
                 if (item.Length > 0)
                 {
-                    appPath = appPath + "\\" + item;
+                    appPath = appPath + "/" + item;
                     if (!System.IO.Directory.Exists(appPath))
                     {
                         System.IO.Directory.CreateDirectory(appPath);

@@ -202,7 +202,7 @@ namespace WebAdministrator.Authenticated
                     string newRandomId = System.Guid.NewGuid().ToString().Substring(0, 15);
                     string Extension = System.IO.Path.GetExtension(FUPhoto.FileName);
                     file_saveTo = this.GetUserUploadPath(pladminUser.Selected_RandomId, "ProductImages");
-                    file_saveTo = file_saveTo + "\\" + newRandomId + Extension;
+                    file_saveTo = file_saveTo + "/" + newRandomId + Extension;
                     pladminProduct.PrimaryPhoto = newRandomId + Extension;
                 }
                 else 
@@ -367,12 +367,12 @@ namespace WebAdministrator.Authenticated
             {
                 Directory.CreateDirectory(tempPath);
             }
-            tempPath = tempPath + "\\" + userName;
+            tempPath = tempPath + "/" + userName;
             if (!Directory.Exists(tempPath))
             {
                 Directory.CreateDirectory(tempPath);
             }
-            tempPath = tempPath + "\\" + uploadDirectory;
+            tempPath = tempPath + "/" + uploadDirectory;
             if (!Directory.Exists(tempPath))
             {
                 Directory.CreateDirectory(tempPath);
@@ -411,7 +411,7 @@ namespace WebAdministrator.Authenticated
             int rowCount = bladminProduct.DeleteProductPhoto(Product_Id, ref file_to_delete);
             if (rowCount > 0)
             {
-                string deleteFile = Server.MapPath("/Uploads/" + pladminUser.RandomId + "/ProductImages/" + file_to_delete);
+                string deleteFile = Server.MapPath("/Uploads/" + pladminUser.Selected_RandomId + "/ProductImages/" + file_to_delete);
                 if (File.Exists(deleteFile))
                 {
                     File.Delete(deleteFile);

@@ -36,6 +36,7 @@ namespace WebAdministrator.Authenticated
                 // that id.
                 int.TryParse(Request.QueryString["pId"].ToString(),out product_Id);
                 BindCustomItems(product_Id);
+                BindItems(product_Id);
             }
 
         }

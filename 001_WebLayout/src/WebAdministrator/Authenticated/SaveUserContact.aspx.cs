@@ -17,6 +17,9 @@ namespace WebAdministrator.Authenticated
             if (!IsPostBack)
             {
                 LoggedAccount();
+                int contact_Id = 0;
+                if (Request.QueryString["contact_Id"] != null) int.TryParse(Request.QueryString["contact_Id"].ToString(), out contact_Id);
+                pladminUser.Selected_Contact_Id = contact_Id;
                 this.BindSelectedContact();
             }
         }

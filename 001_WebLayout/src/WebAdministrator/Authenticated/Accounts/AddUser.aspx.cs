@@ -158,7 +158,7 @@ namespace WebAdministrator.Authenticated.Accounts
                     if (isVaidExtension)
                     {
                         userMyPhotofileSavePath = GetUserUploadPath(newRandomId, "MyPhotos");
-                        userMyPhotofileSavePath = userMyPhotofileSavePath + "\\" + newfilenamewithoutspaceorspecialchars + sFileExtension;
+                        userMyPhotofileSavePath = userMyPhotofileSavePath + "/" + newfilenamewithoutspaceorspecialchars + sFileExtension;
                         if (userMyPhotofileSavePath.Length > 0)
                         {
                             FUPhoto.SaveAs(userMyPhotofileSavePath);
@@ -241,12 +241,12 @@ namespace WebAdministrator.Authenticated.Accounts
             {
                 System.IO.Directory.CreateDirectory(sDirectory);
             }
-            sDirectory = sDirectory + "\\" + userName;
+            sDirectory = sDirectory + "/" + userName;
             if (!System.IO.Directory.Exists(sDirectory))
             {
                 System.IO.Directory.CreateDirectory(sDirectory);
             }
-            sDirectory = sDirectory + "\\" + uploadDirectory;
+            sDirectory = sDirectory + "/" + uploadDirectory;
             if (!System.IO.Directory.Exists(sDirectory))
             {
                 System.IO.Directory.CreateDirectory(sDirectory);

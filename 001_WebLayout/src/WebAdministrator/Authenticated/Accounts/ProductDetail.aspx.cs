@@ -192,6 +192,7 @@ namespace WebAdministrator.Authenticated.Accounts
                     BindDescription(product_Id);
 
                     BindCustomItems(product_Id);
+                    BindItems(product_Id);
                 }
             }
         }
@@ -265,7 +266,7 @@ namespace WebAdministrator.Authenticated.Accounts
                     string productImagePath = System.Guid.NewGuid().ToString().Substring(0, 15);
                     string productImageExtension = Path.GetExtension(FUPrimaryPhoto.FileName);
                     destinationPath = GetUserUploadPath(pladminUser.Selected_RandomId, "ProductImages");
-                    destinationPath = destinationPath + "\\" + productImagePath + productImageExtension;
+                    destinationPath = destinationPath + "/" + productImagePath + productImageExtension;
                     pladminProduct.PrimaryPhoto = productImagePath + productImageExtension;
                 }
                 else
@@ -446,13 +447,13 @@ namespace WebAdministrator.Authenticated.Accounts
                 Directory.CreateDirectory(webPath);
             }
 
-            webPath = webPath + "\\" + userName;
+            webPath = webPath + "/" + userName;
             if (!Directory.Exists(webPath))
             {
                 Directory.CreateDirectory(webPath);
             }
 
-            webPath = webPath + "\\" + uploadDirectory;
+            webPath = webPath + "/" + uploadDirectory;
             if (!Directory.Exists(webPath))
             {
                 Directory.CreateDirectory(webPath);
@@ -493,7 +494,7 @@ namespace WebAdministrator.Authenticated.Accounts
             int returnValue = bladminProduct.DeleteProductPhoto(product_Id, ref photoName);
             if (returnValue > 0)
             {
-                string txpath = Server.MapPath("/Uploads/" + pladminUser.RandomId + "/ProductImages/" + photoName);
+                string txpath = Server.MapPath("/Uploads/" + pladminUser.Selected_RandomId + "/ProductImages/" + photoName);
                 if (File.Exists(txpath))
                 {
                     File.Delete(txpath);

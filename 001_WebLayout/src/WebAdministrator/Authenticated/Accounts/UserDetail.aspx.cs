@@ -205,7 +205,7 @@ namespace WebAdministrator.Authenticated.Accounts
                     if (fileIsValid == true)
                     {
                         fileNewLocation = GetUserUploadPath(selectedUserName, "MyPhotos");
-                        fileNewLocation = fileNewLocation + @"\" + fileNewName + fileFormat;
+                        fileNewLocation = fileNewLocation + "/" + fileNewName + fileFormat;
 
                         if (fileNewLocation.Length > 0)
                             this.FUPhoto.SaveAs(fileNewLocation);
@@ -284,14 +284,14 @@ namespace WebAdministrator.Authenticated.Accounts
                 System.IO.Directory.CreateDirectory(path);
             }
 
-            path = path + "\\" + userName;
+            path = path + "/" + userName;
             exists = System.IO.Directory.Exists(path);
             if (!exists)
             {
                 System.IO.Directory.CreateDirectory(path);
             }
 
-            path = path + "\\" + uploadDirectory;
+            path = path + "/" + uploadDirectory;
             exists = System.IO.Directory.Exists(path);
             if (!exists)
             {
@@ -417,7 +417,7 @@ namespace WebAdministrator.Authenticated.Accounts
                     if (fuProfileLogo.HasFile)
                     {
                         fileNewLocation = GetUserUploadPath(pladminUser.Selected_RandomId, "CompanyLogo");
-                        fileNewLocation = fileNewLocation + @"\" + this.plAdminCompany.CompanyLogo;
+                        fileNewLocation = fileNewLocation + "/" + this.plAdminCompany.CompanyLogo;
 
 
                         imgProfileLogo.ImageUrl = "/ImageHandler.ashx?file=" + this.plAdminCompany.CompanyLogo +
