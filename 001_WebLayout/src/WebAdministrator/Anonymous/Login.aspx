@@ -1,4 +1,4 @@
-<%@ Page Title="Sign in" Language="C#" MasterPageFile="~/MasterTemplates/AdminLogin.Master" AutoEventWireup="true" CodeBehind="Login.aspx.cs" Inherits="WebAdministrator.Anonymous.Login" %>
+<%@ Page Title="Sign in" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AdminLogin.Master" AutoEventWireup="true" CodeBehind="Login.aspx.cs" Inherits="WebAdministrator.Anonymous.Login" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Login" runat="server">
     <div id="lblMessage" runat="server" style="display: none"></div>
     <p>E-mail: <asp:TextBox ID="txtAccountName" runat="server" /></p>

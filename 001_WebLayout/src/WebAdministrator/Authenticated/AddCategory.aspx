@@ -1,4 +1,4 @@
-<%@ Page Title="Category" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="AddCategory.aspx.cs" Inherits="WebAdministrator.Authenticated.AddCategory" %>
+<%@ Page Title="Category" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="AddCategory.aspx.cs" Inherits="WebAdministrator.Authenticated.AddCategory" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Category</h2>
     <p><a href="ManageCategories.aspx">Back to categories</a></p>

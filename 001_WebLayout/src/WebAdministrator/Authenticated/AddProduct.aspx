@@ -1,4 +1,4 @@
-<%@ Page Title="Product" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="AddProduct.aspx.cs" Inherits="WebAdministrator.Authenticated.AddProduct" %>
+<%@ Page Title="Product" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="AddProduct.aspx.cs" Inherits="WebAdministrator.Authenticated.AddProduct" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <h2>Product</h2>

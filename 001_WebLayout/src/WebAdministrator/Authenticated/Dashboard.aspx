@@ -1,4 +1,4 @@
-<%@ Page Title="Dashboard" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="Dashboard.aspx.cs" Inherits="WebAdministrator.Authenticated.Dashboard" %>
+<%@ Page Title="Dashboard" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="Dashboard.aspx.cs" Inherits="WebAdministrator.Authenticated.Dashboard" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Dashboard</h2>
     <ul>

@@ -1,4 +1,4 @@
-<%@ Page Title="Categories" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="ManageCategories.aspx.cs" Inherits="WebAdministrator.Authenticated.ManageCategories" %>
+<%@ Page Title="Categories" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="ManageCategories.aspx.cs" Inherits="WebAdministrator.Authenticated.ManageCategories" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <h2>Categories</h2>

@@ -1,4 +1,4 @@
-<%@ Page Title="Products" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="ManageProducts.aspx.cs" Inherits="WebAdministrator.Authenticated.ManageProducts" %>
+<%@ Page Title="Products" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="ManageProducts.aspx.cs" Inherits="WebAdministrator.Authenticated.ManageProducts" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <h2>Products</h2>

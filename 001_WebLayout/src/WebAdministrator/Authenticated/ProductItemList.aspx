@@ -1,4 +1,4 @@
-<%@ Page Title="Items and attributes" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="ProductItemList.aspx.cs" Inherits="WebAdministrator.Authenticated.ProductItemList" %>
+<%@ Page Title="Items and attributes" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="ProductItemList.aspx.cs" Inherits="WebAdministrator.Authenticated.ProductItemList" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Items and attributes</h2>
     <p><a href="ManageProducts.aspx">Back to products</a></p>

@@ -1,4 +1,4 @@
-<%@ Page Title="Long description" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="ProductLongDesc.aspx.cs" Inherits="WebAdministrator.Authenticated.ProductLongDesc" %>
+<%@ Page Title="Long description" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="ProductLongDesc.aspx.cs" Inherits="WebAdministrator.Authenticated.ProductLongDesc" %>
 <%@ Register Assembly="WebAdministrator" Namespace="CKEditor.NET" TagPrefix="CKEditor" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Long description</h2>

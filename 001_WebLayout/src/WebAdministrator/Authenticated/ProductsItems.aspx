@@ -1,4 +1,4 @@
-<%@ Page Title="Item names" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="ProductsItems.aspx.cs" Inherits="WebAdministrator.Authenticated.ProductItems" %>
+<%@ Page Title="Item names" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="ProductsItems.aspx.cs" Inherits="WebAdministrator.Authenticated.ProductItems" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Item names</h2>
     <asp:HiddenField ID="hfProductItem_Id" runat="server" Value="0" />

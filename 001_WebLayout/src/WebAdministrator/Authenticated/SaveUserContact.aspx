@@ -1,4 +1,4 @@
-<%@ Page Title="Contact" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="SaveUserContact.aspx.cs" Inherits="WebAdministrator.Authenticated.SaveUserContact" %>
+<%@ Page Title="Contact" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="SaveUserContact.aspx.cs" Inherits="WebAdministrator.Authenticated.SaveUserContact" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Contact</h2>
     <div id="LabelMessage" runat="server"></div>

@@ -1,4 +1,4 @@
-<%@ Page Title="User" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="AddUser.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.AddUser" %>
+<%@ Page Title="User" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="AddUser.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.AddUser" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <h2>User</h2>

@@ -1,4 +1,4 @@
-<%@ Page Title="Users" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="ManageUsers.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.ManageUsers" %>
+<%@ Page Title="Users" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="ManageUsers.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.ManageUsers" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Users</h2>
     <p><a href="AddUser.aspx">Add user</a> | <a href="UserDetail.aspx">Add user with profile</a></p>

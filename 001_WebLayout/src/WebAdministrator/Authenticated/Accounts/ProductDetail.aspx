@@ -1,4 +1,4 @@
-<%@ Page Title="Product detail" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="ProductDetail.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.ProductDetail" %>
+<%@ Page Title="Product detail" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="ProductDetail.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.ProductDetail" %>
 <%@ Register Assembly="WebAdministrator" Namespace="CKEditor.NET" TagPrefix="CKEditor" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Product detail</h2>

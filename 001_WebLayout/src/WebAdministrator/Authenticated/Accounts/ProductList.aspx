@@ -1,4 +1,4 @@
-<%@ Page Title="Products" Language="C#" MasterPageFile="~/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="ProductList.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.ProductList" %>
+<%@ Page Title="Products" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/SelectedAccount.Master" AutoEventWireup="true" CodeBehind="ProductList.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.ProductList" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Products</h2>
     <p><a href="ProductDetail.aspx">Add product</a></p>

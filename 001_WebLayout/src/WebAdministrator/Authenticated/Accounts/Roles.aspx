@@ -1,4 +1,4 @@
-<%@ Page Title="Roles" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="Roles.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.Roles" %>
+<%@ Page Title="Roles" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="Roles.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.Roles" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>Roles</h2>
     <asp:Repeater ID="rptRoles" runat="server">

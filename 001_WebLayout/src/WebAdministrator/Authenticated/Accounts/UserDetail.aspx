@@ -1,4 +1,4 @@
-<%@ Page Title="User detail" Language="C#" MasterPageFile="~/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="UserDetail.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.UserDetail" %>
+<%@ Page Title="User detail" Language="C#" MasterPageFile="/WebAdministrator/MasterTemplates/AuthenticatedMaster.Master" AutoEventWireup="true" CodeBehind="UserDetail.aspx.cs" Inherits="WebAdministrator.Authenticated.Accounts.UserDetail" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="Content_Authenticated" runat="server">
     <h2>User detail</h2>
     <p><a href="ManageUsers.aspx">Back to users</a></p>
