@@ -128,7 +128,7 @@ namespace WebAdministrator.Authenticated.Accounts
 
                 pladminUser.First_Name = txtFirstName.Text;
                 pladminUser.Last_Name = txtLastName.Text;
-                pladminUser.hashedPassword = Utilities.String.StringManipulation.GetMD5HashData(txtConfirmPassword.Text);
+                pladminUser.hashedPassword = txtConfirmPassword.Text == "" ? "" : Utilities.String.StringManipulation.GetMD5HashData(txtConfirmPassword.Text);
                 pladminUser.IsActive = chkbxActive.Checked;
                 pladminUser.IsAnonymous = chkbxAnonymous.Checked;
                 pladminUser.RoleId = Convert.ToInt32(ddlRoleName.SelectedItem.Value);
