@@ -12,9 +12,18 @@ export MONO_IOMAP=all
 # code-behind and markup and gets the build of CSPROJ in its bin/; paths relative to the repo).
 # PORT/FCGI: nginx and FastCGI ports. DB=1: the site needs MariaDB (scripts/db.sh).
 # STANDINS: names from standin() below. INDEX: default document of the root application.
+# A URLPATH "+/PATH" (listed after "/") is served inside the root application: its SITEDIR is linked
+# in at PATH and its build goes into the root's bin/.
 site() {
   APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"
   case "$1" in
+    b2b)
+      APPS="/ 001_WebLayout/src/WebLayout 001_WebLayout/src/WebLayout/WebLayout.csproj
++/WebAdministrator 001_WebLayout/src/WebAdministrator 001_WebLayout/src/WebAdministrator/WebAdministrator.csproj"
+      PORT=8081; FCGI=9081; DB=1; INDEX="index.aspx" ;;
+    testing)
+      APPS="/ 001_WebLayout/src/Testing 001_WebLayout/src/Testing/Testing.csproj"
+      PORT=8087; FCGI=9087; INDEX="404.aspx" ;;
     dotnetversion)
       APPS="/ 005_DotNetVersion/src 005_DotNetVersion/src/DotNetVersion.csproj"
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
@@ -76,6 +85,11 @@ start_site() { # name
   while read -r path sdir proj; do
     [ -n "$path" ] || continue
     out=$(dotnet build "$ROOT/$proj" -nologo -v q 2>&1) || { echo "$out" >&2; return 1; }
+    if [ "${path#+}" != "$path" ]; then
+      ln -sfn "$ROOT/$sdir" "$rootdir${path#+}"
+      cp "$ROOT/$(dirname "$proj")"/bin/Debug/net48/*.dll "$rootdir/bin/"
+      continue
+    fi
     mkdir -p "$ROOT/$sdir/bin"
     cp "$ROOT/$(dirname "$proj")"/bin/Debug/net48/*.dll "$ROOT/$sdir/bin/"
     apps="$apps${apps:+,}$path:$ROOT/$sdir"
