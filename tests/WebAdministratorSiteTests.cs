@@ -17,13 +17,13 @@ namespace Program.Tests
         const string Site = "http://127.0.0.1:8081";
 
         // An 120x60 red PNG: wide enough for ImageHandler's watermark.
-        static readonly byte[] Png = Convert.FromBase64String(
+        internal static readonly byte[] Png = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAHgAAAA8CAIAAAAiz+n/AAAAsElEQVR4nO3OQQ0AIAADsfk3DS7o40gqoDvb94AfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0T4QYQfRPhBhB9E+EGEH0Rcvf8Fha+JLF4AAAAASUVORK5CYII=");
 
         static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         /// <summary>A signed-in administrator's browser.</summary>
-        static Browser Admin()
+        internal static Browser Admin()
         {
             Browser b = new Browser();
             b.Get("/WebAdministrator/Anonymous/Login.aspx");
@@ -62,7 +62,7 @@ namespace Program.Tests
             Assert.Contains("<td>Administrator</td>", b.Html);
         }
 
-        static string AddCategory(Browser b, string name, params string[] parents)
+        internal static string AddCategory(Browser b, string name, params string[] parents)
         {
             b.Get("/WebAdministrator/Authenticated/AddCategory.aspx");
             Dictionary<string, string> values = new Dictionary<string, string> { { "txtCategoryName", name }, { "txtDescription", "About " + name } };
@@ -322,7 +322,7 @@ namespace Program.Tests
         }
 
         /// <summary>A browser for WebForms pages: keeps cookies, reads the form and posts it back.</summary>
-        sealed class Browser
+        internal sealed class Browser
         {
             readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Site), Timeout = TimeSpan.FromMinutes(2) };
             public string Html;

@@ -18,7 +18,7 @@ namespace WebLayout
             string readFromLocation = context.Request.QueryString["file_location"].ToString();
 
             string imagePath = context.Server.MapPath(readFromLocation + "/" + fileInDirectory);
-            if (!IsInsideFolder(imagePath, context.Server.MapPath("/Uploads")))
+            if (!IsInsideFolder(imagePath, context.Server.MapPath("/Uploads")) && !IsInsideFolder(imagePath, context.Server.MapPath("/countryflags")))
             {
                 context.Response.StatusCode = 404;
                 return;

@@ -72,6 +72,7 @@ namespace WebLayout
             client.Port = 25;
             client.Host = "mail.directory-portal.example";
             client.EnableSsl = false;
+            MailSettings.Apply(client);
 
             try
             {

@@ -171,6 +171,7 @@ namespace WebLayout
 
         protected void btnProductDetailSend_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             string strBaseMail = "http://" + Request.Url.Authority;
             string strProductMessageTemplatePath = Server.MapPath("/MailTemplates/product-detail-send-message.htm");
             string strMessageTemplate = System.IO.File.ReadAllText(strProductMessageTemplatePath);
@@ -220,6 +221,7 @@ namespace WebLayout
             smtp.Port = 25;
             smtp.Host = "mail.mailhost.example";
             smtp.EnableSsl = false;
+            MailSettings.Apply(smtp);
             try
             {
                 smtp.Send(mMailMessage);

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="search.ashx.cs" Class="WebLayout.Handlers.search" %>

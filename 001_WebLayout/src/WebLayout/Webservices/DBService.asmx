@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="DBService.asmx.cs" Class="WebLayout.Webservices.DBService" %>
