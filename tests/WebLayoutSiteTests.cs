@@ -132,13 +132,20 @@ namespace Program.Tests
             string tag = Unique();
             string email;
             int category = Category("Motors " + tag);
-            int product = Product("Motor " + tag, category, Supplier(tag, out email));
+            int supplier = Supplier(tag, out email);
+            Assert.True(new BLAdminContact().SaveContact(new PLAdminContact { User_Id = supplier, Address1 = "1 Mill Rd", Address2 = "-",
+                Country_Id = 1, State_Id = 31, City_Id = 1, ContactType_Id = 1 }) > 0);
+            int product = Product("Motor " + tag, category, supplier);
 
             Browser b = new Browser();
             b.Get("/motor-" + tag + "-pid-" + product + ".html");
             Assert.Equal("Motor " + tag, b.Inner("divProductTitle"));
             Assert.Contains(">Pumps " + tag + "</a>", b.Html);
             Assert.Contains("Motors " + tag + "</a>", b.Html);
+            Assert.Contains("[Lucknow, Uttar Pradesh, (India)]", b.Html);
+            HttpResponseMessage flag = b.Fetch("/ImageHandler.ashx?file=in.png&file_location=/countryflags&h=20&w=32");
+            Assert.Equal(HttpStatusCode.OK, flag.StatusCode);
+            Assert.Equal("image/png", flag.Content.Headers.ContentType.MediaType);
 
             b.Post(new Dictionary<string, string> { { "txtSupplierFromContactEmail", "" }, { "txtProductDetailMessageBody", "Price?" } }, button: "btnProductDetailSend");
             Assert.Contains("<li>Your e-mail is required.</li>", b.Html);
