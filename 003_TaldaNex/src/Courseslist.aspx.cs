@@ -42,12 +42,11 @@ namespace TaldaNex
         /// </summary>
         public void top12couseslist(string cat_name)
         {
-            // Loads courses for the given business-layer list name with the fixed arguments 1 and
-            // 6, then adds the link and image columns each repeater item needs.
+            // Loads the asked page of 6 courses for the given business-layer list name, then adds the link and image columns each repeater item needs.
             topCoursesListBLObj = new BLtopcourseslist();
             string categname, appRootPath, createdby, imagerandomidstring, imagetype, profile, CourseTitle, FirstName, LastName;
             string CommonRootPath = CommonConfig.RootPath;
-            DataSet top12Ds = topCoursesListBLObj.top12courseslist(cat_name, 1, 6);
+            DataSet top12Ds = topCoursesListBLObj.top12courseslist(cat_name, PageIndex, 6);
 
             // When no table comes back, neither panel's display style is changed.
             if (top12Ds.Tables.Count > 0)
@@ -174,6 +173,18 @@ namespace TaldaNex
         #endregion
 
 
+        /// <summary>
+        /// The page of the list that the pager links ask for (?page=), 1 when absent.
+        /// </summary>
+        protected int PageIndex
+        {
+            get
+            {
+                int page;
+                return int.TryParse(Request.QueryString["page"], out page) && page > 1 ? page : 1;
+            }
+        }
+
         private bool IsPageRequestValid()
         {
             if (Request.QueryString["via"] != null)
@@ -195,7 +206,7 @@ namespace TaldaNex
             
             int RecordCount = 0;
             string CommonRootPath = CommonConfig.RootPath;
-            DataSet top12Ds = topCoursesListBLObj.SortingList(ActionName,getCategoryName(categoryName), 1, 6);
+            DataSet top12Ds = topCoursesListBLObj.SortingList(ActionName,getCategoryName(categoryName), PageIndex, 6);
 
             if (top12Ds.Tables.Count > 0)
             {

@@ -559,6 +559,8 @@ namespace BLWelbefen.classes
                 for (int i = 0; i < strCartItems.Count; i++)
                 {
                     DataTable cartDetails = CourseDLObj.GetCartCourseDetails(int.Parse(strCartItems[i]));
+                    if (cartDetails.Rows.Count == 0)
+                        continue;
 
                     string courseUrl = null;
                     string courseID = cartDetails.Rows[0]["Course_Id"].ToString();

@@ -109,7 +109,7 @@ namespace TaldaNex.courses
                         decimal durationdecimal = Convert.ToDecimal(drv.Row["durationdecimal"]);
 
                         int percentage = 0;
-                        percentage = Convert.ToInt32(Math.Round(durationcompleted * 100 / durationdecimal, 2));
+                        percentage = durationdecimal > 0 ? Convert.ToInt32(Math.Round(durationcompleted * 100 / durationdecimal, 2)) : 0;
                         if (percentage > 100)
                             percentage = 100;
                         
@@ -222,7 +222,7 @@ namespace TaldaNex.courses
                         decimal durationdecimal = ds.Tables[1].AsEnumerable().Sum(s => s.Field<decimal>("durationdecimal"));
 
                         decimal durationcompleted = ds.Tables[1].AsEnumerable().Sum(s => s.Field<decimal>("DurationCompleted"));
-                        int percentage = Convert.ToInt32(Math.Round(durationcompleted * 100 / durationdecimal, 2));
+                        int percentage = durationdecimal > 0 ? Convert.ToInt32(Math.Round(durationcompleted * 100 / durationdecimal, 2)) : 0;
                         if (percentage > 100)
                             percentage = 100;
                         rptVideoLessonList.DataSource = ds.Tables[1].DefaultView;

@@ -89,9 +89,8 @@ namespace TaldaNex.courses
                     ds.Tables[0].Columns.Add(new DataColumn("ProfilePageUrl"));
                     for (int i = 0; i <= ds.Tables[0].Rows.Count-1; i++)
                     {
-                        string[] words = ds.Tables[0].Rows[i]["User_Id"].ToString().Split(' ');
-                        string a = words[0].ToString();
-                        string b = words[1].ToString();
+                        string a = RebuildUrl(ds.Tables[0].Rows[i]["FirstName"].ToString(), 300);
+                        string b = RebuildUrl(ds.Tables[0].Rows[i]["LastName"].ToString(), 300);
                         ds.Tables[0].Rows[i]["ProfilePageUrl"]="/perfil/"+ a + "-" + b + "/" + ds.Tables[0].Rows[i]["User_Id"].ToString();
                     }
                 }
@@ -134,9 +133,8 @@ namespace TaldaNex.courses
                     ds.Tables[0].Columns.Add(new DataColumn("ProfilePageUrl"));
                     for (int i = 0; i <= ds.Tables[0].Rows.Count - 1; i++)
                     {
-                        string[] words = ds.Tables[0].Rows[i]["User_Id"].ToString().Split(' ');
-                        string a = words[0].ToString();
-                        string b = words[1].ToString();
+                        string a = RebuildUrl(ds.Tables[0].Rows[i]["FirstName"].ToString(), 300);
+                        string b = RebuildUrl(ds.Tables[0].Rows[i]["LastName"].ToString(), 300);
                         ds.Tables[0].Rows[i]["ProfilePageUrl"] = "/perfil/" + a + "-" + b + "/" + ds.Tables[0].Rows[i]["User_Id"].ToString();
                     }
                 }

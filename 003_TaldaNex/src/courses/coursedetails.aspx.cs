@@ -287,7 +287,7 @@ namespace TaldaNex.courses {
                 promofiletype=Convert.ToString(ds_coursedetails.Tables[0].Rows[rwIndex]["FileType"]);
                 if(promofiletype=="image") {
                     promoimagename=Convert.ToString(ds_coursedetails.Tables[0].Rows[rwIndex]["Random_Id"]);
-                    promoimagepath=RootPath+"\\"+useremail+"\\courses\\promoimages\\"+promoimagename;
+                    promoimagepath=RootPath+"/"+useremail+"/courses/promoimages/"+promoimagename;
                     rwIndex=1;
                     promofiletype=Convert.ToString(ds_coursedetails.Tables[0].Rows[rwIndex]["FileType"]);
                 }
@@ -299,7 +299,7 @@ namespace TaldaNex.courses {
                 promofiletype=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["FileType"]);
                 if(promofiletype=="image") {
                     promoimagename=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["Random_Id"]);
-                    promoimagepath=RootPath+"\\"+useremail+"\\courses\\promoimages\\"+promoimagename;
+                    promoimagepath=RootPath+"/"+useremail+"/courses/promoimages/"+promoimagename;
                 } else {
                     wistiahashId=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["PromoVideoRandom_Id"]);
                 }
@@ -329,8 +329,8 @@ namespace TaldaNex.courses {
             string profile_image_path=string.Empty;
             if(!string.IsNullOrEmpty(ds_coursedetails.Tables[0].Rows[0]["ProfilePhoto"].ToString())) {
                 string profilepic=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["ProfilePhoto"]);
-                if(System.IO.Directory.Exists(Server.MapPath(RootPath+"\\"+useremail+"\\profileimages"))) {
-                    profile_image_path=RootPath+"\\"+useremail+"\\profileimages\\"+profilepic;
+                if(System.IO.Directory.Exists(Server.MapPath(RootPath+"/"+useremail+"/profileimages"))) {
+                    profile_image_path=RootPath+"/"+useremail+"/profileimages/"+profilepic;
                     img_profile.Src=profile_image_path;
                 }
                 else

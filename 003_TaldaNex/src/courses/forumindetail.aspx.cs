@@ -78,7 +78,7 @@ namespace TaldaNex.courses
         /// </summary>
         private void BindDiscussionDetailAndComments()
         {
-            divDummyResponse.InnerHtml = "<div class=\"ia_responder\"><img src=\"/upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage + "\"  alt=\"\" /><input type=\"text\" placeholder=\"Deja una respuesta\"  class=\"comment-response-text\"/><div class=\"new_bt green_b\" style=\"vertical-align: middle;margin-top: 8px;position:relative;\"><span class=\"add_comment_response\" onclick=\"addcomment(this);\" style=\"padding:5px;position:relative;cursor:pointer;\">Enviar</span></div></div>";
+            divDummyResponse.InnerHtml = "<div class=\"ia_responder\"><img src=\"/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage + "\"  alt=\"\" /><input type=\"text\" placeholder=\"Deja una respuesta\"  class=\"comment-response-text\"/><div class=\"new_bt green_b\" style=\"vertical-align: middle;margin-top: 8px;position:relative;\"><span class=\"add_comment_response\" onclick=\"addcomment(this);\" style=\"padding:5px;position:relative;cursor:pointer;\">Enviar</span></div></div>";
             int.TryParse(Request.QueryString["discussionid"], out discussionTopicId);
             CommunityBLObj = new BLCommnuity();
             DataSet dsDiscussionDetailAndComments = CommunityBLObj.GetDiscussionDetailAndComment(discussionTopicId);

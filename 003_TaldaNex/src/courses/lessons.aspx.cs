@@ -125,7 +125,7 @@ namespace TaldaNex.courses
                     if (bal_percentage > 0)
                     {
                         decimal currentpercen = Convert.ToDecimal(drv.Row["durationdecimal"]);
-                        int divvideoperresult = Convert.ToInt32(Math.Round(bal_percentage * 100 / currentpercen, 2));
+                        int divvideoperresult = currentpercen > 0 ? Convert.ToInt32(Math.Round(bal_percentage * 100 / currentpercen, 2)) : 0;
                         if (divvideoperresult > 100)
                             divvideoperresult = 100;
                         

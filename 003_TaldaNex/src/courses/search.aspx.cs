@@ -73,7 +73,7 @@ namespace TaldaNex.courses
                             else
                                 dss.Tables[0].Rows[i]["ProfileImageUrl"] = "/img/profileimage.jpg";
                             dss.Tables[0].Rows[i]["CoursePageUrl"] = "/cursos/" + RebuildUrl(categoryname, 300) + "/" + Coursetitle + "/" + dss.Tables[0].Rows[i]["Course_Id"].ToString();
-                            dss.Tables[0].Rows[i]["ProfilePageUrl"] = "/" + Firstname + "-" + LastName + "/" + dss.Tables[0].Rows[i]["User_Id"].ToString();
+                            dss.Tables[0].Rows[i]["ProfilePageUrl"] = "/perfil/" + Firstname + "-" + LastName + "/" + dss.Tables[0].Rows[i]["User_Id"].ToString();
                         }
 
                         rpt_searchList.DataSource = dss.Tables[0].DefaultView;

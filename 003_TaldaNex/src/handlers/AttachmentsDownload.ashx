@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="AttachmentsDownload.ashx.cs" Class="TaldaNex.handlers.AttachmentsDownload" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="learner.ashx.cs" Class="TaldaNex.handlers.learner" %>
