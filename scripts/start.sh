@@ -27,6 +27,7 @@ SITES="b2b minisites shopping welbefen dotnetversion zallelor testing"
 # e.g.  video) echo "8090 mono stubs/VideoService/bin/Debug/net48/VideoService.exe" ;;
 standin() {
   case "$1" in
+    payment) echo "8091 python3 stubs/payment/payment_service.py 8091" ;;
     *) echo "unknown stand-in $1" >&2; return 1 ;;
   esac
 }
