@@ -300,6 +300,7 @@ namespace Program.Tests
                 Assert.Contains("src=\"https://www.youtube.com/embed/7\"", v.Get("/courses/lessons?lessonid=" + lessons[0]).Tag("iframe_youtubelink"));
 
                 Assert.Equal("1", v.Call("progress", "videoid=" + lessons[1], "seconds=60"));
+                Assert.Equal(0, Convert.ToInt32(new BLCourse().GetMyLearnings(student).Tables[0].AsEnumerable().First(r => Convert.ToInt32(r["Course_Id"]) == course)["CompletedStatus"]));
                 v.Get("/cursos/m%C3%BAsica/piano/" + lessons[1] + "/clases");
                 Assert.Equal("50%", v.Text("divCurrentVideoProgressPercentage"));
                 Assert.Equal("75%", v.Get("/courses/lessons?lessonid=" + lessons[1]).Text("spn_percentage"));
@@ -319,7 +320,9 @@ namespace Program.Tests
                 Assert.Equal(2, videoLessons.GetAttachments(file).Tables[0].Rows[0]["FileCount"]);
 
                 Assert.True(int.Parse(v.Call("progress", "videoid=" + lessons[1], "seconds=120")) > 0);
-                Assert.Equal(1, Convert.ToInt32(new BLCourse().GetMyLearnings(student).Tables[0].AsEnumerable().First(r => Convert.ToInt32(r["Course_Id"]) == course)["StartedStatus"]));
+                DataRow learning = new BLCourse().GetMyLearnings(student).Tables[0].AsEnumerable().First(r => Convert.ToInt32(r["Course_Id"]) == course);
+                Assert.Equal(1, Convert.ToInt32(learning["StartedStatus"]));
+                Assert.Equal(1, Convert.ToInt32(learning["CompletedStatus"]));
             }
             finally
             {

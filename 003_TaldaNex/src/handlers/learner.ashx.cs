@@ -117,7 +117,7 @@ namespace TaldaNex.handlers
 
         /// <summary>
         /// Saves the seconds watched of a lesson; marks the course started, and completed once every
-        /// lesson is watched to its end.
+        /// lesson is watched to its end (a lesson with no duration, a YouTube link, once watched at all).
         /// </summary>
         private object Progress(BLVideoLessons lessons, BLCourse courses, int user)
         {
@@ -127,7 +127,7 @@ namespace TaldaNex.handlers
             {
                 int course = Convert.ToInt32(lesson.Tables[0].Rows[0]["Course_Id"]);
                 courses.CourseStartedStatus(course, user);
-                if (lesson.Tables[1].AsEnumerable().All(r => r.Field<decimal>("durationdecimal") > 0
+                if (lesson.Tables[1].AsEnumerable().All(r => r.Field<decimal>("DurationCompleted") > 0
                         && r.Field<decimal>("DurationCompleted") >= r.Field<decimal>("durationdecimal")))
                     courses.CourseCompletedStatus(course, user);
             }

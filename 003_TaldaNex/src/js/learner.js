@@ -73,7 +73,7 @@ function video_lessons(videoId, hashedId, title, percentage) {
 
 // A YouTube frame tells no time: the learner marks the lesson watched to its end.
 function lessonwatched() {
-    learner('progress', { videoid: player.lesson, seconds: player.duration || '0' });
+    learner('progress', { videoid: player.lesson, seconds: player.duration || '1' });
     location.reload();
 }
 
