@@ -58,6 +58,6 @@
             document.getElementById('review_result').innerHTML = saved > 0 ? 'Gracias, tu opinión espera aprobación.' : 'No se pudo guardar.';
         }
         var hash = document.getElementById('<%= divhidden_videohashId.ClientID %>');
-        if (hash && hash.innerHTML) document.getElementById('promovideo').src = '<%= System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] %>/medias/' + hash.innerHTML;
+        if (hash && hash.innerHTML) document.getElementById('promovideo').src = '<%= System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] %>/medias/' + hash.innerHTML + '/file';
     </script>
 </asp:Content>

@@ -65,7 +65,7 @@ function video_lessons(videoId, hashedId, title, percentage) {
         if (youtube) { youtube.style.display = 'block'; document.getElementById(player.frame).src = lesson.VideoLink; }
         if (video) video.style.display = 'none';
     } else if (lesson.hashed_Id) {
-        if (video) { video.style.display = 'block'; document.getElementById('lessonvideo').src = videoServiceUrl + '/medias/' + lesson.hashed_Id; }
+        if (video) { video.style.display = 'block'; document.getElementById('lessonvideo').src = videoServiceUrl + '/medias/' + lesson.hashed_Id + '/file'; }
         if (youtube) youtube.style.display = 'none';
     }
     note_list();
