@@ -269,7 +269,7 @@ namespace Program.Tests
             }
             finally
             {
-                File.Delete(SiteFile(promo));
+                Directory.Delete(SiteFile("/Upload/" + teacherEmail), true);
             }
         }
 
@@ -326,7 +326,7 @@ namespace Program.Tests
             }
             finally
             {
-                File.Delete(SiteFile(stored));
+                Directory.Delete(SiteFile("/Upload/" + teacherEmail), true);
             }
         }
 
