@@ -35,7 +35,7 @@ site() {
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
     welbefen)
       APPS="/ 003_TaldaNex/src 003_TaldaNex/src/TaldaNex.csproj"
-      PORT=8084; FCGI=9084; DB=1; INDEX="Default1.aspx" ;;
+      PORT=8084; FCGI=9084; DB=1; STANDINS="payment"; INDEX="Default1.aspx" ;;
     *) return 1 ;;
   esac
 }
@@ -46,6 +46,7 @@ SITES="b2b minisites shopping welbefen dotnetversion zallelor testing"
 standin() {
   case "$1" in
     smtp-zallelor) echo "2586 python3 stubs/smtp/smtp_pickup.py 2586 .run/mail/zallelor" ;;
+    payment) echo "8091 python3 stubs/payment/payment_service.py 8091" ;;
     *) echo "unknown stand-in $1" >&2; return 1 ;;
   esac
 }
