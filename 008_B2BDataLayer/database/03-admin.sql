@@ -77,7 +77,7 @@ BEGIN
     UPDATE Products p SET p.ProductName = ProductName, p.ShortDescription = ShortDescription, p.Keyword = Keyword,
       p.PrimaryPhoto = COALESCE(NULLIF(PrimaryPhoto, ''), p.PrimaryPhoto), p.SEO_Title = SEO_Title,
       p.SEO_MetaKeyword = SEO_MetaKeyword, p.SEO_MetaDescription = SEO_MetaDescription, p.SEO_MarqueeText = SEO_MarqueeText,
-      p.Position = COALESCE(Position, 0), p.IsActive = COALESCE(IsActive, 1), p.LongDescription = LongDescription,
+      p.Position = COALESCE(Position, 0), p.IsActive = COALESCE(IsActive, 1), p.LongDescription = COALESCE(LongDescription, p.LongDescription),
       p.ProductCode = ProductCode, p.ProductMRPAmount = ProductMRPAmount, p.ProductDiscountAmount = ProductDiscountAmount,
       p.ProductDiscountPercentage = ProductDiscountPercentage, p.Category_Id = COALESCE(NULLIF(Category_Id, 0), p.Category_Id),
       p.User_Id = COALESCE(NULLIF(User_Id, 0), p.User_Id), p.Date_Modified = IF(YEAR(Date_Modified) > 1900, Date_Modified, NOW())
