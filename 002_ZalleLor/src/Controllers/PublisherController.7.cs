@@ -182,6 +182,7 @@ namespace ZalleLor.Controllers
                             AnswerId = Convert.ToInt32(formCollection.GetValues("matchthefollowing_B_valueId")[i].ToString()),
                             AnswerValue = formCollection.GetValues("matchthefollowing_B_value")[i].ToString(),
                             OrderBy = (findValue.FindIndex(x => isName(x)) + 1).ToString(),
+                            CorrectAnswer = true,
                             AnswerGroup = "GroupB"
                         });
                     }

@@ -140,7 +140,7 @@ namespace ZalleLor.Controllers
                             model.PageClassContent = model.TotalClassContent.Skip(6 * ((int)page - 1)).Take(6).ToList();
                         }
                     }
-                    PopulatePagingData(model.TotalClassContent.Count, "Reader", "Dashboard", page);
+                    PopulatePagingData(model.TotalClassContent != null ? model.TotalClassContent.Count : 0, "Reader", "Dashboard", page);
                     model.CurrentPage = (int)page;
 
                     if (model.ReaderClasses != null && model.ReaderClasses.Count > 0)

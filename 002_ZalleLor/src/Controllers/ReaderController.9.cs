@@ -106,7 +106,7 @@ namespace ZalleLor.Controllers
                 model.ValidationMessageType = "success";
                 model.ValidationMessage = "Your Payment has been done successfully. You have been subscribed to ";
                 TempData["ClassPaymentModel"] = model;
-                return RedirectToAction("Dashboard", "Reader", new { ClassId = model.ClassPay.ClassId });
+                return RedirectToAction("Dashboard", "Reader", new { id = model.ClassPay.ClassId });
             }
             else
             {

@@ -106,7 +106,7 @@ namespace ZalleLor.DAL
             return (from i in infos
                     join q in questions on i.QuestionId equals q.QuestionId
                     let options = answers.Where(a => a.QuestionId == q.QuestionId).ToList()
-                    let correct = options.Where(a => a.CorrectAnswer == true).ToList()
+                    let correct = options.Where(a => a.CorrectAnswer == true).OrderBy(a => a.OrderBy).ToList()
                     select new QuestionAnswerModel()
                     {
                         QuestionId = q.QuestionId,
