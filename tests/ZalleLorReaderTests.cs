@@ -85,7 +85,9 @@ namespace Program.Tests
             Browser publisher = new Browser();
             int publisherId = Register(publisher, NewEmail(), "secret1");
             string word = Unique("Geo");
-            int open = NewReaderClass(publisher, word + " open", true, 0), closed = NewReaderClass(publisher, word + " closed", false, 0);
+            int category = NewCategory(publisher, Unique("Cat"));
+            int open = NewReaderClass(publisher, word + " open", true, 0, NewContent(publisher, Unique("Lesson "), category, 0, "<p>x</p>"));
+            int closed = NewReaderClass(publisher, word + " closed", false, 0);
             Browser reader = new Browser();
             int readerId = Register(reader, NewEmail(), "secret1");
 
@@ -101,6 +103,10 @@ namespace Program.Tests
             Assert.Contains("Search result(s) found (1)", page);
             Assert.Contains(word + " closed", page);
             Assert.DoesNotContain(word + " open", page);
+            page = reader.PostText("/Reader/ClassSubscription", "UserId", readerId.ToString(), "PublisheruserId", "0", "keyword", "", "Categrys", category.ToString(), "PubNames", "",
+                "btnsubmit", "Search");
+            Assert.Contains("Search result(s) found (1)", page);
+            Assert.Contains("name=\"Subscribeid\" value=\"" + open + "\"", page);
 
             page = Subscribe(reader, readerId, publisherId, open, true);
             Assert.Contains("You have Subscribed Successfully.", page);
@@ -144,6 +150,8 @@ namespace Program.Tests
             Assert.Contains("<span id=\"payment\">Free</span>", page);
             Assert.DoesNotContain(paidTitle, page);
 
+            Assert.Contains("href=\"/Reader/Preview?ContentId=" + paidContent + "&amp;ClassId=0\">" + paidTitle + "</a>",
+                reader.PostText("/Reader/Dashboard/" + free, "keyword", paidTitle, "Categrys", "", "PubNames", "", "btnSubmit", "Search"));
             Assert.Contains("Please enter keyword to search.", reader.PostText("/Reader/Dashboard/" + free, "keyword", "", "Categrys", "", "PubNames", "", "btnSubmit", "Search"));
             page = reader.PostText("/Reader/Dashboard/" + free, "keyword", other, "Categrys", "", "PubNames", "", "btnSubmit", "Search");
             Assert.Contains("Search keyword found (1) results", page);

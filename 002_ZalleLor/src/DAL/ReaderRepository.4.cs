@@ -151,8 +151,8 @@ namespace ZalleLor.DAL
                                   select grp.OrderBy(u => u.ClassId).First()).ToList();
 
                 // Keeps one row per ClassId. Rows in a group share the key, so the OrderBy keeps
-                // join order and the first joined row supplies CategoryName, ContentId and
-                // ContTitle. A class with contents 3 and 5 gives two rows and keeps one.
+                // join order and the first joined row supplies ContentId and ContentTitle. A
+                // class with contents 3 and 5 gives two rows and keeps one.
                 ClassContentData = RsClsNames;
                 withOrWithoutFilters = ClassContentData;
 

@@ -37,7 +37,8 @@ namespace ZalleLor.DAL
         public IEnumerable<ReaderContentModel> GetContents(string searchtext, int loggeduserId)
         {
             var classIds = sqldbcontext.ClassSubscriptions.Where(s => s.RequestedUserId == loggeduserId && s.SubscriptionStatus == 1).Select(s => s.ClassId).ToList();
-            return GetClassContents(classIds, searchtext);
+            // content results carry no class id: the search tells them from class results by it
+            return GetClassContents(classIds, searchtext).GroupBy(c => c.ContentId).Select(g => g.First()).Select(c => { c.ClassId = 0; return c; }).ToList();
         }
 
         private List<ReaderContentModel> GetClassContents(List<int?> classIds, string searchtext)
