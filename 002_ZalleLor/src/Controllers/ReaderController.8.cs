@@ -282,7 +282,7 @@ namespace ZalleLor.Controllers
                 while (n > 0)
                 {
                     n--;
-                    int d = new Random().Next(0, n);
+                    int d = R.Next(0, n + 1);
                     var ques = model.QuestAns[d];
                     model.QuestAns[d] = model.QuestAns[n];
                     model.RandomQuestAns.Add(ques);
