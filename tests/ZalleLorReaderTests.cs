@@ -116,8 +116,12 @@ namespace Program.Tests
             Assert.Contains("<td>" + word + " open</td><td>" + word + " open class</td><td>Public</td><td>1</td>", page);
             Assert.Contains("<span class=\"state\">Subscribed</span>", page);
             Assert.Contains("<span class=\"state\">Requested</span>", page);
-            Assert.Contains("asks for " + word + " closed", publisher.GetText("/Publisher/Dashboard"));
             Assert.Contains(">" + word + " open</a>", reader.GetText("/Reader/Dashboard"));
+            Assert.DoesNotContain(">" + word + " closed</a>", reader.GetText("/Reader/Dashboard"));
+            // the publisher accepts the request: the private class joins the reader's classes
+            string request = Regex.Match(publisher.GetText("/Publisher/Dashboard"), "/Publisher/Dashboard/(\\d+)\">\\s*<span class=\"request\">[^<]* asks for " + word + " closed").Groups[1].Value;
+            publisher.PostText("/Publisher/Dashboard/" + request, "btnSubmit", "Accept", "Dates", "");
+            Assert.Contains(">" + word + " closed</a>", reader.GetText("/Reader/Dashboard"));
         }
 
         [Fact]
