@@ -190,5 +190,50 @@ namespace BLWelbefen.classes
         {
             return AdminDLObj.GetAdminEmailInfo(adminemail);
         }
+
+        public int Adminchangepassword(string adminpwd, int adminuserid)
+        {
+            return AdminDLObj.Adminchangepassword(adminpwd, adminuserid);
+        }
+
+        public DataSet InsertorUpdatePaymentSettingsInfo(PLAdmin.PLPaymentSettings AdminPLObj, int Admin_UserId)
+        {
+            return AdminDLObj.InsertorUpdatePaymentSettingsInfo(AdminPLObj, Admin_UserId);
+        }
+
+        public DataSet paymentsetngsInfoaccountcheck(int Admin_UserId)
+        {
+            return AdminDLObj.paymentsetngsInfoaccountcheck(Admin_UserId);
+        }
+
+        public DataSet Activecount()
+        {
+            return AdminDLObj.Activecount();
+        }
+
+        public DataSet TeacherActivecount()
+        {
+            return AdminDLObj.TeacherActivecount();
+        }
+
+        public int updateactivestatus(int feedbackid, int isactive)
+        {
+            return AdminDLObj.updateactivestatus(feedbackid, isactive);
+        }
+
+        public DataSet WelcomeEmailActivecount()
+        {
+            return AdminDLObj.WelcomeEmailActivecount();
+        }
+
+        public int updateWelcomeEmailactivestatus(int Course_Id, int isactive)
+        {
+            return AdminDLObj.updateWelcomeEmailactivestatus(Course_Id, isactive);
+        }
+
+        public string GetPaidAmount(int CourseId, int UserId)
+        {
+            return AdminDLObj.GetPaidAmount(CourseId, UserId);
+        }
     }
 }

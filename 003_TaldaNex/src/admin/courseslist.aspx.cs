@@ -38,6 +38,7 @@ namespace TaldaNex.admin
                 if (!Page.IsPostBack)
                 {
                     GetApprovedCourses(1);
+                    GetWelcomeEmailCourses();
                 }
             }
         }
@@ -57,6 +58,17 @@ namespace TaldaNex.admin
             int Course_Id = Convert.ToInt32(btn.CommandArgument);
             string Via = "?via=browse";
             Response.Redirect("/admin/" + Action + "/" + rebuild_Url + "/" + Course_Id + Via);
+        }
+
+        /// <summary>
+        /// Puts the course in the welcome mail or takes it out (UpdateWelcomeEmailActiveStatus).
+        /// </summary>
+        protected void chkwelcomeemail_CheckedChanged(object sender, EventArgs e)
+        {
+            CheckBox chk = (CheckBox)sender;
+            HiddenField hdnCourseId = (HiddenField)chk.NamingContainer.FindControl("hdnCourseId");
+            objblcourses.updateWelcomeEmailactivestatus(Convert.ToInt32(hdnCourseId.Value), chk.Checked ? 1 : 0);
+            GetWelcomeEmailCourses();
         }
 
         #endregion "Event Trigger"
@@ -96,6 +108,19 @@ namespace TaldaNex.admin
                 this.viewCoursesnone.InnerHtml = "<div style='text-align:center;height:90px;line-height:90px;'> No Cursos disponibles.</div>";
                 btn_exportcourseslist.Style.Add("display", "none");
             }
+        }
+
+        /// <summary>
+        /// The courses of the welcome mail (WelcomeEmailCourses) and their count.
+        /// </summary>
+        private void GetWelcomeEmailCourses()
+        {
+            DataSet dscount = objblcourses.WelcomeEmailActivecount();
+            if (dscount != null && dscount.Tables.Count > 0 && dscount.Tables[0].Rows.Count > 0)
+                lbl_welcomecount.Text = dscount.Tables[0].Rows[0][0].ToString();
+            DataSet ds = new BLtopcourseslist().topWelcomeEmailStatusCourse();
+            if (ds != null && ds.Tables.Count > 0)
+                lbl_welcomecourses.Text = HttpUtility.HtmlEncode(string.Join(", ", ds.Tables[0].AsEnumerable().Select(r => r["Title"].ToString())));
         }
         #endregion "Private Method"
 

@@ -13,5 +13,7 @@ namespace TaldaNex.admin
         protected global::System.Web.UI.WebControls.LinkButton lb_Last;
         protected global::System.Web.UI.WebControls.HiddenField hf_currentPage;
         protected global::System.Web.UI.WebControls.HiddenField hf_LastPage;
+        protected global::System.Web.UI.WebControls.Label lbl_welcomecount;
+        protected global::System.Web.UI.WebControls.Label lbl_welcomecourses;
     }
 }

@@ -34,6 +34,24 @@ namespace TaldaNex.admin
             }
         }
 
+        /// <summary>
+        /// Approves the video (UpdateApprovalStatus) or the attachment (UpdateAttachmentsApprovalStatus)
+        /// of the row, then lists what is still pending.
+        /// </summary>
+        protected void rptPending_ItemCommand(object source, RepeaterCommandEventArgs e)
+        {
+            if (IsPageValidRequest() && e.CommandName == "Approve")
+            {
+                VideoLessonsBLObj = new BLVideoLessons();
+                if (source == rptattachments)
+                    VideoLessonsBLObj.UpdateAttachmentsApprovalStatus(e.CommandArgument.ToString(), 1);
+                else
+                    VideoLessonsBLObj.UpdateApprovalStatus(e.CommandArgument.ToString(), 1);
+                LoadPendingVideos();
+                BindAttachmentFile();
+            }
+        }
+
         #endregion
 
         #region Methods
