@@ -36,6 +36,7 @@ namespace TaldaNex.admin
                 // page it chose instead of page 1.
                 if (!Page.IsPostBack)
                 {
+                    GetActiveCount();
                     GetFeedbackForApproval(1);
 
                 }
@@ -573,6 +574,27 @@ namespace TaldaNex.admin
             lb_First.Enabled = true;
             lb_First.Style.Add("color", "#ee7c4a");
             lb_First.Style.Add("cursor", "pointer");
+        }
+
+        /// <summary>
+        /// Puts the testimonial on the home page or takes it off (UpdateActiveStatus); the checkbox
+        /// carries the feedback id and posts the form when clicked.
+        /// </summary>
+        protected void chkactive_ServerChange(object sender, EventArgs e)
+        {
+            HtmlInputCheckBox chkactive = (HtmlInputCheckBox)sender;
+            objblcourses.updateactivestatus(Convert.ToInt32(chkactive.Value), chkactive.Checked ? 1 : 0);
+            GetActiveCount();
+        }
+
+        /// <summary>
+        /// The number of active testimonials (GetFeedbackactivecount).
+        /// </summary>
+        private void GetActiveCount()
+        {
+            DataSet ds = objblcourses.Activecount();
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+                lbl_activecount.Text = ds.Tables[0].Rows[0]["activecount"].ToString();
         }
 
         protected void rptfeedback_DataBinding(object sender, EventArgs e)

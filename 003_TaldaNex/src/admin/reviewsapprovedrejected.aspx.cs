@@ -131,6 +131,7 @@ namespace TaldaNex.admin
                     objplcoursereview.Course_Id = Convert.ToInt32(args[0].ToString());
                     objplcoursereview.CourseReview_Id = Convert.ToInt32(args[3].ToString());
                     objplcoursereview.ApprovalStatus = 1;
+                    objplcoursereview.ApprovedDate = DateTime.Now;
                     int result = objcoursereview.SetApprovalStatus(objplcoursereview);
                     if (result > 0)
                     {
@@ -185,6 +186,7 @@ namespace TaldaNex.admin
                     objplcoursereview.Course_Id = Convert.ToInt32(args[0].ToString());
                     objplcoursereview.CourseReview_Id = Convert.ToInt32(args[3].ToString());
                     objplcoursereview.ApprovalStatus = 2;
+                    objplcoursereview.ApprovedDate = DateTime.Now;
                     int result = objcoursereview.SetApprovalStatus(objplcoursereview);
                     if (result > 0)
                     {

@@ -33,6 +33,7 @@ namespace TaldaNex.admin
                 // handlers, which read the page from hidden fields.
                 if (!Page.IsPostBack)
                 {
+                    GetActiveCount();
                     Page.Title = "User Feedbacks - Admin";
                     GetFeedbackForApproval(1);
                 }
@@ -518,6 +519,27 @@ namespace TaldaNex.admin
         }
 
         #endregion
+
+        /// <summary>
+        /// Puts the testimonial on the home page or takes it off (UpdateActiveStatus); the checkbox
+        /// carries the feedback id and posts the form when clicked.
+        /// </summary>
+        protected void chkactive_ServerChange(object sender, EventArgs e)
+        {
+            HtmlInputCheckBox chkactive = (HtmlInputCheckBox)sender;
+            objblcourses.updateactivestatus(Convert.ToInt32(chkactive.Value), chkactive.Checked ? 1 : 0);
+            GetActiveCount();
+        }
+
+        /// <summary>
+        /// The number of active testimonials (GetTeacherFeedbackactivecount).
+        /// </summary>
+        private void GetActiveCount()
+        {
+            DataSet ds = objblcourses.TeacherActivecount();
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+                lbl_activecount.Text = ds.Tables[0].Rows[0]["activecount"].ToString();
+        }
 
         protected void rptfeedback_DataBinding(object sender, EventArgs e)
         {

@@ -14,5 +14,6 @@ namespace TaldaNex.admin
         protected global::System.Web.UI.WebControls.HiddenField hf_currentPage;
         protected global::System.Web.UI.WebControls.HiddenField hf_LastPage;
         protected global::System.Web.UI.WebControls.HiddenField hf_recordCount;
+        protected global::System.Web.UI.WebControls.Label lbl_activecount;
     }
 }

@@ -32,6 +32,7 @@ namespace TaldaNex.admin
         protected HiddenField hf_currentPage;
         protected HiddenField hf_LastPage;
         protected HiddenField hf_recordCount;
+        protected Label lbl_activecount;
 
         /// <summary>
         /// A new page instance is built for each request, so these fields keep no state between
@@ -51,6 +52,7 @@ namespace TaldaNex.admin
                 // below rebind it.
                 if (!this.Page.IsPostBack)
                 {
+                    GetActiveCount();
                     this.Page.Title = "User Feedbacks - Admin";
                     GetFeedbackForApproval(1);
                 }
@@ -484,6 +486,27 @@ namespace TaldaNex.admin
             lb_First.Style.Add("cursor", "pointer");
         }
         #endregion
+
+        /// <summary>
+        /// Puts the testimonial on the home page or takes it off (UpdateActiveStatus); the checkbox
+        /// carries the feedback id and posts the form when clicked.
+        /// </summary>
+        protected void chkactive_ServerChange(object sender, EventArgs e)
+        {
+            HtmlInputCheckBox chkactive = (HtmlInputCheckBox)sender;
+            objblcourses.updateactivestatus(Convert.ToInt32(chkactive.Value), chkactive.Checked ? 1 : 0);
+            GetActiveCount();
+        }
+
+        /// <summary>
+        /// The number of active testimonials (GetFeedbackactivecount).
+        /// </summary>
+        private void GetActiveCount()
+        {
+            DataSet ds = objblcourses.Activecount();
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+                lbl_activecount.Text = ds.Tables[0].Rows[0]["activecount"].ToString();
+        }
 
         protected void rptfeedback_DataBinding(object sender, EventArgs e)
         {
