@@ -19,7 +19,61 @@ namespace TaldaNex.admin
             if (IsPageValidRequest())
             {
                 Page.Title = "Revenue Reports - Admin";
+                if (!IsPostBack)
+                    BindRevenue();
             }
+        }
+
+        /// <summary>
+        /// Filters the revenue list by all ("none"), a course or a teacher; the second list offers
+        /// the paid courses or their teachers (tables 0 and 1 of PaymentHistory).
+        /// </summary>
+        protected void ddlfiltertype_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            hdn_filtertype.Value = ddlfiltertype.SelectedValue;
+            ddlfilterid.Items.Clear();
+            if (hdn_filtertype.Value != "none")
+            {
+                DataSet ds = new BLAdmin().PaymentHistory();
+                bool bycourse = hdn_filtertype.Value == "course";
+                ddlfilterid.DataSource = ds.Tables[bycourse ? 0 : 1];
+                ddlfilterid.DataTextField = bycourse ? "CourseName" : "TeacherName";
+                ddlfilterid.DataValueField = bycourse ? "Course_Id" : "Teacher_Id";
+                ddlfilterid.DataBind();
+            }
+            hdn_idvalue.Value = ddlfilterid.SelectedValue;
+            BindRevenue();
+        }
+
+        protected void ddlfilterid_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            hdn_idvalue.Value = ddlfilterid.SelectedValue;
+            BindRevenue();
+        }
+
+        /// <summary>
+        /// The payments of the chosen filter and their totals (the history and totals tables
+        /// follow the two lists that only PaymentHistory returns).
+        /// </summary>
+        private void BindRevenue()
+        {
+            BLAdmin admin = new BLAdmin();
+            int id = 0;
+            int.TryParse(hdn_idvalue.Value, out id);
+            DataSet ds;
+            if (hdn_filtertype.Value == "course")
+                ds = admin.PaymentHistoryByCourse(id);
+            else if (hdn_filtertype.Value == "teacher")
+                ds = admin.PaymentHistoryByTeacher(id);
+            else
+                ds = admin.PaymentHistory();
+            int revindex = hdn_filtertype.Value == "course" || hdn_filtertype.Value == "teacher" ? 0 : 2;
+            if (ds == null || ds.Tables.Count < revindex + 2)
+                return;
+            rptrevenue.DataSource = ds.Tables[revindex].DefaultView;
+            rptrevenue.DataBind();
+            lbl_totalamount.Text = ds.Tables[revindex + 1].Rows[0]["totalamount"].ToString();
+            lbl_totalcommission.Text = ds.Tables[revindex + 1].Rows[0]["totalcomm"].ToString();
         }
 
         protected void btnexportreportrevenue_Click(object sender, EventArgs e)

@@ -15,13 +15,45 @@ namespace TaldaNex.admin
                 {
                     this.Page.Title = "Payment Info - Admin";
                     hdn_AdminUserId.Value = LoggedAdminAccount.AdminUser_Id.ToString();
+                    ShowPaymentSettings(new BLWelbefen.classes.BLAdmin().paymentsetngsInfoaccountcheck(LoggedAdminAccount.AdminUser_Id));
 
                 }
 
             }
         }
 
+        /// <summary>
+        /// Saves the administrator's PayPal account and commission per course
+        /// (InsertUpdatePaymentSettingsInfo) and shows what was stored.
+        /// </summary>
+        protected void btn_savepaymentsettings_Click(object sender, EventArgs e)
+        {
+            if (IsPageValidRequest())
+            {
+                decimal commission = 0;
+                if (!decimal.TryParse(txt_commpercourse.Text, out commission))
+                {
+                    lbl_paymentsettings.Text = "Comisión no válida.";
+                    return;
+                }
+                ZennoRio.classes.PLAdmin.PLPaymentSettings settings = new ZennoRio.classes.PLAdmin.PLPaymentSettings();
+                settings.Paypal_Email = txt_paypalemail.Text.Trim();
+                settings.CommPerCourse = commission;
+                ShowPaymentSettings(new BLWelbefen.classes.BLAdmin().InsertorUpdatePaymentSettingsInfo(settings, LoggedAdminAccount.AdminUser_Id));
+                lbl_paymentsettings.Text = "Datos guardados.";
+            }
+        }
+
         #region Methods
+        private void ShowPaymentSettings(System.Data.DataSet ds)
+        {
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+            {
+                txt_paypalemail.Text = ds.Tables[0].Rows[0]["Paypal_email"].ToString();
+                txt_commpercourse.Text = ds.Tables[0].Rows[0]["Commpercourse"].ToString();
+            }
+        }
+
         private bool IsPageValidRequest()
         {
             if (LoggedAdminAccount.AdminUser_Id > 0)

@@ -76,6 +76,40 @@ namespace TaldaNex.masterpages
 
         #endregion
 
+        /// <summary>
+        /// Changes the signed-in administrator's password (UpdateAdminUserPwd) once the current
+        /// one matches (AdminLogin); passwords are hashed as at sign-in.
+        /// </summary>
+        protected void btnAdminchangepassword_Click(object sender, EventArgs e)
+        {
+            lbloldpassword.Text = lblpassword.Text = lblcnfmpassword.Text = "";
+            if (LoggedAdminAccount.AdminUser_Id == 0)
+                return;
+            if (txtpassword.Text.Length == 0)
+            {
+                lblpassword.Text = "Escribe la nueva contraseña.";
+                return;
+            }
+            if (txtpassword.Text != txtcnfmpassword.Text)
+            {
+                lblcnfmpassword.Text = "Las contraseñas no coinciden.";
+                return;
+            }
+            BLWelbefen.classes.StringCryptography crypto = new BLWelbefen.classes.StringCryptography();
+            BLWelbefen.classes.BLAdmin AdminBLObj = new BLWelbefen.classes.BLAdmin();
+            PLAdmin AdminPLObj = new PLAdmin();
+            AdminPLObj.Admin_Email = LoggedAdminAccount.AdminEmail;
+            AdminPLObj.Admin_Password = crypto.GetMD5HashData(txtoldpassword.Text);
+            System.Data.DataSet ds = AdminBLObj.GetAdminDetails(AdminPLObj);
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+            {
+                lbloldpassword.Text = "La contraseña actual no es correcta.";
+                return;
+            }
+            if (AdminBLObj.Adminchangepassword(crypto.GetMD5HashData(txtpassword.Text), LoggedAdminAccount.AdminUser_Id) > 0)
+                lblpassword.Text = "Contraseña cambiada.";
+        }
+
 
         /// <summary>
         /// Matches AppRelativeVirtualPath, the physical "~/admin/x.aspx" path, not the friendly

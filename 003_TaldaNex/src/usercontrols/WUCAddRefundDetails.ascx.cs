@@ -44,6 +44,15 @@ namespace TaldaNex.usercontrols
             }
         }
         
+        /// <summary>
+        /// Shows what the chosen user paid for the course (GetPaidAmount).
+        /// </summary>
+        protected void ddlUsers_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            BLAdminObj = new BLWelbefen.classes.BLAdmin();
+            txtPaidAmount.Text = BLAdminObj.GetPaidAmount(int.Parse(Request.QueryString["CourseId"].ToString()), int.Parse(ddlUsers.SelectedValue));
+        }
+
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
                 SaveRefundDetails();
@@ -56,6 +65,10 @@ namespace TaldaNex.usercontrols
         {
             BLAdminObj = new BLWelbefen.classes.BLAdmin();
             int iValue = 0;
+            // An edit replaces the refund it loaded (hdnPaymentHistoryId) instead of adding one.
+            int editedPaymentHistoryId = 0;
+            if (int.TryParse(hdnPaymentHistoryId.Value, out editedPaymentHistoryId) && editedPaymentHistoryId > 0)
+                BLAdminObj.DeleteRefundDetails(editedPaymentHistoryId);
             iValue = BLAdminObj.SaveRefundDetails(txtRefundAmount.Text, txtModeofpayment.Text, 
                                                 txtRefNo.Text, txtComments.Text,Convert.ToDateTime(txtRefundDate.Text),int.Parse(ddlUsers.SelectedValue), 
                                                 int.Parse(Request.QueryString["CourseId"].ToString()));
@@ -66,6 +79,7 @@ namespace TaldaNex.usercontrols
                 HideSuccessLable();
                 
                 LoadUsers();
+                hdnPaymentHistoryId.Value = "";
                 txtRefundAmount.Text = txtPaidAmount.Text = txtRefundDate.Text = txtModeofpayment.Text = txtRefNo.Text = txtComments.Text = "";
             }
 

@@ -85,7 +85,9 @@ namespace TaldaNex.usercontrols
                     DataTable dtRefundDetails = BLAdminObj.GetRefundDetailsForEdit(int.Parse(e.CommandArgument.ToString())).Tables[0];
 
                     ((Label)usercontrol.FindControl("lblsucessmessage")).Text = "";
-                    ((DropDownList)usercontrol.FindControl("ddlUsers")).Items.Add(new ListItem(dtRefundDetails.Rows[0]["Name"].ToString(), dtRefundDetails.Rows[0]["User_Id"].ToString()));
+                    if (((DropDownList)usercontrol.FindControl("ddlUsers")).Items.FindByValue(dtRefundDetails.Rows[0]["User_Id"].ToString()) == null)
+                        ((DropDownList)usercontrol.FindControl("ddlUsers")).Items.Add(new ListItem(dtRefundDetails.Rows[0]["Name"].ToString(), dtRefundDetails.Rows[0]["User_Id"].ToString()));
+                    ((HiddenField)usercontrol.FindControl("hdnPaymentHistoryId")).Value = e.CommandArgument.ToString();
                     ((DropDownList)usercontrol.FindControl("ddlUsers")).SelectedValue = dtRefundDetails.Rows[0]["User_Id"].ToString();
                     ((TextBox)usercontrol.FindControl("txtPaidAmount")).Text = dtRefundDetails.Rows[0]["PaidAmount"].ToString();
                     ((TextBox)usercontrol.FindControl("txtRefundAmount")).Text = dtRefundDetails.Rows[0]["RefundAmount"].ToString();
