@@ -153,7 +153,7 @@ namespace TaldaNex.admin
                                 hf_currentPage.Value = currentPage.ToString();
                                 hf_LastPage.Value = currentPage.ToString();
                             }
-
+                        }
 
                             // The same objplcoursereview is then passed to the list query, so the
                             // ids set for the update are reset before reloading.
@@ -171,7 +171,6 @@ namespace TaldaNex.admin
                             {
                                 GetCourseReviewForApproval(currentPage);
                             }
-                        }
 
                         
                     }
