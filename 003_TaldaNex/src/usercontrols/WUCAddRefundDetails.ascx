@@ -14,3 +14,8 @@
 <asp:HiddenField ID="hdnPrice" runat="server" />
 <asp:HiddenField ID="hdnCourseId" runat="server" />
 <asp:HiddenField ID="hdnPaymentHistoryId" runat="server" />
+<script type="text/javascript">
+    function showlabel() {
+        setTimeout(function () { document.getElementById('<%= lblsucessmessage.ClientID %>').style.display = 'none'; }, 3000);
+    }
+</script>
