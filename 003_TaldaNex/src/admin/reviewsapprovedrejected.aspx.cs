@@ -131,6 +131,7 @@ namespace TaldaNex.admin
                     objplcoursereview.Course_Id = Convert.ToInt32(args[0].ToString());
                     objplcoursereview.CourseReview_Id = Convert.ToInt32(args[3].ToString());
                     objplcoursereview.ApprovalStatus = 1;
+                    objplcoursereview.ApprovedDate = DateTime.Now;
                     int result = objcoursereview.SetApprovalStatus(objplcoursereview);
                     if (result > 0)
                     {
@@ -152,7 +153,7 @@ namespace TaldaNex.admin
                                 hf_currentPage.Value = currentPage.ToString();
                                 hf_LastPage.Value = currentPage.ToString();
                             }
-
+                        }
 
                             // The same objplcoursereview is then passed to the list query, so the
                             // ids set for the update are reset before reloading.
@@ -170,7 +171,6 @@ namespace TaldaNex.admin
                             {
                                 GetCourseReviewForApproval(currentPage);
                             }
-                        }
 
                         
                     }
@@ -185,6 +185,7 @@ namespace TaldaNex.admin
                     objplcoursereview.Course_Id = Convert.ToInt32(args[0].ToString());
                     objplcoursereview.CourseReview_Id = Convert.ToInt32(args[3].ToString());
                     objplcoursereview.ApprovalStatus = 2;
+                    objplcoursereview.ApprovedDate = DateTime.Now;
                     int result = objcoursereview.SetApprovalStatus(objplcoursereview);
                     if (result > 0)
                     {
