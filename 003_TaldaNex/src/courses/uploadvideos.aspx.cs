@@ -223,7 +223,7 @@ namespace TaldaNex.courses
             {
                 UploadImageFile(txtPromooptional_imageTitle.Text, FUPromoOptionalImage, Enumerator.VideoGroup.PROMO, poptionalimage_id);
             }
-            else if (promovideo_id > 0)
+            else if (poptionalimage_id > 0)
             {
                 UpdateVideoTitle(poptionalimage_id, txtPromooptional_imageTitle.Text, Enumerator.VideoGroup.PROMO);
             }
@@ -402,7 +402,7 @@ namespace TaldaNex.courses
                     try
                     {
                         ServicePointManager.Expect100Continue = false;
-                        request2 = (HttpWebRequest)WebRequest.Create("https://upload.wistia.com");
+                        request2 = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["VideoServiceUrl"]);
 
                         request2.Method = "POST";
                         request2.Expect = string.Empty;
@@ -410,8 +410,8 @@ namespace TaldaNex.courses
                         request2.ContentType = "multipart/form-data; boundary=" + boundary;
                         request2.ContentLength = dataBytes.Length;
                         request2.KeepAlive = false;
-                        request2.Timeout = -1;
-                        request2.ReadWriteTimeout = -1;
+                        request2.Timeout = 120000;
+                        request2.ReadWriteTimeout = 120000;
                         request2.ProtocolVersion = HttpVersion.Version10;
                         request2.AllowWriteStreamBuffering = false;
 
@@ -587,7 +587,8 @@ namespace TaldaNex.courses
                 try
                 {
                     ServicePointManager.Expect100Continue = false;
-                    var request = (HttpWebRequest)WebRequest.Create("https://api.wistia.com/v1/medias/" + hashedId + ".json");
+                    var request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["VideoServiceUrl"] + "/v1/medias/" + hashedId + ".json");
+                    request.Timeout = 30000;
                     request.Method = "DELETE";
                     request.Expect = string.Empty;
                     request.Headers.Clear();
@@ -657,6 +658,75 @@ namespace TaldaNex.courses
 
         protected void btnNewUpload_Click(object sender, EventArgs e)
         {
+        }
+
+        /// <summary>
+        /// Removes the promo video of the course: its media at the video service, then its row.
+        /// </summary>
+        protected void lnkRemovePromoVideo_Click(object sender, EventArgs e)
+        {
+            int promovideo_id = 0;
+            int.TryParse(hfPromoVideo_Id.Value, out promovideo_id);
+            if (RemoveVideoMedia(promovideo_id))
+            {
+                CourseBLObj = new BLCourse();
+                CourseBLObj.RemovePromoVideo(Convert.ToInt32(Request.QueryString["courseid"]));
+            }
+            hfPromoVideo_Id.Value = string.Empty;
+            txtPromoVideoTitle.Text = string.Empty;
+            divPromoVideoStatus.InnerHtml = string.Empty;
+            BindDefaultData();
+        }
+
+        /// <summary>
+        /// Removes the optional promo image: its file under the upload folder, then its row.
+        /// </summary>
+        protected void lnkRemovePromoImage_Click(object sender, EventArgs e)
+        {
+            int poptionalimage_id = 0;
+            int.TryParse(hfPromooptional_image_Id.Value, out poptionalimage_id);
+            DataSet ds = new BLCourse().GetVideoDetail(poptionalimage_id);
+            if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["Course_Id"].ToString() == Request.QueryString["courseid"])
+            {
+                string imagePath = Server.MapPath(ConfigurationManager.AppSettings["UploadFolder"]) + "/" + LoggedAccount.Email + "/courses/promoimages/" + ds.Tables[0].Rows[0]["Random_Id"].ToString();
+                if (File.Exists(imagePath))
+                    File.Delete(imagePath);
+                new BLVideoLessons().DeleteVideoInfo(poptionalimage_id);
+            }
+            hfPromooptional_image_Id.Value = string.Empty;
+            txtPromooptional_imageTitle.Text = string.Empty;
+            divPromooptional_imageStatus.InnerHtml = string.Empty;
+            divPoptionalimageX.InnerHtml = string.Empty;
+            BindDefaultData();
+        }
+
+        /// <summary>
+        /// Removes a lesson video: its media at the video service, then the lesson.
+        /// </summary>
+        protected void rptLessonVideos_ItemCommand(object source, RepeaterCommandEventArgs e)
+        {
+            int video_id = 0;
+            if (e.CommandName == "removevideo" && int.TryParse(e.CommandArgument.ToString(), out video_id) && RemoveVideoMedia(video_id))
+            {
+                CourseBLObj = new BLCourse();
+                CourseBLObj.DeleteVideoLesson(video_id);
+            }
+            BindDefaultData();
+        }
+
+        /// <summary>
+        /// Deletes the media of a video row of this page's course at the video service; false when
+        /// the row is not of this course.
+        /// </summary>
+        private bool RemoveVideoMedia(int video_id)
+        {
+            CourseBLObj = new BLCourse();
+            DataSet ds = CourseBLObj.GetVideoDetail(video_id);
+            if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0 || ds.Tables[0].Rows[0]["Course_Id"].ToString() != Request.QueryString["courseid"])
+                return false;
+            if (ds.Tables[0].Rows[0]["hashed_Id"].ToString() != string.Empty)
+                POSTHttpWebRequestDeleteMediaFile("YOUR_WISTIA_API_PASSWORD", "YOUR_WISTIA_PROJECT_ID", "", "", ds.Tables[0].Rows[0]["hashed_Id"].ToString());
+            return true;
         }
 
         private string RandomString(int size)

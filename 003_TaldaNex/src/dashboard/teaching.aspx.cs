@@ -262,7 +262,8 @@ namespace TaldaNex.dashboard
                 try
                 {
                     ServicePointManager.Expect100Continue = false;
-                    HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create("https://api.wistia.com/v1/medias/" + hashedId + ".json");
+                    HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] + "/v1/medias/" + hashedId + ".json");
+                    request.Timeout = 30000;
                     request.Method = "DELETE";
                     request.Expect = string.Empty;
                     request.Headers.Clear();

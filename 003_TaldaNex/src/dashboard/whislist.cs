@@ -59,8 +59,8 @@ namespace TaldaNex.dashboard
         }
 
         /// <summary>
-        /// When a CartData list is in session it alone decides whether the enroll entry is hidden.
-        /// The learnings lookup runs only without one and only for a signed-in user.
+        /// The enroll entry is hidden for a course in the CartData list of the session or one the
+        /// signed-in user is already enrolled in.
         /// </summary>
         protected void rptMyWishlist_ItemDataBound(object sender, RepeaterItemEventArgs e)
         {
@@ -83,7 +83,7 @@ namespace TaldaNex.dashboard
                         List<string> lstCouseIds = (List<string>)Session["CartData"];
                         if (lstCouseIds.Contains(course_id.ToString())) IsPurchased = true;
                     }
-                    else if (LoggedAccount.User_Id > 0)
+                    if (!IsPurchased && LoggedAccount.User_Id > 0)
                     {
                         DataSet ds = objblcourse.LearningsData(course_id, LoggedAccount.User_Id);
                         if (ds.Tables[0].Rows.Count > 0) IsPurchased = true;

@@ -149,6 +149,27 @@ namespace TaldaNex.usercontrols
                 report = report + text;
         }
 
+        /// <summary>
+        /// Removes an attachment of this course: its file, then its row.
+        /// </summary>
+        protected void rptLessonResource_ItemCommand(object source, RepeaterCommandEventArgs e)
+        {
+            int courseid = 0;
+            int File_Id = 0;
+            Int32.TryParse(Request.QueryString["courseid"].ToString(), out courseid);
+            if (e.CommandName == "removefile" && int.TryParse(e.CommandArgument.ToString(), out File_Id))
+            {
+                VideoLessonBLObj = new BLVideoLessons();
+                DataSet ds = VideoLessonBLObj.GetAttachments(File_Id);
+                if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["Course_Id"].ToString() == courseid.ToString())
+                {
+                    RemoveFile(File_Id.ToString());
+                    VideoLessonBLObj.RemoveAttachments(File_Id);
+                }
+            }
+            BindDataAll(courseid);
+        }
+
         public int RemoveFile(string Id)
         {
             string filename = string.Empty;

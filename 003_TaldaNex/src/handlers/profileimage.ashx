@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="profileimage.ashx.cs" Class="TaldaNex.handlers.profileimage" %>

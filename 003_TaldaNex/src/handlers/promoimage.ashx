@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="promoimage.ashx.cs" Class="TaldaNex.handlers.promoimage" %>
