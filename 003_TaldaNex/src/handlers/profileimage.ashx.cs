@@ -5,7 +5,7 @@ using ZennoRio.classes;
 
 namespace TaldaNex.handlers
 {
-    public class profileimage : IHttpHandler
+    public class profileimage : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
         #region Class Variables
 
@@ -32,8 +32,8 @@ namespace TaldaNex.handlers
                     string FileName = System.IO.Path.GetFileName(file.FileName);
                     string FileExtension = System.IO.Path.GetExtension(System.IO.Path.GetExtension(FileName));
 
-                    string transferpath = "/upload/" + EmailId + "/profileimages";
-                    string uploadRoot = System.IO.Path.GetFullPath(HttpContext.Current.Server.MapPath("/upload"));
+                    string transferpath = "/Upload/" + EmailId + "/profileimages";
+                    string uploadRoot = System.IO.Path.GetFullPath(HttpContext.Current.Server.MapPath("/Upload"));
                     string transferDirectory = System.IO.Path.GetFullPath(HttpContext.Current.Server.MapPath(transferpath));
 
                     if (!IsInsideFolder(uploadRoot, transferDirectory))

@@ -104,7 +104,7 @@ namespace TaldaNex.profile
 
                 string imageurl = dr["ProfilePhoto"].ToString();
 
-                imageurl = "/upload/" + email + "/profileimages/" + imageurl;
+                imageurl = "/Upload/" + email + "/profileimages/" + imageurl;
 
                 string firstname = dr["FirstName"].ToString();
                 string lastname = dr["LastName"].ToString();
@@ -125,7 +125,7 @@ namespace TaldaNex.profile
         
                 if (!string.IsNullOrEmpty(imageurl))
                 {
-                    imageurl = "/upload/" + email + "/profileimages/" + imageurl;
+                    imageurl = "/Upload/" + email + "/profileimages/" + imageurl;
 
                     if (!System.IO.File.Exists(Server.MapPath(imageurl)))
                         imageurl = "/img/profileimage.jpg";
@@ -356,7 +356,7 @@ namespace TaldaNex.profile
 
                         string imageurl = dr["ProfilePhoto"].ToString();
 
-                        imageurl = "/upload/" + email + "/profileimages/" + imageurl;
+                        imageurl = "/Upload/" + email + "/profileimages/" + imageurl;
 
                         string firstname = dr["FirstName"].ToString();
                         string lastname = dr["LastName"].ToString();
@@ -393,7 +393,7 @@ namespace TaldaNex.profile
 
                             string imageurl = dr["ProfilePhoto"].ToString();
 
-                            imageurl = "/upload/" + email + "/profileimages/" + imageurl;
+                            imageurl = "/Upload/" + email + "/profileimages/" + imageurl;
                             string firstname = dr["FirstName"].ToString();
                             string lastname = dr["LastName"].ToString();
 
@@ -516,7 +516,7 @@ namespace TaldaNex.profile
                     {
                         if (System.IO.Directory.Exists(Server.MapPath("/Upload/" + LoggedAccount.Email + "/profileimages")))
                         {
-                            imguser.ImageUrl = "/upload/" + LoggedAccount.Email + "/profileimages/" + ds.Tables[0].Rows[0]["ProfilePhoto"].ToString();
+                            imguser.ImageUrl = "/Upload/" + LoggedAccount.Email + "/profileimages/" + ds.Tables[0].Rows[0]["ProfilePhoto"].ToString();
                         }
                         else
                         {
@@ -566,10 +566,10 @@ namespace TaldaNex.profile
 
                 ds = objblusers.viewprofile(query_userid);
 
-                lbluser.Text = ds.Tables[0].Rows[0]["FirstName"].ToString() + " " + ds.Tables[0].Rows[0]["LastName"].ToString();
 
                 if (ds.Tables[0].Rows.Count > 0)
                 {
+                    lbluser.Text = ds.Tables[0].Rows[0]["FirstName"].ToString() + " " + ds.Tables[0].Rows[0]["LastName"].ToString();
                     if (ds.Tables[0].Rows[0]["City"].ToString() != "" && ds.Tables[0].Rows[0]["Country"].ToString() != "")
                     {
                         lbllocation.Text = ds.Tables[0].Rows[0]["City"].ToString() + "-" + ds.Tables[0].Rows[0]["Country"].ToString();

@@ -35,7 +35,7 @@ namespace TaldaNex.settings
             lblprofileusername.Text = HttpUtility.HtmlEncode(LoggedAccount.FirstName + " " + LoggedAccount.LastName);
             if (ds.Tables[0].Rows.Count > 0)
             {
-                imguser.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + ds.Tables[0].Rows[0]["ProfilePhoto"].ToString() + "";
+                imguser.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + ds.Tables[0].Rows[0]["ProfilePhoto"].ToString() + "";
                 lbltitle.Text = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["Headline"].ToString());
                 lbldesc.Text = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["Description"].ToString());
                 if (ds.Tables[0].Rows[0]["FaceBookAccount"].ToString() != "")

@@ -57,7 +57,7 @@ namespace TaldaNex.settings
                 {
                     if (System.IO.Directory.Exists(Server.MapPath("/Upload/" + LoggedAccount.Email + "/profileimages")))
                     {
-                        imguser.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + dsprofiledet.Tables[0].Rows[0]["ProfilePhoto"].ToString();
+                        imguser.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + dsprofiledet.Tables[0].Rows[0]["ProfilePhoto"].ToString();
                     }
                     else
                     {

@@ -104,7 +104,7 @@ namespace TaldaNex.settings
 
             // Pictures live in a folder named after the email shown on the page, which comes from
             // the stored profile.
-            string sPath = "/upload/" + emailaddress + "/profileimages";
+            string sPath = "/Upload/" + emailaddress + "/profileimages";
             // An empty name means no file was chosen, and nothing is changed.
             if (sFileName != "" && IsImageExtension(sFileExtension))
             {
@@ -120,7 +120,7 @@ namespace TaldaNex.settings
                         file.Delete();
                     }
                     string saveLocation = HttpContext.Current.Server.MapPath
-                                                      ("/upload/" + emailaddress + "/profileimages/" + sFileName);
+                                                      ("/Upload/" + emailaddress + "/profileimages/" + sFileName);
                     myFile.SaveAs(saveLocation);
                 }
                 else
@@ -128,7 +128,7 @@ namespace TaldaNex.settings
                     System.IO.Directory.CreateDirectory(Server.MapPath(sPath));
                     base.OnLoad(e);
                     string saveLocation = HttpContext.Current.Server.MapPath
-                                                      ("/upload/" + emailaddress + "/profileimages/" + sFileName);
+                                                      ("/Upload/" + emailaddress + "/profileimages/" + sFileName);
                     myFile.SaveAs(saveLocation);
                 }
 
@@ -142,9 +142,9 @@ namespace TaldaNex.settings
                 LoggedUserAccount account = LoggedAccount;
                 account.ProfileImage = objuserprofile.profilepicname;
                 LoggedAccount = account;
-                profileimage.ImageUrl = "~/upload/" + emailaddress + "/profileimages/" + sFileName;
+                profileimage.ImageUrl = "~/Upload/" + emailaddress + "/profileimages/" + sFileName;
                 Image imgProfilepic = (Image)Master.FindControl("imgProfilepic");
-                imgProfilepic.ImageUrl = "~/upload/" + emailaddress + "/profileimages/" + sFileName;
+                imgProfilepic.ImageUrl = "~/Upload/" + emailaddress + "/profileimages/" + sFileName;
             }
         }
 
@@ -251,14 +251,14 @@ namespace TaldaNex.settings
                             objuserprofile.profilepicname = dsprofile.Tables[0].Rows[0]["ProfilePhoto"].ToString();
                             // The stored picture is used only if the member's folder exists;
                             // otherwise the default image is shown.
-                            if (System.IO.Directory.Exists(Server.MapPath("/upload/" + emailaddress + "/profileimages")))
+                            if (System.IO.Directory.Exists(Server.MapPath("/Upload/" + emailaddress + "/profileimages")))
                             { 
-                                profileimage.ImageUrl = "~/upload/" + emailaddress + "/profileimages/" + objuserprofile.profilepicname;
+                                profileimage.ImageUrl = "~/Upload/" + emailaddress + "/profileimages/" + objuserprofile.profilepicname;
                                 LoggedUserAccount account = LoggedAccount;
                                 account.ProfileImage = objuserprofile.profilepicname;
                                 LoggedAccount = account;
                                 Image imgProfilepic = (Image)Master.FindControl("imgProfilepic");
-                                imgProfilepic.ImageUrl = "~/upload/" + emailaddress + "/profileimages/" + objuserprofile.profilepicname;
+                                imgProfilepic.ImageUrl = "~/Upload/" + emailaddress + "/profileimages/" + objuserprofile.profilepicname;
                             }
                             else
                             {

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="follow.ashx.cs" Class="TaldaNex.handlers.follow" %>

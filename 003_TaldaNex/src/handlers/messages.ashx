@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="messages.ashx.cs" Class="TaldaNex.handlers.messages" %>
