@@ -7,5 +7,6 @@
     <p>Contraseña: <asp:TextBox ID="txt_chldSingupPwd" runat="server" TextMode="Password" /></p>
     <p><asp:Button ID="btnSignup" runat="server" Text="Regístrate" OnClick="btnSignup_Click" /></p>
     <p><asp:Label ID="lbl_signuperror" runat="server" /></p>
+    <p><a href="/handlers/fblogin.ashx?redirect=<%= HttpUtility.UrlEncode(Request.QueryString["redirect"] ?? "") %>">Regístrate con Facebook</a></p>
     <p><a id="aSignInLink" runat="server" href="/login">¿Ya tienes cuenta? Ingresar</a></p>
 </asp:Content>

@@ -9,4 +9,16 @@
                 (<%# Eval("CategoryName") %>) - <%# Eval("FirstName") %> <%# Eval("LastName") %></div>
         </ItemTemplate>
     </asp:Repeater>
+    <h3>Cuéntanos tu experiencia</h3>
+    <textarea id="feedbackText" rows="3" cols="60"></textarea>
+    <button type="button" onclick="sendFeedback()">Enviar opinión</button> <span id="feedbackResult"></span>
+    <script type="text/javascript">
+        function sendFeedback() {
+            var xhr = new XMLHttpRequest();
+            xhr.open('POST', '/handlers/feedback.ashx');
+            xhr.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+            xhr.onload = function () { document.getElementById('feedbackResult').innerHTML = xhr.status == 200 ? xhr.responseText : 'Escribe tu opinión.'; };
+            xhr.send('isteacher=0&description=' + encodeURIComponent(document.getElementById('feedbackText').value));
+        }
+    </script>
 </asp:Content>

@@ -59,6 +59,28 @@ namespace TaldaNex.settings
                 imguser.ImageUrl = "../img/profileimage.jpg";
             }
         }
+        /// <summary>
+        /// Changes the password (UpdateUserPwd through changepassword) when the current one is
+        /// right and the new one is confirmed, then shows the password-changed page.
+        /// </summary>
+        protected void btnchangepassword_Click(object sender, EventArgs e)
+        {
+            lbloldpassword.Text = lblpassword.Text = lblcnfmpassword.Text = string.Empty;
+            StringCryptography cryptography = new StringCryptography();
+            PLUsers usersPLObj = new PLUsers();
+            usersPLObj.Email = LoggedAccount.Email;
+            usersPLObj.Password = cryptography.GetMD5HashData(txtoldpassword.Text);
+            DataSet ds = objblusers.GetSignInDetails(usersPLObj);
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                lbloldpassword.Text = "La contraseña actual no es correcta.";
+            else if (txtpassword.Text == string.Empty)
+                lblpassword.Text = "Escribe la contraseña nueva.";
+            else if (txtpassword.Text != txtcnfmpassword.Text)
+                lblcnfmpassword.Text = "Las contraseñas no coinciden.";
+            else if (objblusers.changepassword(cryptography.GetMD5HashData(txtpassword.Text), LoggedAccount.User_Id, DateTime.Now) > 0)
+                Response.Redirect("/profile/passwordchangedsucessfully", true);
+        }
+
         #region Private Business Objects
         private ZennoRio.classes.LoggedUserAccount LoggedAccount
         {

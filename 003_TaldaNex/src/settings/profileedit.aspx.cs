@@ -91,6 +91,7 @@ namespace TaldaNex.settings
         {
             // Fills PUserId and the other fields before updateProfilePicture is called.
             assignvaluestoproperties();
+            objuserprofile.ProfilePicture = ProfilePicture;
             HttpPostedFile myFile = objuserprofile.ProfilePicture.PostedFile;
 
             int nFileLen = myFile.ContentLength;
@@ -126,7 +127,6 @@ namespace TaldaNex.settings
                 else
                 {
                     System.IO.Directory.CreateDirectory(Server.MapPath(sPath));
-                    base.OnLoad(e);
                     string saveLocation = HttpContext.Current.Server.MapPath
                                                       ("/Upload/" + emailaddress + "/profileimages/" + sFileName);
                     myFile.SaveAs(saveLocation);

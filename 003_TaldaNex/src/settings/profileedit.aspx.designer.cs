@@ -14,6 +14,7 @@ namespace TaldaNex.settings
         protected global::System.Web.UI.WebControls.Label lblsucessmessage;
         protected global::System.Web.UI.HtmlControls.HtmlAnchor imglocate;
         protected global::System.Web.UI.WebControls.Image profileimage;
+        protected global::System.Web.UI.WebControls.FileUpload ProfilePicture;
         protected global::System.Web.UI.HtmlControls.HtmlAnchor aViewProfile;
         protected global::System.Web.UI.WebControls.TextBox txtfirstname;
         protected global::System.Web.UI.WebControls.Label lbltxtfirstname;

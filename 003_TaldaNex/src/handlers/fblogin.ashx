@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="fblogin.ashx.cs" Class="TaldaNex.handlers.fblogin" %>

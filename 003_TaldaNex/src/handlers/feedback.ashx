@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="feedback.ashx.cs" Class="TaldaNex.handlers.feedback" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="paypal.ashx.cs" Class="TaldaNex.handlers.paypal" %>
