@@ -27,6 +27,8 @@ SITES="b2b minisites shopping welbefen dotnetversion zallelor testing"
 # e.g.  video) echo "8090 mono stubs/VideoService/bin/Debug/net48/VideoService.exe" ;;
 standin() {
   case "$1" in
+    video) echo "8090 python3 stubs/videoservice/videoservice.py --port 8090 --dir $RUN/videoservice" ;;
+    facebook) echo "8092 python3 stubs/facebook/facebook.py --port 8092" ;;
     *) echo "unknown stand-in $1" >&2; return 1 ;;
   esac
 }

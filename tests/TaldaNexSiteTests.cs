@@ -41,13 +41,13 @@ namespace Program.Tests
                 Get(path);
                 StringBuilder body = new StringBuilder();
                 foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                    body.Append(m.Groups[1].Value + "=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(m.Groups[2].Value)) + "&");
+                    body.Append(m.Groups[1].Value + "=" + WebUtility.UrlEncode(WebUtility.HtmlDecode(m.Groups[2].Value)) + "&");
                 foreach (string field in fields)
                 {
                     string key = field.Substring(0, field.IndexOf('='));
                     string name = Regex.Match(Html, "name=\"([^\"]*\\$" + key + "|" + key + ")\"").Groups[1].Value;
                     Assert.False(name == "", "no field " + key + " on " + path);
-                    body.Append(HttpUtility.UrlEncode(name) + "=" + HttpUtility.UrlEncode(field.Substring(key.Length + 1)) + "&");
+                    body.Append(WebUtility.UrlEncode(name) + "=" + WebUtility.UrlEncode(field.Substring(key.Length + 1)) + "&");
                 }
                 return Send(path, body.ToString());
             }
@@ -80,7 +80,7 @@ namespace Program.Tests
 
             public string Text(string id)
             {
-                return HttpUtility.HtmlDecode(Regex.Match(Html, "<span id=\"[^\"]*" + id + "\">([^<]*)</span>").Groups[1].Value);
+                return WebUtility.HtmlDecode(Regex.Match(Html, "<span id=\"[^\"]*" + id + "\">([^<]*)</span>").Groups[1].Value);
             }
 
             public string Tag(string id)

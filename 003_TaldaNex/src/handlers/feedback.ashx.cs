@@ -20,7 +20,7 @@ namespace TaldaNex.handlers
             string description = (context.Request.Form["description"] ?? string.Empty).Trim();
             if (account == null || account.User_Id <= 0)
             {
-                context.Response.StatusCode = 401;
+                context.Response.StatusCode = 403;
                 context.Response.Write("Error: login");
                 return;
             }

@@ -24,7 +24,7 @@ namespace TaldaNex.handlers
             int.TryParse(context.Request.Form["followerid"], out followerId);
             if (account == null || account.User_Id <= 0)
             {
-                context.Response.StatusCode = 401;
+                context.Response.StatusCode = 403;
                 context.Response.Write("Error: login");
                 return;
             }

@@ -26,7 +26,7 @@ namespace TaldaNex.handlers
             LoggedUserAccount account = context.Session["LoggedUserAccount"] as LoggedUserAccount;
             if (account == null || account.User_Id <= 0)
             {
-                context.Response.StatusCode = 401;
+                context.Response.StatusCode = 403;
                 context.Response.Write("{\"error\":\"login\"}");
                 return;
             }
