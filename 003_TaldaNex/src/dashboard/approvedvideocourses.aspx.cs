@@ -166,7 +166,7 @@ namespace TaldaNex.dashboard
                 if (strtype == "image")
                 {
                     strimgrandom_Id = Convert.ToString(ds_coursedetails.Tables[0].Rows[videoindex]["Random_Id"]);
-                    strimagefilepath = RootPath + "\\" + rootEmail + "\\courses\\promoimages\\" + strimgrandom_Id;
+                    strimagefilepath = RootPath + "/" + rootEmail + "/courses/promoimages/" + strimgrandom_Id;
                     videoindex = 1;
                     strtype = Convert.ToString(ds_coursedetails.Tables[0].Rows[videoindex]["FileType"]);
                 }
@@ -182,7 +182,7 @@ namespace TaldaNex.dashboard
                 if (strtype == "image")
                 {
                     strimgrandom_Id = Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["Random_Id"]);
-                    strimagefilepath = RootPath + "\\" + rootEmail + "\\courses\\promoimages\\" + strimgrandom_Id;
+                    strimagefilepath = RootPath + "/" + rootEmail + "/courses/promoimages/" + strimgrandom_Id;
                 }
                 else
                 {
@@ -221,7 +221,7 @@ namespace TaldaNex.dashboard
             {
 
                 string strprofileimg = Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["ProfilePhoto"]);
-                strprofilephotopath = RootPath + "\\" + rootEmail + "\\profileimages\\" + strprofileimg;
+                strprofilephotopath = RootPath + "/" + rootEmail + "/profileimages/" + strprofileimg;
                 img_profile.Src = strprofilephotopath;
             }
             else
