@@ -20,7 +20,7 @@ site() {
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
     welbefen)
       APPS="/ 003_TaldaNex/src 003_TaldaNex/src/TaldaNex.csproj"
-      PORT=8084; FCGI=9084; DB=1; INDEX="Default1.aspx" ;;
+      PORT=8084; FCGI=9084; DB=1; STANDINS="video facebook"; INDEX="Default1.aspx" ;;
     *) return 1 ;;
   esac
 }
