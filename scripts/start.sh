@@ -35,7 +35,7 @@ site() {
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
     welbefen)
       APPS="/ 003_TaldaNex/src 003_TaldaNex/src/TaldaNex.csproj"
-      PORT=8084; FCGI=9084; DB=1; STANDINS="payment"; INDEX="Default1.aspx" ;;
+      PORT=8084; FCGI=9084; DB=1; STANDINS="payment video facebook"; INDEX="Default1.aspx" ;;
     *) return 1 ;;
   esac
 }
@@ -47,6 +47,8 @@ standin() {
   case "$1" in
     smtp-zallelor) echo "2586 python3 stubs/smtp/smtp_pickup.py 2586 .run/mail/zallelor" ;;
     payment) echo "8091 python3 stubs/payment/payment_service.py 8091" ;;
+    video) echo "8090 python3 stubs/videoservice/videoservice.py --port 8090 --dir $RUN/videoservice" ;;
+    facebook) echo "8092 python3 stubs/facebook/facebook.py --port 8092" ;;
     *) echo "unknown stand-in $1" >&2; return 1 ;;
   esac
 }
