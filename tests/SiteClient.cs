@@ -39,15 +39,40 @@ namespace Program.Tests
             return pages[path] = Send(path, string.Join("&", form));
         }
 
+        /// <summary>Posts back the page last read from path as multipart/form-data, as a form with a
+        /// FileUpload does: fields as in Post, and one file for the upload control fileControl.</summary>
+        public string PostFile(string path, IDictionary<string, string> fields, string fileControl, string fileName, byte[] content)
+        {
+            string page = pages[path], boundary = "----site" + Guid.NewGuid().ToString("N");
+            var names = Regex.Matches(page, "name=\"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Func<string, string> full = id => names.FirstOrDefault(n => n == id || n.EndsWith("$" + id)) ?? throw new ArgumentException("no control " + id + " on " + path);
+            var body = new MemoryStream();
+            Action<string> write = text => { byte[] b = Encoding.UTF8.GetBytes(text); body.Write(b, 0, b.Length); };
+            var values = Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"\\1\" value=\"([^\"]*)\"").Cast<Match>()
+                .Select(m => new KeyValuePair<string, string>(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)))
+                .Concat(fields.Select(f => new KeyValuePair<string, string>(full(f.Key), f.Value)));
+            foreach (var v in values)
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + v.Key + "\"\r\n\r\n" + v.Value + "\r\n");
+            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + full(fileControl) + "\"; filename=\"" + fileName +
+                "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            body.Write(content, 0, content.Length);
+            write("\r\n--" + boundary + "--\r\n");
+            return pages[path] = Send(path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
+        }
+
         string Send(string path, string form)
+        {
+            return Send(path, form == null ? null : Encoding.UTF8.GetBytes(form), "application/x-www-form-urlencoded");
+        }
+
+        string Send(string path, byte[] body, string contentType)
         {
             var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
             request.CookieContainer = Cookies;
-            if (form != null)
+            if (body != null)
             {
                 request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                byte[] body = Encoding.UTF8.GetBytes(form);
+                request.ContentType = contentType;
                 using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
             }
             HttpWebResponse response;

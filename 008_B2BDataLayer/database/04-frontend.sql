@@ -47,14 +47,20 @@ BEGIN
   END IF;
 END//
 
-CREATE PROCEDURE sp_members(IN ActionName VARCHAR(50), IN callmethod VARCHAR(50), IN Email VARCHAR(255), IN memberemail VARCHAR(255))
+CREATE PROCEDURE sp_members(IN ActionName VARCHAR(50), IN callmethod VARCHAR(50), IN Email VARCHAR(255), IN memberemail VARCHAR(255),
+  IN CompanyName VARCHAR(255), IN CompanyIntroduction TEXT, IN BusinessTypeId INT, IN CompanyLogo VARCHAR(100), IN ContactTypeId INT,
+  IN Address1 VARCHAR(255), IN Address2 VARCHAR(255), IN TelephoneNo VARCHAR(50), IN MobileNo VARCHAR(50), IN FaxNo VARCHAR(50),
+  IN Website VARCHAR(255), IN ZipCode VARCHAR(20), IN CityId INT, IN StateId INT, IN CountryId INT)
 BEGIN
+  DECLARE memberId INT DEFAULT NULL;
+  DECLARE contactId INT DEFAULT NULL;
   IF ActionName = 'CHECK_EMAIL_AVAILABILITY' THEN
     SELECT COUNT(*) AS EmailCount FROM Users u WHERE u.Email_Id = Email;
   ELSEIF callmethod = 'getpersonalprofile' THEN
-    -- T1 (the first contact) comes whenever T0 does. Gender reads 1 for male, 0 for female.
+    -- T1 (the first contact) comes whenever T0 does. Gender reads 1 for male, 0 for female, -1 when not given.
     IF EXISTS (SELECT 1 FROM Users u WHERE u.Email_Id = memberemail) THEN
-      SELECT u.First_Name AS FirstName, u.MiddleName, u.Last_Name AS LastName, IF(LOWER(u.Gender) = 'male', 1, 0) AS Gender
+      SELECT u.First_Name AS FirstName, u.MiddleName, u.Last_Name AS LastName,
+        CASE LOWER(u.Gender) WHEN 'male' THEN 1 WHEN 'female' THEN 0 ELSE -1 END AS Gender
       FROM Users u WHERE u.Email_Id = memberemail;
       SELECT c.Address1, c.Address2, c.Country_Id AS CountryId, c.State_Id AS StateId, c.City_Id AS CityId, c.ZipCode,
         c.TelephoneNo, c.MobileNo, c.FaxNo, c.WebSite AS Website
@@ -65,8 +71,29 @@ BEGIN
   ELSEIF callmethod = 'ResendMemberVerificationLink' THEN
     SELECT u.Email_Id, u.First_Name, u.Last_Name, u.Email_VerificationCode FROM Users u
     WHERE u.Email_Id = memberemail AND u.HasEmailVerified = 0;
+  ELSEIF callmethod = 'savecompanyprofile' THEN
+    -- The member's company (no new logo keeps the old one), then its first contact: 1 row, 0 for an unknown member.
+    SET memberId = (SELECT u.Id FROM Users u WHERE u.Email_Id = memberemail);
+    IF EXISTS (SELECT 1 FROM Companies co WHERE co.User_Id = memberId) THEN
+      UPDATE Companies co SET co.CompanyName = CompanyName, co.CompanyIntroduction = CompanyIntroduction,
+        co.CompanyLogo = COALESCE(NULLIF(CompanyLogo, ''), co.CompanyLogo), co.BusinessType_Id = NULLIF(BusinessTypeId, 0)
+      WHERE co.User_Id = memberId;
+    ELSE
+      INSERT INTO Companies (User_Id, CompanyName, CompanyIntroduction, CompanyLogo, BusinessType_Id)
+      SELECT memberId, CompanyName, CompanyIntroduction, NULLIF(CompanyLogo, ''), NULLIF(BusinessTypeId, 0) FROM DUAL WHERE memberId IS NOT NULL;
+    END IF;
+    SET contactId = (SELECT MIN(c.Id) FROM Contacts c WHERE c.User_Id = memberId);
+    IF contactId IS NOT NULL THEN
+      UPDATE Contacts c SET c.ContactType_Id = NULLIF(ContactTypeId, 0), c.Address1 = Address1, c.Address2 = Address2,
+        c.Country_Id = NULLIF(CountryId, 0), c.State_Id = NULLIF(StateId, 0), c.City_Id = NULLIF(CityId, 0), c.ZipCode = ZipCode,
+        c.TelephoneNo = TelephoneNo, c.MobileNo = MobileNo, c.FaxNo = FaxNo, c.WebSite = Website
+      WHERE c.Id = contactId;
+    ELSE
+      INSERT INTO Contacts (User_Id, ContactType_Id, Address1, Address2, Country_Id, State_Id, City_Id, ZipCode, TelephoneNo, MobileNo, FaxNo, WebSite)
+      SELECT memberId, NULLIF(ContactTypeId, 0), Address1, Address2, NULLIF(CountryId, 0), NULLIF(StateId, 0), NULLIF(CityId, 0), ZipCode,
+        TelephoneNo, MobileNo, FaxNo, Website FROM DUAL WHERE memberId IS NOT NULL;
+    END IF;
   END IF;
-  -- 'savecompanyprofile' is sent with no values, so it changes nothing.
 END//
 
 -- Lookup lists of the member forms; category lists start with the "-1" placeholder row.

@@ -77,6 +77,7 @@ namespace WebLayout
 
                 mail = new MailMessage(fromAddress, toAddress, strMailSubject, readContents);
                 mail.IsBodyHtml = isHtml;
+                MailSettings.Apply(supplierSMTPmailobj);
                 supplierSMTPmailobj.Send(mail);
             }
             catch (Exception)

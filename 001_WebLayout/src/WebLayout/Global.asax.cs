@@ -8,13 +8,23 @@ namespace WebLayout
     /// The friendly addresses the pages link to, rewritten to the pages that serve them:
     /// category links {slug}-rid{n}-{id}.html (ProductCategories, WUCCategoryMenu, productdetail) to
     /// categories.aspx, the same without .html (WUCProductListByCategoryID) to products.aspx, and
-    /// product links {slug}-pid-{id}.html / {slug}-sid-{id}.html to productdetail.aspx.
+    /// product links {slug}-pid-{id}.html / {slug}-sid-{id}.html to productdetail.aspx; the member
+    /// pages' addresses (/signin.html, /SignIn.html, /SignIn, /my-personal-detail.html,
+    /// /account-verified.html, /account-unverified.html) to their pages.
     /// </summary>
     public class Global : HttpApplication
     {
         static readonly Regex CategoryUrl = new Regex(@"^/(?:[^/]*-)?rid([1-4])-(\d+)\.html$", RegexOptions.IgnoreCase);
         static readonly Regex ProductListUrl = new Regex(@"^/(?:[^/]*-)?rid([1-4])-(\d+)$", RegexOptions.IgnoreCase);
         static readonly Regex ProductUrl = new Regex(@"^/(?:[^/]*-)?(pid|sid)-(\d+)\.html$", RegexOptions.IgnoreCase);
+        static readonly Regex MemberUrl = new Regex(@"^/(signin|my-personal-detail|account-verified|account-unverified)(\.html)?$", RegexOptions.IgnoreCase);
+
+        static string MemberPage(string name)
+        {
+            if (name == "signin") return "/signin.aspx";
+            if (name == "my-personal-detail") return "/personaldetail.aspx";
+            return "/AccountNotifications.aspx";
+        }
 
         protected void Application_BeginRequest(object sender, EventArgs e)
         {
@@ -27,6 +37,9 @@ namespace WebLayout
                 Context.RewritePath("/products.aspx", string.Empty, "rid" + m.Groups[1].Value + "=" + m.Groups[2].Value + (query.Length > 0 ? "&" + query : ""));
             else if ((m = ProductUrl.Match(path)).Success)
                 Context.RewritePath("/productdetail.aspx", string.Empty, m.Groups[1].Value.ToLower() + "=" + m.Groups[2].Value + (query.Length > 0 ? "&" + query : ""));
+            else if ((m = MemberUrl.Match(path)).Success)
+                // the name stays as path info: AccountNotifications tells its two notices apart by the address
+                Context.RewritePath(MemberPage(m.Groups[1].Value.ToLower()), "/" + m.Groups[1].Value.ToLower(), query);
         }
     }
 }

@@ -69,6 +69,8 @@ namespace WebLayout
                 return;
             }
 
+            FormsAuthentication.SetAuthCookie(LoggedAccount.Rows[0]["Email_Id"].ToString(), false);
+
             if (!_userPLObj.HasProfile)
             {
                 Response.Redirect("/my-personal-detail.html", true);

@@ -50,7 +50,7 @@ namespace WebLayout
                     txtFirstName.Text = dtLoggedAccount.Rows[0]["First_Name"].ToString();
                     txtLastName.Text = dtLoggedAccount.Rows[0]["Last_Name"].ToString();
 
-                    if (dtLoggedAccount.Rows[0]["Last_Name"].ToString().ToLower() == "female")
+                    if (dtLoggedAccount.Rows[0]["Gender"].ToString().ToLower() == "female")
                     {
                         this.rdbtnGender.SelectedValue = "0";
                     }
@@ -157,6 +157,14 @@ namespace WebLayout
             // The file is written only after the record save reports success.
             if (UpdatePersonalDetail > 0)
             {
+                // the page and the header read the account from the session: it takes the saved values
+                DataRow account = LoggedAccount.Rows[0];
+                account["First_Name"] = _userPLObj.FirstName;
+                account["Last_Name"] = _userPLObj.LastName;
+                account["Gender"] = _userPLObj.Gender;
+                account["DOB"] = _userPLObj.DateOfBirth;
+                if (_userPLObj.MyPhoto.Length > 0)
+                    account["MyPhoto"] = _userPLObj.MyPhoto;
 
                 string UserUploadPath = string.Empty;
 
@@ -164,7 +172,7 @@ namespace WebLayout
                 {
                     // Same RandomId folder that the "/Uploads/.../MyPhotos/" URL points at.
                     UserUploadPath = GetUserUploadPath(LoggedAccount.Rows[0]["RandomId"].ToString(), "MyPhotos");
-                    UserUploadPath = UserUploadPath + "\\" + StrFileName + StrFileExtension;
+                    UserUploadPath = UserUploadPath + "/" + StrFileName + StrFileExtension;
 
                     imgMyPhoto.Src = "/Uploads/" + LoggedAccount.Rows[0]["RandomId"].ToString() + "/MyPhotos/" + StrFileName + StrFileExtension;
 
@@ -215,13 +223,13 @@ namespace WebLayout
                 Directory.CreateDirectory(userDirectoryPath);
             }
             
-            userDirectoryPath = userDirectoryPath + "\\" + userName;
+            userDirectoryPath = userDirectoryPath + "/" + userName;
             if (!Directory.Exists(userDirectoryPath))
             {
                 Directory.CreateDirectory(userDirectoryPath);
             }
 
-            userDirectoryPath = userDirectoryPath + "\\" + uploadDirectory;
+            userDirectoryPath = userDirectoryPath + "/" + uploadDirectory;
             if (!Directory.Exists(userDirectoryPath))
             {
                 Directory.CreateDirectory(userDirectoryPath);

@@ -44,6 +44,7 @@ namespace WebLayout.usercontrols
             if (LoggedAccount != null)
             {
                 Session.Abandon();
+                FormsAuthentication.SignOut();
                 LoggedUserDisplay();
                 Response.Redirect("/");
             }

@@ -96,6 +96,7 @@ namespace WebLayout.usercontrols
 
                 System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage(fromAddress, toAddress, strMailSubject, strHtmlTemplate);
                 message.IsBodyHtml = isHtml;
+                MailSettings.Apply(smtpClient);
                 smtpClient.Send(message);
             }
             catch (Exception)
@@ -105,6 +106,9 @@ namespace WebLayout.usercontrols
 
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
+
             Utilities.String.StringManipulation str = new Utilities.String.StringManipulation();
 
             _userBLObj = new BLFEUser();

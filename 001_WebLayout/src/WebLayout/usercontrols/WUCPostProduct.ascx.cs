@@ -423,6 +423,14 @@ namespace WebLayout.usercontrols
 
             if (blProduct.PostOrSave(plProduct) > 0)
             {
+                // the photo goes where productdetail's image handler reads it: /Uploads/{RandomId}/ProductImages
+                DataTable loggedAccount = (DataTable)Session["LoggedAccount"];
+                if (FUProductPhoto.HasFile && loggedAccount != null)
+                {
+                    string photoFolder = Server.MapPath("/Uploads/" + loggedAccount.Rows[0]["RandomId"].ToString() + "/ProductImages");
+                    System.IO.Directory.CreateDirectory(photoFolder);
+                    FUProductPhoto.SaveAs(photoFolder + "/" + plProduct.ProductPhoto);
+                }
                 divProductDetail.Style.Add("display", "none");
                 divMessage.Style.Add("display", "block");
                 divError.Style.Add("display", "none");

@@ -60,10 +60,12 @@ namespace WebLayout.usercontrols
 
             if (!_userPLObj.HasEmailVerified)
             {
-                Response.Redirect("account-verified.html");
+                Response.Redirect("/account-unverified.html");
                 return;
             }
 
+            // profiles and product let in the member named by the forms-authentication ticket
+            FormsAuthentication.SetAuthCookie(LoggedAccount.Rows[0]["Email_Id"].ToString(), chkRememberMe.Checked);
 
             Response.Redirect(redirectUrl);
 

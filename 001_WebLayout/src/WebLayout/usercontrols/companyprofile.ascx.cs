@@ -97,12 +97,30 @@ namespace WebLayout.usercontrols
             int.TryParse(ddlState.SelectedItem.Value, out _stateId);
             int.TryParse(ddlCountry.SelectedItem.Value, out _countryId);
             int.TryParse(ddlBusinessType.SelectedItem.Value, out _businessTypeId);
+            int _contactTypeId = 0;
+            int.TryParse(ddlContactType.SelectedItem.Value, out _contactTypeId);
+
+            PLFEUser.Email = GetLoggedEmailId();
+            PLFEUser.CompanyName = txtCompanyName.Text;
+            PLFEUser.CompanyIntroduction = txtIntroduction.Text;
+            PLFEUser.BusinessTypeId = _businessTypeId;
+            PLFEUser.ContactTypeId = _contactTypeId;
+            PLFEUser.Address1 = txtAddress1.Text;
+            PLFEUser.Address2 = txtAddress2.Text;
+            PLFEUser.TelephoneNo = txtTelephone.Text;
+            PLFEUser.MobileNo = txtMobile.Text;
+            PLFEUser.FaxNo = txtFax.Text;
+            PLFEUser.Website = txtWebsite.Text;
+            PLFEUser.ZipCode = txtZipcode.Text;
+            PLFEUser.CityId = _cityId;
+            PLFEUser.StateId = _stateId;
+            PLFEUser.CountryId = _countryId;
             if (BLFEUser.SaveCompanyProfile(PLFEUser) > 0)
             {
-                //Move to next Tab !! 
-
+                // the last step: the wizard stays on it and says so
                 Parent.FindControl("PersonalProfile1").Visible = false;
                 Parent.FindControl("CompanyProfile1").Visible = true;
+                companyprofile_divMessage.InnerHtml = HttpUtility.HtmlEncode(txtCompanyName.Text) + " successfully updated.";
             }
         }
 
@@ -120,6 +138,7 @@ namespace WebLayout.usercontrols
         protected void ddlCountry_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadStates();
+            LoadCities();
         }
 
         protected void ddlState_SelectedIndexChanged(object sender, EventArgs e)

@@ -77,7 +77,7 @@ namespace WebLayout.usercontrols
 
                     txtZipcode.Text = dsLoadProfile.Tables[1].Rows[0]["ZipCode"].ToString();
                     txtTelephone.Text = dsLoadProfile.Tables[1].Rows[0]["TelephoneNo"].ToString();
-                    txtMobile.Text = dsLoadProfile.Tables[1].Rows[0]["TelephoneNo"].ToString();
+                    txtMobile.Text = dsLoadProfile.Tables[1].Rows[0]["MobileNo"].ToString();
                     txtFax.Text = dsLoadProfile.Tables[1].Rows[0]["FaxNo"].ToString();
                     txtWebsite.Text = dsLoadProfile.Tables[1].Rows[0]["Website"].ToString();
                 }
@@ -148,6 +148,7 @@ namespace WebLayout.usercontrols
         protected void ddlCountry_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadStates();
+            LoadCities();
         }
         protected void ddlState_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -170,7 +171,15 @@ namespace WebLayout.usercontrols
             int.TryParse(ddlCity.SelectedItem.Value, out CityId);
             int.TryParse(ddlState.SelectedItem.Value, out StateId);
             int.TryParse(ddlCountry.SelectedItem.Value, out CountryId);
-          
+
+            // SavePersonalDetail updates the account by its id, which the session holds; the
+            // gender is stored as personaldetail stores it ("Male"/"Female").
+            System.Data.DataTable loggedAccount = (System.Data.DataTable)Session["LoggedAccount"];
+            if (loggedAccount != null)
+                PLFEUser.User_Id = Convert.ToInt32(loggedAccount.Rows[0]["Id"]);
+            PLFEUser.FirstName = txtFirstName.Text;
+            PLFEUser.LastName = txtLastName.Text;
+            PLFEUser.Gender = Gender == -1 ? null : ddlGender.SelectedItem.Text;
 
             if (BLFEUser.SavePersonalDetail(PLFEUser) > 0)
             {

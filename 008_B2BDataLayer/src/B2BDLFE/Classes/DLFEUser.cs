@@ -276,8 +276,24 @@ namespace B2BDLFE.Classes
             try
             {
                 dbManager.Open();
-                dbManager.CreateParameters(16);
+                dbManager.CreateParameters(17);
                 dbManager.AddParameters(0, "@callmethod", "savecompanyprofile");
+                dbManager.AddParameters(1, "@memberemail", PLFEUser.Email);
+                dbManager.AddParameters(2, "@CompanyName", PLFEUser.CompanyName);
+                dbManager.AddParameters(3, "@CompanyIntroduction", PLFEUser.CompanyIntroduction);
+                dbManager.AddParameters(4, "@BusinessTypeId", PLFEUser.BusinessTypeId);
+                dbManager.AddParameters(5, "@CompanyLogo", PLFEUser.CompanyLogo);
+                dbManager.AddParameters(6, "@ContactTypeId", PLFEUser.ContactTypeId);
+                dbManager.AddParameters(7, "@Address1", PLFEUser.Address1);
+                dbManager.AddParameters(8, "@Address2", PLFEUser.Address2);
+                dbManager.AddParameters(9, "@TelephoneNo", PLFEUser.TelephoneNo);
+                dbManager.AddParameters(10, "@MobileNo", PLFEUser.MobileNo);
+                dbManager.AddParameters(11, "@FaxNo", PLFEUser.FaxNo);
+                dbManager.AddParameters(12, "@Website", PLFEUser.Website);
+                dbManager.AddParameters(13, "@ZipCode", PLFEUser.ZipCode);
+                dbManager.AddParameters(14, "@CityId", PLFEUser.CityId);
+                dbManager.AddParameters(15, "@StateId", PLFEUser.StateId);
+                dbManager.AddParameters(16, "@CountryId", PLFEUser.CountryId);
                 return dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_members");
             }
             catch (Exception)

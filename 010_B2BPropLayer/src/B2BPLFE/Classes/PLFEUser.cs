@@ -31,5 +31,22 @@ namespace B2BPLFE.Classes
         /// RoleId is an int, so an unset role reads 0.
         /// </summary>
         public int RoleId { get; set; }
+
+        // The company profile and its contact, saved by SaveCompanyProfile.
+        public string CompanyName { get; set; }
+        public string CompanyIntroduction { get; set; }
+        public int BusinessTypeId { get; set; }
+        public string CompanyLogo { get; set; }
+        public int ContactTypeId { get; set; }
+        public string Address1 { get; set; }
+        public string Address2 { get; set; }
+        public string TelephoneNo { get; set; }
+        public string MobileNo { get; set; }
+        public string FaxNo { get; set; }
+        public string Website { get; set; }
+        public string ZipCode { get; set; }
+        public int CityId { get; set; }
+        public int StateId { get; set; }
+        public int CountryId { get; set; }
     }
 }

@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using B2BBizLayer.Classes;
+using B2BPropLayer.Classes;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The public site's member jobs (W2, W8 to W16) through the served b2b host: register, verify by the
+    /// mailed link, sign in and out, personal details, the profile wizard, posting a product and the
+    /// account pages.
+    /// </summary>
+    public class WebLayoutMemberTests
+    {
+        const string Site = "http://127.0.0.1:8081";
+        const string Password = "Secret#1";
+
+        static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        static Dictionary<string, string> Form(params string[] pairs)
+        {
+            var form = new Dictionary<string, string>();
+            for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
+            return form;
+        }
+
+        /// <summary>Registers a member on the registration page; returns the page it ends on.</summary>
+        static string Register(SiteClient site, string email, string firstName = "Rita")
+        {
+            site.Get("/registration.aspx");
+            return site.Post("/registration.aspx", Form("txtFirstName", firstName, "txtLastName", "Member", "txtEmailId", email,
+                "txtPassword", Password, "txtConfirmPassword", Password, "rdbtnMemberRole", "3", "btnSubmit", "Register"));
+        }
+
+        /// <summary>The verification links of the mails sent to email, as paths of the site.</summary>
+        static List<string> VerificationLinks(string email)
+        {
+            return SiteClient.Mails("b2b", "To: " + email)
+                .Select(mail => Regex.Match(mail, @"/\?processId=[0-9a-zA-Z]+&(amp;)?type=email").Value.Replace("&amp;", "&")).ToList();
+        }
+
+        static string VerificationLink(string email) { return VerificationLinks(email).Single(); }
+
+        static string SignIn(SiteClient site, string email, string password)
+        {
+            site.Get("/signin.html");
+            return site.Post("/signin.html", Form("txtEmailId", email, "txtPassword", password, "btnSubmit", "Sign in"));
+        }
+
+        /// <summary>A registered member who followed the verification link (and so is signed in).</summary>
+        static SiteClient VerifiedMember(out string email, string firstName = "Rita")
+        {
+            email = "member" + Unique() + "@example.org";
+            SiteClient site = new SiteClient(Site);
+            Register(site, email, firstName);
+            site.Get(VerificationLink(email));
+            return site;
+        }
+
+        [Fact]
+        public void RegisteringMailsAVerificationLinkAndRefusesAUsedEmailOrAnEmptyField()
+        {
+            string email = "member" + Unique() + "@example.org";
+            string page = Register(new SiteClient(Site), email);
+            Assert.Contains(email + " successfully registered. Please check your email inbox", page);
+            Assert.Matches(@"processId=[0-9a-f]{32}&(amp;)?type=email", SiteClient.Mails("b2b", "To: " + email).Single());
+
+            Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site), email));
+
+            string other = "member" + Unique() + "@example.org";
+            Assert.Contains("First name is required.", Register(new SiteClient(Site), other, ""));
+            Assert.Empty(SiteClient.Mails("b2b", "To: " + other));
+        }
+
+        [Fact]
+        public void TheVerificationLinkSignsTheMemberInAndOpensPersonalDetails()
+        {
+            string email = "member" + Unique() + "@example.org";
+            SiteClient site = new SiteClient(Site);
+            Register(site, email);
+            string link = VerificationLink(email);
+
+            string page = site.Get(link);
+            Assert.Contains("<h1>Personal details</h1>", page);
+            Assert.Contains(email, page);
+            Assert.Contains("Welcome Rita Member", page);
+            Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx"));
+
+            // the link is spent
+            Assert.DoesNotContain("Welcome Rita", new SiteClient(Site).Get(link));
+        }
+
+        [Fact]
+        public void SignInLetsAVerifiedMemberInAndRefusesAWrongPasswordOrAnUnverifiedAccount()
+        {
+            string email;
+            VerifiedMember(out email);
+
+            SiteClient site = new SiteClient(Site);
+            Assert.Contains("Invalid email or password.", SignIn(site, email, "wrong"));
+            Assert.Contains("Welcome Rita Member", SignIn(site, email, Password));
+            Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx"));
+
+            string unverified = "member" + Unique() + "@example.org";
+            SiteClient other = new SiteClient(Site);
+            Register(other, unverified);
+            Assert.Contains("Your e-mail address is not verified yet.", SignIn(other, unverified, Password));
+            Assert.Contains("<h1>Sign in</h1>", other.Get("/profiles.aspx"));
+        }
+
+        [Fact]
+        public void TheHeaderGreetsTheMemberAndSignsOut()
+        {
+            string email;
+            SiteClient site = VerifiedMember(out email, "Hedda");
+            Assert.Contains("Welcome Hedda Member", site.Get("/contactus.aspx"));
+
+            string page = site.Post("/contactus.aspx", Form("btnLogout", "Sign out"));
+            Assert.Contains("Welcome Guest", page);
+            Assert.Contains("<h1>Sign in</h1>", site.Get("/product.aspx"));
+        }
+
+        [Fact]
+        public void AnUnverifiedMemberHasTheVerificationMailSentAgain()
+        {
+            string email = "member" + Unique() + "@example.org";
+            SiteClient site = new SiteClient(Site);
+            Register(site, email);
+            string first = VerificationLink(email);
+            SignIn(site, email, Password);
+
+            site.Get("/account-unverified.html");
+            string page = site.Post("/account-unverified.html", Form("btnResendVerifyLink", "Resend the verification mail"));
+            Assert.Contains(email + " successfully registered. Please check your email inbox", page);
+            string again = VerificationLinks(email).Single(link => link != first);
+
+            Assert.Contains("<h1>Personal details</h1>", site.Get(again));
+            Assert.Contains("Welcome Rita Member", SignIn(new SiteClient(Site), email, Password));
+        }
+
+        [Fact]
+        public void TheCheckYourInboxPageNamesTheAddressEncoded()
+        {
+            string page = new SiteClient(Site).Get("/UIMessage.aspx?reg=1&emailId=" + WebUtility.UrlEncode("x&y@example.org"));
+            Assert.Contains("Congratulations! x&amp;y@example.org successfully registered. Please check your email inbox to verify your account.", page);
+        }
+
+        [Fact]
+        public void PersonalDetailsAreSavedWithAPhotoAndShownAgain()
+        {
+            string email;
+            SiteClient site = VerifiedMember(out email);
+            site.Get("/my-personal-detail.html");
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+
+            string page = site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Greta", "txtLastName", "Garbo", "rdbtnGender", "0",
+                "txtDateOfBirth", "18/09/1985", "btnSavePersonalInfo", "Save"), "FUPhoto", "me.png", png);
+            Assert.Contains("User successfully updated.", page);
+
+            page = site.Get("/my-personal-detail.html");
+            Assert.Contains("Welcome Greta Garbo", page);
+            Assert.Contains("value=\"18/09/1985\"", page);
+            Assert.Matches("value=\"0\" checked=\"checked\"", page);
+            string photo = Regex.Match(page, "src=\"(/Uploads/[^\"]+/MyPhotos/[^\"]+\\.png)\"").Groups[1].Value;
+            Assert.NotEmpty(photo);
+            Assert.Equal(png, new WebClient().DownloadData(Site + photo));
+        }
+
+        [Fact]
+        public void TheProfileWizardSavesThePersonalAndTheCompanyProfile()
+        {
+            string email;
+            SiteClient site = VerifiedMember(out email);
+            string page = site.Get("/profiles.aspx");
+            Assert.Contains(">United Kingdom</option>", page);
+            Assert.Contains("<option selected=\"selected\" value=\"-1\">-Select-</option>", page);
+
+            page = site.Post("/profiles.aspx", Form("ddlCountry", "3"));
+            Assert.Contains(">Manchester</option>", page);
+            page = site.Post("/profiles.aspx", Form("txtFirstName", "Petra", "txtLastName", "Profile", "ddlGender", "0", "txtTelephone", "0161 1",
+                "txtMobile", "07700 1", "txtZipcode", "M1 1AA", "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Next"));
+            Assert.Contains("Step 2: company profile", page);
+            Assert.Contains(">Manufacturer</option>", page);
+
+            string company = "Mills " + Unique();
+            site.Post("/profiles.aspx", Form("ddlCountry", "3"));
+            page = site.Post("/profiles.aspx", Form("txtCompanyName", company, "txtIntroduction", "We mill.", "ddlBusinessType", "2", "ddlContactType", "3",
+                "txtAddress1", "1 Mill Lane", "txtTelephone", "0161 2", "txtMobile", "07700 2", "txtZipcode", "M2 2BB",
+                "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Save"));
+            Assert.Contains(company + " successfully updated.", page);
+
+            page = site.Get("/profiles.aspx");
+            Assert.Contains("value=\"Petra\"", page);
+            Assert.Contains("<option selected=\"selected\" value=\"0\">Female</option>", page);
+            Assert.Contains("value=\"1 Mill Lane\"", page);
+            Assert.Contains("value=\"07700 2\"", page);
+            Assert.Contains("<option selected=\"selected\" value=\"16\">Manchester</option>", page);
+            Assert.Contains("value=\"" + company + "\"", site.Get("/usercompanydetail.aspx"));
+        }
+
+        static int Category(string name, int parentId)
+        {
+            BLAdminCategory categories = new BLAdminCategory();
+            Assert.True(categories.InsertCategory(new PLAdminCategory { CategoryName = name, Parent_Id = parentId, Position = 0, IsActive = true }) > 0);
+            return categories.SelectCategoryByParent(parentId).Tables[0].AsEnumerable().First(r => (string)r["CategoryName"] == name).Field<int>("Category_Id");
+        }
+
+        [Fact]
+        public void AMemberPostsAProductInAFourLevelCategoryAndItIsListed()
+        {
+            string tag = Unique();
+            int level1 = Category("Machines " + tag, 0), level2 = Category("Pumps " + tag, level1);
+            int level3 = Category("Water pumps " + tag, level2), level4 = Category("Well pumps " + tag, level3);
+            string email;
+            SiteClient site = VerifiedMember(out email);
+
+            site.Get("/product.aspx");
+            site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString()));
+            site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString()));
+            string page = site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
+                "lbCategoryLevel3", level3.ToString()));
+            Assert.Contains(">Well pumps " + tag + "</option>", page);
+            page = site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
+                "lbCategoryLevel3", level3.ToString(), "lbCategoryLevel4", level4.ToString(), "btnCategoryNext", "Next"));
+            Assert.Contains("Well pumps " + tag, page);
+
+            string product = "Deep well pump " + tag;
+            page = site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
+                "lbCategoryLevel3", level3.ToString(), "lbCategoryLevel4", level4.ToString(), "txtProductName", product,
+                "txtMinOrderQuantity", "5", "txtFOBPriceStarts", "100", "txtFOBPriceEnds", "150", "txtDeliveryTime", "2 weeks", "btnSubmit", "Submit"));
+            Assert.Matches("divMessage\" style=\"display:block;\"", page);
+
+            Assert.Contains(">" + product + "</a>", new SiteClient(Site).Get("/products.aspx?rid1=" + level1));
+            Assert.Contains(">" + product + "</a>", new SiteClient(Site).Get("/products.aspx?rid4=" + level4));
+        }
+
+        [Fact]
+        public void TheAccountPagesOpenForAMemberAndTheCompanyDetailsSave()
+        {
+            string email;
+            SiteClient site = VerifiedMember(out email);
+            Assert.Contains("<h1>Upgrade membership</h1>", site.Get("/usermembership.aspx"));
+            Assert.Contains("<h1>Settings</h1>", site.Get("/usersettings.aspx"));
+            Assert.Contains(">Manufacturer</option>", site.Get("/usercompanydetail.aspx"));
+
+            string tag = Unique();
+            site.Post("/usercompanydetail.aspx", Form("txtCompanyName", "Forge " + tag, "txtCompanyIntroduction", "We forge.",
+                "ddlBusinessType", "4", "txtMiniWebName", "forge" + tag, "btnSavePersonalInfo", "Save"));
+
+            string page = site.Get("/usercompanydetail.aspx");
+            Assert.Contains("value=\"Forge " + tag + "\"", page);
+            Assert.Contains("value=\"forge" + tag + "\"", page);
+            Assert.Contains("<option selected=\"selected\" value=\"4\">", page);
+        }
+    }
+}
