@@ -20,6 +20,8 @@ namespace Program.Tests
         const string Site = "http://127.0.0.1:8081";
         const string Password = "Secret#1";
 
+        static readonly byte[] Png = WebAdministratorSiteTests.Png;
+
         static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         static Dictionary<string, string> Form(params string[] pairs)
@@ -156,8 +158,12 @@ namespace Program.Tests
             string email;
             SiteClient site = VerifiedMember(out email);
             site.Get("/my-personal-detail.html");
-            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+            byte[] png = Png;
 
+            // no date of birth and no photo (a browser sends the upload field empty)
+            Assert.Contains("User successfully updated.", site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Gret", "txtLastName", "G",
+                "rdbtnGender", "1", "txtDateOfBirth", "", "btnSavePersonalInfo", "Save"), "FUPhoto", "", new byte[0]));
+            site.Get("/my-personal-detail.html");
             string page = site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Greta", "txtLastName", "Garbo", "rdbtnGender", "0",
                 "txtDateOfBirth", "18/09/1985", "btnSavePersonalInfo", "Save"), "FUPhoto", "me.png", png);
             Assert.Contains("User successfully updated.", page);
@@ -230,13 +236,19 @@ namespace Program.Tests
             Assert.Contains("Well pumps " + tag, page);
 
             string product = "Deep well pump " + tag;
-            page = site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
+            page = site.PostFile("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
                 "lbCategoryLevel3", level3.ToString(), "lbCategoryLevel4", level4.ToString(), "txtProductName", product,
-                "txtMinOrderQuantity", "5", "txtFOBPriceStarts", "100", "txtFOBPriceEnds", "150", "txtDeliveryTime", "2 weeks", "btnSubmit", "Submit"));
+                "txtMinOrderQuantity", "5", "txtFOBPriceStarts", "100", "txtFOBPriceEnds", "150", "txtDeliveryTime", "2 weeks", "btnSubmit", "Submit"),
+                "FUProductPhoto", "pump.png", Png);
             Assert.Matches("divMessage\" style=\"display:block;\"", page);
 
-            Assert.Contains(">" + product + "</a>", new SiteClient(Site).Get("/products.aspx?rid1=" + level1));
-            Assert.Contains(">" + product + "</a>", new SiteClient(Site).Get("/products.aspx?rid4=" + level4));
+            SiteClient visitor = new SiteClient(Site);
+            Assert.Contains(">" + product + "</a>", visitor.Get("/products.aspx?rid1=" + level1));
+            page = visitor.Get("/products.aspx?rid4=" + level4);
+            string detail = Regex.Match(page, "href='(/[^']+-pid-\\d+\\.html)'>" + product + "<").Groups[1].Value;
+            string photo = Regex.Match(visitor.Get(detail), "/ImageHandler\\.ashx\\?file=pump\\.png[^\"']*").Value;
+            visitor.Get(WebUtility.HtmlDecode(photo));
+            Assert.Equal(HttpStatusCode.OK, visitor.Status);
         }
 
         [Fact]
