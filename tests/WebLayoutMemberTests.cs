@@ -195,9 +195,9 @@ namespace Program.Tests
 
             string company = "Mills " + Unique();
             site.Post("/profiles.aspx", Form("ddlCountry", "3"));
-            page = site.Post("/profiles.aspx", Form("txtCompanyName", company, "txtIntroduction", "We mill.", "ddlBusinessType", "2", "ddlContactType", "3",
+            page = site.PostFile("/profiles.aspx", Form("txtCompanyName", company, "txtIntroduction", "We mill.", "ddlBusinessType", "2", "ddlContactType", "3",
                 "txtAddress1", "1 Mill Lane", "txtTelephone", "0161 2", "txtMobile", "07700 2", "txtZipcode", "M2 2BB",
-                "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Save"));
+                "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Save"), "fuCompanyLogo", "logo.png", Png);
             Assert.Contains(company + " successfully updated.", page);
 
             page = site.Get("/profiles.aspx");
@@ -206,7 +206,12 @@ namespace Program.Tests
             Assert.Contains("value=\"1 Mill Lane\"", page);
             Assert.Contains("value=\"07700 2\"", page);
             Assert.Contains("<option selected=\"selected\" value=\"16\">Manchester</option>", page);
-            Assert.Contains("value=\"" + company + "\"", site.Get("/usercompanydetail.aspx"));
+            page = site.Get("/usercompanydetail.aspx");
+            Assert.Contains("value=\"" + company + "\"", page);
+            string logo = Regex.Match(page, "/ImageHandler\\.ashx\\?file=[^']+/CompanyLogo[^']*").Value;
+            Assert.NotEmpty(logo);
+            site.Get(WebUtility.HtmlDecode(logo));
+            Assert.Equal(HttpStatusCode.OK, site.Status);
         }
 
         static int Category(string name, int parentId)
@@ -247,6 +252,7 @@ namespace Program.Tests
             page = visitor.Get("/products.aspx?rid4=" + level4);
             string detail = Regex.Match(page, "href='(/[^']+-pid-\\d+\\.html)'>" + product + "<").Groups[1].Value;
             string photo = Regex.Match(visitor.Get(detail), "/ImageHandler\\.ashx\\?file=pump\\.png[^\"']*").Value;
+            Assert.NotEmpty(photo);
             visitor.Get(WebUtility.HtmlDecode(photo));
             Assert.Equal(HttpStatusCode.OK, visitor.Status);
         }

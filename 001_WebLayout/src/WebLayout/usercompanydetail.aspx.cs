@@ -53,6 +53,9 @@ namespace WebLayout
                 txtCompanyIntroduction.Text = ds.Tables[1].Rows[0]["CompanyIntroduction"].ToString();
                 ddlBusinessType.SelectedValue = ds.Tables[1].Rows[0]["BusinessType_Id"].ToString();
                 txtMiniWebName.Text = ds.Tables[1].Rows[0]["CompanyMiniWebName"].ToString();
+                if (ds.Tables[1].Rows[0]["CompanyLogo"].ToString().Length > 0)
+                    divPhoto.InnerHtml = "<img src='/ImageHandler.ashx?file=" + ds.Tables[1].Rows[0]["CompanyLogo"].ToString() +
+                        "&file_location=/Uploads/" + ds.Tables[1].Rows[0]["RandomId"].ToString() + "/CompanyLogo&h=100&w=100' alt='' />";
             }
         }
 

@@ -115,8 +115,18 @@ namespace WebLayout.usercontrols
             PLFEUser.CityId = _cityId;
             PLFEUser.StateId = _stateId;
             PLFEUser.CountryId = _countryId;
+            // a new logo is named as the other uploads (15 characters of a GUID and the extension)
+            if (fuCompanyLogo.HasFile)
+                PLFEUser.CompanyLogo = Guid.NewGuid().ToString().Substring(0, 15) + System.IO.Path.GetExtension(fuCompanyLogo.FileName);
             if (BLFEUser.SaveCompanyProfile(PLFEUser) > 0)
             {
+                System.Data.DataTable loggedAccount = (System.Data.DataTable)Session["LoggedAccount"];
+                if (fuCompanyLogo.HasFile && loggedAccount != null)
+                {
+                    string logoFolder = Server.MapPath("/Uploads/" + loggedAccount.Rows[0]["RandomId"].ToString() + "/CompanyLogo");
+                    System.IO.Directory.CreateDirectory(logoFolder);
+                    fuCompanyLogo.SaveAs(logoFolder + "/" + PLFEUser.CompanyLogo);
+                }
                 // the last step: the wizard stays on it and says so
                 Parent.FindControl("PersonalProfile1").Visible = false;
                 Parent.FindControl("CompanyProfile1").Visible = true;
