@@ -50,7 +50,7 @@ namespace WebLayout
                     txtFirstName.Text = dtLoggedAccount.Rows[0]["First_Name"].ToString();
                     txtLastName.Text = dtLoggedAccount.Rows[0]["Last_Name"].ToString();
 
-                    if (dtLoggedAccount.Rows[0]["Last_Name"].ToString().ToLower() == "female")
+                    if (dtLoggedAccount.Rows[0]["Gender"].ToString().ToLower() == "female")
                     {
                         this.rdbtnGender.SelectedValue = "0";
                     }
@@ -157,6 +157,15 @@ namespace WebLayout
             // The file is written only after the record save reports success.
             if (UpdatePersonalDetail > 0)
             {
+                // the page and the header read the account from the session: it takes the saved values
+                DataRow account = LoggedAccount.Rows[0];
+                account["First_Name"] = _userPLObj.FirstName;
+                account["Last_Name"] = _userPLObj.LastName;
+                account["Gender"] = _userPLObj.Gender;
+                if (_userPLObj.DateOfBirth != DateTime.MinValue)
+                    account["DOB"] = _userPLObj.DateOfBirth;
+                if (_userPLObj.MyPhoto.Length > 0)
+                    account["MyPhoto"] = _userPLObj.MyPhoto;
 
                 string UserUploadPath = string.Empty;
 
@@ -164,7 +173,7 @@ namespace WebLayout
                 {
                     // Same RandomId folder that the "/Uploads/.../MyPhotos/" URL points at.
                     UserUploadPath = GetUserUploadPath(LoggedAccount.Rows[0]["RandomId"].ToString(), "MyPhotos");
-                    UserUploadPath = UserUploadPath + "\\" + StrFileName + StrFileExtension;
+                    UserUploadPath = UserUploadPath + "/" + StrFileName + StrFileExtension;
 
                     imgMyPhoto.Src = "/Uploads/" + LoggedAccount.Rows[0]["RandomId"].ToString() + "/MyPhotos/" + StrFileName + StrFileExtension;
 
@@ -193,14 +202,17 @@ namespace WebLayout
 
         /// <summary>
         /// Expects at least three '/'-separated parts and rebuilds "a/b/c" from the first three, so
-        /// "05/04/2000/x" becomes "05/04/2000". Empty or slash-free text throws
-        /// IndexOutOfRangeException, and parsing follows the current culture's day/month order.
+        /// "05/04/2000/x" becomes "05/04/2000". Empty or slash-free text gives DateTime.MinValue (no
+        /// date of birth, which the procedure leaves as stored), and parsing follows the current
+        /// culture's day/month order (Web.config: en-GB).
         /// </summary>
         private DateTime GetDOB(string dobformat)
         {
             char[] delimiterchars = {'/'};
         
             string[] arrDobParts = dobformat.Split(delimiterchars);
+            if (arrDobParts.Length < 3)
+                return DateTime.MinValue;
 
             string dobfinalformat = arrDobParts[0] + "/" + arrDobParts[1] + "/"+arrDobParts[2];
 
@@ -215,13 +227,13 @@ namespace WebLayout
                 Directory.CreateDirectory(userDirectoryPath);
             }
             
-            userDirectoryPath = userDirectoryPath + "\\" + userName;
+            userDirectoryPath = userDirectoryPath + "/" + userName;
             if (!Directory.Exists(userDirectoryPath))
             {
                 Directory.CreateDirectory(userDirectoryPath);
             }
 
-            userDirectoryPath = userDirectoryPath + "\\" + uploadDirectory;
+            userDirectoryPath = userDirectoryPath + "/" + uploadDirectory;
             if (!Directory.Exists(userDirectoryPath))
             {
                 Directory.CreateDirectory(userDirectoryPath);

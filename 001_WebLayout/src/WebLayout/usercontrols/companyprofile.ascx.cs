@@ -97,12 +97,40 @@ namespace WebLayout.usercontrols
             int.TryParse(ddlState.SelectedItem.Value, out _stateId);
             int.TryParse(ddlCountry.SelectedItem.Value, out _countryId);
             int.TryParse(ddlBusinessType.SelectedItem.Value, out _businessTypeId);
+            int _contactTypeId = 0;
+            int.TryParse(ddlContactType.SelectedItem.Value, out _contactTypeId);
+
+            PLFEUser.Email = GetLoggedEmailId();
+            PLFEUser.CompanyName = txtCompanyName.Text;
+            PLFEUser.CompanyIntroduction = txtIntroduction.Text;
+            PLFEUser.BusinessTypeId = _businessTypeId;
+            PLFEUser.ContactTypeId = _contactTypeId;
+            PLFEUser.Address1 = txtAddress1.Text;
+            PLFEUser.Address2 = txtAddress2.Text;
+            PLFEUser.TelephoneNo = txtTelephone.Text;
+            PLFEUser.MobileNo = txtMobile.Text;
+            PLFEUser.FaxNo = txtFax.Text;
+            PLFEUser.Website = txtWebsite.Text;
+            PLFEUser.ZipCode = txtZipcode.Text;
+            PLFEUser.CityId = _cityId;
+            PLFEUser.StateId = _stateId;
+            PLFEUser.CountryId = _countryId;
+            // a new logo is named as the other uploads (15 characters of a GUID and the extension)
+            if (fuCompanyLogo.HasFile)
+                PLFEUser.CompanyLogo = Guid.NewGuid().ToString().Substring(0, 15) + System.IO.Path.GetExtension(fuCompanyLogo.FileName);
             if (BLFEUser.SaveCompanyProfile(PLFEUser) > 0)
             {
-                //Move to next Tab !! 
-
+                System.Data.DataTable loggedAccount = (System.Data.DataTable)Session["LoggedAccount"];
+                if (fuCompanyLogo.HasFile && loggedAccount != null)
+                {
+                    string logoFolder = Server.MapPath("/Uploads/" + loggedAccount.Rows[0]["RandomId"].ToString() + "/CompanyLogo");
+                    System.IO.Directory.CreateDirectory(logoFolder);
+                    fuCompanyLogo.SaveAs(logoFolder + "/" + PLFEUser.CompanyLogo);
+                }
+                // the last step: the wizard stays on it and says so
                 Parent.FindControl("PersonalProfile1").Visible = false;
                 Parent.FindControl("CompanyProfile1").Visible = true;
+                companyprofile_divMessage.InnerHtml = HttpUtility.HtmlEncode(txtCompanyName.Text) + " successfully updated.";
             }
         }
 
@@ -120,6 +148,7 @@ namespace WebLayout.usercontrols
         protected void ddlCountry_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadStates();
+            LoadCities();
         }
 
         protected void ddlState_SelectedIndexChanged(object sender, EventArgs e)
