@@ -217,7 +217,7 @@ namespace WebAdministrator.Authenticated
                     string newImageName = System.Guid.NewGuid().ToString().Substring(0, 15);
                     string ext = Path.GetExtension(FUPhoto.FileName);
                     filePath = this.GetUserUploadPath("ProductImages");
-                    filePath = filePath + "\\" + newImageName + ext;
+                    filePath = filePath + "/" + newImageName + ext;
                     pladminProduct.PrimaryPhoto = newImageName + ext;
                 }
                 else
@@ -393,7 +393,7 @@ namespace WebAdministrator.Authenticated
 
         /// <summary>
         /// Creates /Uploads and the named subfolder under the site root if they are missing. The
-        /// path is returned without a trailing backslash, and the caller adds it.
+        /// path is returned without a trailing slash, and the caller adds it.
         /// </summary>
         private string GetUserUploadPath(string uploadDirectory)
         {
@@ -403,7 +403,7 @@ namespace WebAdministrator.Authenticated
             {
                 System.IO.Directory.CreateDirectory(ReturnValue);
             }
-            ReturnValue = ReturnValue + "\\" + uploadDirectory;
+            ReturnValue = ReturnValue + "/" + uploadDirectory;
             pathExists = System.IO.Directory.Exists(ReturnValue);
             if (!(pathExists))
             {
@@ -424,7 +424,7 @@ namespace WebAdministrator.Authenticated
             }
             else
             {
-                Response.Redirect("/admin/account/login.aspx", true);
+                Response.Redirect("/admin/account/Login.aspx", true);
             }
         }
 

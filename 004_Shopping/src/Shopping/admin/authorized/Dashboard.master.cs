@@ -24,14 +24,14 @@ namespace Shopping.admin.authorized
                 Welcome.Text = "Hello, " + this.Session["UserName"].ToString();
             else
             {
-                this.Response.Redirect("/admin/account/login.aspx");
+                this.Response.Redirect("/admin/account/Login.aspx");
             }
         }
 
         protected void btnSignOut_Click(object sender, System.EventArgs e)
         {
             this.Session.Clear();
-            this.Response.Redirect("/admin/account/login.aspx");
+            this.Response.Redirect("/admin/account/Login.aspx");
 
         }
     }

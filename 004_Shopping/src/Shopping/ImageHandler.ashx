@@ -1,0 +1,1 @@
+../WebLayout/ImageHandler.ashx
