@@ -154,6 +154,7 @@ namespace MiniWebSites.UserControls
             supplierSMTPmailobj.Port = 25;
             supplierSMTPmailobj.Host = "mail.portal.example";
             supplierSMTPmailobj.EnableSsl = false;
+            WebLayout.MailSettings.Apply(supplierSMTPmailobj);
             try
             {
                 supplierSMTPmailobj.Send(supplierMailMsgObj);
