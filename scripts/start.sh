@@ -12,9 +12,18 @@ export MONO_IOMAP=all
 # code-behind and markup and gets the build of CSPROJ in its bin/; paths relative to the repo).
 # PORT/FCGI: nginx and FastCGI ports. DB=1: the site needs MariaDB (scripts/db.sh).
 # STANDINS: names from standin() below. INDEX: default document of the root application.
+# A URLPATH "+/PATH" (listed after "/") is served inside the root application: its SITEDIR is linked
+# in at PATH and its build goes into the root's bin/.
 site() {
   APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"
   case "$1" in
+    b2b)
+      APPS="/ 001_WebLayout/src/WebLayout 001_WebLayout/src/WebLayout/WebLayout.csproj
++/WebAdministrator 001_WebLayout/src/WebAdministrator 001_WebLayout/src/WebAdministrator/WebAdministrator.csproj"
+      PORT=8081; FCGI=9081; DB=1; INDEX="index.aspx" ;;
+    testing)
+      APPS="/ 001_WebLayout/src/Testing 001_WebLayout/src/Testing/Testing.csproj"
+      PORT=8087; FCGI=9087; INDEX="404.aspx" ;;
     dotnetversion)
       APPS="/ 005_DotNetVersion/src 005_DotNetVersion/src/DotNetVersion.csproj"
       PORT=8085; FCGI=9085; INDEX="default.aspx" ;;
@@ -53,7 +62,7 @@ start_standin() { # name
 daemon() { # pid/log path without extension, command...: runs it in its own session from the repo root
   local base=$1; shift
   rm -f "$base.pid"
-  (cd "$ROOT" && setsid bash -c 'echo $$ >"$0.pid"; exec "$@"' "$base" "$@" >"$base.log" 2>&1 </dev/null &)
+  (cd "$ROOT" && exec setsid bash -c 'echo $$ >"$0.pid"; exec "$@"' "$base" "$@") >"$base.log" 2>&1 </dev/null &
   for _ in $(seq 1 50); do [ -s "$base.pid" ] && return 0; sleep 0.1; done
 }
 
@@ -85,6 +94,11 @@ start_site() { # name
   while read -r path sdir proj; do
     [ -n "$path" ] || continue
     out=$(dotnet build "$ROOT/$proj" -nologo -v q 2>&1) || { echo "$out" >&2; return 1; }
+    if [ "${path#+}" != "$path" ]; then
+      ln -sfn "$ROOT/$sdir" "$rootdir${path#+}"
+      cp "$ROOT/$(dirname "$proj")"/bin/Debug/net48/*.dll "$rootdir/bin/"
+      continue
+    fi
     mkdir -p "$ROOT/$sdir/bin"
     cp "$ROOT/$(dirname "$proj")"/bin/Debug/net48/*.dll "$ROOT/$sdir/bin/"
     apps="$apps${apps:+,}$path:$ROOT/$sdir"
@@ -95,6 +109,9 @@ start_site() { # name
     fi
   done <<<"$APPS"
   stop_site "$name"
+  if curl -s -o /dev/null --max-time 2 "http://127.0.0.1:$PORT/"; then
+    echo "port $PORT is held by a process that scripts/start.sh did not start here" >&2; return 1
+  fi
   [ "$DB" = 1 ] && bash "$ROOT/scripts/db.sh"
   for s in $STANDINS; do start_standin "$s"; done
   ln -sfn "$RUN" /tmp/program-run
@@ -106,12 +123,19 @@ start_site() { # name
   daemon "$dir/fastcgi" fastcgi-mono-server4 --applications="$apps" --socket="tcp:127.0.0.1:$FCGI" --loglevels=Standard --printlog
   daemon "$dir/nginx" nginx -c "$dir/nginx.conf" -p "$dir/nginx"
   wait_http "http://127.0.0.1:$PORT/" "$name" "$dir/fastcgi.log"
+  for s in fastcgi nginx; do
+    kill -0 "$(cat "$dir/$s.pid")" 2>/dev/null || { echo "$s of $name stopped; see $dir/$s.log" >&2; tail -n 20 "$dir/$s.log" >&2; return 1; }
+  done
   echo "$name: http://127.0.0.1:$PORT/"
 }
 
 [ $# -eq 1 ] || { echo "usage: $0 SITE|all   (SITE: $SITES)" >&2; exit 2; }
 if [ "$1" = all ]; then
-  for s in $SITES; do site "$s" && [ -n "$APPS" ] && start_site "$s"; done
+  for s in $SITES; do
+    site "$s" || continue
+    [ -n "$APPS" ] || continue
+    start_site "$s"
+  done
 else
   start_site "$1"
 fi

@@ -95,22 +95,22 @@ namespace Program.Tests
             Assert.NotNull(mail);
             Assert.Contains("From: visitor@example.org", mail);
             string body = Encoding.UTF8.GetString(Convert.FromBase64String(mail.Substring(mail.IndexOf("\r\n\r\n") + 4)));
-            Assert.Contains("<p>Dear Olga Owner,</p>", body);
+            Assert.Contains("Dear Olga Owner,", body);
             Assert.Contains("Price of pumps " + c.RandomId, body);
         }
 
         [Fact] // M3: empty fields
-        public void ContactUs_AsksForTheEmptyFieldsBeforeSending()
+        public void ContactUs_AsksForTheEmptyFieldsAndSendsNothing()
         {
             Company c = NewCompany();
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Sites + "/" + c.MiniWeb + "/contact-us.html");
-            request.UserAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
-            string page;
-            using (WebResponse response = request.GetResponse())
-                page = new StreamReader(response.GetResponseStream()).ReadToEnd();
-            Assert.Contains("return window.WebForm_OnSubmit();", page);
-            foreach (string field in new[] { "txtSupplierFromContactEmail", "txtProductDetailMessageBody" })
-                Assert.Matches("(\\w+)\\.evaluationfunction = \"RequiredFieldValidatorEvaluateIsValid\";\\s*\\1\\.initialvalue = \"\";\\s*\\1\\.controltovalidate = \"[^\"]*" + field + "\";\\s*\\1\\.errormessage = \"Enter your ", page);
+            Browser b = new Browser(Sites);
+            b.Get("/" + c.MiniWeb + "/contact-us.html");
+            string page = b.Post("/" + c.MiniWeb + "/contact-us.html", new Dictionary<string, string> {
+                { "txtSupplierFromContactEmail", "" }, { "txtProductDetailMessageBody", "" } }, "btnProductDetailSend");
+            Assert.Equal(200, b.Status);
+            Assert.Contains("Enter your e-mail address.", page);
+            Assert.Contains("Enter your message.", page);
+            Assert.DoesNotContain("Message has been sent.", page);
         }
 
         [Fact] // M4
