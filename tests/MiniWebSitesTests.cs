@@ -21,7 +21,7 @@ namespace Program.Tests
     public class MiniWebSitesTests
     {
         const string Sites = "http://127.0.0.1:8082";
-        static readonly string Uploads = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_WebLayout/src/WebLayout/Uploads"));
+        static readonly string Uploads = Path.Combine(SiteClient.RepoRoot(), "001_WebLayout", "src", "WebLayout", "Uploads");
 
         class Company
         {
@@ -86,17 +86,13 @@ namespace Program.Tests
             Assert.Contains("1 Pump Road " + c.RandomId, page);
             Assert.Contains("Lucknow", page);
 
-            DateTime start = DateTime.Now.AddSeconds(-1);
             page = b.Post("/" + c.MiniWeb + "/contact-us.html", new Dictionary<string, string> {
                 { "txtSupplierFromContactEmail", "visitor@example.org" }, { "txtProductDetailMessageBody", "Price of pumps " + c.RandomId + "?" } }, "btnProductDetailSend");
             Assert.Contains("Message has been sent.", page);
-            string mail = Directory.GetFiles("/tmp/program-run/mail/minisites").Where(f => File.GetLastWriteTime(f) >= start)
-                .Select(f => File.ReadAllText(f)).FirstOrDefault(m => m.Contains(c.Email));
-            Assert.NotNull(mail);
+            string mail = Assert.Single(SiteClient.Mails("minisites", "Price of pumps " + c.RandomId));
             Assert.Contains("From: visitor@example.org", mail);
-            string body = Encoding.UTF8.GetString(Convert.FromBase64String(mail.Substring(mail.IndexOf("\r\n\r\n") + 4)));
-            Assert.Contains("Dear Olga Owner,", body);
-            Assert.Contains("Price of pumps " + c.RandomId, body);
+            Assert.Contains("To: " + c.Email, mail);
+            Assert.Contains("Dear Olga Owner,", mail);
         }
 
         [Fact] // M3: empty fields
