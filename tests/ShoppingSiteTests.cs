@@ -265,7 +265,8 @@ namespace Program.Tests
                     string type = Regex.Match(m.Value, "type=\"([^\"]*)\"").Groups[1].Value;
                     if (name == "" || type == "submit" || type == "file" || (type == "checkbox" && !m.Value.Contains("checked")))
                         continue;
-                    fields[WebUtility.HtmlDecode(name)] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                    Match value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
+                    fields[WebUtility.HtmlDecode(name)] = value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "on";
                 }
                 foreach (Match m in Regex.Matches(Page, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
                 {
