@@ -111,6 +111,8 @@ namespace Program.Tests
             Assert.Equal("/admin/account/Login.aspx", b.Location);
             b.Get("/admin/authorized/dashboard.aspx");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
+            b.Get("/WebAdministrator/Authenticated/AddProduct.aspx");
+            Assert.Equal("/admin/account/Login.aspx", b.Location);
         }
 
         [Fact] // S6: categories
