@@ -36,6 +36,15 @@ site() {
     welbefen)
       APPS="/ 003_TaldaNex/src 003_TaldaNex/src/TaldaNex.csproj"
       PORT=8084; FCGI=9084; DB=1; STANDINS="payment video facebook"; INDEX="Default1.aspx" ;;
+    minisites)
+      # The mini-sites show the photos that WebLayout's pages upload: /Uploads is WebLayout's.
+      APPS="/ 001_WebLayout/src/MiniWebSites 001_WebLayout/src/MiniWebSites/MiniWebSites.csproj"
+      PORT=8082; FCGI=9082; DB=1; INDEX="index.html"
+      mkdir -p "$ROOT/001_WebLayout/src/WebLayout/Uploads"
+      ln -sfn ../WebLayout/Uploads "$ROOT/001_WebLayout/src/MiniWebSites/Uploads" ;;
+    shopping)
+      APPS="/ 004_Shopping/src/Shopping 004_Shopping/src/Shopping/Shopping.csproj"
+      PORT=8083; FCGI=9083; DB=1 ;;
     *) return 1 ;;
   esac
 }
