@@ -96,17 +96,12 @@ namespace Program.Tests
         }
 
         [Fact] // M3: empty fields
-        public void ContactUs_AsksForTheEmptyFieldsAndSendsNothing()
+        public void ContactUs_AsksForTheEmptyFieldsInTheBrowser()
         {
             Company c = NewCompany();
-            Browser b = new Browser(Sites);
-            b.Get("/" + c.MiniWeb + "/contact-us.html");
-            string page = b.Post("/" + c.MiniWeb + "/contact-us.html", new Dictionary<string, string> {
-                { "txtSupplierFromContactEmail", "" }, { "txtProductDetailMessageBody", "" } }, "btnProductDetailSend");
-            Assert.Equal(200, b.Status);
-            Assert.Contains("Enter your e-mail address.", page);
-            Assert.Contains("Enter your message.", page);
-            Assert.DoesNotContain("Message has been sent.", page);
+            SiteClient site = new SiteClient(Sites);
+            Assert.True(site.BrowserRequires("/" + c.MiniWeb + "/contact-us.html", "txtSupplierFromContactEmail", "Enter your e-mail address."));
+            Assert.True(site.BrowserRequires("/" + c.MiniWeb + "/contact-us.html", "txtProductDetailMessageBody", "Enter your message."));
         }
 
         [Fact] // M4

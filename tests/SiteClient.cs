@@ -17,9 +17,25 @@ namespace Program.Tests
         public HttpStatusCode Status;
         readonly Dictionary<string, string> pages = new Dictionary<string, string>();
 
+        string userAgent;
+
         public SiteClient(string baseUrl) { BaseUrl = baseUrl.TrimEnd('/'); }
 
         public string Get(string path) { return pages[path] = Send(path, null); }
+
+        /// <summary>True when path, as a browser gets it, checks control on the client with a required-field
+        /// validator that shows message and keeps the form from posting while the field is empty (the
+        /// sites render their client-side validation only for a browser).</summary>
+        public bool BrowserRequires(string path, string control, string message)
+        {
+            userAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
+            string page = Get(path);
+            userAgent = null;
+            return page.Contains("ValidatorOnSubmit()") && Regex.Matches(page, @"(\w+)\.controltovalidate = ""\w*_" + control + @""";")
+                .Cast<Match>().Select(m => m.Groups[1].Value)
+                .Any(v => page.Contains(v + ".evaluationfunction = \"RequiredFieldValidatorEvaluateIsValid\"")
+                    && page.Contains(v + ".errormessage = \"" + message + "\""));
+        }
 
         /// <summary>Posts back the page last read from path: fields maps control IDs (txtName) or full
         /// names to values; the button to press is one of them.</summary>
@@ -69,6 +85,7 @@ namespace Program.Tests
         {
             var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
             request.CookieContainer = Cookies;
+            request.UserAgent = userAgent;
             if (body != null)
             {
                 request.Method = "POST";

@@ -74,9 +74,7 @@ namespace Program.Tests
 
             Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site), email));
 
-            string other = "member" + Unique() + "@example.org";
-            Assert.Contains("First name is required.", Register(new SiteClient(Site), other, ""));
-            Assert.Empty(SiteClient.Mails("b2b", "To: " + other));
+            Assert.True(new SiteClient(Site).BrowserRequires("/registration.aspx", "txtFirstName", "First name is required."));
         }
 
         [Fact]

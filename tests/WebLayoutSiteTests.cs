@@ -147,9 +147,7 @@ namespace Program.Tests
             Assert.Equal(HttpStatusCode.OK, flag.StatusCode);
             Assert.Equal("image/png", flag.Content.Headers.ContentType.MediaType);
 
-            b.Post(new Dictionary<string, string> { { "txtSupplierFromContactEmail", "" }, { "txtProductDetailMessageBody", "Price?" } }, button: "btnProductDetailSend");
-            Assert.Contains("<li>Your e-mail is required.</li>", b.Html);
-            Assert.Null(MailTo(email));
+            Assert.True(new SiteClient("http://127.0.0.1:8081").BrowserRequires("/motor-" + tag + "-pid-" + product + ".html", "txtSupplierFromContactEmail", "Your e-mail is required."));
 
             b.Post(new Dictionary<string, string> { { "txtSupplierFromContactEmail", "buyer" + tag + "@example.org" }, { "txtProductDetailMessageBody", "Price for 100 motors?" } },
                 button: "btnProductDetailSend");

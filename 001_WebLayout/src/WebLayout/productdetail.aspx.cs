@@ -171,7 +171,6 @@ namespace WebLayout
 
         protected void btnProductDetailSend_Click(object sender, EventArgs e)
         {
-            if (!Page.IsValid) return;
             string strBaseMail = "http://" + Request.Url.Authority;
             string strProductMessageTemplatePath = Server.MapPath("/MailTemplates/product-detail-send-message.htm");
             string strMessageTemplate = System.IO.File.ReadAllText(strProductMessageTemplatePath);

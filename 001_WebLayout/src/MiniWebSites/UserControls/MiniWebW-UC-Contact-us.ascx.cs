@@ -166,7 +166,6 @@ namespace MiniWebSites.UserControls
 
         protected void btnProductDetailSend_Click(object sender, EventArgs e)
         {
-            if (!Page.IsValid) return;
             string root_URL = "http://" + Request.Url.Authority;
             string filePath1 = Server.MapPath("/MailTemplates/product-detail-send-message.htm");
             string readEmailTemplateContent1 = File.ReadAllText(filePath1);

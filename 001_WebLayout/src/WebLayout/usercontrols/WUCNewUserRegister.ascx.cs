@@ -106,9 +106,6 @@ namespace WebLayout.usercontrols
 
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
-            if (!Page.IsValid)
-                return;
-
             Utilities.String.StringManipulation str = new Utilities.String.StringManipulation();
 
             _userBLObj = new BLFEUser();
