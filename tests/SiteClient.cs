@@ -6,6 +6,10 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 
+// The site tests share each site's database and its paged lists, whose postbacks name rows by their
+// place: the test classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Program.Tests
 {
     /// <summary>A browser for the tests of a started site: keeps cookies, and posts a WebForms page back
