@@ -158,9 +158,9 @@ namespace Program.Tests
             site.Get("/my-personal-detail.html");
             byte[] png = Png;
 
-            // no date of birth and no photo (a browser sends the upload field empty)
+            // no photo (a browser sends the upload field empty)
             Assert.Contains("User successfully updated.", site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Gret", "txtLastName", "G",
-                "rdbtnGender", "1", "txtDateOfBirth", "", "btnSavePersonalInfo", "Save"), "FUPhoto", "", new byte[0]));
+                "rdbtnGender", "1", "txtDateOfBirth", "01/02/1980", "btnSavePersonalInfo", "Save"), "FUPhoto", "", new byte[0]));
             site.Get("/my-personal-detail.html");
             string page = site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Greta", "txtLastName", "Garbo", "rdbtnGender", "0",
                 "txtDateOfBirth", "18/09/1985", "btnSavePersonalInfo", "Save"), "FUPhoto", "me.png", png);

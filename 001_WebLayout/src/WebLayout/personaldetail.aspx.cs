@@ -162,8 +162,7 @@ namespace WebLayout
                 account["First_Name"] = _userPLObj.FirstName;
                 account["Last_Name"] = _userPLObj.LastName;
                 account["Gender"] = _userPLObj.Gender;
-                if (_userPLObj.DateOfBirth != DateTime.MinValue)
-                    account["DOB"] = _userPLObj.DateOfBirth;
+                account["DOB"] = _userPLObj.DateOfBirth;
                 if (_userPLObj.MyPhoto.Length > 0)
                     account["MyPhoto"] = _userPLObj.MyPhoto;
 
@@ -202,17 +201,14 @@ namespace WebLayout
 
         /// <summary>
         /// Expects at least three '/'-separated parts and rebuilds "a/b/c" from the first three, so
-        /// "05/04/2000/x" becomes "05/04/2000". Empty or slash-free text gives DateTime.MinValue (no
-        /// date of birth, which the procedure leaves as stored), and parsing follows the current
-        /// culture's day/month order (Web.config: en-GB).
+        /// "05/04/2000/x" becomes "05/04/2000". Empty or slash-free text throws
+        /// IndexOutOfRangeException, and parsing follows the current culture's day/month order.
         /// </summary>
         private DateTime GetDOB(string dobformat)
         {
             char[] delimiterchars = {'/'};
         
             string[] arrDobParts = dobformat.Split(delimiterchars);
-            if (arrDobParts.Length < 3)
-                return DateTime.MinValue;
 
             string dobfinalformat = arrDobParts[0] + "/" + arrDobParts[1] + "/"+arrDobParts[2];
 
