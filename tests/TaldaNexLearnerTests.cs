@@ -24,83 +24,6 @@ namespace Program.Tests
         const string Site = "http://127.0.0.1:8084";
         const string Password = "secreto1";
 
-        /// <summary>A browser with its own cookies; redirects are not followed.</summary>
-        class Visitor
-        {
-            public readonly CookieContainer Cookies = new CookieContainer();
-            public HttpStatusCode Status;
-            public string Location;
-            public string Html;
-            public byte[] Body;
-
-            public Visitor Get(string url)
-            {
-                return Send(url, null);
-            }
-
-            /// <summary>Calls an action of handlers/learner.ashx, as the pages' script does.</summary>
-            public string Call(string action, params string[] values)
-            {
-                return Send("/handlers/learner.ashx", "action=" + action + "&" + string.Join("&", values.Select(v =>
-                    v.Substring(0, v.IndexOf('=') + 1) + WebUtility.UrlEncode(v.Substring(v.IndexOf('=') + 1))))).Html;
-            }
-
-            /// <summary>Posts the form of the page at path: fields are named by the end of their control name.</summary>
-            public Visitor Post(string path, params string[] fields)
-            {
-                Get(path);
-                StringBuilder body = new StringBuilder();
-                foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                    body.Append(m.Groups[1].Value + "=" + WebUtility.UrlEncode(WebUtility.HtmlDecode(m.Groups[2].Value)) + "&");
-                foreach (string field in fields)
-                {
-                    string key = field.Substring(0, field.IndexOf('='));
-                    string name = Regex.Match(Html, "name=\"([^\"]*\\$" + key + ")\"").Groups[1].Value;
-                    Assert.False(name == "", "no field " + key + " on " + path);
-                    body.Append(WebUtility.UrlEncode(name) + "=" + WebUtility.UrlEncode(field.Substring(key.Length + 1)) + "&");
-                }
-                return Send(path, body.ToString());
-            }
-
-            Visitor Send(string url, string form)
-            {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url.StartsWith("http") ? url : Site + url);
-                request.CookieContainer = Cookies;
-                request.AllowAutoRedirect = false;
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    byte[] data = Encoding.UTF8.GetBytes(form);
-                    using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (MemoryStream body = new MemoryStream())
-                {
-                    response.GetResponseStream().CopyTo(body);
-                    Status = response.StatusCode;
-                    Location = response.Headers["Location"];
-                    Body = body.ToArray();
-                    Html = Encoding.UTF8.GetString(Body);
-                }
-                return this;
-            }
-
-            public string Text(string id)
-            {
-                return WebUtility.HtmlDecode(Regex.Match(Html, "<(span|h1|h2|div) id=\"[^\"]*_" + id + "\"[^>]*>([^<]*)<").Groups[2].Value);
-            }
-
-            public string Tag(string id)
-            {
-                return Regex.Match(Html, "<[a-z]+ [^>]*id=\"[^\"]*_" + id + "\"[^>]*>").Value;
-            }
-        }
-
         static string Unique(string word) { return word + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         /// <summary>A member made through the business layer; Email returns its address.</summary>
@@ -111,9 +34,9 @@ namespace Program.Tests
                 FirstName = firstName, LastName = lastName, Createddate = DateTime.Now });
         }
 
-        static Visitor SignedIn(string email)
+        static WelbefenVisitor SignedIn(string email)
         {
-            Visitor v = new Visitor().Post("/login", "txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + Password, "btn=Ingresar");
+            WelbefenVisitor v = new WelbefenVisitor().Post("/login", "txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + Password, "btn=Ingresar");
             Assert.Equal(HttpStatusCode.Found, v.Status);
             return v;
         }
@@ -151,7 +74,7 @@ namespace Program.Tests
         }
 
         /// <summary>Whether a page of the list at url, followed page by page to its end, shows the title.</summary>
-        static bool Listed(Visitor v, string url, string title)
+        static bool Listed(WelbefenVisitor v, string url, string title)
         {
             for (int page = 1; !v.Get(url + "?page=" + page).Html.Contains("no disponibles"); page++)
                 if (v.Html.Contains(title))
@@ -170,7 +93,7 @@ namespace Program.Tests
                 .First(r => Convert.ToInt32(r["User_Id"]) == student)["Feedback_Id"]);
             Assert.True(new BLAdmin().SetApprovalStatusforrejected(feedback, 1, 1) > 0);
 
-            Visitor home = new Visitor().Get("/");
+            WelbefenVisitor home = new WelbefenVisitor().Get("/");
 
             Assert.Equal(HttpStatusCode.OK, home.Status);
             foreach (DataRow course in new BLtopcourseslist().GetHomePageLoad(6).Tables[0].Rows)
@@ -189,7 +112,7 @@ namespace Program.Tests
             string paid = Unique("Cocina paga"), free = Unique("Cocina gratis");
             int paidCourse = Course(teacher, paid, 3, 12m);
             Course(teacher, free, 3, 0m);
-            Visitor v = new Visitor();
+            WelbefenVisitor v = new WelbefenVisitor();
 
             Assert.Contains(paid, v.Get("/cursos/cocina/nuevos").Html);
             Assert.Contains(free, v.Html);
@@ -210,7 +133,7 @@ namespace Program.Tests
             int teacher = User("Tere", last, out email);
             string title = Unique("Fotografía nocturna");
             int course = Course(teacher, title, 2, 0m);
-            Visitor v = new Visitor();
+            WelbefenVisitor v = new WelbefenVisitor();
 
             v.Get("/handlers/learner.ashx?action=search&type=course&keyword=" + WebUtility.UrlEncode(title));
             Assert.Equal("/courses/search", new Uri(new Uri(Site), v.Location).AbsolutePath);
@@ -239,13 +162,13 @@ namespace Program.Tests
             File.WriteAllText(SiteFile(promo), "jpg");
             try
             {
-                Visitor anonymous = new Visitor().Get("/cursos/negocios/x/" + paid);
+                WelbefenVisitor anonymous = new WelbefenVisitor().Get("/cursos/negocios/x/" + paid);
                 Assert.Equal("19.90", anonymous.Text("spn_course_price"));
                 Assert.DoesNotContain("div_freeprice", anonymous.Html);
                 Assert.Equal("1", anonymous.Call("cartadd", "courseid=" + paid));
                 Assert.Contains(">En carrito de compras</button>", anonymous.Get("/cursos/negocios/x/" + paid).Html);
 
-                Visitor member = SignedIn(studentEmail);
+                WelbefenVisitor member = SignedIn(studentEmail);
                 member.Get("/cursos/cocina/x/" + free);
                 Assert.Contains("src=\"" + promo + "\"", member.Tag("img_default"));
                 Assert.Contains("div_freeprice", member.Html);
@@ -289,7 +212,7 @@ namespace Program.Tests
             File.WriteAllText(SiteFile(stored), "do re mi");
             try
             {
-                Visitor v = SignedIn(studentEmail);
+                WelbefenVisitor v = SignedIn(studentEmail);
                 Assert.Equal("1", v.Call("enrol", "courseid=" + course));
 
                 // A YouTube lesson plays in the frame; its lesson list has no duration and still renders.
@@ -339,7 +262,7 @@ namespace Program.Tests
             int mate = User("Juan Carlos", last, out mateEmail);
             int course = Course(teacher, Unique("Guitarra"), 1, 0m, "Uno");
             new BLCourse().InsertLearnings(mate, course);
-            Visitor v = SignedIn(studentEmail);
+            WelbefenVisitor v = SignedIn(studentEmail);
             v.Call("enrol", "courseid=" + course);
 
             v.Get("/community/" + course);
@@ -370,7 +293,7 @@ namespace Program.Tests
             int teacher = User("Ven", "Dedor", out teacherEmail), student = User("Com", "Prador", out studentEmail);
             int paid = Course(teacher, Unique("Fotos pro"), 2, 30m, "Luz");
             int gone = Course(teacher, Unique("Borrado"), 2, 10m, "Nada");
-            Visitor v = new Visitor();
+            WelbefenVisitor v = new WelbefenVisitor();
             v.Call("cartadd", "courseid=" + paid);
             v.Call("cartadd", "courseid=" + gone);
             Assert.Equal("40", v.Get("/cart").Text("spanTotalPrice"));
@@ -381,7 +304,7 @@ namespace Program.Tests
 
             // Anonymous: checkout asks to sign in first.
             Assert.Equal("/login?redirect=/cart", new Uri(new Uri(Site), v.Get("/handlers/learner.ashx?action=pay").Location).PathAndQuery);
-            Visitor member = SignedIn(studentEmail);
+            WelbefenVisitor member = SignedIn(studentEmail);
             member.Call("cartadd", "courseid=" + paid);
             member.Get("/handlers/learner.ashx?action=pay");
             Assert.StartsWith("http://127.0.0.1:8091/", member.Location);
@@ -399,7 +322,7 @@ namespace Program.Tests
             Assert.NotEmpty(new BLUsers().getfollowdetails(student, teacher).Tables[0].Rows);
             Assert.Equal("1", member.Call("unfollow", "followid=" + teacher));
             Assert.Empty(new BLUsers().getfollowdetails(student, teacher).Tables[0].Rows);
-            Assert.Equal("login", new Visitor().Call("wishlist", "courseid=" + paid));
+            Assert.Equal("login", new WelbefenVisitor().Call("wishlist", "courseid=" + paid));
         }
     }
 }

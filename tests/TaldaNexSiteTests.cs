@@ -21,87 +21,20 @@ namespace Program.Tests
         const string Site = "http://127.0.0.1:8084";
         static readonly string WelbefenDB = ConfigurationManager.ConnectionStrings["WelbefenDBConn"].ConnectionString;
 
-        /// <summary>A visitor with its own cookies; redirects are not followed.</summary>
-        class Visitor
-        {
-            public readonly CookieContainer Cookies = new CookieContainer();
-            public HttpStatusCode Status;
-            public string Location;
-            public string Html;
-
-            public Visitor Get(string path)
-            {
-                return Send(path, null);
-            }
-
-            /// <summary>Posts the form of the page at path: fields are named by the end of their control name.</summary>
-            public Visitor Post(string path, params string[] fields)
-            {
-                Get(path);
-                StringBuilder body = new StringBuilder();
-                foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                    body.Append(m.Groups[1].Value + "=" + WebUtility.UrlEncode(WebUtility.HtmlDecode(m.Groups[2].Value)) + "&");
-                foreach (string field in fields)
-                {
-                    string key = field.Substring(0, field.IndexOf('='));
-                    string name = Regex.Match(Html, "name=\"([^\"]*\\$" + key + "|" + key + ")\"").Groups[1].Value;
-                    Assert.False(name == "", "no field " + key + " on " + path);
-                    body.Append(WebUtility.UrlEncode(name) + "=" + WebUtility.UrlEncode(field.Substring(key.Length + 1)) + "&");
-                }
-                return Send(path, body.ToString());
-            }
-
-            Visitor Send(string path, string form)
-            {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + path);
-                request.CookieContainer = Cookies;
-                request.AllowAutoRedirect = false;
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    byte[] data = Encoding.UTF8.GetBytes(form);
-                    using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    Status = response.StatusCode;
-                    Location = response.Headers["Location"];
-                    Html = reader.ReadToEnd();
-                }
-                return this;
-            }
-
-            public string Text(string id)
-            {
-                return WebUtility.HtmlDecode(Regex.Match(Html, "<span id=\"[^\"]*" + id + "\">([^<]*)</span>").Groups[1].Value);
-            }
-
-            public string Tag(string id)
-            {
-                return Regex.Match(Html, "<[a-z]+ [^>]*id=\"[^\"]*" + id + "\"[^>]*>").Value;
-            }
-        }
-
         static string NewEmail(string who)
         {
             return who + "-" + Guid.NewGuid().ToString("N").Substring(0, 12) + "@example.org";
         }
 
-        static Visitor SignUp(string email, string password)
+        static WelbefenVisitor SignUp(string email, string password)
         {
-            Visitor v = new Visitor().Post("/signup", "txt_chldSingupFirstName=Ana", "txt_chldSingupLastName=Pérez",
+            WelbefenVisitor v = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=Ana", "txt_chldSingupLastName=Pérez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=" + password, "btnSignup=Regístrate");
             Assert.Equal(HttpStatusCode.Found, v.Status);
             return v;
         }
 
-        static Visitor SignIn(Visitor v, string email, string password, string page = "/login")
+        static WelbefenVisitor SignIn(WelbefenVisitor v, string email, string password, string page = "/login")
         {
             return v.Post(page, "txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + password, "btn=Ingresar");
         }
@@ -142,11 +75,11 @@ namespace Program.Tests
             string email = NewEmail("alta");
             Assert.Equal("/panel/aprendo", PathOf(SignUp(email, "secreto1").Location));
 
-            Visitor again = new Visitor().Post("/signup", "txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
+            WelbefenVisitor again = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
             Assert.Equal("Este correo electrónico ya está registrado.", again.Text("lbl_signuperror"));
 
-            Visitor empty = new Visitor().Post("/signup", "txt_chldSingupFirstName=", "txt_chldSingupLastName=Vez",
+            WelbefenVisitor empty = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + NewEmail("vacio"), "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
             Assert.Equal("Todos los campos son obligatorios.", empty.Text("lbl_signuperror"));
         }
@@ -156,7 +89,7 @@ namespace Program.Tests
         {
             string email = NewEmail("entra");
             SignUp(email, "secreto1");
-            Visitor v = new Visitor();
+            WelbefenVisitor v = new WelbefenVisitor();
             Assert.Equal("El correo electrónico o la contraseña no son correctos.", SignIn(v, email, "otra").Text("lbl_loginerror"));
             Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
 
@@ -174,7 +107,7 @@ namespace Program.Tests
         {
             string email = NewEmail("recuerda");
             SignUp(email, "secreto1");
-            Visitor v = new Visitor();
+            WelbefenVisitor v = new WelbefenVisitor();
             v.Post("/login", "txt_chldsinginemail=" + email, "txt_chldsiginpwd=secreto1", "txt_chldsiginCheckbox=on", "btn=Ingresar");
             Assert.Equal(HttpStatusCode.Found, v.Status);
             v.Get("/signout").Get("/login");
@@ -182,34 +115,34 @@ namespace Program.Tests
             Assert.Contains("value=\"secreto1\"", v.Tag("txt_chldsiginpwd"));
             Assert.Contains("checked", v.Tag("txt_chldsiginCheckbox"));
 
-            Assert.DoesNotContain("value=", new Visitor().Get("/login").Tag("txt_chldsiginpwd"));
+            Assert.DoesNotContain("value=", new WelbefenVisitor().Get("/login").Tag("txt_chldsiginpwd"));
         }
 
         [Fact]
         public void ForgotPasswordMailsALinkThatSetsANewPassword()
         {
-            Visitor unknown = new Visitor().Post("/settings/forgotpassword", "txt_forgotemail=" + NewEmail("nadie"), "btnForgot=Enviar");
+            WelbefenVisitor unknown = new WelbefenVisitor().Post("/settings/forgotpassword", "txt_forgotemail=" + NewEmail("nadie"), "btnForgot=Enviar");
             Assert.Equal("Este correo electrónico no está registrado.", unknown.Text("lbl_forgotmessage"));
 
             string email = NewEmail("olvida");
             SignUp(email, "secreto1");
-            new Visitor().Post("/settings/forgotpassword", "txt_forgotemail=" + email, "btnForgot=Enviar");
+            new WelbefenVisitor().Post("/settings/forgotpassword", "txt_forgotemail=" + email, "btnForgot=Enviar");
             string mail = Assert.Single(MailsTo(email));
             string link = Regex.Match(mail, "href=\"http://[^/\"]+(/settings/ResetPassword\\?token=[0-9a-f]+)\"").Groups[1].Value;
             Assert.NotEqual("", link);
 
-            Visitor reset = new Visitor().Post(link, "txt_restpasswrd=nueva22", "txt_Newrestpasswrd=nueva22", "btnSubmitProposal=Guardar");
+            WelbefenVisitor reset = new WelbefenVisitor().Post(link, "txt_restpasswrd=nueva22", "txt_Newrestpasswrd=nueva22", "btnSubmitProposal=Guardar");
             Assert.Contains("display:block", reset.Tag("divsuccesupdated"));
-            Assert.Contains("display:block", new Visitor().Get(link).Tag("divlinkexpired"));
+            Assert.Contains("display:block", new WelbefenVisitor().Get(link).Tag("divlinkexpired"));
 
-            Assert.Equal(HttpStatusCode.OK, SignIn(new Visitor(), email, "secreto1").Status);
-            Assert.Equal(HttpStatusCode.Found, SignIn(new Visitor(), email, "nueva22").Status);
+            Assert.Equal(HttpStatusCode.OK, SignIn(new WelbefenVisitor(), email, "secreto1").Status);
+            Assert.Equal(HttpStatusCode.Found, SignIn(new WelbefenVisitor(), email, "nueva22").Status);
         }
 
         [Fact]
         public void AdminSignsInAndTheAdminSiteOpens()
         {
-            Visitor v = new Visitor();
+            WelbefenVisitor v = new WelbefenVisitor();
             Assert.Equal("/adminlogin", PathOf(v.Get("/newcourses").Location));
             v.Post("/adminlogin", "txt_adminemail=admin@welbefen.local", "txt_adminpwd=otra", "btnAdminLogin=Ingresar");
             Assert.Equal("El correo electrónico o la contraseña no son correctos.", v.Text("lbl_adminerror"));
@@ -227,7 +160,7 @@ namespace Program.Tests
         {
             string email = NewEmail("contacto");
             string subject = "Consulta " + Guid.NewGuid().ToString("N");
-            Visitor v = new Visitor().Post("/contacts", "txtName=Ana", "txtEmail=" + email, "txtPhone=600100200",
+            WelbefenVisitor v = new WelbefenVisitor().Post("/contacts", "txtName=Ana", "txtEmail=" + email, "txtPhone=600100200",
                 "txtSubject=" + subject, "txtMessage=¿Hay cursos de cocina?", "btnSave=Enviar");
             Assert.StartsWith("Gracias", v.Text("lblSuccessMessage"));
 
@@ -261,11 +194,11 @@ namespace Program.Tests
             };
             foreach (var page in pages)
             {
-                Visitor v = new Visitor().Get(page.Key);
+                WelbefenVisitor v = new WelbefenVisitor().Get(page.Key);
                 Assert.Equal(HttpStatusCode.OK, v.Status);
                 Assert.Contains("<h1>" + page.Value + "</h1>", v.Html);
             }
-            Assert.Equal("/404", PathOf(new Visitor().Get("/about.aspx").Location));
+            Assert.Equal("/404", PathOf(new WelbefenVisitor().Get("/about.aspx").Location));
         }
     }
 }
