@@ -15,37 +15,35 @@ namespace Program.Tests
         [Fact]
         public void EveryPageOpensAndTheMasterMarksItCurrent()
         {
-            var client = new SiteClient(Site);
+            var client = new SiteClient(Site, true);
             var marked = new Dictionary<string, string> {
                 { "/", "default" }, { "/default.aspx", "default" }, { "/About.aspx", "about" }, { "/courses.aspx", "courses" },
                 { "/Infrastructure.aspx", "infrastructure" }, { "/Profile.aspx", "profile" }, { "/whyweare.aspx", "whyweare" },
                 { "/contact.aspx", "contact" }, { "/Gallery.aspx", "" } };
             foreach (var page in marked)
             {
-                string html = client.Get(page.Key);
+                string html = client.Get(page.Key).Html;
                 Assert.Equal(HttpStatusCode.OK, client.Status);
                 Assert.Contains("divCurrentPage\">" + page.Value + "<", html);
             }
-            Assert.Contains("txtFirstName", client.Get("/Registration.aspx"));
+            Assert.Contains("txtFirstName", client.Get("/Registration.aspx").Html);
             Assert.Equal(HttpStatusCode.OK, client.Status);
         }
 
-        static Dictionary<string, string> Enquiry(string email)
+        static string[] Enquiry(string email, params string[] changed)
         {
-            return new Dictionary<string, string> {
-                { "txtSubject", "Weekend batch" }, { "txtRequirement", "CCNA on Saturdays" }, { "txtFirstName", "Ada" },
-                { "txtLastName", "Lovelace" }, { "txtCity", "Leeds" }, { "txtState", "Yorkshire" }, { "txtCountry", "UK" },
-                { "txtEmailAddress", email }, { "txtZipCode", "LS1" }, { "txtPhoneNo", "0113 496 0000" },
-                { "txtGraduationYear", "2019" }, { "btnSubmit", "Submit" } };
+            return new[] { "txtSubject=Weekend batch", "txtRequirement=CCNA on Saturdays", "txtFirstName=Ada",
+                "txtLastName=Lovelace", "txtCity=Leeds", "txtState=Yorkshire", "txtCountry=UK",
+                "txtEmailAddress=" + email, "txtZipCode=LS1", "txtPhoneNo=0113 496 0000",
+                "txtGraduationYear=2019", "btnSubmit=Submit" }.Concat(changed).ToArray();
         }
 
         [Fact]
         public void ContactFormMailsTheEnquiryAndThanks()
         {
             string email = "ada." + Guid.NewGuid().ToString("N") + "@example.org";
-            var client = new SiteClient(Site);
-            client.Get("/contact.aspx");
-            string html = client.Post("/contact.aspx", Enquiry(email));
+            var client = new SiteClient(Site, true);
+            string html = client.Get("/contact.aspx").Post(Enquiry(email)).Html;
             Assert.Contains(Thanks, html);
             Assert.DoesNotContain("txtSubject", html);
             string mail = Assert.Single(SiteClient.Mails("dotnetversion", email));
@@ -60,12 +58,8 @@ namespace Program.Tests
             foreach (string field in new[] { "txtEmailAddress", "txtSubject", "txtRequirement", "txtPhoneNo", "txtFirstName" })
             {
                 string token = Guid.NewGuid().ToString("N");
-                var fields = Enquiry("ada." + token + "@example.org");
-                fields["txtRequirement"] = token;
-                fields[field] = "";
-                var client = new SiteClient(Site);
-                client.Get("/contact.aspx");
-                string html = client.Post("/contact.aspx", fields);
+                var client = new SiteClient(Site, true);
+                string html = client.Get("/contact.aspx").Post(Enquiry("ada." + token + "@example.org", "txtRequirement=" + token, field + "=")).Html;
                 Assert.Equal(HttpStatusCode.OK, client.Status);
                 Assert.DoesNotContain(Thanks, html);
                 Assert.Contains("txtSubject", html);
@@ -77,14 +71,12 @@ namespace Program.Tests
         public void RegistrationMailsAdminAndRegistrantSetsTheCookieAndTheHomePageHidesItsPopup()
         {
             string email = "grace." + Guid.NewGuid().ToString("N") + "@example.org";
-            var client = new SiteClient(Site);
-            Assert.Contains("Registration.aspx", client.Get("/"));
-            client.Get("/Registration.aspx");
-            string html = client.Post("/Registration.aspx", new Dictionary<string, string> {
-                { "txtFirstName", "Grace" }, { "txtLastName", "Hopper" }, { "ddlGender", "2" }, { "txtDay", "9" },
-                { "txtMonth", "12" }, { "txtYear", "1990" }, { "txtQualification", "BSc Mathematics" },
-                { "txtCollegeName", "Vassar" }, { "txtLocation", "Arlington" }, { "txtContactNumber", "555 0100" },
-                { "txtEmail", email }, { "chkEmbeddedCourse", "on" }, { "chkAgree", "on" }, { "btnSubmit", "Register" } });
+            var client = new SiteClient(Site, true);
+            Assert.Contains("Registration.aspx", client.Get("/").Html);
+            string html = client.Get("/Registration.aspx").Post("txtFirstName=Grace", "txtLastName=Hopper", "ddlGender=2", "txtDay=9",
+                "txtMonth=12", "txtYear=1990", "txtQualification=BSc Mathematics",
+                "txtCollegeName=Vassar", "txtLocation=Arlington", "txtContactNumber=555 0100",
+                "txtEmail=" + email, "chkEmbeddedCourse=on", "chkAgree=on", "btnSubmit=Register").Html;
             Assert.Contains("id=\"divThankyou\" style=\"display:block;\"", html);
 
             var mails = SiteClient.Mails("dotnetversion", email);
@@ -97,7 +89,7 @@ namespace Program.Tests
             Assert.Contains("Dear Grace Hopper", registrant);
 
             Assert.Equal("Registered", client.Cookies.GetCookies(new Uri(Site))["STP"].Value);
-            Assert.DoesNotContain("Registration.aspx", client.Get("/"));
+            Assert.DoesNotContain("Registration.aspx", client.Get("/").Html);
         }
     }
 }

@@ -1,15 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
 using B2BBizLayer.Classes;
 using B2BPropLayer.Classes;
 using Xunit;
-using Browser = Program.Tests.ShoppingSiteTests.Browser;
 
 namespace Program.Tests
 {
@@ -47,7 +44,7 @@ namespace Program.Tests
             Assert.True(new BLAdminProduct().InsertProduct(new PLAdminProduct { ProductName = c.Product, User_Id = userId, IsActive = true,
                 PrimaryPhoto = "pump.png", LongDescription = "<p>Moves water " + tag + ".</p>", Date_Created = DateTime.Now }, ref productId) > 0);
             Directory.CreateDirectory(Path.Combine(Uploads, c.RandomId, "ProductImages"));
-            File.WriteAllBytes(Path.Combine(Uploads, c.RandomId, "ProductImages", "pump.png"), ShoppingSiteTests.Png(300, 200));
+            File.WriteAllBytes(Path.Combine(Uploads, c.RandomId, "ProductImages", "pump.png"), SiteClient.Png(300, 200));
             return c;
         }
 
@@ -55,24 +52,24 @@ namespace Program.Tests
         public void Home_ShowsTheCompanyAndItsProducts_AndAnUnknownNameGoesBackToTheRoot()
         {
             Company c = NewCompany();
-            Browser b = new Browser(Sites);
-            string page = b.Get("/" + c.MiniWeb);
+            SiteClient b = new SiteClient(Sites);
+            string page = b.Get("/" + c.MiniWeb).Html;
             Assert.Contains("Welcome to " + c.Name, page);
             Assert.Contains("We make pumps " + c.RandomId, page);
             Assert.Contains("<a href='/" + c.MiniWeb + "/" + c.Slug + "'>" + c.Product + "</a>", page);
             Assert.Contains("href=\"/" + c.MiniWeb + "/contact-us.html\"", page);
 
             b.Get("/nosuchcompany" + c.RandomId);
-            Assert.Equal(302, b.Status);
+            Assert.Equal(HttpStatusCode.Found, b.Status);
             Assert.Equal("/", b.Location);
-            Assert.Contains("Company mini-sites", b.Get("/"));
+            Assert.Contains("Company mini-sites", b.Get("/").Html);
         }
 
         [Fact] // M2
         public void AboutUs_ShowsTheCompanyIntroduction()
         {
             Company c = NewCompany();
-            string page = new Browser(Sites).Get("/" + c.MiniWeb + "/about-us.html");
+            string page = new SiteClient(Sites).Get("/" + c.MiniWeb + "/about-us.html").Html;
             Assert.Contains(c.Name + " - Profile", page);
             Assert.Contains("<p>We make pumps " + c.RandomId + ".</p>", page);
         }
@@ -81,13 +78,12 @@ namespace Program.Tests
         public void ContactUs_ShowsTheContactsAndMailsAMessageToTheCompany()
         {
             Company c = NewCompany();
-            Browser b = new Browser(Sites);
-            string page = b.Get("/" + c.MiniWeb + "/contact-us.html");
+            SiteClient b = new SiteClient(Sites);
+            string page = b.Get("/" + c.MiniWeb + "/contact-us.html").Html;
             Assert.Contains("1 Pump Road " + c.RandomId, page);
             Assert.Contains("Lucknow", page);
 
-            page = b.Post("/" + c.MiniWeb + "/contact-us.html", new Dictionary<string, string> {
-                { "txtSupplierFromContactEmail", "visitor@example.org" }, { "txtProductDetailMessageBody", "Price of pumps " + c.RandomId + "?" } }, "btnProductDetailSend");
+            page = b.Post("txtSupplierFromContactEmail=visitor@example.org", "txtProductDetailMessageBody=Price of pumps " + c.RandomId + "?", "btnProductDetailSend=x").Html;
             Assert.Contains("Message has been sent.", page);
             string mail = Assert.Single(SiteClient.Mails("minisites", "Price of pumps " + c.RandomId));
             Assert.Contains("From: visitor@example.org", mail);
@@ -99,7 +95,7 @@ namespace Program.Tests
         public void ContactUs_AsksForTheEmptyFieldsInTheBrowser()
         {
             Company c = NewCompany();
-            SiteClient site = new SiteClient(Sites);
+            SiteClient site = new SiteClient(Sites, true);
             Assert.True(site.BrowserRequires("/" + c.MiniWeb + "/contact-us.html", "txtSupplierFromContactEmail", "Enter your e-mail address."));
             Assert.True(site.BrowserRequires("/" + c.MiniWeb + "/contact-us.html", "txtProductDetailMessageBody", "Enter your message."));
         }
@@ -108,12 +104,12 @@ namespace Program.Tests
         public void Products_ShowsTheGalleryWithPhotos()
         {
             Company c = NewCompany();
-            Browser b = new Browser(Sites);
-            string page = b.Get("/" + c.MiniWeb + "/products.html");
+            SiteClient b = new SiteClient(Sites);
+            string page = b.Get("/" + c.MiniWeb + "/products.html").Html;
             Assert.Contains(c.Name + " - Products", page);
             string src = WebUtility.HtmlDecode(Regex.Match(page, "<img src='(/ImageHandler.ashx[^']+)' alt='" + c.Product + "'").Groups[1].Value);
             Assert.Equal("/ImageHandler.ashx?file=pump.png&file_location=/Uploads/" + c.RandomId + "/ProductImages&h=120&w=120", src);
-            byte[] image = b.GetBytes(src);
+            byte[] image = b.Get(src).Body;
             Assert.Equal("image/png", b.ContentType);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
         }
@@ -122,16 +118,16 @@ namespace Program.Tests
         public void ProductPage_ShowsOneOfTheCompanysProducts()
         {
             Company c = NewCompany();
-            Browser b = new Browser(Sites);
-            string page = b.Get("/" + c.MiniWeb + "/" + c.Slug);
-            Assert.Equal(200, b.Status);
+            SiteClient b = new SiteClient(Sites);
+            string page = b.Get("/" + c.MiniWeb + "/" + c.Slug).Html;
+            Assert.Equal(HttpStatusCode.OK, b.Status);
             Assert.Contains(">" + c.Product + "</h2>", page);
             Assert.Contains("<p>Moves water " + c.RandomId + ".</p>", page);
             Assert.Contains("src=\"/ImageHandler.ashx?file=pump.png&file_location=/Uploads/" + c.RandomId + "/ProductImages&h=180&w=180\"", page);
             Assert.Contains(c.Name, page);
 
             b.Get("/" + c.MiniWeb + "/no-such-product");
-            Assert.Equal(404, b.Status);
+            Assert.Equal(HttpStatusCode.NotFound, b.Status);
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using B2BBizLayer.Classes;
@@ -40,11 +38,9 @@ namespace Program.Tests
             new BLAdminCategory().DeleteCategory(categoryId);
         }
 
-        static Browser SignedIn()
+        static SiteClient SignedIn()
         {
-            Browser b = new Browser(Shop);
-            b.Get("/admin/account/Login.aspx");
-            b.Post("/admin/account/Login.aspx", new Dictionary<string, string> { { "txtUserName", "storeadmin" }, { "txtPassword", "<password>" } }, "btnLogin");
+            SiteClient b = new SiteClient(Shop).Get("/admin/account/Login.aspx").Post("txtUserName=storeadmin", "txtPassword=<password>", "btnLogin=x");
             Assert.Equal("/admin/authorized/dashboard.aspx", b.Location);
             return b;
         }
@@ -56,7 +52,7 @@ namespace Program.Tests
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
 
-            string page = new Browser(Shop).Get("/");
+            string page = new SiteClient(Shop).Get("/").Html;
             Assert.Contains("Shop product " + tag, page);
             Assert.Contains("MRP 12.34, discount 1.20 (10 %)", page);
             RemoveCatalogue(categoryId, productId);
@@ -69,7 +65,7 @@ namespace Program.Tests
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
 
-            string page = new Browser(Shop).Get("/Products.aspx?catid=" + categoryId);
+            string page = new SiteClient(Shop).Get("/Products.aspx?catid=" + categoryId).Html;
             Assert.Contains("<ul class=\"category\"><li>00 Shop " + tag + "</li></ul>", page);
             Assert.Contains("Shop product " + tag, page);
             RemoveCatalogue(categoryId, productId);
@@ -83,18 +79,16 @@ namespace Program.Tests
             MakeCatalogue(tag, out categoryId, out productId);
 
             string link = "<a href='/Products.aspx?catid=" + categoryId + "'>00 Shop " + tag + "</a>";
-            Assert.Contains(link, new Browser(Shop).Get("/"));
-            Assert.Contains(link, new Browser(Shop).Get("/Products.aspx?catid=" + categoryId));
+            Assert.Contains(link, new SiteClient(Shop).Get("/").Html);
+            Assert.Contains(link, new SiteClient(Shop).Get("/Products.aspx?catid=" + categoryId).Html);
             RemoveCatalogue(categoryId, productId);
         }
 
         [Fact] // S4
         public void AdminSignIn_TakesTheNamedAccountAndRefusesAWrongPassword()
         {
-            Browser b = new Browser(Shop);
-            b.Get("/admin/account/Login.aspx");
-            string page = b.Post("/admin/account/Login.aspx", new Dictionary<string, string> { { "txtUserName", "storeadmin" }, { "txtPassword", "wrong" } }, "btnLogin");
-            Assert.Contains("Invalid credentials. Please try again.", page);
+            SiteClient b = new SiteClient(Shop).Get("/admin/account/Login.aspx").Post("txtUserName=storeadmin", "txtPassword=wrong", "btnLogin=x");
+            Assert.Contains("Invalid credentials. Please try again.", b.Html);
             b.Get("/admin/authorized/dashboard.aspx");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
 
@@ -104,10 +98,10 @@ namespace Program.Tests
         [Fact] // S5
         public void Dashboard_GreetsTheAdminAndSignsOut()
         {
-            Browser b = SignedIn();
-            Assert.Contains("Hello, storeadmin", b.Get("/admin/authorized/dashboard.aspx"));
+            SiteClient b = SignedIn();
+            Assert.Contains("Hello, storeadmin", b.Get("/admin/authorized/dashboard.aspx").Html);
 
-            b.Post("/admin/authorized/dashboard.aspx", new Dictionary<string, string>(), "btnSignOut");
+            b.Post("btnSignOut=x");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
             b.Get("/admin/authorized/dashboard.aspx");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
@@ -119,23 +113,22 @@ namespace Program.Tests
         public void CatalogueAdmin_AddsListsEditsAndDeletesACategory()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            Browser b = SignedIn();
-            b.Get("/WebAdministrator/Authenticated/AddCategory.aspx");
-            Assert.Contains("category successfully updated.", b.Post("/WebAdministrator/Authenticated/AddCategory.aspx",
-                new Dictionary<string, string> { { "txtCategoryName", "00 Admin " + tag }, { "txtDescription", "by the form" } }, "btnSubmit"));
+            SiteClient b = SignedIn();
+            Assert.Contains("category successfully updated.", b.Get("/WebAdministrator/Authenticated/AddCategory.aspx")
+                .Post("txtCategoryName=00 Admin " + tag, "txtDescription=by the form", "btnSubmit=x").Html);
 
-            string list = b.Get("/WebAdministrator/Authenticated/ManageCategories.aspx?x=" + tag);
+            string list = b.Get("/WebAdministrator/Authenticated/ManageCategories.aspx?x=" + tag).Html;
             string id = Regex.Match(list, "<td>00 Admin " + tag + "</td>\\s*<td><a href='/WebAdministrator/Authenticated/AddCategory.aspx\\?category_Id=(\\d+)'").Groups[1].Value;
             Assert.NotEqual("", id);
 
             string edit = "/WebAdministrator/Authenticated/AddCategory.aspx?category_Id=" + id;
-            Assert.Contains("value=\"00 Admin " + tag + "\"", b.Get(edit));
-            Assert.Contains("category successfully updated.", b.Post(edit, new Dictionary<string, string> { { "txtCategoryName", "00 Edited " + tag } }, "btnSubmit"));
-            list = b.Get("/WebAdministrator/Authenticated/ManageCategories.aspx");
+            Assert.Contains("value=\"00 Admin " + tag + "\"", b.Get(edit).Html);
+            Assert.Contains("category successfully updated.", b.Post("txtCategoryName=00 Edited " + tag, "btnSubmit=x").Html);
+            list = b.Get("/WebAdministrator/Authenticated/ManageCategories.aspx").Html;
             Assert.Contains("<td>00 Edited " + tag + "</td>", list);
 
             string row = Regex.Match(list, "<td>00 Edited " + tag + "</td>.*?</tr>", RegexOptions.Singleline).Value;
-            list = b.PostBack("/WebAdministrator/Authenticated/ManageCategories.aspx", Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value);
+            list = b.Post(Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value).Html;
             Assert.DoesNotContain("<td>00 Edited " + tag, list);
         }
 
@@ -145,29 +138,27 @@ namespace Program.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
-            Browser b = SignedIn();
+            SiteClient b = SignedIn();
 
-            b.Get("/WebAdministrator/Authenticated/AddProduct.aspx");
-            Assert.Contains("Product successfully added.", b.Post("/WebAdministrator/Authenticated/AddProduct.aspx", new Dictionary<string, string> {
-                { "ddlCategory1", categoryId.ToString() }, { "txtProductName", "Form product " + tag }, { "txtProductCode", "F-" + tag },
-                { "txtProductMRPAmount", "250.00" }, { "txtProductDiscountAmount", "25.00" }, { "txtProductDiscountPercentage", "10.00" },
-                { "txtLongDescription", "<p>Long <b>" + tag + "</b></p>" } }, "btnSubmit"));
+            Assert.Contains("Product successfully added.", b.Get("/WebAdministrator/Authenticated/AddProduct.aspx").Post("ddlCategory1=" + categoryId,
+                "txtProductName=Form product " + tag, "txtProductCode=F-" + tag, "txtProductMRPAmount=250.00", "txtProductDiscountAmount=25.00",
+                "txtProductDiscountPercentage=10.00", "txtLongDescription=<p>Long <b>" + tag + "</b></p>", "btnSubmit=x").Html);
 
-            string list = b.Get("/WebAdministrator/Authenticated/ManageProducts.aspx");
+            string list = b.Get("/WebAdministrator/Authenticated/ManageProducts.aspx").Html;
             string row = Regex.Match(list, "<td>Form product " + tag + "</td>.*?</tr>", RegexOptions.Singleline).Value;
             Assert.Contains("<td>F-" + tag + "</td><td>250.00</td>", row);
             string id = Regex.Match(row, "product_Id=(\\d+)").Groups[1].Value;
 
             string edit = "/WebAdministrator/Authenticated/AddProduct.aspx?product_Id=" + id;
-            string form = b.Get(edit);
+            string form = b.Get(edit).Html;
             Assert.Contains("&lt;p&gt;Long &lt;b&gt;" + tag, form);
             Assert.Contains("value=\"25.00\"", form);
-            Assert.Contains("Product successfully added.", b.Post(edit, new Dictionary<string, string> { { "txtProductMRPAmount", "199.00" } }, "btnSubmit"));
-            list = b.Get("/WebAdministrator/Authenticated/ManageProducts.aspx");
+            Assert.Contains("Product successfully added.", b.Post("txtProductMRPAmount=199.00", "btnSubmit=x").Html);
+            list = b.Get("/WebAdministrator/Authenticated/ManageProducts.aspx").Html;
             row = Regex.Match(list, "<td>Form product " + tag + "</td>.*?</tr>", RegexOptions.Singleline).Value;
             Assert.Contains("<td>199.00</td>", row);
 
-            list = b.PostBack("/WebAdministrator/Authenticated/ManageProducts.aspx", Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value);
+            list = b.Post(Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value).Html;
             Assert.DoesNotContain("<td>Form product " + tag, list);
             RemoveCatalogue(categoryId, productId);
         }
@@ -178,159 +169,18 @@ namespace Program.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
-            Browser b = SignedIn();
+            SiteClient b = SignedIn();
             string edit = "/WebAdministrator/Authenticated/AddProduct.aspx?product_Id=" + productId;
-            b.Get(edit);
-            b.Post(edit, new Dictionary<string, string>(), "btnSubmit", "FUPhoto", "photo.png", Png(300, 200));
+            b.Get(edit).Post(new Dictionary<string, byte[]> { { "FUPhoto|photo.png", SiteClient.Png(300, 200) } }, "btnSubmit=x");
 
-            string src = WebUtility.HtmlDecode(Regex.Match(b.Get(edit), "imgLogo\" src=\"([^\"]+)\"").Groups[1].Value);
+            string src = b.Get(edit).Src("imgLogo");
             Assert.StartsWith("/ImageHandler.ashx?file=", src);
-            byte[] image = b.GetBytes(src);
+            byte[] image = b.Get(src).Body;
             Assert.Equal("image/png", b.ContentType);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
             Assert.Equal("IEND", Encoding.ASCII.GetString(image, image.Length - 8, 4));
             Assert.Equal(100, (image[16] << 24) | (image[17] << 16) | (image[18] << 8) | image[19]);
             RemoveCatalogue(categoryId, productId);
-        }
-
-        /// <summary>A plain RGB PNG of the given size.</summary>
-        internal static byte[] Png(int width, int height)
-        {
-            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height))
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
-                    g.Clear(System.Drawing.Color.Red);
-                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                return ms.ToArray();
-            }
-        }
-
-        /// <summary>
-        /// A browser for WebForms pages: keeps the cookies, does not follow redirects, and posts a
-        /// page's form back with its hidden fields, the given values (by control ID) and a button.
-        /// </summary>
-        internal class Browser
-        {
-            readonly string root;
-            readonly CookieContainer cookies = new CookieContainer();
-            public string Page = "";
-            public string Location;
-            public string ContentType;
-            public int Status;
-
-            public Browser(string root) { this.root = root; }
-
-            public string Get(string path)
-            {
-                return Page = Encoding.UTF8.GetString(GetBytes(path));
-            }
-
-            public byte[] GetBytes(string path)
-            {
-                return Send(path, null, null);
-            }
-
-            /// <summary>Posts the last page's form; values are keyed by control ID.</summary>
-            public string Post(string path, IDictionary<string, string> values, string button, string fileId = null, string fileName = null, byte[] file = null)
-            {
-                Dictionary<string, string> fields = Fields();
-                foreach (KeyValuePair<string, string> v in values)
-                    fields[NameOf(v.Key)] = v.Value;
-                if (button != null)
-                    fields[NameOf(button)] = "x";
-                return Page = Encoding.UTF8.GetString(Send(path, fields, fileId == null ? null : Tuple.Create(NameOf(fileId), fileName, file)));
-            }
-
-            /// <summary>Posts the last page's form as the link button named by the event target.</summary>
-            public string PostBack(string path, string eventTarget)
-            {
-                Dictionary<string, string> fields = Fields();
-                fields["__EVENTTARGET"] = WebUtility.HtmlDecode(eventTarget);
-                fields["__EVENTARGUMENT"] = "";
-                return Page = Encoding.UTF8.GetString(Send(path, fields, null));
-            }
-
-            string NameOf(string id)
-            {
-                Match m = Regex.Match(Page, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"");
-                Assert.True(m.Success, "no control " + id + " on the page");
-                return WebUtility.HtmlDecode(m.Groups[1].Value);
-            }
-
-            Dictionary<string, string> Fields()
-            {
-                Dictionary<string, string> fields = new Dictionary<string, string>();
-                foreach (Match m in Regex.Matches(Page, "<input[^>]*>"))
-                {
-                    string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
-                    string type = Regex.Match(m.Value, "type=\"([^\"]*)\"").Groups[1].Value;
-                    if (name == "" || type == "submit" || type == "file" || (type == "checkbox" && !m.Value.Contains("checked")))
-                        continue;
-                    Match value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
-                    fields[WebUtility.HtmlDecode(name)] = value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "on";
-                }
-                foreach (Match m in Regex.Matches(Page, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
-                {
-                    Match selected = Regex.Match(m.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
-                    if (!selected.Success) selected = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
-                    fields[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(selected.Groups[1].Value);
-                }
-                foreach (Match m in Regex.Matches(Page, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
-                    fields[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(m.Groups[2].Value).TrimStart('\r', '\n');
-                return fields;
-            }
-
-            byte[] Send(string path, Dictionary<string, string> fields, Tuple<string, string, byte[]> file)
-            {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(root + path);
-                request.CookieContainer = cookies;
-                request.AllowAutoRedirect = false;
-                request.Timeout = 180000;
-                if (fields != null)
-                {
-                    request.Method = "POST";
-                    byte[] body;
-                    if (Page.Contains("multipart/form-data"))
-                    {
-                        string boundary = "----" + Guid.NewGuid().ToString("N");
-                        request.ContentType = "multipart/form-data; boundary=" + boundary;
-                        MemoryStream ms = new MemoryStream();
-                        Action<string> write = s => { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); };
-                        foreach (KeyValuePair<string, string> f in fields)
-                            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
-                        foreach (Match m in Regex.Matches(Page, "<input[^>]*type=\"file\"[^>]*name=\"([^\"]*)\""))
-                        {
-                            string name = WebUtility.HtmlDecode(m.Groups[1].Value);
-                            bool given = file != null && file.Item1 == name;
-                            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + name + "\"; filename=\"" + (given ? file.Item2 : "") + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-                            if (given) ms.Write(file.Item3, 0, file.Item3.Length);
-                            write("\r\n");
-                        }
-                        write("--" + boundary + "--\r\n");
-                        body = ms.ToArray();
-                    }
-                    else
-                    {
-                        request.ContentType = "application/x-www-form-urlencoded";
-                        body = Encoding.ASCII.GetBytes(string.Join("&", fields.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value))));
-                    }
-                    using (Stream s = request.GetRequestStream())
-                        s.Write(body, 0, body.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (MemoryStream ms = new MemoryStream())
-                {
-                    response.GetResponseStream().CopyTo(ms);
-                    Status = (int)response.StatusCode;
-                    Location = response.Headers["Location"];
-                    ContentType = response.ContentType;
-                    return ms.ToArray();
-                }
-            }
         }
     }
 }

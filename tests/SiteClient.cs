@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
+using Xunit;
 
 // The site tests share each site's database and its paged lists, whose postbacks name rows by their
 // place: the test classes run one after another.
@@ -12,20 +15,30 @@ using System.Text.RegularExpressions;
 
 namespace Program.Tests
 {
-    /// <summary>A browser for the tests of a started site: keeps cookies, and posts a WebForms page back
-    /// with the hidden fields (ViewState, EventValidation) of its last GET, naming controls by their IDs.</summary>
+    /// <summary>A browser for the tests of a started site: keeps cookies, follows redirects only when made
+    /// to (Location tells where one goes), and posts the page it holds back as a browser does, naming
+    /// controls by their IDs or the ends of their names.</summary>
     public class SiteClient
     {
         public readonly string BaseUrl;
-        public readonly CookieContainer Cookies = new CookieContainer();
+        public CookieContainer Cookies = new CookieContainer();
         public HttpStatusCode Status;
-        readonly Dictionary<string, string> pages = new Dictionary<string, string>();
-
+        public string Html = "", Location, ContentType;
+        public byte[] Body;
+        /// <summary>The address of the page held, where Post sends its form.</summary>
+        public Uri Url;
+        readonly bool follow;
         string userAgent;
 
-        public SiteClient(string baseUrl) { BaseUrl = baseUrl.TrimEnd('/'); }
+        public SiteClient(string baseUrl, bool follow = false) { BaseUrl = baseUrl.TrimEnd('/'); this.follow = follow; }
 
-        public string Get(string path) { return pages[path] = Send(path, null); }
+        public SiteClient Get(string path) { return Send(path, (HttpContent)null); }
+
+        /// <summary>Goes where the last answer redirects.</summary>
+        public SiteClient Follow() { return Get(new Uri(Url, Location).AbsoluteUri); }
+
+        /// <summary>Gets path (an image, a file) with these cookies, keeping the page held.</summary>
+        public SiteClient Fetch(string path) { return new SiteClient(BaseUrl, follow) { Cookies = Cookies }.Get(WebUtility.HtmlDecode(path)); }
 
         /// <summary>True when path, as a browser gets it, checks control on the client with a required-field
         /// validator that shows message and keeps the form from posting while the field is empty (the
@@ -33,7 +46,7 @@ namespace Program.Tests
         public bool BrowserRequires(string path, string control, string message)
         {
             userAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
-            string page = Get(path);
+            string page = Get(path).Html;
             userAgent = null;
             return page.Contains("ValidatorOnSubmit()") && Regex.Matches(page, @"(\w+)\.controltovalidate = ""\w*_" + control + @""";")
                 .Cast<Match>().Select(m => m.Groups[1].Value)
@@ -41,69 +54,168 @@ namespace Program.Tests
                     && page.Contains(v + ".errormessage = \"" + message + "\""));
         }
 
-        /// <summary>Posts back the page last read from path: fields maps control IDs (txtName) or full
-        /// names to values; the button to press is one of them.</summary>
-        public string Post(string path, IDictionary<string, string> fields)
+        /// <summary>Posts the form of the page held back to it as a browser does (hidden and filled fields, ticked
+        /// boxes, chosen options, textareas) with fields "name=value" (name: a control's ID or the end of its
+        /// name; the button pressed is one; an image button is "name.x=1"); a name alone is the control that
+        /// posts back (the event target).</summary>
+        public SiteClient Post(params string[] fields) { return Post(null, fields); }
+
+        /// <summary>Posts as above, as multipart/form-data when the form is one or files (keyed "control|file
+        /// name") are given; the other upload fields go empty, as a browser sends them.</summary>
+        public SiteClient Post(Dictionary<string, byte[]> files, params string[] fields)
         {
-            string page = pages[path];
-            var form = new List<string>();
-            foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"\\1\" value=\"([^\"]*)\""))
-                form.Add(m.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value)));
-            var names = Regex.Matches(page, "name=\"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
-            foreach (var f in fields)
+            Dictionary<string, string> form = Form();
+            foreach (string field in fields.Where(f => f != null))
             {
-                string name = names.FirstOrDefault(n => n == f.Key || n.EndsWith("$" + f.Key));
-                if (name == null) throw new ArgumentException("no control " + f.Key + " on " + path);
-                form.Add(Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(f.Value));
+                int split = field.IndexOf('=');
+                string key = split < 0 ? field : field.Substring(0, split), name = Name(key.EndsWith(".x") ? key.Substring(0, key.Length - 2) : key);
+                if (split < 0) { form["__EVENTTARGET"] = name; form["__EVENTARGUMENT"] = ""; }
+                else if (key.EndsWith(".x")) form[name + ".x"] = form[name + ".y"] = "1";
+                else form[name] = field.Substring(split + 1);
             }
-            return pages[path] = Send(path, string.Join("&", form));
+            if (files == null && !Html.Contains("multipart/form-data"))
+                return Send(Url.AbsoluteUri, form.Select(f => f.Key + "=" + f.Value).ToArray());
+            var content = new MultipartFormDataContent();
+            foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
+            foreach (Match m in Regex.Matches(Html, "<input [^>]*type=\"file\"[^>]*>"))
+            {
+                string name = Attr(m.Value, "name");
+                var file = (files ?? new Dictionary<string, byte[]>()).FirstOrDefault(f => Name(f.Key.Split('|')[0]) == name);
+                string fileName = file.Key == null ? "" : file.Key.Split('|')[1];
+                var part = new ByteArrayContent(file.Value ?? new byte[0]);
+                part.Headers.ContentType = new MediaTypeHeaderValue(fileName.EndsWith(".png") ? "image/png" : "application/octet-stream");
+                part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + name + "\"", FileName = "\"" + fileName + "\"" };
+                content.Add(part);
+            }
+            return Send(Url.AbsoluteUri, content);
         }
 
-        /// <summary>Posts back the page last read from path as multipart/form-data, as a form with a
-        /// FileUpload does: fields as in Post, and one file for the upload control fileControl.</summary>
-        public string PostFile(string path, IDictionary<string, string> fields, string fileControl, string fileName, byte[] content)
+        /// <summary>The fields that a browser posts from the page held, by name.</summary>
+        Dictionary<string, string> Form()
         {
-            string page = pages[path], boundary = "----site" + Guid.NewGuid().ToString("N");
-            var names = Regex.Matches(page, "name=\"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
-            Func<string, string> full = id => names.FirstOrDefault(n => n == id || n.EndsWith("$" + id)) ?? throw new ArgumentException("no control " + id + " on " + path);
-            var body = new MemoryStream();
-            Action<string> write = text => { byte[] b = Encoding.UTF8.GetBytes(text); body.Write(b, 0, b.Length); };
-            var values = Regex.Matches(page, "<input type=\"hidden\" name=\"(__[A-Z]+)\" id=\"\\1\" value=\"([^\"]*)\"").Cast<Match>()
-                .Select(m => new KeyValuePair<string, string>(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)))
-                .Concat(fields.Select(f => new KeyValuePair<string, string>(full(f.Key), f.Value)));
-            foreach (var v in values)
-                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + v.Key + "\"\r\n\r\n" + v.Value + "\r\n");
-            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + full(fileControl) + "\"; filename=\"" + fileName +
-                "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-            body.Write(content, 0, content.Length);
-            write("\r\n--" + boundary + "--\r\n");
-            return pages[path] = Send(path, body.ToArray(), "multipart/form-data; boundary=" + boundary);
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input [^>]*>"))
+            {
+                string name = Attr(m.Value, "name"), type = Attr(m.Value, "type") ?? "text";
+                if (name != null && !Regex.IsMatch(type, "^(submit|button|image|reset|file)$") && (!Regex.IsMatch(type, "^(checkbox|radio)$") || Attr(m.Value, "checked") != null))
+                    form[name] = Attr(m.Value, "value") ?? (type == "checkbox" ? "on" : "");
+            }
+            foreach (Match m in Regex.Matches(Html, "<select [^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match option = Regex.Match(m.Groups[2].Value, "<option [^>]*selected[^>]*value=\"([^\"]*)\"");
+                if (!option.Success && !Regex.IsMatch(m.Value, "^<select [^>]*( size=| multiple)"))
+                    option = Regex.Match(m.Groups[2].Value, "<option [^>]*value=\"([^\"]*)\"");
+                if (option.Success) form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(option.Groups[1].Value);
+            }
+            foreach (Match m in Regex.Matches(Html, "<textarea [^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+                form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "^\r?\n", ""));
+            return form;
         }
 
-        string Send(string path, string form)
+        static string Attr(string tag, string name)
         {
-            return Send(path, form == null ? null : Encoding.UTF8.GetBytes(form), "application/x-www-form-urlencoded");
+            Match m = Regex.Match(tag, " " + name + "=\"([^\"]*)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
-        string Send(string path, byte[] body, string contentType)
+        /// <summary>The full name of a field or a postback control of the page held, from its ID or the end of its name.</summary>
+        public string Name(string id)
         {
-            var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
+            Match m = Regex.Match(Html, "(?:name=\"|&#39;)((?:[^\"&]*\\$)?" + Regex.Escape(id) + ")[\"&]");
+            Assert.True(m.Success, "no control " + id + " on " + Url);
+            return WebUtility.HtmlDecode(m.Groups[1].Value);
+        }
+
+        /// <summary>The full name of the first control `control` after the text near (the last one before it
+        /// when before is set), e.g. a button in a row of a list.</summary>
+        public string Near(string near, string control, bool before = false)
+        {
+            int at = Html.IndexOf(near);
+            Assert.True(at >= 0, "no " + near + " on " + Url);
+            string pattern = "[\\w$]*\\$" + Regex.Escape(control) + "\\b";
+            Match m = before ? Regex.Matches(Html.Substring(0, at), pattern).Cast<Match>().LastOrDefault() : Regex.Match(Html.Substring(at), pattern);
+            Assert.True(m != null && m.Success, "no " + control + " near " + near);
+            return m.Value;
+        }
+
+        /// <summary>The value that the page held would post for a field (an input, the chosen option, a textarea).</summary>
+        public string Value(string id) { string v; return Form().TryGetValue(Name(id), out v) ? v : null; }
+
+        /// <summary>The text in the element whose ID is id or ends in _id; null when there is none.</summary>
+        public string Text(string id)
+        {
+            Match m = Regex.Match(Html, "id=\"(?:[^\"]*_)?" + id + "\"[^>]*>([^<]*)<");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        public string Tag(string id)
+        {
+            return Regex.Match(Html, "<[a-z]+ [^>]*id=\"[^\"]*" + id + "\"[^>]*>").Value;
+        }
+
+        /// <summary>The address of the image whose ID is id or ends in _id; null when it has none.</summary>
+        public string Src(string id)
+        {
+            Match m = Regex.Match(Html, "id=\"(?:[^\"]*_)?" + id + "\" src=\"([^\"]+)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        /// <summary>Calls an action of the Welbefen site's handlers/learner.ashx, as its pages' script does.</summary>
+        public string Call(string action, params string[] values)
+        {
+            return Send("/handlers/learner.ashx", new[] { "action=" + action }.Concat(values).ToArray()).Html;
+        }
+
+        /// <summary>Posts fields "name=value" to path as a form does (a handler, an MVC action).</summary>
+        public SiteClient Send(string path, params string[] fields)
+        {
+            return Send(path, new StringContent(string.Join("&", fields.Select(f => WebUtility.UrlEncode(f.Substring(0, Math.Max(f.IndexOf('='), 0))) + "=" +
+                WebUtility.UrlEncode(f.Substring(f.IndexOf('=') + 1)))), Encoding.UTF8, "application/x-www-form-urlencoded"));
+        }
+
+        /// <summary>Gets path, or posts content to it; a server error fails the test.</summary>
+        public SiteClient Send(string path, HttpContent content)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : BaseUrl + path);
             request.CookieContainer = Cookies;
+            request.AllowAutoRedirect = follow;
             request.UserAgent = userAgent;
-            if (body != null)
+            request.Timeout = 180000;
+            if (content != null)
             {
                 request.Method = "POST";
-                request.ContentType = contentType;
-                using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+                request.ContentType = content.Headers.ContentType.ToString();
+                byte[] data = content.ReadAsByteArrayAsync().Result;
+                using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
             }
             HttpWebResponse response;
             try { response = (HttpWebResponse)request.GetResponse(); }
             catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
             using (response)
-            using (var reader = new StreamReader(response.GetResponseStream()))
+            using (var body = new MemoryStream())
             {
+                response.GetResponseStream().CopyTo(body);
                 Status = response.StatusCode;
-                return reader.ReadToEnd();
+                Location = response.Headers["Location"];
+                ContentType = response.ContentType;
+                Url = response.ResponseUri;
+                Body = body.ToArray();
+                Html = Encoding.UTF8.GetString(Body);
+            }
+            Assert.True((int)Status < 500, Url + " answered " + (int)Status + ": " + Html);
+            return this;
+        }
+
+        /// <summary>A red PNG of the given size.</summary>
+        public static byte[] Png(int width, int height)
+        {
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+                    g.Clear(System.Drawing.Color.Red);
+                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                return ms.ToArray();
             }
         }
 
@@ -115,21 +227,21 @@ namespace Program.Tests
             return dir;
         }
 
-        /// <summary>The mails in the site's pickup folder (.run/mail/SITE) that contain text, each as its
-        /// headers and its decoded body.</summary>
-        public static List<string> Mails(string site, string text)
+        /// <summary>The mails in the site's pickup folder (.run/mail/SITE) that match pattern, oldest first, each
+        /// as its headers and its decoded body.</summary>
+        public static List<string> Mails(string site, string pattern)
         {
             string folder = Path.Combine(RepoRoot(), ".run", "mail", site);
             var found = new List<string>();
             if (!Directory.Exists(folder)) return found;
-            foreach (string file in Directory.GetFiles(folder, "*.eml"))
+            foreach (string file in Directory.GetFiles(folder, "*.eml").OrderBy(f => f))
             {
                 string raw = File.ReadAllText(file);
                 int split = raw.IndexOf("\r\n\r\n") >= 0 ? raw.IndexOf("\r\n\r\n") : raw.IndexOf("\n\n");
                 string head = raw.Substring(0, split), body = raw.Substring(split).Trim();
                 if (Regex.IsMatch(head, "Content-Transfer-Encoding: base64", RegexOptions.IgnoreCase))
                     body = Encoding.UTF8.GetString(Convert.FromBase64String(body));
-                if ((head + body).Contains(text)) found.Add(head + "\n\n" + body);
+                if (Regex.IsMatch(head + "\n\n" + body, pattern, RegexOptions.Multiline)) found.Add(head + "\n\n" + body);
             }
             return found;
         }

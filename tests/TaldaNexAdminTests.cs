@@ -6,9 +6,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml.Linq;
 using BLWelbefen.classes;
 using MySqlConnector;
 using Xunit;
@@ -25,123 +23,13 @@ namespace Program.Tests
     {
         const string Site = "http://127.0.0.1:8084";
 
-        /// <summary>A browser with its own cookies that posts the page it holds; redirects are not followed.</summary>
-        class Browser
+        /// <summary>The strings of the xlsx workbook the page sent.</summary>
+        static string Sheet(SiteClient b)
         {
-            readonly CookieContainer cookies = new CookieContainer();
-            string path;
-            public HttpStatusCode Status;
-            public string Location;
-            public string ContentType;
-            public byte[] Body;
-            public string Html;
-
-            public Browser Get(string url)
-            {
-                return Send(url, null);
-            }
-
-            public Browser Follow()
-            {
-                return Get(new Uri(new Uri(Site), Location).PathAndQuery);
-            }
-
-            /// <summary>
-            /// The name of the first control `control` after the text `near` (the last one before it
-            /// when before is set), e.g. a button in the row of a list.
-            /// </summary>
-            public string Name(string near, string control, bool before = false)
-            {
-                int at = Html.IndexOf(near);
-                Assert.True(at >= 0, "no " + near + " on " + path);
-                string pattern = "ctl00\\$[A-Za-z0-9_$]*\\$" + Regex.Escape(control) + "\\b";
-                Match m = before ? Regex.Matches(Html.Substring(0, at), pattern).Cast<Match>().LastOrDefault() : Regex.Match(Html.Substring(at), pattern);
-                Assert.True(m != null && m.Success, "no " + control + " near " + near);
-                return m.Value;
-            }
-
-            /// <summary>
-            /// Posts the form back as a browser does (hidden fields and ticked boxes) with the given
-            /// "name=value" fields (a control's name or its end; "" unticks) and the event target.
-            /// </summary>
-            public Browser Post(string target, params string[] fields)
-            {
-                Dictionary<string, string> form = new Dictionary<string, string>();
-                foreach (Match m in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
-                    form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
-                foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"checkbox\"[^>]*>"))
-                    if (m.Value.Contains("checked=\"checked\""))
-                    {
-                        Match value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
-                        form[Regex.Match(m.Value, "name=\"([^\"]+)\"").Groups[1].Value] = value.Success ? value.Groups[1].Value : "on";
-                    }
-                foreach (string field in fields)
-                {
-                    string key = field.Substring(0, field.IndexOf('=')), value = field.Substring(key.Length + 1);
-                    string suffix = key.EndsWith(".x") ? key.Substring(0, key.Length - 2) : key;
-                    string name = Regex.Match(Html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(suffix) + ")\"").Groups[1].Value;
-                    Assert.False(name == "", "no field " + key + " on " + path);
-                    if (key.EndsWith(".x")) { form[name + ".x"] = "1"; form[name + ".y"] = "1"; }
-                    else if (value == "") form.Remove(name);
-                    else form[name] = value;
-                }
-                if (target != null)
-                {
-                    form["__EVENTTARGET"] = target.StartsWith("ctl00$") ? target : Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(target) + ")\"").Groups[1].Value;
-                    form["__EVENTARGUMENT"] = "";
-                }
-                return Send(path, string.Join("&", form.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value))));
-            }
-
-            Browser Send(string url, string form)
-            {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + url);
-                request.CookieContainer = cookies;
-                request.AllowAutoRedirect = false;
-                request.Timeout = 120000;
-                if (form != null)
-                {
-                    request.Method = "POST";
-                    request.ContentType = "application/x-www-form-urlencoded";
-                    byte[] data = Encoding.UTF8.GetBytes(form);
-                    using (Stream s = request.GetRequestStream()) s.Write(data, 0, data.Length);
-                }
-                HttpWebResponse response;
-                try { response = (HttpWebResponse)request.GetResponse(); }
-                catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-                using (response)
-                using (MemoryStream body = new MemoryStream())
-                {
-                    response.GetResponseStream().CopyTo(body);
-                    Status = response.StatusCode;
-                    Location = response.Headers["Location"];
-                    ContentType = response.ContentType;
-                    Body = body.ToArray();
-                    Html = Encoding.UTF8.GetString(Body);
-                }
-                path = url;
-                Assert.True(Status == HttpStatusCode.OK || Status == HttpStatusCode.Found, url + ": " + Status + " " + Html);
-                return this;
-            }
-
-            public string Text(string id)
-            {
-                return WebUtility.HtmlDecode(Regex.Match(Html, "<span id=\"[^\"]*" + id + "\"[^>]*>([^<]*)</span>").Groups[1].Value);
-            }
-
-            public string Value(string id)
-            {
-                return WebUtility.HtmlDecode(Regex.Match(Regex.Match(Html, "<input[^>]*id=\"[^\"]*" + id + "\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
-            }
-
-            /// <summary>The strings of the xlsx workbook the page sent.</summary>
-            public string Sheet()
-            {
-                Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", ContentType);
-                using (ZipArchive zip = new ZipArchive(new MemoryStream(Body)))
-                using (StreamReader reader = new StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()))
-                    return reader.ReadToEnd();
-            }
+            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", b.ContentType);
+            using (ZipArchive zip = new ZipArchive(new MemoryStream(b.Body)))
+            using (StreamReader reader = new StreamReader(zip.GetEntry("xl/sharedStrings.xml").Open()))
+                return reader.ReadToEnd();
         }
 
         static string Unique(string word) { return word + " " + Guid.NewGuid().ToString("N").Substring(0, 8); }
@@ -159,19 +47,19 @@ namespace Program.Tests
         }
 
         /// <summary>An administrator of the test's own, signed in through /adminlogin.</summary>
-        static Browser Admin(string password = "Clave#1")
+        static SiteClient Admin(string password = "Clave#1")
         {
             string email = Guid.NewGuid().ToString("N") + "@admin.example";
             Scalar("INSERT INTO AdminUsers (Email, Password, FirstName, LastName) VALUES (@p0, @p1, 'Ad', 'Min')",
                 email, new StringCryptography().GetMD5HashData(password));
-            Browser admin = SignIn(email, password);
+            SiteClient admin = SignIn(email, password);
             Assert.Equal("/newcourses", admin.Location);
             return admin;
         }
 
-        static Browser SignIn(string email, string password)
+        static SiteClient SignIn(string email, string password)
         {
-            return new Browser().Get("/adminlogin").Post(null, "txt_adminemail=" + email, "txt_adminpwd=" + password, "btnAdminLogin=Ingresar");
+            return new SiteClient(Site).Get("/adminlogin").Post("txt_adminemail=" + email, "txt_adminpwd=" + password, "btnAdminLogin=Ingresar");
         }
 
         static int User(string firstName, out string email)
@@ -210,26 +98,6 @@ namespace Program.Tests
             return Convert.ToInt32(Scalar("SELECT ApprovalStatus FROM " + table + " WHERE " + key + " = @p0", id));
         }
 
-        /// <summary>The decoded bodies of the mails the site dropped in its pickup folder for this address.</summary>
-        static List<string> MailsTo(string address)
-        {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
-            XDocument config = XDocument.Load(Path.Combine(dir.FullName, "003_TaldaNex/src/Web.config"));
-            string folder = config.Descendants("specifiedPickupDirectory").First().Attribute("pickupDirectoryLocation").Value;
-            List<string> mails = new List<string>();
-            foreach (string file in Directory.GetFiles(folder, "*.eml"))
-            {
-                string mail = File.ReadAllText(file);
-                if (!Regex.IsMatch(mail, "^To: .*" + Regex.Escape(address), RegexOptions.Multiline)) continue;
-                string body = mail.Substring(mail.IndexOf("\r\n\r\n") + 4);
-                if (mail.Contains("Content-Transfer-Encoding: base64"))
-                    body = Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\r\n", "")));
-                mails.Add(body);
-            }
-            return mails;
-        }
-
         [Fact]
         public void NewProposalIsViewedApprovedOrRejectedAndTheTeacherMailed()
         {
@@ -237,24 +105,24 @@ namespace Program.Tests
             int teacher = User("Tere", out email);
             string accepted = Unique("Pan"), refused = Unique("Queso");
             int first = Course(teacher, accepted, 10m, 0), second = Course(teacher, refused, 0m, 0);
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             Assert.Contains(accepted, admin.Get("/coursecontent/" + first).Html);
             Assert.Equal("$10.00", admin.Text("price"));
 
             admin.Get("/newcourses");
-            admin.Post(admin.Name(">" + accepted + "<", "lnkYes"));
+            admin.Post(admin.Near(">" + accepted + "<", "lnkYes"));
             Assert.Equal(1, Status("Courses", "Course_Id", first));
             Assert.DoesNotContain(">" + accepted + "<", admin.Html);
-            admin.Post(admin.Name(">" + refused + "<", "lnkNo"));
+            admin.Post(admin.Near(">" + refused + "<", "lnkNo"));
             Assert.Equal(2, Status("Courses", "Course_Id", second));
 
-            List<string> mails = MailsTo(email);
+            List<string> mails = SiteClient.Mails("welbefen", "^To: .*" + Regex.Escape(email));
             Assert.Equal(2, mails.Count);
             Assert.Contains(mails, m => m.Contains(accepted));
             Assert.Contains(mails, m => m.Contains(refused));
 
-            Assert.Equal("/adminlogin", new Browser().Get("/newcourses").Location);
+            Assert.Equal("/adminlogin", new SiteClient(Site).Get("/newcourses").Location);
         }
 
         [Fact]
@@ -266,29 +134,29 @@ namespace Program.Tests
             int lesson = Lesson(course, "Acordes", "https://www.youtube.com/embed/abc");
             Assert.True(new BLVideoLessons().UpdateApprovalStatus(lesson.ToString(), 1) > 0);
             Assert.True(new BLCourse().InsertLearnings(student, course) > 0);
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             string list = admin.Get("/admin/courseslist").Html;
             Assert.Matches(">" + title + "</a></td>\\s*<td>Tomás Prueba</td>\\s*<td>[^<]*</td>\\s*<td>25.00</td>\\s*<td>1</td>\\s*<td>1 / 0 / 1</td>", list);
-            Assert.Contains(title, admin.Post(null, "btn_exportcourseslist=Exportar a Excel").Sheet());
+            Assert.Contains(title, Sheet(admin.Post("btn_exportcourseslist=Exportar a Excel")));
 
             int before = int.Parse(admin.Get("/admin/courseslist").Text("lbl_welcomecount"));
-            string welcome = admin.Name(">" + title + "<", "chkwelcomeemail");
+            string welcome = admin.Near(">" + title + "<", "chkwelcomeemail");
             admin.Post(welcome, welcome + "=on");
             Assert.Equal(before + 1, int.Parse(admin.Text("lbl_welcomecount")));
             Assert.Contains(title, admin.Text("lbl_welcomecourses"));
 
-            admin.Post(admin.Name(">" + title + "<", "lnkEdit"));
+            admin.Post(admin.Near(">" + title + "<", "lnkEdit"));
             Assert.Equal("/courselistdetails/" + course, admin.Location);
             Assert.Equal(title, admin.Follow().Value("txt_Coursetilte"));
-            admin.Post(null, "txt_Coursetilte=" + title + " II", "txt_Price=30", "btn_Coursedetals_Update=Guardar");
+            admin.Post("txt_Coursetilte=" + title + " II", "txt_Price=30", "btn_Coursedetals_Update=Guardar");
             DataRow edited = new BLCourse().GetCourse(course).Tables[0].Rows[0];
             Assert.Equal(title + " II", edited["Title"]);
             Assert.Equal(30m, edited["TicketPrice"]);
             Assert.Equal(teacher, Convert.ToInt32(edited["User_Id"]));
 
             admin.Get("/admin/courseslist");
-            admin.Post(admin.Name(">" + title + " II</a>", "LinkButton1", true));
+            admin.Post(admin.Near(">" + title + " II</a>", "LinkButton1", true));
             string page = admin.Follow().Html;
             Assert.Contains("/admin/lessons/acordes/" + lesson, page);
             Assert.Contains("src=\"https://www.youtube.com/embed/abc\"", admin.Get("/admin/lessons/acordes/" + lesson).Html);
@@ -302,16 +170,16 @@ namespace Program.Tests
             int video = Lesson(course, "Sofrito", null);
             Assert.True(new BLVideoLessons().SaveFile(0, course, "Recetas", "abcdefghijkl", "recetas.pdf") > 0);
             int file = Convert.ToInt32(Scalar("SELECT MAX(Id) FROM Attachments WHERE Course_Id = @p0", course));
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             admin.Get("/admin/videoapprovallist");
-            Assert.Equal("/videoapproval/" + course, admin.Post(admin.Name(">" + title + "<", "lnkcoursetitle", true)).Location);
+            Assert.Equal("/videoapproval/" + course, admin.Post(admin.Near(">" + title + "<", "lnkcoursetitle", true)).Location);
             admin.Get("/videoapproval/" + course);
             Assert.Contains("Sofrito", admin.Html);
-            admin.Post(admin.Name("Sofrito", "lnkApprove"));
+            admin.Post(admin.Near("Sofrito", "lnkApprove"));
             Assert.Equal(1, Status("Videos", "Video_Id", video));
             Assert.Equal(0, Status("Attachments", "Id", file));
-            admin.Post(admin.Name("recetas.pdf", "lnkApprove"));
+            admin.Post(admin.Near("recetas.pdf", "lnkApprove"));
             Assert.Equal(1, Status("Attachments", "Id", file));
         }
 
@@ -324,17 +192,17 @@ namespace Program.Tests
             Assert.True(new BLCourseReview().SaveCourseReview(new PLCourseReview { Course_Id = course, User_Id = student, RatingStar = 4,
                 ReviewDescription = "Muy claro", ApprovalStatus = 0 }) > 0);
             int review = Convert.ToInt32(Scalar("SELECT CourseReview_Id FROM CourseReviews WHERE Course_Id = @p0", course));
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             admin.Get("/admin/coursereviews").Post("ddlCourses", "ddlCourses=" + course);
             Assert.Contains("Muy claro", admin.Html);
-            admin.Post(admin.Name(">" + title + "<", "lnkReview"));
+            admin.Post(admin.Near(">" + title + "<", "lnkReview"));
             Assert.Equal("/coursereviewaprrovaldetails/" + review, admin.Location);
-            admin.Follow().Post(null, "ImageButton1.x=1");
+            admin.Follow().Post("ImageButton1.x=1");
             Assert.Equal(1, Status("CourseReviews", "CourseReview_Id", review));
 
             admin.Get("/admin/reviewsapprovedrejected").Post("ddlCourses", "ddlCourses=" + course);
-            admin.Post(admin.Name(">" + title + "<", "lnkNo"));
+            admin.Post(admin.Near(">" + title + "<", "lnkNo"));
             Assert.Equal(2, Status("CourseReviews", "CourseReview_Id", review));
             DateTime decided = Convert.ToDateTime(Scalar("SELECT ApprovedDate FROM CourseReviews WHERE CourseReview_Id = @p0", review));
             Assert.True((DateTime.Now - decided).Duration() < TimeSpan.FromHours(1), "approval date " + decided);
@@ -349,28 +217,28 @@ namespace Program.Tests
             Assert.True(new BLUsers().userfeedback(teacher, taught, 1, 0, 1) > 0);
             int feedback = Convert.ToInt32(Scalar("SELECT Feedback_Id FROM Feedback WHERE User_Id = @p0", student));
             int teacherFeedback = Convert.ToInt32(Scalar("SELECT Feedback_Id FROM Feedback WHERE User_Id = @p0", teacher));
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             admin.Get("/admin/teacherfeedback");
-            admin.Post(admin.Name(WebUtility.HtmlEncode(said), "lnkYes"));
+            admin.Post(admin.Near(WebUtility.HtmlEncode(said), "lnkYes"));
             Assert.Equal(1, Status("Feedback", "Feedback_Id", feedback));
             admin.Get("/admin/teacherfeedbackapprovals");
-            admin.Post(admin.Name(WebUtility.HtmlEncode(taught), "lnkYes"));
+            admin.Post(admin.Near(WebUtility.HtmlEncode(taught), "lnkYes"));
             Assert.Equal(1, Status("Feedback", "Feedback_Id", teacherFeedback));
 
             int active = int.Parse(admin.Get("/admin/approvedrejectedfeedbacks").Text("lbl_activecount"));
             string box = Regex.Match(admin.Html, "name=\"([^\"]*chkactive)\"[^>]*value=\"" + feedback + "\"").Groups[1].Value;
-            admin.Post(null, box + "=" + feedback);
+            admin.Post(box + "=" + feedback);
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT IsActive FROM Feedback WHERE Feedback_Id = @p0", feedback)));
             Assert.Equal(active + 1, int.Parse(admin.Text("lbl_activecount")));
             Assert.Equal(Convert.ToInt32(new BLAdmin().TeacherActivecount().Tables[0].Rows[0][0]),
                 int.Parse(admin.Get("/admin/approvedrejectedfeedbacksofteacher").Text("lbl_activecount")));
 
             admin.Get("/admin/approvedrejectedfeedbacks");
-            admin.Post(admin.Name(WebUtility.HtmlEncode(said), "lnkFeedback", true));
+            admin.Post(admin.Near(WebUtility.HtmlEncode(said), "lnkFeedback", true));
             Assert.Equal("/admin/feedbackaprrovaldetails/" + feedback, admin.Location);
             Assert.Contains(WebUtility.HtmlEncode(said), admin.Follow().Html);
-            admin.Post(null, "ImageButton2.x=1");
+            admin.Post("ImageButton2.x=1");
             Assert.Equal("/admin/approvedrejectedfeedbacks", admin.Location);
             Assert.Equal(2, Status("Feedback", "Feedback_Id", feedback));
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT IsActive FROM Feedback WHERE Feedback_Id = @p0", feedback)));
@@ -385,15 +253,15 @@ namespace Program.Tests
             Assert.True(new BLCourse().InsertLearnings(student, Course(User("Tere"), title)) > 0);
             string word = Unique("ukelele");
             Assert.True(new BLtopcourseslist().SaveSearchWord(word, "10.0.0.9:5000", "Nora Prueba") > 0);
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             admin.Get("/admin/allusers");
             Assert.Contains(email, admin.Html);
-            Assert.Contains(email, admin.Post(null, "btn_exportuserlist=x").Sheet());
-            Assert.Contains(title, admin.Get("/admin/allusers").Post(null, "btn_exportusercourselist=x").Sheet());
+            Assert.Contains(email, Sheet(admin.Post("btn_exportuserlist=x")));
+            Assert.Contains(title, Sheet(admin.Get("/admin/allusers").Post("btn_exportusercourselist=x")));
 
             admin.Get("/admin/allusers");
-            admin.Post(admin.Name(email, "lnkUser", true));
+            admin.Post(admin.Near(email, "lnkUser", true));
             Assert.Equal("/admin/alluserdetails/" + student, admin.Location);
             admin.Follow();
             Assert.Equal(email, admin.Text("EmailId"));
@@ -409,29 +277,29 @@ namespace Program.Tests
             string title = Unique("Repostería");
             int course = Course(teacher, title, 30m);
             new BLCourseOrders().CreateOrder(student, "VISA", DateTime.Now, new List<string> { course.ToString() }, 1, "tx-" + course);
-            Browser admin = Admin();
+            SiteClient admin = Admin();
 
             admin.Get("/admin/paymentdetails").Post("ddlfiltertype", "ddlfiltertype=course");
             admin.Post("ddlfilterid", "ddlfilterid=" + course);
             Assert.Matches(">" + title + "</td><td>Tomás Prueba</td><td>Sofía Prueba</td>\\s*<td>30.00</td>", admin.Html);
             Assert.Equal("30.00", admin.Text("lbl_totalamount"));
-            Assert.Contains(title, admin.Post(null, "btn_exportreportrevenue=x").Sheet());
+            Assert.Contains(title, Sheet(admin.Post("btn_exportreportrevenue=x")));
 
             admin.Get("/refunddetails/" + course).Post("ddlUsers", "ddlUsers=" + student);
             Assert.Equal("30.00", admin.Value("txtPaidAmount"));
-            admin.Post(null, "txtRefundAmount=10", "txtRefundDate=2026-12-10", "txtModeofpayment=Transferencia", "txtRefNo=R1",
+            admin.Post("txtRefundAmount=10", "txtRefundDate=2026-12-10", "txtModeofpayment=Transferencia", "txtRefNo=R1",
                 "txtComments=pedido", "btnSubmit=Guardar");
             Assert.Matches("Sofía Prueba</td><td>30.00</td><td>10.00</td><td>2026-12-10</td>", admin.Html);
 
-            admin.Post(admin.Name("Sofía Prueba</td>", "lnkEdit"));
+            admin.Post(admin.Near("Sofía Prueba</td>", "lnkEdit"));
             Assert.Equal("10.00", admin.Value("txtRefundAmount"));
             Assert.Single(Regex.Matches(admin.Html, ">" + WebUtility.HtmlEncode("Sofía Prueba") + "</option>").Cast<Match>());
-            admin.Post(null, "txtRefundAmount=12", "btnSubmit=Guardar");
+            admin.Post("txtRefundAmount=12", "btnSubmit=Guardar");
             Assert.Matches("Sofía Prueba</td><td>30.00</td><td>12.00</td>", admin.Html);
             string refunds = "SELECT COUNT(*) FROM Refunds r JOIN PaymentHistory p ON p.PaymentHistoryId = r.PaymentHistoryId WHERE p.CourseId = @p0";
             Assert.Equal(1, Convert.ToInt32(Scalar(refunds, course)));
 
-            admin.Post(admin.Name("Sofía Prueba</td>", "lnkDelete"));
+            admin.Post(admin.Near("Sofía Prueba</td>", "lnkDelete"));
             Assert.Equal(0, Convert.ToInt32(Scalar(refunds, course)));
             Assert.Contains("No hay reembolsos.", admin.Html);
         }
@@ -439,15 +307,15 @@ namespace Program.Tests
         [Fact]
         public void PaymentSettingsAreSavedAndTheAdministratorChangesItsPassword()
         {
-            Browser admin = Admin("Vieja#1");
-            admin.Get("/admin/paymentsettings").Post(null, "txt_paypalemail=pagos@welbefen.example", "txt_commpercourse=12.5",
+            SiteClient admin = Admin("Vieja#1");
+            admin.Get("/admin/paymentsettings").Post("txt_paypalemail=pagos@welbefen.example", "txt_commpercourse=12.5",
                 "btn_savepaymentsettings=Guardar");
             Assert.Equal("12.50", admin.Get("/admin/paymentsettings").Value("txt_commpercourse"));
             Assert.Equal("pagos@welbefen.example", admin.Value("txt_paypalemail"));
 
-            admin.Post(null, "txtoldpassword=otra", "txtpassword=Nueva#2", "txtcnfmpassword=Nueva#2", "btnAdminchangepassword=x");
+            admin.Post("txtoldpassword=otra", "txtpassword=Nueva#2", "txtcnfmpassword=Nueva#2", "btnAdminchangepassword=x");
             Assert.Equal("La contraseña actual no es correcta.", admin.Text("lbloldpassword"));
-            admin.Post(null, "txtoldpassword=Vieja#1", "txtpassword=Nueva#2", "txtcnfmpassword=Nueva#2", "btnAdminchangepassword=x");
+            admin.Post("txtoldpassword=Vieja#1", "txtpassword=Nueva#2", "txtcnfmpassword=Nueva#2", "btnAdminchangepassword=x");
             Assert.Equal("Contraseña cambiada.", admin.Text("lblpassword"));
 
             string email = admin.Value("hdnadminemail");

@@ -34,9 +34,9 @@ namespace Program.Tests
                 FirstName = firstName, LastName = lastName, Createddate = DateTime.Now });
         }
 
-        static WelbefenVisitor SignedIn(string email)
+        static SiteClient SignedIn(string email)
         {
-            WelbefenVisitor v = new WelbefenVisitor().Post("/login", "txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + Password, "btn=Ingresar");
+            SiteClient v = new SiteClient(Site).Get("/login").Post("txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + Password, "btn=Ingresar");
             Assert.Equal(HttpStatusCode.Found, v.Status);
             return v;
         }
@@ -74,7 +74,7 @@ namespace Program.Tests
         }
 
         /// <summary>Whether a page of the list at url, followed page by page to its end, shows the title.</summary>
-        static bool Listed(WelbefenVisitor v, string url, string title)
+        static bool Listed(SiteClient v, string url, string title)
         {
             for (int page = 1; !v.Get(url + "?page=" + page).Html.Contains("no disponibles"); page++)
                 if (v.Html.Contains(title))
@@ -93,7 +93,7 @@ namespace Program.Tests
                 .First(r => Convert.ToInt32(r["User_Id"]) == student)["Feedback_Id"]);
             Assert.True(new BLAdmin().SetApprovalStatusforrejected(feedback, 1, 1) > 0);
 
-            WelbefenVisitor home = new WelbefenVisitor().Get("/");
+            SiteClient home = new SiteClient(Site).Get("/");
 
             Assert.Equal(HttpStatusCode.OK, home.Status);
             foreach (DataRow course in new BLtopcourseslist().GetHomePageLoad(6).Tables[0].Rows)
@@ -112,7 +112,7 @@ namespace Program.Tests
             string paid = Unique("Cocina paga"), free = Unique("Cocina gratis");
             int paidCourse = Course(teacher, paid, 3, 12m);
             Course(teacher, free, 3, 0m);
-            WelbefenVisitor v = new WelbefenVisitor();
+            SiteClient v = new SiteClient(Site);
 
             Assert.Contains(paid, v.Get("/cursos/cocina/nuevos").Html);
             Assert.Contains(free, v.Html);
@@ -133,7 +133,7 @@ namespace Program.Tests
             int teacher = User("Tere", last, out email);
             string title = Unique("Fotografía nocturna");
             int course = Course(teacher, title, 2, 0m);
-            WelbefenVisitor v = new WelbefenVisitor();
+            SiteClient v = new SiteClient(Site);
 
             v.Get("/handlers/learner.ashx?action=search&type=course&keyword=" + WebUtility.UrlEncode(title));
             Assert.Equal("/courses/search", new Uri(new Uri(Site), v.Location).AbsolutePath);
@@ -162,13 +162,13 @@ namespace Program.Tests
             File.WriteAllText(SiteFile(promo), "jpg");
             try
             {
-                WelbefenVisitor anonymous = new WelbefenVisitor().Get("/cursos/negocios/x/" + paid);
+                SiteClient anonymous = new SiteClient(Site).Get("/cursos/negocios/x/" + paid);
                 Assert.Equal("19.90", anonymous.Text("spn_course_price"));
                 Assert.DoesNotContain("div_freeprice", anonymous.Html);
                 Assert.Equal("1", anonymous.Call("cartadd", "courseid=" + paid));
                 Assert.Contains(">En carrito de compras</button>", anonymous.Get("/cursos/negocios/x/" + paid).Html);
 
-                WelbefenVisitor member = SignedIn(studentEmail);
+                SiteClient member = SignedIn(studentEmail);
                 member.Get("/cursos/cocina/x/" + free);
                 Assert.Contains("src=\"" + promo + "\"", member.Tag("img_default"));
                 Assert.Contains("div_freeprice", member.Html);
@@ -212,7 +212,7 @@ namespace Program.Tests
             File.WriteAllText(SiteFile(stored), "do re mi");
             try
             {
-                WelbefenVisitor v = SignedIn(studentEmail);
+                SiteClient v = SignedIn(studentEmail);
                 Assert.Equal("1", v.Call("enrol", "courseid=" + course));
 
                 // A YouTube lesson plays in the frame; its lesson list has no duration and still renders.
@@ -262,18 +262,18 @@ namespace Program.Tests
             int mate = User("Juan Carlos", last, out mateEmail);
             int course = Course(teacher, Unique("Guitarra"), 1, 0m, "Uno");
             new BLCourse().InsertLearnings(mate, course);
-            WelbefenVisitor v = SignedIn(studentEmail);
+            SiteClient v = SignedIn(studentEmail);
             v.Call("enrol", "courseid=" + course);
 
             v.Get("/community/" + course);
             Assert.Contains("href='/perfil/juan-carlos-" + last.ToLower() + "/" + mate + "'", v.Html);
-            v.Post("/community/" + course, "searchtext=" + last, "btn_search=Buscar");
+            v.Get("/community/" + course).Post("searchtext=" + last, "btn_search=Buscar");
             Assert.Contains("/" + mate + "'", v.Html);
-            v.Post("/community/" + course, "searchtext=nadie-" + last, "btn_search=Buscar");
+            v.Get("/community/" + course).Post("searchtext=nadie-" + last, "btn_search=Buscar");
             Assert.Contains("display:block", v.Tag("div_enrolledUsersnone"));
 
             string topic = Unique("Afinación");
-            v.Post("/fourmdiscussion/" + course, "txt_topic=" + topic, "txt_discription=¿Cómo afino?", "btn_newdiscussion=Publicar");
+            v.Get("/fourmdiscussion/" + course).Post("txt_topic=" + topic, "txt_discription=¿Cómo afino?", "btn_newdiscussion=Publicar");
             string topicId = Regex.Match(v.Html, "href='/forumindetail/(\\d+)'>" + topic).Groups[1].Value;
             Assert.NotEqual("", topicId);
 
@@ -293,7 +293,7 @@ namespace Program.Tests
             int teacher = User("Ven", "Dedor", out teacherEmail), student = User("Com", "Prador", out studentEmail);
             int paid = Course(teacher, Unique("Fotos pro"), 2, 30m, "Luz");
             int gone = Course(teacher, Unique("Borrado"), 2, 10m, "Nada");
-            WelbefenVisitor v = new WelbefenVisitor();
+            SiteClient v = new SiteClient(Site);
             v.Call("cartadd", "courseid=" + paid);
             v.Call("cartadd", "courseid=" + gone);
             Assert.Equal("40", v.Get("/cart").Text("spanTotalPrice"));
@@ -304,7 +304,7 @@ namespace Program.Tests
 
             // Anonymous: checkout asks to sign in first.
             Assert.Equal("/login?redirect=/cart", new Uri(new Uri(Site), v.Get("/handlers/learner.ashx?action=pay").Location).PathAndQuery);
-            WelbefenVisitor member = SignedIn(studentEmail);
+            SiteClient member = SignedIn(studentEmail);
             member.Call("cartadd", "courseid=" + paid);
             member.Get("/handlers/learner.ashx?action=pay");
             Assert.StartsWith("http://127.0.0.1:8091/", member.Location);
@@ -322,7 +322,7 @@ namespace Program.Tests
             Assert.NotEmpty(new BLUsers().getfollowdetails(student, teacher).Tables[0].Rows);
             Assert.Equal("1", member.Call("unfollow", "followid=" + teacher));
             Assert.Empty(new BLUsers().getfollowdetails(student, teacher).Tables[0].Rows);
-            Assert.Equal("login", new WelbefenVisitor().Call("wishlist", "courseid=" + paid));
+            Assert.Equal("login", new SiteClient(Site).Call("wishlist", "courseid=" + paid));
         }
     }
 }

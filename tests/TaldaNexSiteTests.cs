@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.IO;
-using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml.Linq;
 using MySqlConnector;
 using Xunit;
 
@@ -26,47 +22,22 @@ namespace Program.Tests
             return who + "-" + Guid.NewGuid().ToString("N").Substring(0, 12) + "@example.org";
         }
 
-        static WelbefenVisitor SignUp(string email, string password)
+        static SiteClient SignUp(string email, string password)
         {
-            WelbefenVisitor v = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=Ana", "txt_chldSingupLastName=Pérez",
+            SiteClient v = new SiteClient(Site).Get("/signup").Post("txt_chldSingupFirstName=Ana", "txt_chldSingupLastName=Pérez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=" + password, "btnSignup=Regístrate");
             Assert.Equal(HttpStatusCode.Found, v.Status);
             return v;
         }
 
-        static WelbefenVisitor SignIn(WelbefenVisitor v, string email, string password, string page = "/login")
+        static SiteClient SignIn(SiteClient v, string email, string password, string page = "/login")
         {
-            return v.Post(page, "txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + password, "btn=Ingresar");
+            return v.Get(page).Post("txt_chldsinginemail=" + email, "txt_chldsiginpwd=" + password, "btn=Ingresar");
         }
 
         static string PathOf(string location)
         {
             return new Uri(new Uri(Site), location).AbsolutePath;
-        }
-
-        static string RepoRoot()
-        {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
-            return dir.FullName;
-        }
-
-        /// <summary>The decoded bodies of the mails the site dropped in its pickup folder for this address.</summary>
-        static List<string> MailsTo(string address)
-        {
-            XDocument config = XDocument.Load(Path.Combine(RepoRoot(), "003_TaldaNex/src/Web.config"));
-            string folder = config.Descendants("specifiedPickupDirectory").First().Attribute("pickupDirectoryLocation").Value;
-            List<string> mails = new List<string>();
-            foreach (string file in Directory.GetFiles(folder, "*.eml"))
-            {
-                string mail = File.ReadAllText(file);
-                if (!Regex.IsMatch(mail, "^To: .*" + Regex.Escape(address), RegexOptions.Multiline)) continue;
-                string body = mail.Substring(mail.IndexOf("\r\n\r\n") + 4);
-                if (mail.Contains("Content-Transfer-Encoding: base64"))
-                    body = Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\r\n", "")));
-                mails.Add(mail.Substring(0, mail.IndexOf("\r\n\r\n")) + "\n" + body);
-            }
-            return mails;
         }
 
         [Fact]
@@ -75,11 +46,11 @@ namespace Program.Tests
             string email = NewEmail("alta");
             Assert.Equal("/panel/aprendo", PathOf(SignUp(email, "secreto1").Location));
 
-            WelbefenVisitor again = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
+            SiteClient again = new SiteClient(Site).Get("/signup").Post("txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
             Assert.Equal("Este correo electrónico ya está registrado.", again.Text("lbl_signuperror"));
 
-            WelbefenVisitor empty = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=", "txt_chldSingupLastName=Vez",
+            SiteClient empty = new SiteClient(Site).Get("/signup").Post("txt_chldSingupFirstName=", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + NewEmail("vacio"), "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
             Assert.Equal("Todos los campos son obligatorios.", empty.Text("lbl_signuperror"));
         }
@@ -89,7 +60,7 @@ namespace Program.Tests
         {
             string email = NewEmail("entra");
             SignUp(email, "secreto1");
-            WelbefenVisitor v = new WelbefenVisitor();
+            SiteClient v = new SiteClient(Site);
             Assert.Equal("El correo electrónico o la contraseña no son correctos.", SignIn(v, email, "otra").Text("lbl_loginerror"));
             Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
 
@@ -107,47 +78,47 @@ namespace Program.Tests
         {
             string email = NewEmail("recuerda");
             SignUp(email, "secreto1");
-            WelbefenVisitor v = new WelbefenVisitor();
-            v.Post("/login", "txt_chldsinginemail=" + email, "txt_chldsiginpwd=secreto1", "txt_chldsiginCheckbox=on", "btn=Ingresar");
+            SiteClient v = new SiteClient(Site);
+            v.Get("/login").Post("txt_chldsinginemail=" + email, "txt_chldsiginpwd=secreto1", "txt_chldsiginCheckbox=on", "btn=Ingresar");
             Assert.Equal(HttpStatusCode.Found, v.Status);
             v.Get("/signout").Get("/login");
             Assert.Contains("value=\"" + email + "\"", v.Tag("txt_chldsinginemail"));
             Assert.Contains("value=\"secreto1\"", v.Tag("txt_chldsiginpwd"));
             Assert.Contains("checked", v.Tag("txt_chldsiginCheckbox"));
 
-            Assert.DoesNotContain("value=", new WelbefenVisitor().Get("/login").Tag("txt_chldsiginpwd"));
+            Assert.DoesNotContain("value=", new SiteClient(Site).Get("/login").Tag("txt_chldsiginpwd"));
         }
 
         [Fact]
         public void ForgotPasswordMailsALinkThatSetsANewPassword()
         {
-            WelbefenVisitor unknown = new WelbefenVisitor().Post("/settings/forgotpassword", "txt_forgotemail=" + NewEmail("nadie"), "btnForgot=Enviar");
+            SiteClient unknown = new SiteClient(Site).Get("/settings/forgotpassword").Post("txt_forgotemail=" + NewEmail("nadie"), "btnForgot=Enviar");
             Assert.Equal("Este correo electrónico no está registrado.", unknown.Text("lbl_forgotmessage"));
 
             string email = NewEmail("olvida");
             SignUp(email, "secreto1");
-            new WelbefenVisitor().Post("/settings/forgotpassword", "txt_forgotemail=" + email, "btnForgot=Enviar");
-            string mail = Assert.Single(MailsTo(email));
+            new SiteClient(Site).Get("/settings/forgotpassword").Post("txt_forgotemail=" + email, "btnForgot=Enviar");
+            string mail = Assert.Single(SiteClient.Mails("welbefen", "^To: .*" + Regex.Escape(email)));
             string link = Regex.Match(mail, "href=\"http://[^/\"]+(/settings/ResetPassword\\?token=[0-9a-f]+)\"").Groups[1].Value;
             Assert.NotEqual("", link);
 
-            WelbefenVisitor reset = new WelbefenVisitor().Post(link, "txt_restpasswrd=nueva22", "txt_Newrestpasswrd=nueva22", "btnSubmitProposal=Guardar");
+            SiteClient reset = new SiteClient(Site).Get(link).Post("txt_restpasswrd=nueva22", "txt_Newrestpasswrd=nueva22", "btnSubmitProposal=Guardar");
             Assert.Contains("display:block", reset.Tag("divsuccesupdated"));
-            Assert.Contains("display:block", new WelbefenVisitor().Get(link).Tag("divlinkexpired"));
+            Assert.Contains("display:block", new SiteClient(Site).Get(link).Tag("divlinkexpired"));
 
-            Assert.Equal(HttpStatusCode.OK, SignIn(new WelbefenVisitor(), email, "secreto1").Status);
-            Assert.Equal(HttpStatusCode.Found, SignIn(new WelbefenVisitor(), email, "nueva22").Status);
+            Assert.Equal(HttpStatusCode.OK, SignIn(new SiteClient(Site), email, "secreto1").Status);
+            Assert.Equal(HttpStatusCode.Found, SignIn(new SiteClient(Site), email, "nueva22").Status);
         }
 
         [Fact]
         public void AdminSignsInAndTheAdminSiteOpens()
         {
-            WelbefenVisitor v = new WelbefenVisitor();
+            SiteClient v = new SiteClient(Site);
             Assert.Equal("/adminlogin", PathOf(v.Get("/newcourses").Location));
-            v.Post("/adminlogin", "txt_adminemail=admin@welbefen.local", "txt_adminpwd=otra", "btnAdminLogin=Ingresar");
+            v.Get("/adminlogin").Post("txt_adminemail=admin@welbefen.local", "txt_adminpwd=otra", "btnAdminLogin=Ingresar");
             Assert.Equal("El correo electrónico o la contraseña no son correctos.", v.Text("lbl_adminerror"));
 
-            v.Post("/adminlogin", "txt_adminemail=admin@welbefen.local", "txt_adminpwd=Admin#Welbefen1", "btnAdminLogin=Ingresar");
+            v.Get("/adminlogin").Post("txt_adminemail=admin@welbefen.local", "txt_adminpwd=Admin#Welbefen1", "btnAdminLogin=Ingresar");
             Assert.Equal("/newcourses", PathOf(v.Location));
             v.Get("/newcourses");
             Assert.Equal(HttpStatusCode.OK, v.Status);
@@ -160,11 +131,11 @@ namespace Program.Tests
         {
             string email = NewEmail("contacto");
             string subject = "Consulta " + Guid.NewGuid().ToString("N");
-            WelbefenVisitor v = new WelbefenVisitor().Post("/contacts", "txtName=Ana", "txtEmail=" + email, "txtPhone=600100200",
+            SiteClient v = new SiteClient(Site).Get("/contacts").Post("txtName=Ana", "txtEmail=" + email, "txtPhone=600100200",
                 "txtSubject=" + subject, "txtMessage=¿Hay cursos de cocina?", "btnSave=Enviar");
             Assert.StartsWith("Gracias", v.Text("lblSuccessMessage"));
 
-            string mail = Assert.Single(MailsTo("admin@welbefen.local"), m => m.Contains(subject));
+            string mail = Assert.Single(SiteClient.Mails("welbefen", "^To: .*admin@welbefen.local"), m => m.Contains(subject));
             Assert.Contains("From: " + email, mail);
             Assert.Contains("¿Hay cursos de cocina?", mail);
 
@@ -194,11 +165,11 @@ namespace Program.Tests
             };
             foreach (var page in pages)
             {
-                WelbefenVisitor v = new WelbefenVisitor().Get(page.Key);
+                SiteClient v = new SiteClient(Site).Get(page.Key);
                 Assert.Equal(HttpStatusCode.OK, v.Status);
                 Assert.Contains("<h1>" + page.Value + "</h1>", v.Html);
             }
-            Assert.Equal("/404", PathOf(new WelbefenVisitor().Get("/about.aspx").Location));
+            Assert.Equal("/404", PathOf(new SiteClient(Site).Get("/about.aspx").Location));
         }
     }
 }

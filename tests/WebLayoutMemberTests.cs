@@ -24,19 +24,12 @@ namespace Program.Tests
 
         static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
-        static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         /// <summary>Registers a member on the registration page; returns the page it ends on.</summary>
         static string Register(SiteClient site, string email, string firstName = "Rita")
         {
             site.Get("/registration.aspx");
-            return site.Post("/registration.aspx", Form("txtFirstName", firstName, "txtLastName", "Member", "txtEmailId", email,
-                "txtPassword", Password, "txtConfirmPassword", Password, "rdbtnMemberRole", "3", "btnSubmit", "Register"));
+            return site.Post("txtFirstName=" + firstName, "txtLastName=Member", "txtEmailId=" + email,
+                "txtPassword=" + Password, "txtConfirmPassword=" + Password, "rdbtnMemberRole=3", "btnSubmit=Register").Html;
         }
 
         /// <summary>The verification links of the mails sent to email, as paths of the site.</summary>
@@ -51,14 +44,14 @@ namespace Program.Tests
         static string SignIn(SiteClient site, string email, string password)
         {
             site.Get("/signin.html");
-            return site.Post("/signin.html", Form("txtEmailId", email, "txtPassword", password, "btnSubmit", "Sign in"));
+            return site.Post("txtEmailId=" + email, "txtPassword=" + password, "btnSubmit=Sign in").Html;
         }
 
         /// <summary>A registered member who followed the verification link (and so is signed in).</summary>
         static SiteClient VerifiedMember(out string email, string firstName = "Rita")
         {
             email = "member" + Unique() + "@example.org";
-            SiteClient site = new SiteClient(Site);
+            SiteClient site = new SiteClient(Site, true);
             Register(site, email, firstName);
             site.Get(VerificationLink(email));
             return site;
@@ -68,31 +61,31 @@ namespace Program.Tests
         public void RegisteringMailsAVerificationLinkAndRefusesAUsedEmailOrAnEmptyField()
         {
             string email = "member" + Unique() + "@example.org";
-            string page = Register(new SiteClient(Site), email);
+            string page = Register(new SiteClient(Site, true), email);
             Assert.Contains(email + " successfully registered. Please check your email inbox", page);
             Assert.Matches(@"processId=[0-9a-f]{32}&(amp;)?type=email", SiteClient.Mails("b2b", "To: " + email).Single());
 
-            Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site), email));
+            Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site, true), email));
 
-            Assert.True(new SiteClient(Site).BrowserRequires("/registration.aspx", "txtFirstName", "First name is required."));
+            Assert.True(new SiteClient(Site, true).BrowserRequires("/registration.aspx", "txtFirstName", "First name is required."));
         }
 
         [Fact]
         public void TheVerificationLinkSignsTheMemberInAndOpensPersonalDetails()
         {
             string email = "member" + Unique() + "@example.org";
-            SiteClient site = new SiteClient(Site);
+            SiteClient site = new SiteClient(Site, true);
             Register(site, email);
             string link = VerificationLink(email);
 
-            string page = site.Get(link);
+            string page = site.Get(link).Html;
             Assert.Contains("<h1>Personal details</h1>", page);
             Assert.Contains(email, page);
             Assert.Contains("Welcome Rita Member", page);
-            Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx"));
+            Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx").Html);
 
             // the link is spent
-            Assert.DoesNotContain("Welcome Rita", new SiteClient(Site).Get(link));
+            Assert.DoesNotContain("Welcome Rita", new SiteClient(Site, true).Get(link).Html);
         }
 
         [Fact]
@@ -101,16 +94,16 @@ namespace Program.Tests
             string email;
             VerifiedMember(out email);
 
-            SiteClient site = new SiteClient(Site);
+            SiteClient site = new SiteClient(Site, true);
             Assert.Contains("Invalid email or password.", SignIn(site, email, "wrong"));
             Assert.Contains("Welcome Rita Member", SignIn(site, email, Password));
-            Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx"));
+            Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx").Html);
 
             string unverified = "member" + Unique() + "@example.org";
-            SiteClient other = new SiteClient(Site);
+            SiteClient other = new SiteClient(Site, true);
             Register(other, unverified);
             Assert.Contains("Your e-mail address is not verified yet.", SignIn(other, unverified, Password));
-            Assert.Contains("<h1>Sign in</h1>", other.Get("/profiles.aspx"));
+            Assert.Contains("<h1>Sign in</h1>", other.Get("/profiles.aspx").Html);
         }
 
         [Fact]
@@ -118,35 +111,35 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email, "Hedda");
-            Assert.Contains("Welcome Hedda Member", site.Get("/contactus.aspx"));
+            Assert.Contains("Welcome Hedda Member", site.Get("/contactus.aspx").Html);
 
-            string page = site.Post("/contactus.aspx", Form("btnLogout", "Sign out"));
+            string page = site.Post("btnLogout=Sign out").Html;
             Assert.Contains("Welcome Guest", page);
-            Assert.Contains("<h1>Sign in</h1>", site.Get("/product.aspx"));
+            Assert.Contains("<h1>Sign in</h1>", site.Get("/product.aspx").Html);
         }
 
         [Fact]
         public void AnUnverifiedMemberHasTheVerificationMailSentAgain()
         {
             string email = "member" + Unique() + "@example.org";
-            SiteClient site = new SiteClient(Site);
+            SiteClient site = new SiteClient(Site, true);
             Register(site, email);
             string first = VerificationLink(email);
             SignIn(site, email, Password);
 
             site.Get("/account-unverified.html");
-            string page = site.Post("/account-unverified.html", Form("btnResendVerifyLink", "Resend the verification mail"));
+            string page = site.Post("btnResendVerifyLink=Resend the verification mail").Html;
             Assert.Contains(email + " successfully registered. Please check your email inbox", page);
             string again = VerificationLinks(email).Single(link => link != first);
 
-            Assert.Contains("<h1>Personal details</h1>", site.Get(again));
-            Assert.Contains("Welcome Rita Member", SignIn(new SiteClient(Site), email, Password));
+            Assert.Contains("<h1>Personal details</h1>", site.Get(again).Html);
+            Assert.Contains("Welcome Rita Member", SignIn(new SiteClient(Site, true), email, Password));
         }
 
         [Fact]
         public void TheCheckYourInboxPageNamesTheAddressEncoded()
         {
-            string page = new SiteClient(Site).Get("/UIMessage.aspx?reg=1&emailId=" + WebUtility.UrlEncode("x&y@example.org"));
+            string page = new SiteClient(Site, true).Get("/UIMessage.aspx?reg=1&emailId=" + WebUtility.UrlEncode("x&y@example.org")).Html;
             Assert.Contains("Congratulations! x&amp;y@example.org successfully registered. Please check your email inbox to verify your account.", page);
         }
 
@@ -159,14 +152,14 @@ namespace Program.Tests
             byte[] png = Png;
 
             // no photo (a browser sends the upload field empty)
-            Assert.Contains("User successfully updated.", site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Gret", "txtLastName", "G",
-                "rdbtnGender", "1", "txtDateOfBirth", "01/02/1980", "btnSavePersonalInfo", "Save"), "FUPhoto", "", new byte[0]));
+            Assert.Contains("User successfully updated.", site.Post(new Dictionary<string, byte[]>(), "txtFirstName=Gret", "txtLastName=G",
+                "rdbtnGender=1", "txtDateOfBirth=01/02/1980", "btnSavePersonalInfo=Save").Html);
             site.Get("/my-personal-detail.html");
-            string page = site.PostFile("/my-personal-detail.html", Form("txtFirstName", "Greta", "txtLastName", "Garbo", "rdbtnGender", "0",
-                "txtDateOfBirth", "18/09/1985", "btnSavePersonalInfo", "Save"), "FUPhoto", "me.png", png);
+            string page = site.Post(new Dictionary<string, byte[]> { { "FUPhoto|me.png", png } }, "txtFirstName=Greta", "txtLastName=Garbo", "rdbtnGender=0",
+                "txtDateOfBirth=18/09/1985", "btnSavePersonalInfo=Save").Html;
             Assert.Contains("User successfully updated.", page);
 
-            page = site.Get("/my-personal-detail.html");
+            page = site.Get("/my-personal-detail.html").Html;
             Assert.Contains("Welcome Greta Garbo", page);
             Assert.Contains("value=\"18/09/1985\"", page);
             Assert.Matches("value=\"0\" checked=\"checked\"", page);
@@ -180,31 +173,31 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email);
-            string page = site.Get("/profiles.aspx");
+            string page = site.Get("/profiles.aspx").Html;
             Assert.Contains(">United Kingdom</option>", page);
             Assert.Contains("<option selected=\"selected\" value=\"-1\">-Select-</option>", page);
 
-            page = site.Post("/profiles.aspx", Form("ddlCountry", "3"));
+            page = site.Post("ddlCountry=3").Html;
             Assert.Contains(">Manchester</option>", page);
-            page = site.Post("/profiles.aspx", Form("txtFirstName", "Petra", "txtLastName", "Profile", "ddlGender", "0", "txtTelephone", "0161 1",
-                "txtMobile", "07700 1", "txtZipcode", "M1 1AA", "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Next"));
+            page = site.Post("txtFirstName=Petra", "txtLastName=Profile", "ddlGender=0", "txtTelephone=0161 1",
+                "txtMobile=07700 1", "txtZipcode=M1 1AA", "ddlCountry=3", "ddlState=50", "ddlCity=16", "btnNext=Next").Html;
             Assert.Contains("Step 2: company profile", page);
             Assert.Contains(">Manufacturer</option>", page);
 
             string company = "Mills " + Unique();
-            site.Post("/profiles.aspx", Form("ddlCountry", "3"));
-            page = site.PostFile("/profiles.aspx", Form("txtCompanyName", company, "txtIntroduction", "We mill.", "ddlBusinessType", "2", "ddlContactType", "3",
-                "txtAddress1", "1 Mill Lane", "txtTelephone", "0161 2", "txtMobile", "07700 2", "txtZipcode", "M2 2BB",
-                "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Save"), "fuCompanyLogo", "logo.png", Png);
+            site.Post("ddlCountry=3");
+            page = site.Post(new Dictionary<string, byte[]> { { "fuCompanyLogo|logo.png", Png } }, "txtCompanyName=" + company, "txtIntroduction=We mill.", "ddlBusinessType=2", "ddlContactType=3",
+                "txtAddress1=1 Mill Lane", "txtTelephone=0161 2", "txtMobile=07700 2", "txtZipcode=M2 2BB",
+                "ddlCountry=3", "ddlState=50", "ddlCity=16", "btnNext=Save").Html;
             Assert.Contains(company + " successfully updated.", page);
 
-            page = site.Get("/profiles.aspx");
+            page = site.Get("/profiles.aspx").Html;
             Assert.Contains("value=\"Petra\"", page);
             Assert.Contains("<option selected=\"selected\" value=\"0\">Female</option>", page);
             Assert.Contains("value=\"1 Mill Lane\"", page);
             Assert.Contains("value=\"07700 2\"", page);
             Assert.Contains("<option selected=\"selected\" value=\"16\">Manchester</option>", page);
-            page = site.Get("/usercompanydetail.aspx");
+            page = site.Get("/usercompanydetail.aspx").Html;
             Assert.Contains("value=\"" + company + "\"", page);
             string logo = Regex.Match(page, "/ImageHandler\\.ashx\\?file=[^']+/CompanyLogo[^']*").Value;
             Assert.NotEmpty(logo);
@@ -229,27 +222,26 @@ namespace Program.Tests
             SiteClient site = VerifiedMember(out email);
 
             site.Get("/product.aspx");
-            site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString()));
-            site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString()));
-            string page = site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
-                "lbCategoryLevel3", level3.ToString()));
+            site.Post("lbCategoryLevel1=" + level1);
+            site.Post("lbCategoryLevel1=" + level1, "lbCategoryLevel2=" + level2);
+            string page = site.Post("lbCategoryLevel1=" + level1, "lbCategoryLevel2=" + level2,
+                "lbCategoryLevel3=" + level3).Html;
             Assert.Contains(">Well pumps " + tag + "</option>", page);
-            page = site.Post("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
-                "lbCategoryLevel3", level3.ToString(), "lbCategoryLevel4", level4.ToString(), "btnCategoryNext", "Next"));
+            page = site.Post("lbCategoryLevel1=" + level1, "lbCategoryLevel2=" + level2,
+                "lbCategoryLevel3=" + level3, "lbCategoryLevel4=" + level4, "btnCategoryNext=Next").Html;
             Assert.Contains("Well pumps " + tag, page);
 
             string product = "Deep well pump " + tag;
-            page = site.PostFile("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
-                "lbCategoryLevel3", level3.ToString(), "lbCategoryLevel4", level4.ToString(), "txtProductName", product,
-                "txtMinOrderQuantity", "5", "txtFOBPriceStarts", "100", "txtFOBPriceEnds", "150", "txtDeliveryTime", "2 weeks", "btnSubmit", "Submit"),
-                "FUProductPhoto", "pump.png", Png);
+            page = site.Post(new Dictionary<string, byte[]> { { "FUProductPhoto|pump.png", Png } }, "lbCategoryLevel1=" + level1, "lbCategoryLevel2=" + level2,
+                "lbCategoryLevel3=" + level3, "lbCategoryLevel4=" + level4, "txtProductName=" + product,
+                "txtMinOrderQuantity=5", "txtFOBPriceStarts=100", "txtFOBPriceEnds=150", "txtDeliveryTime=2 weeks", "btnSubmit=Submit").Html;
             Assert.Matches("divMessage\" style=\"display:block;\"", page);
 
-            SiteClient visitor = new SiteClient(Site);
-            Assert.Contains(">" + product + "</a>", visitor.Get("/products.aspx?rid1=" + level1));
-            page = visitor.Get("/products.aspx?rid4=" + level4);
+            SiteClient visitor = new SiteClient(Site, true);
+            Assert.Contains(">" + product + "</a>", visitor.Get("/products.aspx?rid1=" + level1).Html);
+            page = visitor.Get("/products.aspx?rid4=" + level4).Html;
             string detail = Regex.Match(page, "href='(/[^']+-pid-\\d+\\.html)'>" + product + "<").Groups[1].Value;
-            string photo = Regex.Match(visitor.Get(detail), "/ImageHandler\\.ashx\\?file=pump\\.png[^\"']*").Value;
+            string photo = Regex.Match(visitor.Get(detail).Html, "/ImageHandler\\.ashx\\?file=pump\\.png[^\"']*").Value;
             Assert.NotEmpty(photo);
             visitor.Get(WebUtility.HtmlDecode(photo));
             Assert.Equal(HttpStatusCode.OK, visitor.Status);
@@ -260,15 +252,15 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email);
-            Assert.Contains("<h1>Upgrade membership</h1>", site.Get("/usermembership.aspx"));
-            Assert.Contains("<h1>Settings</h1>", site.Get("/usersettings.aspx"));
-            Assert.Contains(">Manufacturer</option>", site.Get("/usercompanydetail.aspx"));
+            Assert.Contains("<h1>Upgrade membership</h1>", site.Get("/usermembership.aspx").Html);
+            Assert.Contains("<h1>Settings</h1>", site.Get("/usersettings.aspx").Html);
+            Assert.Contains(">Manufacturer</option>", site.Get("/usercompanydetail.aspx").Html);
 
             string tag = Unique();
-            site.Post("/usercompanydetail.aspx", Form("txtCompanyName", "Forge " + tag, "txtCompanyIntroduction", "We forge.",
-                "ddlBusinessType", "4", "txtMiniWebName", "forge" + tag, "btnSavePersonalInfo", "Save"));
+            site.Post("txtCompanyName=Forge " + tag, "txtCompanyIntroduction=We forge.",
+                "ddlBusinessType=4", "txtMiniWebName=forge" + tag, "btnSavePersonalInfo=Save");
 
-            string page = site.Get("/usercompanydetail.aspx");
+            string page = site.Get("/usercompanydetail.aspx").Html;
             Assert.Contains("value=\"Forge " + tag + "\"", page);
             Assert.Contains("value=\"forge" + tag + "\"", page);
             Assert.Contains("<option selected=\"selected\" value=\"4\">", page);

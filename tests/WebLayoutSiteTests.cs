@@ -1,17 +1,13 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml.Linq;
 using B2BBizLayer.Classes;
 using B2BPropLayer.Classes;
 using Xunit;
-using Browser = Program.Tests.WebAdministratorSiteTests.Browser;
 
 namespace Program.Tests
 {
@@ -21,6 +17,8 @@ namespace Program.Tests
     /// </summary>
     public class WebLayoutSiteTests
     {
+        const string Site = "http://127.0.0.1:8081";
+
         static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         /// <summary>A supplier with a company; returns its user id.</summary>
@@ -52,19 +50,6 @@ namespace Program.Tests
             return productId;
         }
 
-        /// <summary>The mail pickup folder that the site's Web.config names.</summary>
-        static string PickupFolder()
-        {
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-            XDocument config = XDocument.Load(Path.Combine(root, "001_WebLayout/src/WebLayout/Web.config"));
-            return config.Descendants("specifiedPickupDirectory").First().Attribute("pickupDirectoryLocation").Value;
-        }
-
-        static string MailTo(string address)
-        {
-            return Directory.GetFiles(PickupFolder(), "*.eml").Select(File.ReadAllText).FirstOrDefault(m => m.Contains("To: " + address));
-        }
-
         [Fact]
         public void HomePageShowsTheCategoryMenuAndTheProducts()
         {
@@ -73,8 +58,7 @@ namespace Program.Tests
             int category = Category("Valves " + tag);
             int product = Product("Gate valve " + tag, category, Supplier(tag, out email));
 
-            Browser b = new Browser();
-            b.Get("/");
+            SiteClient b = new SiteClient(Site, true).Get("/");
             Assert.Contains("href='/valves-" + tag + "-rid1-" + category + ".html'", b.Html);
             Assert.Contains("href='/gate-valve-" + tag + "-pid-" + product + ".html'", b.Html);
             Assert.Contains("Pumps " + tag, b.Html);
@@ -85,27 +69,26 @@ namespace Program.Tests
         {
             string tag = Unique();
             string email;
-            Browser admin = WebAdministratorSiteTests.Admin();
+            SiteClient admin = WebAdministratorSiteTests.Admin();
             string category = WebAdministratorSiteTests.AddCategory(admin, "Hoses " + tag);
             int supplier = Supplier(tag, out email);
             for (int i = 1; i <= 26; i++) Product("Hose " + i + " " + tag, int.Parse(category), supplier);
 
-            Browser b = new Browser();
-            b.Get("/hoses-" + tag + "-rid1-" + category + ".html");
+            SiteClient b = new SiteClient(Site, true).Get("/hoses-" + tag + "-rid1-" + category + ".html");
             Assert.Contains("You're here : <a href='/'>Home</a>", b.Html);
             Assert.Contains("Hoses " + tag + " (<a>26 products</a>)", b.Html);
-            Assert.Equal("Showing 1 to 25 of 26", b.Inner("lblTopShowingRecords"));
+            Assert.Equal("Showing 1 to 25 of 26", b.Text("lblTopShowingRecords"));
             Assert.Equal(25, Regex.Matches(b.Html, "-pid-\\d+\\.html'>Hose ").Count);
 
-            b.Post(null, target: Regex.Match(b.Html, @"__doPostBack\(&#39;([^&]*rptBottomPaging\$ctl01\$lnkPage)&#39;").Groups[1].Value);
-            Assert.Equal("Showing 26 to 26 of 26", b.Inner("lblTopShowingRecords"));
+            b.Post("rptBottomPaging$ctl01$lnkPage");
+            Assert.Equal("Showing 26 to 26 of 26", b.Text("lblTopShowingRecords"));
             Assert.Equal(1, Regex.Matches(b.Html, "-pid-\\d+\\.html'>Hose ").Count);
 
             // the banner, resized by the image handler into its 634 x 120 box
             string banner = WebUtility.HtmlDecode(Regex.Match(b.Html, "src=\"(/ImageHandler.ashx[^\"]*Banners[^\"]*)\"").Groups[1].Value);
-            HttpResponseMessage image = b.Fetch(banner.Replace("h=120&w=634", "h=30&w=60"));
-            Assert.Equal("image/png", image.Content.Headers.ContentType.MediaType);
-            byte[] png = image.Content.ReadAsByteArrayAsync().Result;
+            SiteClient image = b.Fetch(banner.Replace("h=120&w=634", "h=30&w=60"));
+            Assert.Equal("image/png", image.ContentType);
+            byte[] png = image.Body;
             Assert.Equal(new[] { 60, 30 }, new[] { png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19], png[20] << 24 | png[21] << 16 | png[22] << 8 | png[23] });
         }
 
@@ -119,9 +102,8 @@ namespace Program.Tests
             Product("O-ring " + tag, category, supplier);
             Product("Gasket " + tag, category, supplier);
 
-            Browser b = new Browser();
-            b.Get("/seals-" + tag + "-rid1-" + category);
-            Assert.Equal("(2)", b.Inner("span_productcount"));
+            SiteClient b = new SiteClient(Site, true).Get("/seals-" + tag + "-rid1-" + category);
+            Assert.Equal("(2)", b.Text("span_productcount"));
             Assert.Contains(">O-ring " + tag + "</a>", b.Html);
             Assert.Contains(">Gasket " + tag + "</a>", b.Html);
         }
@@ -137,22 +119,20 @@ namespace Program.Tests
                 Country_Id = 1, State_Id = 31, City_Id = 1, ContactType_Id = 1 }) > 0);
             int product = Product("Motor " + tag, category, supplier);
 
-            Browser b = new Browser();
-            b.Get("/motor-" + tag + "-pid-" + product + ".html");
-            Assert.Equal("Motor " + tag, b.Inner("divProductTitle"));
+            SiteClient b = new SiteClient(Site, true).Get("/motor-" + tag + "-pid-" + product + ".html");
+            Assert.Equal("Motor " + tag, b.Text("divProductTitle"));
             Assert.Contains(">Pumps " + tag + "</a>", b.Html);
             Assert.Contains("Motors " + tag + "</a>", b.Html);
             Assert.Contains("[Lucknow, Uttar Pradesh, (India)]", b.Html);
-            HttpResponseMessage flag = b.Fetch("/ImageHandler.ashx?file=in.png&file_location=/countryflags&h=20&w=32");
-            Assert.Equal(HttpStatusCode.OK, flag.StatusCode);
-            Assert.Equal("image/png", flag.Content.Headers.ContentType.MediaType);
+            SiteClient flag = b.Fetch("/ImageHandler.ashx?file=in.png&file_location=/countryflags&h=20&w=32");
+            Assert.Equal(HttpStatusCode.OK, flag.Status);
+            Assert.Equal("image/png", flag.ContentType);
 
-            Assert.True(new SiteClient("http://127.0.0.1:8081").BrowserRequires("/motor-" + tag + "-pid-" + product + ".html", "txtSupplierFromContactEmail", "Your e-mail is required."));
+            Assert.True(new SiteClient(Site, true).BrowserRequires("/motor-" + tag + "-pid-" + product + ".html", "txtSupplierFromContactEmail", "Your e-mail is required."));
 
-            b.Post(new Dictionary<string, string> { { "txtSupplierFromContactEmail", "buyer" + tag + "@example.org" }, { "txtProductDetailMessageBody", "Price for 100 motors?" } },
-                button: "btnProductDetailSend");
-            Assert.Equal("Message has been sent.", b.Inner("divMailSuccess"));
-            string mail = MailTo(email);
+            b.Post("txtSupplierFromContactEmail=buyer" + tag + "@example.org", "txtProductDetailMessageBody=Price for 100 motors?", "btnProductDetailSend=x");
+            Assert.Equal("Message has been sent.", b.Text("divMailSuccess"));
+            string mail = SiteClient.Mails("b2b", "To: " + email).FirstOrDefault();
             Assert.NotNull(mail);
             Assert.Contains("From: buyer" + tag + "@example.org", mail);
         }
@@ -165,7 +145,7 @@ namespace Program.Tests
             int product = Product("Zq" + tag + " pump", Category("Auto " + tag), Supplier(tag, out email));
             using (HttpClient http = new HttpClient())
             {
-                HttpResponseMessage r = http.PostAsync("http://127.0.0.1:8081/Webservices/DBService.asmx/GetCustomers",
+                HttpResponseMessage r = http.PostAsync(Site + "/Webservices/DBService.asmx/GetCustomers",
                     new StringContent("{\"prefix\":\"Zq" + tag + "\",\"searchtype\":\"Product\"}", Encoding.UTF8, "application/json")).Result;
                 Assert.Equal("{\"d\":[\"Zq" + tag + " pump|" + product + "|Product\"]}", r.Content.ReadAsStringAsync().Result);
             }
@@ -175,12 +155,10 @@ namespace Program.Tests
         public void ContactFormMailsTheSiteOwner()
         {
             string tag = Unique();
-            Browser b = new Browser();
-            b.Get("/contactus.aspx");
-            b.Post(new Dictionary<string, string> { { "txtSubject", "Listing " + tag }, { "txtRequirement", "Please list us." }, { "txtFirstName", "Ann" },
-                { "txtEmailAddress", "ann" + tag + "@example.org" }, { "txtPhoneNo", "555-0100" } }, button: "btnSubmit");
+            SiteClient b = new SiteClient(Site, true).Get("/contactus.aspx").Post("txtSubject=Listing " + tag, "txtRequirement=Please list us.", "txtFirstName=Ann",
+                "txtEmailAddress=ann" + tag + "@example.org", "txtPhoneNo=555-0100", "btnSubmit=x");
             Assert.Contains("Thank you, your enquiry has been sent.", b.Html);
-            string mail = Directory.GetFiles(PickupFolder(), "*.eml").Select(File.ReadAllText).FirstOrDefault(m => m.Contains("Subject: DirectoryPortal - Listing " + tag));
+            string mail = SiteClient.Mails("b2b", "Subject: DirectoryPortal - Listing " + tag).FirstOrDefault();
             Assert.NotNull(mail);
             Assert.Contains("To: consultant@directory-portal.example", mail);
         }
@@ -188,12 +166,11 @@ namespace Program.Tests
         [Fact]
         public void StaticPagesOpen()
         {
-            Browser b = new Browser();
+            SiteClient b = new SiteClient(Site, true);
             foreach (string page in new[] { "siteinfo/aboutus.aspx|About us", "siteinfo/disclaimer.aspx|Disclaimer", "siteinfo/termsandconditions.aspx|Terms and conditions",
                 "welcome.aspx|Welcome", "supplierpage.aspx|Supplier page", "_404.aspx|Page not found" })
             {
-                b.Get("/" + page.Split('|')[0]);
-                Assert.Contains("<h1>" + page.Split('|')[1] + "</h1>", b.Html);
+                Assert.Contains("<h1>" + page.Split('|')[1] + "</h1>", b.Get("/" + page.Split('|')[0]).Html);
             }
         }
     }
