@@ -6,7 +6,6 @@
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 RUN="$ROOT/.run"
-export MONO_IOMAP=all
 
 # One case per site. APPS: one "URLPATH SITEDIR CSPROJ" line per application (SITEDIR holds the
 # code-behind and markup and gets the build of CSPROJ in its bin/; paths relative to the repo).
@@ -50,15 +49,13 @@ site() {
 }
 SITES="b2b minisites shopping welbefen dotnetversion zallelor testing"
 
-# One case per stand-in: print its port and the command that serves it (run from the repo root),
-# e.g.  video) echo "8090 mono stubs/VideoService/bin/Debug/net48/VideoService.exe" ;;
+# One case per stand-in: print its port and the command that serves it (run from the repo root).
 standin() {
   case "$1" in
     smtp-zallelor) echo "2586 python3 stubs/smtp/smtp_pickup.py 2586 .run/mail/zallelor" ;;
     payment) echo "8091 python3 stubs/payment/payment_service.py 8091" ;;
     video) echo "8090 python3 stubs/videoservice/videoservice.py --port 8090 --dir $RUN/videoservice" ;;
     facebook) echo "8092 python3 stubs/facebook/facebook.py --port 8092" ;;
-    *) echo "unknown stand-in $1" >&2; return 1 ;;
   esac
 }
 
@@ -102,7 +99,6 @@ stop_site() { # name
 start_site() { # name
   local name=$1 dir=$RUN/$1 apps="" locations="" path sdir proj rootdir="" s out
   site "$name" || { echo "no such site: $name" >&2; return 1; }
-  [ -n "$APPS" ] || { echo "site $name has no case in scripts/start.sh yet" >&2; return 1; }
   mkdir -p "$dir"
   while read -r path sdir proj; do
     [ -n "$path" ] || continue
@@ -150,11 +146,7 @@ start_site() { # name
 
 [ $# -eq 1 ] || { echo "usage: $0 SITE|all   (SITE: $SITES)" >&2; exit 2; }
 if [ "$1" = all ]; then
-  for s in $SITES; do
-    site "$s" || continue
-    [ -n "$APPS" ] || continue
-    start_site "$s"
-  done
+  for s in $SITES; do start_site "$s"; done
 else
   start_site "$1"
 fi

@@ -3,5 +3,4 @@
 # MariaDB must be running: scripts/db.sh starts it.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-export MONO_IOMAP=all
 dotnet test tests/Program.Tests.csproj --logger "console;verbosity=normal"
