@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Net.Mail;
 using System.Net;
+using WebLayout;
 using System.IO;
 
 namespace DotNetVersion

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Net.Mail;
 using System.Net;
+using WebLayout;
 
 namespace DotNetVersion
 {
