@@ -137,6 +137,18 @@ namespace Program.Tests
 
             Assert.Equal(HttpStatusCode.OK, SignIn(new WelbefenVisitor(), email, "secreto1").Status);
             Assert.Equal(HttpStatusCode.Found, SignIn(new WelbefenVisitor(), email, "nueva22").Status);
+
+            // A link past its expiry date (a day after the mail) is refused.
+            new WelbefenVisitor().Post("/settings/forgotpassword", "txt_forgotemail=" + email, "btnForgot=Enviar");
+            string late = MailsTo(email).Select(m => Regex.Match(m, "/settings/ResetPassword\\?token=[0-9a-f]+").Value).Single(l => l.Length > 0 && l != link);
+            using (MySqlConnection db = new MySqlConnection(WelbefenDB))
+            {
+                db.Open();
+                MySqlCommand expire = new MySqlCommand("UPDATE PasswordTokens SET ExpiryDate = NOW() - INTERVAL 1 HOUR WHERE TokenData = @token", db);
+                expire.Parameters.AddWithValue("@token", late.Substring(late.IndexOf('=') + 1));
+                expire.ExecuteNonQuery();
+            }
+            Assert.Contains("display:block", new WelbefenVisitor().Get(late).Tag("divlinkexpired"));
         }
 
         [Fact]

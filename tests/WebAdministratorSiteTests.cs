@@ -321,6 +321,60 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public void AMemberIsRefusedByTheAdministratorSignIn()
+        {
+            string tag = Unique();
+            AddUser(Admin(), tag);
+            Browser b = new Browser();
+            b.Get("/WebAdministrator/Anonymous/Login.aspx");
+            b.Post(new Dictionary<string, string> { { "txtAccountName", "user" + tag + "@example.org" }, { "txtAccountPwd", "Pw#" + tag } }, button: "btnLogin");
+            Assert.Equal("Please enter valid email id & password.", b.Inner("lblMessage"));
+        }
+
+        [Fact]
+        public void AnEmailInUseIsRefusedAUsersPhotoIsRemovedAndReplacedAndTheUserDeleted()
+        {
+            Browser b = Admin();
+            string tag = Unique();
+            string userId = AddUser(b, tag);
+            b.Get("/WebAdministrator/Authenticated/Accounts/AddUser.aspx");
+            b.Post(new Dictionary<string, string> { { "txtEmail", "user" + tag + "@example.org" }, { "txtPassword", "Pw#2" }, { "txtConfirmPassword", "Pw#2" },
+                { "txtFirstName", "Bo" + tag }, { "txtLastName", "Lee" }, { "ddlRoleName", "2" } }, button: "btnSubmit");
+            Assert.Equal("User adding failed.", b.Inner("LabelMessage"));
+
+            b.Get("/WebAdministrator/Authenticated/Accounts/AddUser.aspx?user_Id=" + userId);
+            string photo = b.ImageUrl("imgLogo");
+            b.Post(null, target: "lnkbtnRemovePhoto");
+            Assert.NotEqual(HttpStatusCode.OK, b.Fetch(photo).StatusCode);
+            b.Post(null, button: "btnSubmit", files: new[] { Tuple.Create("FUPhoto", "new.png", Png) });
+            Assert.Equal(HttpStatusCode.OK, b.Fetch(b.ImageUrl("imgLogo")).StatusCode);
+
+            b.Get("/WebAdministrator/Authenticated/Accounts/ManageUsers.aspx");
+            b.Post(null, target: b.RowControl(userId, "lnkbtnDeleteUser"));
+            Assert.DoesNotContain("Ann" + tag + " Lee", b.Html);
+        }
+
+        [Fact]
+        public void ACompanySavedWithoutANewLogoKeepsItsLogoAndAContactOffersTheStatesAndCitiesOfItsCountry()
+        {
+            Browser b = Admin();
+            string tag = Unique();
+            string userId = AddUser(b, tag);
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
+            b.Post(new Dictionary<string, string> { { "txtCompanyName", "Co " + tag }, { "txtIntroduction", "We make valves." }, { "txtCompanyMiniWebName", "mini" + tag } },
+                button: "btnProfileSubmit", files: new[] { Tuple.Create("fuProfileLogo", "logo.png", Png) });
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
+            b.Post(new Dictionary<string, string> { { "txtCompanyName", "Co2 " + tag } }, button: "btnProfileSubmit");
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
+            Assert.Equal("Co2 " + tag, b.Value("txtCompanyName"));
+            Assert.Equal(HttpStatusCode.OK, b.Fetch(b.ImageUrl("imgProfileLogo")).StatusCode);
+
+            b.Post(new Dictionary<string, string> { { "ddlCountry", "2" } }, target: "ddlCountry");
+            b.Post(new Dictionary<string, string> { { "ddlState", "40" } }, target: "ddlState");
+            Assert.Contains(">Los Angeles</option>", b.Html);
+        }
+
         /// <summary>A browser for WebForms pages: keeps cookies, reads the form and posts it back.</summary>
         internal sealed class Browser
         {

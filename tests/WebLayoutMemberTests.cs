@@ -75,6 +75,11 @@ namespace Program.Tests
             Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site), email));
 
             Assert.True(new SiteClient(Site).BrowserRequires("/registration.aspx", "txtFirstName", "First name is required."));
+
+            // registration offers the member types, never the administrator's role
+            string form = new SiteClient(Site).Get("/registration.aspx");
+            Assert.Contains(">Supplier</label>", form);
+            Assert.DoesNotContain(">Administrator</label>", form);
         }
 
         [Fact]
@@ -239,11 +244,13 @@ namespace Program.Tests
             Assert.Contains("Well pumps " + tag, page);
 
             string product = "Deep well pump " + tag;
-            page = site.PostFile("/product.aspx", Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
+            Dictionary<string, string> posted = Form("lbCategoryLevel1", level1.ToString(), "lbCategoryLevel2", level2.ToString(),
                 "lbCategoryLevel3", level3.ToString(), "lbCategoryLevel4", level4.ToString(), "txtProductName", product,
-                "txtMinOrderQuantity", "5", "txtFOBPriceStarts", "100", "txtFOBPriceEnds", "150", "txtDeliveryTime", "2 weeks", "btnSubmit", "Submit"),
-                "FUProductPhoto", "pump.png", Png);
+                "txtMinOrderQuantity", "5", "txtFOBPriceStarts", "100", "txtFOBPriceEnds", "150", "txtDeliveryTime", "2 weeks", "btnSubmit", "Submit");
+            page = site.PostFile("/product.aspx", posted, "FUProductPhoto", "pump.png", Png);
             Assert.Matches("divMessage\" style=\"display:block;\"", page);
+            // the same name again is refused
+            Assert.Contains("Product Name already exists", site.PostFile("/product.aspx", posted, "FUProductPhoto", "pump.png", Png));
 
             SiteClient visitor = new SiteClient(Site);
             Assert.Contains(">" + product + "</a>", visitor.Get("/products.aspx?rid1=" + level1));
