@@ -204,6 +204,11 @@ namespace Program.Tests
             int readerId = Register(new Browser(), NewEmail(), "secret1");
             long report = ReaderWithResult(readerId, classId, quizId, questionId, "5", false);
 
+            // the drill-down from the dashboard: the classes, the class's contents, the content's students
+            Assert.Contains("href=\"/Publisher/AllClass?ToDate=AllClasses\">", b.GetText("/Publisher/Dashboard"));
+            Assert.Contains("href=\"/Publisher/AllContent?ClassId=" + classId + "\">Overview class</a>", b.GetText("/Publisher/AllClass?ToDate=AllClasses"));
+            Assert.Contains("href=\"/Publisher/StudentOverview?ContentId=" + contentId + "&amp;ClassId=" + classId + "\">" + title + "</a>",
+                b.GetText("/Publisher/AllContent?ClassId=" + classId));
             string page = b.GetText("/Publisher/StudentOverview?ContentId=" + contentId + "&ClassId=" + classId);
             Assert.Contains("Students(1)", page);
             Assert.Contains("attempt 1, 0 %, Fail", page);
