@@ -319,10 +319,12 @@ namespace Program.Tests
                 }
                 return b.Post("/Publisher/Question", content);
             };
+            // three options in the form's four boxes, as a browser posts them
+            string[] options = { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Paris", "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Rome",
+                "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Berlin", "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "" };
             Assert.Contains("* Please select correct answer for multiple choice answers.", Browser.Read(save("1", "Capital of France?",
-                new[] { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Paris", "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Rome" })));
-            Location(save("1", "Capital of France?", new[] { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Paris", "multiple_Item.AnswerId", "0",
-                "multiple_Item.AnswerValue", "Rome", "multiple_Item.CorrectAnswer", "Paris" }));
+                options.Concat(new[] { "multiple_Item.CorrectAnswer", "" }).ToArray())));
+            Location(save("1", "Capital of France?", options.Concat(new[] { "multiple_Item.CorrectAnswer", "Paris" }).ToArray()));
             Location(save("2", "Two plus two?", new[] { "fillintheblank", "4" }));
             Location(save("3", "The sky is blue", new[] { "trueoffalse_radio", "True" }));
             Location(save("4", "Match the capitals", new[] { "matchthefollowing_A_valueId", "0", "matchthefollowing_A_value", "France", "matchthefollowing_B_valueId", "0",
@@ -335,6 +337,7 @@ namespace Program.Tests
             string edit = b.GetText("/Publisher/Question/" + mc);
             Assert.Contains("keep q.png", edit);
             Assert.Contains("name=\"multiple_Item.CorrectAnswer\" value=\"Paris\"", edit);
+            Assert.Equal(3, Regex.Matches(edit, "name=\"multiple_Item.AnswerId\" value=\"[1-9]").Count);
 
             Assert.Contains("Changes has been made", b.PostText("/Publisher/ViewQuestions", "SelectedQuizId", q, "question_checkbox", tf, "Bulk Action", "In-Active", "btnSubmit", "apply"));
             Assert.Contains(">The sky is blue</a></td><td>In-active</td>", b.GetText("/Publisher/ViewQuestions/" + q));

@@ -89,6 +89,8 @@ namespace ZalleLor.Controllers
 
                     for (int i = 0; i < itemCount; i++)
                     {
+                        // A blank option box is no option.
+                        if (string.IsNullOrWhiteSpace(formCollection.GetValues("multiple_Item.AnswerValue")[i])) { continue; }
                         model.QuestionModel.AnswerList.Add(new QuestionAnswers()
                         {
                             AnswerId = Convert.ToInt32(formCollection.GetValues("multiple_Item.AnswerId")[i].ToString()),
