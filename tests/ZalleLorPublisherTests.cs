@@ -233,7 +233,11 @@ namespace Program.Tests
             Assert.Contains("(" + reader + ")</a> classes 1", b.GetText("/Publisher/Subscribers"));
             string page = b.GetText("/Publisher/Subscribers?StudentId=" + readerId);
             Assert.Contains(">Sub class</a>", page);
-            Assert.Contains("Sub content", b.GetText("/Publisher/Subscribers?StudentId=" + readerId + "&ClassId=" + classId));
+            int otherId = Register(new Browser(), NewEmail(), "secret1");
+            ReaderWithResult(otherId, classId, quizId, questionId, "Paris", false);
+            // each reader's own result
+            Assert.Contains("<span>Pass 100 %</span>", b.GetText("/Publisher/Subscribers?StudentId=" + readerId + "&ClassId=" + classId));
+            Assert.Contains("<span>Fail 0 %</span>", b.GetText("/Publisher/Subscribers?StudentId=" + otherId + "&ClassId=" + classId));
             Assert.Contains("<td>Capital of Italy?</td><td>Rome</td><td>Rome</td><td>right</td>",
                 b.GetText("/Publisher/Subscribers?QuizReportId=" + report + "&StudentId=" + readerId + "&ClassId=" + classId));
 

@@ -70,9 +70,7 @@ namespace ZalleLor.Controllers
         }
         public void LoadSubscribedContentResult(int StudentId, int ClassId, int page, UserModel model)
         {
-            // Results are loaded by class alone. StudentId only fills the student name and the
-            // link parameters.
-            model.SubcribedContentResult = usersRepository.SubcribedContentResult(ClassId);
+            model.SubcribedContentResult = usersRepository.SubcribedContentResult(ClassId, StudentId);
             UserListModel User = usersRepository.GetUserbyId(StudentId);
             ViewBag.StudentName = User.FirstName + " " + User.LastName;
             ViewBag.StudentId = User.UserId;

@@ -182,16 +182,16 @@ namespace ZalleLor.DAL
         }
 
         /// <summary>
-        /// The contents of a class, each with the latest quiz report on its quiz.
+        /// The contents of a class, each with the student's latest quiz report on its quiz.
         /// </summary>
-        public List<SubcribedContentResult> SubcribedContentResult(int ClassId)
+        public List<SubcribedContentResult> SubcribedContentResult(int ClassId, int StudentId)
         {
             var contents = (from cc in sqldbcontext.ClassContents
                             join c in sqldbcontext.Contents on cc.ContentId equals c.ContentId
                             where cc.ClassId == ClassId
                             select c).ToList();
             var quizIds = contents.Where(c => c.QuizId != null).Select(c => c.QuizId).ToList();
-            var reports = sqldbcontext.QuizReports.Where(r => quizIds.Contains(r.QuizId)).ToList();
+            var reports = sqldbcontext.QuizReports.Where(r => quizIds.Contains(r.QuizId) && r.CandidateUserId == StudentId).ToList();
             return contents.Select(c => new SubcribedContentResult()
             {
                 Content = c,

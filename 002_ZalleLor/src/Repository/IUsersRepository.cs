@@ -80,6 +80,6 @@ namespace ZalleLor.Repository
         AccessModel GetRoleAccessDetails(int publisherId, int currentUserId, int roleId);
         List<SubscribersList> SubscribersList(int PublisherId);
         List<SubcribedClasses> SubcribedClasses(int UserId,int PublisherId);
-        List<SubcribedContentResult> SubcribedContentResult(int ClassId);
+        List<SubcribedContentResult> SubcribedContentResult(int ClassId, int StudentId);
     }
 }
