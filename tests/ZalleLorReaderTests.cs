@@ -125,6 +125,26 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Job22_ClassSavedAgainStaysOnItsReadersDashboards()
+        {
+            Browser publisher = new Browser(), student = new Browser(), reader = new Browser();
+            int publisherId = Register(publisher, NewEmail(), "secret1");
+            string studentEmail = NewEmail();
+            int studentId = Register(student, studentEmail, "secret1"), readerId = Register(reader, NewEmail(), "secret1");
+            publisher.PostText("/Publisher/Student", "User.Email", studentEmail, "RefUser.RoleId", "3", "btnSubmit", "saveaddeduser");
+            string name = Unique("Kept ");
+            int classId = NewClass(publisher, name, true, "publish", new int[0], new[] { studentId });
+            Subscribe(reader, readerId, publisherId, classId, true);
+            // saved again as its form shows it: the student and the reader ticked
+            var ticked = Regex.Matches(publisher.GetText("/Publisher/BuildClass/" + classId), "name=\"Assigned_StudentList.UserId\" value=\"(\\d+)\" checked")
+                .Cast<Match>().SelectMany(m => new[] { "Assigned_StudentList.UserId", m.Groups[1].Value });
+            Assert.Contains(name + " saved successfully.", publisher.PostText("/Publisher/BuildClass", new[] { "ClassModel.ClassId", classId.ToString(), "ClassModel.ClassName", name,
+                "ClassModel.ClassType", "true", "ClassModel.PublishedDate", "today", "btnSubmit", "publish" }.Concat(ticked).ToArray()));
+            Assert.Contains(">" + name + "</a>", reader.GetText("/Reader/Dashboard"));
+            Assert.Contains(">" + name + "</a>", student.GetText("/Reader/Dashboard"));
+        }
+
+        [Fact]
         public void Job23_DashboardClassesContentsAndPaymentState()
         {
             Browser publisher = new Browser();

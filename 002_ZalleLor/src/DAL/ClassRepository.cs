@@ -162,6 +162,7 @@ namespace ZalleLor.DAL
                         {
                             ClassId = model.ClassModel.ClassId,
                             RequestedUserId = item.UserId,
+                            SubscriptionStatus = (int)ClassSubscriptionStatus.Accepted,
                             SubscriptionDate = DateTime.Now                            
                         });
                         sqldbcontext.SaveChanges();
@@ -239,6 +240,7 @@ namespace ZalleLor.DAL
                         {
                             ClassId = model.ClassModel.ClassId,
                             RequestedUserId = item.UserId,
+                            SubscriptionStatus = (int)ClassSubscriptionStatus.Accepted,
                             SubscriptionDate = DateTime.Now
                         });
                         sqldbcontext.SaveChanges();
