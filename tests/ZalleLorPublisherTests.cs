@@ -280,6 +280,19 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Job16_EnterInClassAndContentFormsSavesTheDraft()
+        {
+            Browser b = new Browser();
+            Register(b, NewEmail(), "secret1");
+            NewCategory(b, "Cat" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            // Enter in a box presses the form's first submit button
+            Func<string, string> firstButton = path => Regex.Match(b.GetText(path), "<form method=\"post\" action=\"" + Regex.Escape(path) + "\">.*?(<button type=\"submit\"[^>]*>)",
+                RegexOptions.Singleline).Groups[1].Value;
+            Assert.Contains("value=\"save_draft\"", firstButton("/Publisher/BuildClass"));
+            Assert.Contains("value=\"SaveDraft\"", firstButton("/Publisher/BuildContent"));
+        }
+
+        [Fact]
         public void Job17_ClassesListedSearchedFilteredDeleted()
         {
             Browser b = new Browser();
