@@ -22,7 +22,8 @@ site() {
     zallelor)
       APPS="/ 002_ZalleLor/src 002_ZalleLor/src/ZalleLor.csproj"
       PORT=8086; FCGI=9086; DB=1; STANDINS="smtp-zallelor"; INDEX=""
-      ALIASES="/CompanyLogos upload/zallelor/CompanyLogoFolder" ;;
+      ALIASES="/CompanyLogos upload/zallelor/CompanyLogoFolder
+/QuestionImages upload/zallelor/QuestionImageFolder" ;;
     b2b)
       APPS="/ 001_WebLayout/src/WebLayout 001_WebLayout/src/WebLayout/WebLayout.csproj
 +/WebAdministrator 001_WebLayout/src/WebAdministrator 001_WebLayout/src/WebAdministrator/WebAdministrator.csproj"

@@ -23,7 +23,7 @@ namespace Program.Tests
             return int.Parse(Value(page, "ClassModel.ClassId"));
         }
 
-        /// <summary>A question of any type through the question page: type 1 answers[0] is correct, 4 pairs answers[2i] with answers[2i+1].</summary>
+        /// <summary>A question of any type through the question page: type 1 answers[0] is correct and has an image, 4 pairs answers[2i] with answers[2i+1].</summary>
         static int NewTypedQuestion(Browser b, int quizId, int type, string text, params string[] answers)
         {
             var fields = new System.Collections.Generic.List<string> { "QuestionModel.Question.QuestionId", "0", "SelectedQuizId", quizId.ToString(),
@@ -41,7 +41,12 @@ namespace Program.Tests
                         // column B lists the matches in reverse order
                         "matchthefollowing_B_valueId", "0", "matchthefollowing_B_value", answers[answers.Length - 1 - i],
                         "MatchedAnswer_valueId", "0", "MatchedAnswer_Value", answers[i + 1] });
-            Location(b.Post("/Publisher/Question", fields.ToArray()));
+            var content = new System.Net.Http.MultipartFormDataContent();
+            for (int i = 0; i < fields.Count; i += 2) content.Add(new System.Net.Http.StringContent(fields[i + 1]), fields[i]);
+            var image = new System.Net.Http.ByteArrayContent(Png());
+            image.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
+            if (type == 1) content.Add(image, "questionimages", "q.png");
+            Location(b.Post("/Publisher/Question", content));
             return int.Parse(Regex.Match(b.GetText("/Publisher/ViewQuestions/" + quizId), "/Publisher/Question/(\\d+)\">" + Regex.Escape(text)).Groups[1].Value);
         }
 
@@ -215,6 +220,8 @@ namespace Program.Tests
             string page = s.Reader.GetText(exam);
             Assert.Contains("Attempt <span id=\"attempt\">1/2</span>", page);
             Assert.Contains("location.href = '/Reader/QuizTimeOut?QuizId=" + s.QuizId + "&ClassId=" + s.ClassId + "'; }, 300000);", page);
+            string image = Regex.Match(page, "<img src=\"(/QuestionImages/[^\"]+\\.png)\" alt=\"q.png\" />").Groups[1].Value;
+            Assert.Equal(Png(), s.Reader.Get(image).Content.ReadAsByteArrayAsync().Result);
             string q = s.QuizId.ToString(), c = s.ClassId.ToString();
             string to = Location(s.Reader.Post("/Reader/ExamQuestions", "QuizId", q, "ClassId", c, s.Questions[0].ToString(), RadioOf(page, "Paris"),
                 s.Questions[1].ToString(), " 4 ", s.Questions[2].ToString(), "True",

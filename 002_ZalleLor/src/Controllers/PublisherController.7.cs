@@ -235,7 +235,7 @@ namespace ZalleLor.Controllers
                         Request.Files["questionimages"].SaveAs(FullPath); // Save the file.
                         model.QuestionModel.ImageList.Add(new QuestionImages()
                         {
-                            ImageUrl = FullPath,
+                            ImageUrl = FullPath.Substring(FolderPathROOT.Length),
                             ImageName = fileName
                         });
                     }
