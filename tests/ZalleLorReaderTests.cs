@@ -239,6 +239,7 @@ namespace Program.Tests
             page = s.Reader.GetText("/Reader/ResultPage?QuizId=" + q + "&ClassId=" + c);
             Assert.Contains("<span id=\"score\">0 %</span>", page);
             Assert.Contains("<span id=\"result\">Fail</span>", page);
+            Assert.Contains("<td>Match the capitals</td><td>Rome, Paris</td><td>Paris, Rome</td>", s.Reader.PostText("/Reader/ResultPage", "QuizId", q, "ClassId", c));
 
             page = s.Reader.GetText(exam);
             Assert.Contains("You have used all 2 attempt(s) of this quiz.", page);

@@ -118,9 +118,9 @@ namespace ZalleLor.DAL
                         ModifiedDate = q.ModifiedDate,
                         Answers = options,
                         QuestionImage = images.Where(m => m.QuestionId == q.QuestionId).ToList(),
-                        // the reader's answer is stored as the chosen or typed value (matching: the order of the choices)
+                        // the reader's answer is stored as the chosen or typed value (matching: the order numbers of the chosen answers, shown as their text)
                         UserSelectAnswerId = options.Where(a => a.AnswerValue == i.Answer).Select(a => a.AnswerId).FirstOrDefault(),
-                        UserSelectAnswerValue = i.Answer,
+                        UserSelectAnswerValue = q.QuestTypeId == 4 ? string.Join(", ", (i.Answer ?? "").Select(n => correct.Where(a => a.OrderBy == n.ToString()).Select(a => a.AnswerValue).FirstOrDefault())) : i.Answer,
                         CorrectAnswerId = correct.Select(a => a.AnswerId).FirstOrDefault(),
                         CorrectAnswerValue = string.Join(", ", correct.Select(a => a.AnswerValue)),
                         QuestionAnswerInfoId = i.QuestionAnswerInfoId,
