@@ -23,7 +23,7 @@ namespace Program.Tests
             return int.Parse(Value(page, "ClassModel.ClassId"));
         }
 
-        /// <summary>A question of any type through the question page: type 1 answers[0] is correct, 4 pairs answers[2i] with answers[2i+1].</summary>
+        /// <summary>A question of any type through the question page: type 1 answers[0] is correct and has an image, 4 pairs answers[2i] with answers[2i+1].</summary>
         static int NewTypedQuestion(Browser b, int quizId, int type, string text, params string[] answers)
         {
             var fields = new System.Collections.Generic.List<string> { "QuestionModel.Question.QuestionId", "0", "SelectedQuizId", quizId.ToString(),
@@ -41,7 +41,12 @@ namespace Program.Tests
                         // column B lists the matches in reverse order
                         "matchthefollowing_B_valueId", "0", "matchthefollowing_B_value", answers[answers.Length - 1 - i],
                         "MatchedAnswer_valueId", "0", "MatchedAnswer_Value", answers[i + 1] });
-            Location(b.Post("/Publisher/Question", fields.ToArray()));
+            var content = new System.Net.Http.MultipartFormDataContent();
+            for (int i = 0; i < fields.Count; i += 2) content.Add(new System.Net.Http.StringContent(fields[i + 1]), fields[i]);
+            var image = new System.Net.Http.ByteArrayContent(Png());
+            image.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
+            if (type == 1) content.Add(image, "questionimages", "q.png");
+            Location(b.Post("/Publisher/Question", content));
             return int.Parse(Regex.Match(b.GetText("/Publisher/ViewQuestions/" + quizId), "/Publisher/Question/(\\d+)\">" + Regex.Escape(text)).Groups[1].Value);
         }
 
@@ -125,6 +130,26 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Job22_ClassSavedAgainStaysOnItsReadersDashboards()
+        {
+            Browser publisher = new Browser(), student = new Browser(), reader = new Browser();
+            int publisherId = Register(publisher, NewEmail(), "secret1");
+            string studentEmail = NewEmail();
+            int studentId = Register(student, studentEmail, "secret1"), readerId = Register(reader, NewEmail(), "secret1");
+            publisher.PostText("/Publisher/Student", "User.Email", studentEmail, "RefUser.RoleId", "3", "btnSubmit", "saveaddeduser");
+            string name = Unique("Kept ");
+            int classId = NewClass(publisher, name, true, "publish", new int[0], new[] { studentId });
+            Subscribe(reader, readerId, publisherId, classId, true);
+            // saved again as its form shows it: the student and the reader ticked
+            var ticked = Regex.Matches(publisher.GetText("/Publisher/BuildClass/" + classId), "name=\"Assigned_StudentList.UserId\" value=\"(\\d+)\" checked")
+                .Cast<Match>().SelectMany(m => new[] { "Assigned_StudentList.UserId", m.Groups[1].Value });
+            Assert.Contains(name + " saved successfully.", publisher.PostText("/Publisher/BuildClass", new[] { "ClassModel.ClassId", classId.ToString(), "ClassModel.ClassName", name,
+                "ClassModel.ClassType", "true", "ClassModel.PublishedDate", "today", "btnSubmit", "publish" }.Concat(ticked).ToArray()));
+            Assert.Contains(">" + name + "</a>", reader.GetText("/Reader/Dashboard"));
+            Assert.Contains(">" + name + "</a>", student.GetText("/Reader/Dashboard"));
+        }
+
+        [Fact]
         public void Job23_DashboardClassesContentsAndPaymentState()
         {
             Browser publisher = new Browser();
@@ -195,6 +220,8 @@ namespace Program.Tests
             string page = s.Reader.GetText(exam);
             Assert.Contains("Attempt <span id=\"attempt\">1/2</span>", page);
             Assert.Contains("location.href = '/Reader/QuizTimeOut?QuizId=" + s.QuizId + "&ClassId=" + s.ClassId + "'; }, 300000);", page);
+            string image = Regex.Match(page, "<img src=\"(/QuestionImages/[^\"]+\\.png)\" alt=\"q.png\" />").Groups[1].Value;
+            Assert.Equal(Png(), s.Reader.Get(image).Content.ReadAsByteArrayAsync().Result);
             string q = s.QuizId.ToString(), c = s.ClassId.ToString();
             string to = Location(s.Reader.Post("/Reader/ExamQuestions", "QuizId", q, "ClassId", c, s.Questions[0].ToString(), RadioOf(page, "Paris"),
                 s.Questions[1].ToString(), " 4 ", s.Questions[2].ToString(), "True",
@@ -212,6 +239,7 @@ namespace Program.Tests
             page = s.Reader.GetText("/Reader/ResultPage?QuizId=" + q + "&ClassId=" + c);
             Assert.Contains("<span id=\"score\">0 %</span>", page);
             Assert.Contains("<span id=\"result\">Fail</span>", page);
+            Assert.Contains("<td>Match the capitals</td><td>Rome, Paris</td><td>Paris, Rome</td>", s.Reader.PostText("/Reader/ResultPage", "QuizId", q, "ClassId", c));
 
             page = s.Reader.GetText(exam);
             Assert.Contains("You have used all 2 attempt(s) of this quiz.", page);
