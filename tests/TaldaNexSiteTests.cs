@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using MySqlConnector;
@@ -108,6 +109,19 @@ namespace Program.Tests
 
             Assert.Equal(HttpStatusCode.OK, SignIn(new SiteClient(Site), email, "secreto1").Status);
             Assert.Equal(HttpStatusCode.Found, SignIn(new SiteClient(Site), email, "nueva22").Status);
+
+            // A link past its expiry date (a day after the mail) is refused.
+            new SiteClient(Site).Get("/settings/forgotpassword").Post("txt_forgotemail=" + email, "btnForgot=Enviar");
+            string late = SiteClient.Mails("welbefen", "^To: .*" + Regex.Escape(email)).Select(m => Regex.Match(m, "/settings/ResetPassword\\?token=[0-9a-f]+").Value)
+                .Single(l => l.Length > 0 && l != link);
+            using (MySqlConnection db = new MySqlConnection(WelbefenDB))
+            {
+                db.Open();
+                MySqlCommand expire = new MySqlCommand("UPDATE PasswordTokens SET ExpiryDate = NOW() - INTERVAL 1 HOUR WHERE TokenData = @token", db);
+                expire.Parameters.AddWithValue("@token", late.Substring(late.IndexOf('=') + 1));
+                expire.ExecuteNonQuery();
+            }
+            Assert.Contains("display:block", new SiteClient(Site).Get(late).Tag("divlinkexpired"));
         }
 
         [Fact]

@@ -307,5 +307,56 @@ namespace Program.Tests
                 Assert.StartsWith("Nothing Passed.", missing.Content.ReadAsStringAsync().Result);
             }
         }
+
+        [Fact]
+        public void AMemberIsRefusedByTheAdministratorSignIn()
+        {
+            string tag = Unique();
+            AddUser(Admin(), tag);
+            SiteClient b = new SiteClient(Site, true).Get("/WebAdministrator/Anonymous/Login.aspx");
+            b.Post("txtAccountName=user" + tag + "@example.org", "txtAccountPwd=Pw#" + tag, "btnLogin=x");
+            Assert.Equal("Please enter valid email id & password.", b.Text("lblMessage"));
+        }
+
+        [Fact]
+        public void AnEmailInUseIsRefusedAUsersPhotoIsRemovedAndReplacedAndTheUserDeleted()
+        {
+            SiteClient b = Admin();
+            string tag = Unique();
+            string userId = AddUser(b, tag);
+            b.Get("/WebAdministrator/Authenticated/Accounts/AddUser.aspx");
+            b.Post("txtEmail=user" + tag + "@example.org", "txtPassword=Pw#2", "txtConfirmPassword=Pw#2",
+                "txtFirstName=Bo" + tag, "txtLastName=Lee", "ddlRoleName=2", "btnSubmit=x");
+            Assert.Equal("User adding failed.", b.Text("LabelMessage"));
+
+            b.Get("/WebAdministrator/Authenticated/Accounts/AddUser.aspx?user_Id=" + userId);
+            string photo = b.Src("imgLogo");
+            b.Post("lnkbtnRemovePhoto");
+            Assert.NotEqual(HttpStatusCode.OK, b.Fetch(photo).Status);
+            b.Post(new Dictionary<string, byte[]> { { "FUPhoto|new.png", Png } }, "btnSubmit=x");
+            Assert.Equal(HttpStatusCode.OK, b.Fetch(b.Src("imgLogo")).Status);
+
+            b.Get("/WebAdministrator/Authenticated/Accounts/ManageUsers.aspx");
+            b.Post(b.Near("<td>" + userId + "</td>", "lnkbtnDeleteUser"));
+            Assert.DoesNotContain("Ann" + tag + " Lee", b.Html);
+        }
+
+        [Fact]
+        public void ACompanySavedWithoutANewLogoKeepsItsLogoAndAContactOffersTheStatesAndCitiesOfItsCountry()
+        {
+            SiteClient b = Admin();
+            string tag = Unique();
+            string userId = AddUser(b, tag);
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId).Post(new Dictionary<string, byte[]> { { "fuProfileLogo|logo.png", Png } },
+                "txtCompanyName=Co " + tag, "txtIntroduction=We make valves.", "txtCompanyMiniWebName=mini" + tag, "btnProfileSubmit=x");
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId).Post("txtCompanyName=Co2 " + tag, "btnProfileSubmit=x");
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
+            Assert.Equal("Co2 " + tag, b.Value("txtCompanyName"));
+            Assert.Equal(HttpStatusCode.OK, b.Fetch(b.Src("imgProfileLogo")).Status);
+
+            b.Post("ddlCountry=2", "ddlCountry");
+            b.Post("ddlState=40", "ddlState");
+            Assert.Contains(">Los Angeles</option>", b.Html);
+        }
     }
 }

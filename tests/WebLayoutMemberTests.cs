@@ -68,6 +68,11 @@ namespace Program.Tests
             Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site, true), email));
 
             Assert.True(new SiteClient(Site, true).BrowserRequires("/registration.aspx", "txtFirstName", "First name is required."));
+
+            // registration offers the member types, never the administrator's role
+            string form = new SiteClient(Site, true).Get("/registration.aspx").Html;
+            Assert.Contains(">Supplier</label>", form);
+            Assert.DoesNotContain(">Administrator</label>", form);
         }
 
         [Fact]
@@ -232,10 +237,13 @@ namespace Program.Tests
             Assert.Contains("Well pumps " + tag, page);
 
             string product = "Deep well pump " + tag;
-            page = site.Post(new Dictionary<string, byte[]> { { "FUProductPhoto|pump.png", Png } }, "lbCategoryLevel1=" + level1, "lbCategoryLevel2=" + level2,
-                "lbCategoryLevel3=" + level3, "lbCategoryLevel4=" + level4, "txtProductName=" + product,
-                "txtMinOrderQuantity=5", "txtFOBPriceStarts=100", "txtFOBPriceEnds=150", "txtDeliveryTime=2 weeks", "btnSubmit=Submit").Html;
+            string[] posted = { "lbCategoryLevel1=" + level1, "lbCategoryLevel2=" + level2, "lbCategoryLevel3=" + level3, "lbCategoryLevel4=" + level4,
+                "txtProductName=" + product, "txtMinOrderQuantity=5", "txtFOBPriceStarts=100", "txtFOBPriceEnds=150", "txtDeliveryTime=2 weeks", "btnSubmit=Submit" };
+            var files = new Dictionary<string, byte[]> { { "FUProductPhoto|pump.png", Png } };
+            page = site.Post(files, posted).Html;
             Assert.Matches("divMessage\" style=\"display:block;\"", page);
+            // the same name again is refused
+            Assert.Contains("Product Name already exists", site.Post(files, posted).Html);
 
             SiteClient visitor = new SiteClient(Site, true);
             Assert.Contains(">" + product + "</a>", visitor.Get("/products.aspx?rid1=" + level1).Html);

@@ -204,6 +204,11 @@ namespace Program.Tests
             int readerId = Register(new SiteClient(Site), NewEmail(), "secret1");
             long report = ReaderWithResult(readerId, classId, quizId, questionId, "5", false);
 
+            // the drill-down from the dashboard: the classes, the class's contents, the content's students
+            Assert.Contains("href=\"/Publisher/AllClass?ToDate=AllClasses\">", b.Get("/Publisher/Dashboard").Html);
+            Assert.Contains("href=\"/Publisher/AllContent?ClassId=" + classId + "\">Overview class</a>", b.Get("/Publisher/AllClass?ToDate=AllClasses").Html);
+            Assert.Contains("href=\"/Publisher/StudentOverview?ContentId=" + contentId + "&amp;ClassId=" + classId + "\">" + title + "</a>",
+                b.Get("/Publisher/AllContent?ClassId=" + classId).Html);
             string page = b.Get("/Publisher/StudentOverview?ContentId=" + contentId + "&ClassId=" + classId).Html;
             Assert.Contains("Students(1)", page);
             Assert.Contains("attempt 1, 0 %, Fail", page);
@@ -228,7 +233,11 @@ namespace Program.Tests
             Assert.Contains("(" + reader + ")</a> classes 1", b.Get("/Publisher/Subscribers").Html);
             string page = b.Get("/Publisher/Subscribers?StudentId=" + readerId).Html;
             Assert.Contains(">Sub class</a>", page);
-            Assert.Contains("Sub content", b.Get("/Publisher/Subscribers?StudentId=" + readerId + "&ClassId=" + classId).Html);
+            int otherId = Register(new SiteClient(Site), NewEmail(), "secret1");
+            ReaderWithResult(otherId, classId, quizId, questionId, "Paris", false);
+            // each reader's own result
+            Assert.Contains("<span>Pass 100 %</span>", b.Get("/Publisher/Subscribers?StudentId=" + readerId + "&ClassId=" + classId).Html);
+            Assert.Contains("<span>Fail 0 %</span>", b.Get("/Publisher/Subscribers?StudentId=" + otherId + "&ClassId=" + classId).Html);
             Assert.Contains("<td>Capital of Italy?</td><td>Rome</td><td>Rome</td><td>right</td>",
                 b.Get("/Publisher/Subscribers?QuizReportId=" + report + "&StudentId=" + readerId + "&ClassId=" + classId).Html);
 
@@ -268,6 +277,19 @@ namespace Program.Tests
             Assert.Contains("<span id=\"classstatus\">Published</span>", page);
             Assert.Contains("<h2>Contents (1)</h2>", page);
             Assert.Contains("Stu Dent (" + student + ")", page);
+        }
+
+        [Fact]
+        public void Job16_EnterInClassAndContentFormsSavesTheDraft()
+        {
+            SiteClient b = new SiteClient(Site);
+            Register(b, NewEmail(), "secret1");
+            NewCategory(b, "Cat" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            // Enter in a box presses the form's first submit button
+            Func<string, string> firstButton = path => Regex.Match(b.Get(path).Html, "<form method=\"post\" action=\"" + Regex.Escape(path) + "\">.*?(<button type=\"submit\"[^>]*>)",
+                RegexOptions.Singleline).Groups[1].Value;
+            Assert.Contains("value=\"save_draft\"", firstButton("/Publisher/BuildClass"));
+            Assert.Contains("value=\"SaveDraft\"", firstButton("/Publisher/BuildContent"));
         }
 
         [Fact]
@@ -314,10 +336,12 @@ namespace Program.Tests
                 }
                 return b.Send("/Publisher/Question", content);
             };
+            // three options in the form's four boxes, as a browser posts them
+            string[] options = { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Paris", "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Rome",
+                "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Berlin", "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "" };
             Assert.Contains("* Please select correct answer for multiple choice answers.", save("1", "Capital of France?",
-                new[] { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Paris", "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Rome" }).Html);
-            Location(save("1", "Capital of France?", new[] { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", "Paris", "multiple_Item.AnswerId", "0",
-                "multiple_Item.AnswerValue", "Rome", "multiple_Item.CorrectAnswer", "Paris" }));
+                options.Concat(new[] { "multiple_Item.CorrectAnswer", "" }).ToArray()).Html);
+            Location(save("1", "Capital of France?", options.Concat(new[] { "multiple_Item.CorrectAnswer", "Paris" }).ToArray()));
             Location(save("2", "Two plus two?", new[] { "fillintheblank", "4" }));
             Location(save("3", "The sky is blue", new[] { "trueoffalse_radio", "True" }));
             Location(save("4", "Match the capitals", new[] { "matchthefollowing_A_valueId", "0", "matchthefollowing_A_value", "France", "matchthefollowing_B_valueId", "0",
@@ -330,6 +354,7 @@ namespace Program.Tests
             string edit = b.Get("/Publisher/Question/" + mc).Html;
             Assert.Contains("keep q.png", edit);
             Assert.Contains("name=\"multiple_Item.CorrectAnswer\" value=\"Paris\"", edit);
+            Assert.Equal(3, Regex.Matches(edit, "name=\"multiple_Item.AnswerId\" value=\"[1-9]").Count);
 
             Assert.Contains("Changes has been made", b.Send("/Publisher/ViewQuestions", "SelectedQuizId=" + q, "question_checkbox=" + tf, "Bulk Action=In-Active", "btnSubmit=apply").Html);
             Assert.Contains(">The sky is blue</a></td><td>In-active</td>", b.Get("/Publisher/ViewQuestions/" + q).Html);

@@ -23,25 +23,30 @@ namespace Program.Tests
             return int.Parse(Value(page, "ClassModel.ClassId"));
         }
 
-        /// <summary>A question of any type through the question page: type 1 answers[0] is correct, 4 pairs answers[2i] with answers[2i+1].</summary>
+        /// <summary>A question of any type through the question page: type 1 answers[0] is correct and has an image, 4 pairs answers[2i] with answers[2i+1].</summary>
         static int NewTypedQuestion(SiteClient b, int quizId, int type, string text, params string[] answers)
         {
-            var fields = new System.Collections.Generic.List<string> { "QuestionModel.Question.QuestionId=0", "SelectedQuizId=" + quizId,
-                "QuestionModel.Question.QuestTypeId=" + type, "QuestionModel.Question.QuestionDescription=" + text, "btnSubmit=savequestion" };
+            var fields = new System.Collections.Generic.List<string> { "QuestionModel.Question.QuestionId", "0", "SelectedQuizId", quizId.ToString(),
+                "QuestionModel.Question.QuestTypeId", type.ToString(), "QuestionModel.Question.QuestionDescription", text, "btnSubmit", "savequestion" };
             if (type == 1)
             {
-                foreach (string a in answers) fields.AddRange(new[] { "multiple_Item.AnswerId=0", "multiple_Item.AnswerValue=" + a });
-                fields.Add("multiple_Item.CorrectAnswer=" + answers[0]);
+                foreach (string a in answers) fields.AddRange(new[] { "multiple_Item.AnswerId", "0", "multiple_Item.AnswerValue", a });
+                fields.AddRange(new[] { "multiple_Item.CorrectAnswer", answers[0] });
             }
-            if (type == 2) fields.Add("fillintheblank=" + answers[0]);
-            if (type == 3) fields.Add("trueoffalse_radio=" + answers[0]);
+            if (type == 2) fields.AddRange(new[] { "fillintheblank", answers[0] });
+            if (type == 3) fields.AddRange(new[] { "trueoffalse_radio", answers[0] });
             if (type == 4)
                 for (int i = 0; i < answers.Length; i += 2)
-                    fields.AddRange(new[] { "matchthefollowing_A_valueId=0", "matchthefollowing_A_value=" + answers[i],
+                    fields.AddRange(new[] { "matchthefollowing_A_valueId", "0", "matchthefollowing_A_value", answers[i],
                         // column B lists the matches in reverse order
-                        "matchthefollowing_B_valueId=0", "matchthefollowing_B_value=" + answers[answers.Length - 1 - i],
-                        "MatchedAnswer_valueId=0", "MatchedAnswer_Value=" + answers[i + 1] });
-            Location(b.Send("/Publisher/Question", fields.ToArray()));
+                        "matchthefollowing_B_valueId", "0", "matchthefollowing_B_value", answers[answers.Length - 1 - i],
+                        "MatchedAnswer_valueId", "0", "MatchedAnswer_Value", answers[i + 1] });
+            var content = new System.Net.Http.MultipartFormDataContent();
+            for (int i = 0; i < fields.Count; i += 2) content.Add(new System.Net.Http.StringContent(fields[i + 1]), fields[i]);
+            var image = new System.Net.Http.ByteArrayContent(SiteClient.Png(1, 1));
+            image.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("image/png");
+            if (type == 1) content.Add(image, "questionimages", "q.png");
+            Location(b.Send("/Publisher/Question", content));
             return int.Parse(Regex.Match(b.Get("/Publisher/ViewQuestions/" + quizId).Html, "/Publisher/Question/(\\d+)\">" + Regex.Escape(text)).Groups[1].Value);
         }
 
@@ -125,6 +130,26 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void Job22_ClassSavedAgainStaysOnItsReadersDashboards()
+        {
+            SiteClient publisher = new SiteClient(Site), student = new SiteClient(Site), reader = new SiteClient(Site);
+            int publisherId = Register(publisher, NewEmail(), "secret1");
+            string studentEmail = NewEmail();
+            int studentId = Register(student, studentEmail, "secret1"), readerId = Register(reader, NewEmail(), "secret1");
+            publisher.Send("/Publisher/Student", "User.Email=" + studentEmail, "RefUser.RoleId=3", "btnSubmit=saveaddeduser");
+            string name = Unique("Kept ");
+            int classId = NewClass(publisher, name, true, "publish", new int[0], new[] { studentId });
+            Subscribe(reader, readerId, publisherId, classId, true);
+            // saved again as its form shows it: the student and the reader ticked
+            var ticked = Regex.Matches(publisher.Get("/Publisher/BuildClass/" + classId).Html, "name=\"Assigned_StudentList.UserId\" value=\"(\\d+)\" checked")
+                .Cast<Match>().Select(m => "Assigned_StudentList.UserId=" + m.Groups[1].Value);
+            Assert.Contains(name + " saved successfully.", publisher.Send("/Publisher/BuildClass", new[] { "ClassModel.ClassId=" + classId, "ClassModel.ClassName=" + name,
+                "ClassModel.ClassType=true", "ClassModel.PublishedDate=today", "btnSubmit=publish" }.Concat(ticked).ToArray()).Html);
+            Assert.Contains(">" + name + "</a>", reader.Get("/Reader/Dashboard").Html);
+            Assert.Contains(">" + name + "</a>", student.Get("/Reader/Dashboard").Html);
+        }
+
+        [Fact]
         public void Job23_DashboardClassesContentsAndPaymentState()
         {
             SiteClient publisher = new SiteClient(Site);
@@ -195,6 +220,8 @@ namespace Program.Tests
             string page = s.Reader.Get(exam).Html;
             Assert.Contains("Attempt <span id=\"attempt\">1/2</span>", page);
             Assert.Contains("location.href = '/Reader/QuizTimeOut?QuizId=" + s.QuizId + "&ClassId=" + s.ClassId + "'; }, 300000);", page);
+            string image = Regex.Match(page, "<img src=\"(/QuestionImages/[^\"]+\\.png)\" alt=\"q.png\" />").Groups[1].Value;
+            Assert.Equal(SiteClient.Png(1, 1), s.Reader.Get(image).Body);
             string q = s.QuizId.ToString(), c = s.ClassId.ToString();
             string to = Location(s.Reader.Send("/Reader/ExamQuestions", "QuizId=" + q, "ClassId=" + c, s.Questions[0] + "=" + RadioOf(page, "Paris"),
                 s.Questions[1] + "= 4 ", s.Questions[2] + "=True",
@@ -212,6 +239,7 @@ namespace Program.Tests
             page = s.Reader.Get("/Reader/ResultPage?QuizId=" + q + "&ClassId=" + c).Html;
             Assert.Contains("<span id=\"score\">0 %</span>", page);
             Assert.Contains("<span id=\"result\">Fail</span>", page);
+            Assert.Contains("<td>Match the capitals</td><td>Rome, Paris</td><td>Paris, Rome</td>", s.Reader.Send("/Reader/ResultPage", "QuizId=" + q, "ClassId=" + c).Html);
 
             page = s.Reader.Get(exam).Html;
             Assert.Contains("You have used all 2 attempt(s) of this quiz.", page);
