@@ -68,9 +68,7 @@ namespace Program.Tests
 
         static string SiteFile(string virtualPath)
         {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
-            return Path.Combine(dir.FullName, "003_TaldaNex/src" + virtualPath);
+            return Path.Combine(SiteClient.RepoRoot(), "003_TaldaNex/src" + virtualPath);
         }
 
         /// <summary>Whether a page of the list at url, followed page by page to its end, shows the title.</summary>
