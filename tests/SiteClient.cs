@@ -21,7 +21,11 @@ namespace Program.Tests
         public HttpStatusCode Status;
         readonly Dictionary<string, string> pages = new Dictionary<string, string>();
 
-        string userAgent;
+        /// <summary>A browser's User-Agent: Mono renders the validators' script and __PREVIOUSPAGE only for one.</summary>
+        public const string Chrome = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
+
+        /// <summary>The User-Agent sent: none, or Chrome to be served as a browser is.</summary>
+        public string UserAgent;
 
         public SiteClient(string baseUrl) { BaseUrl = baseUrl.TrimEnd('/'); }
 
@@ -32,9 +36,10 @@ namespace Program.Tests
         /// sites render their client-side validation only for a browser).</summary>
         public bool BrowserRequires(string path, string control, string message)
         {
-            userAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
+            string own = UserAgent;
+            UserAgent = Chrome;
             string page = Get(path);
-            userAgent = null;
+            UserAgent = own;
             return page.Contains("ValidatorOnSubmit()") && Regex.Matches(page, @"(\w+)\.controltovalidate = ""\w*_" + control + @""";")
                 .Cast<Match>().Select(m => m.Groups[1].Value)
                 .Any(v => page.Contains(v + ".evaluationfunction = \"RequiredFieldValidatorEvaluateIsValid\"")
@@ -89,7 +94,7 @@ namespace Program.Tests
         {
             var request = (HttpWebRequest)WebRequest.Create(BaseUrl + path);
             request.CookieContainer = Cookies;
-            request.UserAgent = userAgent;
+            request.UserAgent = UserAgent;
             if (body != null)
             {
                 request.Method = "POST";

@@ -48,8 +48,10 @@ namespace Program.Tests
 
         static string VerificationLink(string email) { return VerificationLinks(email).Single(); }
 
+        /// <summary>Signs in at /signin.html as a browser does (its User-Agent, so the page renders __PREVIOUSPAGE).</summary>
         static string SignIn(SiteClient site, string email, string password)
         {
+            site.UserAgent = SiteClient.Chrome;
             site.Get("/signin.html");
             return site.Post("/signin.html", Form("txtEmailId", email, "txtPassword", password, "btnSubmit", "Sign in"));
         }

@@ -38,8 +38,9 @@ namespace WebLayout
             else if ((m = ProductUrl.Match(path)).Success)
                 Context.RewritePath("/productdetail.aspx", string.Empty, m.Groups[1].Value.ToLower() + "=" + m.Groups[2].Value + (query.Length > 0 ? "&" + query : ""));
             else if ((m = MemberUrl.Match(path)).Success)
-                // the name stays as path info: AccountNotifications tells its two notices apart by the address
-                Context.RewritePath(MemberPage(m.Groups[1].Value.ToLower()), "/" + m.Groups[1].Value.ToLower(), query);
+                // the name stays as path info only for AccountNotifications, which tells its two notices apart by the address
+                // (elsewhere it would make the browser's __PREVIOUSPAGE differ from the page, a cross-page post)
+                Context.RewritePath(MemberPage(m.Groups[1].Value.ToLower()), m.Groups[1].Value.ToLower().StartsWith("account") ? "/" + m.Groups[1].Value.ToLower() : string.Empty, query);
         }
     }
 }
