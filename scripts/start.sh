@@ -16,8 +16,9 @@ export MONO_IOMAP=all
 # ALIASES: one "URLPATH RUNDIR" line per folder under .run/ that nginx serves as static files (uploads).
 # A URLPATH "+/PATH" (listed after "/") is served inside the root application: its SITEDIR is linked
 # in at PATH and its build goes into the root's bin/.
+# SERVER: nginx directives added to the site's server block.
 site() {
-  APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"; ALIASES=""
+  APPS=""; PORT=""; FCGI=""; DB=0; STANDINS=""; INDEX="Default.aspx"; ALIASES=""; SERVER=""
   case "$1" in
     zallelor)
       APPS="/ 002_ZalleLor/src 002_ZalleLor/src/ZalleLor.csproj"
@@ -26,7 +27,10 @@ site() {
     b2b)
       APPS="/ 001_WebLayout/src/WebLayout 001_WebLayout/src/WebLayout/WebLayout.csproj
 +/WebAdministrator 001_WebLayout/src/WebAdministrator 001_WebLayout/src/WebAdministrator/WebAdministrator.csproj"
-      PORT=8081; FCGI=9081; DB=1; INDEX="index.aspx" ;;
+      PORT=8081; FCGI=9081; DB=1; INDEX="index.aspx"
+      # A company mini-site's /{name}/..., as productdetail links it, goes to the minisites site: what WebLayout answers
+      # 404, and its /{name}/*.html pages, which post back (a post to a path WebLayout does not know fails before the 404).
+      SERVER='    fastcgi_intercept_errors on; error_page 404 = @minisites;\n    location ~ ^/[^/]+/[^/]+[.]html$ { try_files $uri @minisites; }\n    location @minisites { fastcgi_pass 127.0.0.1:9082; include /etc/nginx/fastcgi_params; fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name; fastcgi_param PATH_INFO ""; }\n' ;;
     testing)
       APPS="/ 001_WebLayout/src/Testing 001_WebLayout/src/Testing/Testing.csproj"
       PORT=8087; FCGI=9087; INDEX="404.aspx" ;;
@@ -102,6 +106,7 @@ stop_site() { # name
 start_site() { # name
   local name=$1 dir=$RUN/$1 apps="" locations="" path sdir proj rootdir="" s out
   site "$name" || { echo "no such site: $name" >&2; return 1; }
+  locations=$SERVER
   [ -n "$APPS" ] || { echo "site $name has no case in scripts/start.sh yet" >&2; return 1; }
   mkdir -p "$dir"
   while read -r path sdir proj; do

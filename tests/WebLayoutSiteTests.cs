@@ -143,6 +143,10 @@ namespace Program.Tests
             Assert.Contains(">Pumps " + tag + "</a>", b.Html);
             Assert.Contains("Motors " + tag + "</a>", b.Html);
             Assert.Contains("[Lucknow, Uttar Pradesh, (India)]", b.Html);
+            // the supplier's link opens its mini-site on the b2b address
+            Browser miniSite = new Browser();
+            miniSite.Get("/" + Regex.Match(b.Html, "<a href='([^']+)' target='_blank'>Pumps " + tag + "</a>").Groups[1].Value);
+            Assert.Contains("Welcome to Pumps " + tag, miniSite.Html);
             HttpResponseMessage flag = b.Fetch("/ImageHandler.ashx?file=in.png&file_location=/countryflags&h=20&w=32");
             Assert.Equal(HttpStatusCode.OK, flag.StatusCode);
             Assert.Equal("image/png", flag.Content.Headers.ContentType.MediaType);
