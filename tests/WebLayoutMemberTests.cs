@@ -192,6 +192,10 @@ namespace Program.Tests
                 "txtMobile", "07700 1", "txtZipcode", "M1 1AA", "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Next"));
             Assert.Contains("Step 2: company profile", page);
             Assert.Contains(">Manufacturer</option>", page);
+            // the header and the personal details form (which a save posts back) take the new names
+            string details = site.Get("/my-personal-detail.html");
+            Assert.Contains("Welcome Petra Profile", details);
+            Assert.Contains("value=\"Petra\"", details);
 
             string company = "Mills " + Unique();
             site.Post("/profiles.aspx", Form("ddlCountry", "3"));

@@ -183,6 +183,10 @@ namespace WebLayout.usercontrols
 
             if (BLFEUser.SavePersonalDetail(PLFEUser) > 0)
             {
+                // the header and personaldetail read the account from the session: it takes the saved values
+                loggedAccount.Rows[0]["First_Name"] = PLFEUser.FirstName;
+                loggedAccount.Rows[0]["Last_Name"] = PLFEUser.LastName;
+                loggedAccount.Rows[0]["Gender"] = PLFEUser.Gender;
                 this.Parent.FindControl("PersonalProfile1").Visible = false;
                 this.Parent.FindControl("CompanyProfile1").Visible = true;
             }
