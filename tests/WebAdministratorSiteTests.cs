@@ -183,6 +183,7 @@ namespace Program.Tests
             Assert.Equal("Contact successfully updated.", b.Inner("LabelContactMessage"));
             string contactId = Regex.Match(b.Html, @"SaveUserContact.aspx\?contact_Id=(\d+)").Groups[1].Value;
 
+            SelectUser(b, other); // the contact opens from its own user's detail page, with another user selected
             b.Get("/WebAdministrator/Authenticated/SaveUserContact.aspx?contact_Id=" + contactId);
             Assert.Equal("1 Main St", b.Value("txtAddress1"));
             b.Post(new Dictionary<string, string> { { "txtAddress1", "2 Side St" } }, button: "btnSubmit");

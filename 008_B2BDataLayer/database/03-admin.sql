@@ -257,14 +257,14 @@ BEGIN
     WHERE c.User_Id = User_Id ORDER BY c.Id;
   ELSEIF ActionName = 'GetSelectedContact' THEN
     -- T2/T3 list the states and cities of the contact's place; without a contact, of the preset ones.
-    SELECT c.Country_Id, c.State_Id INTO countryId, stateId FROM Contacts c WHERE c.Id = Contact_Id AND c.User_Id = User_Id;
+    SELECT c.Country_Id, c.State_Id INTO countryId, stateId FROM Contacts c WHERE c.Id = Contact_Id;
     SELECT t.ContactTypeName, t.Id FROM ContactTypes t ORDER BY t.Id;
     SELECT n.CountryName, n.Id FROM Countries n ORDER BY n.CountryName;
     SELECT s.StateName, s.Id FROM States s WHERE s.Country_Id = countryId ORDER BY s.StateName;
     SELECT ci.CityName, ci.Id FROM Cities ci WHERE ci.State_Id = stateId ORDER BY ci.CityName;
     SELECT c.Address1, c.Address2, c.Country_Id, c.State_Id, c.City_Id, c.ZipCode, c.ContactType_Id, c.TelephoneNo, c.MobileNo,
       c.FaxNo, c.WebSite
-    FROM Contacts c WHERE c.Id = Contact_Id AND c.User_Id = User_Id;
+    FROM Contacts c WHERE c.Id = Contact_Id;
   ELSEIF ActionName = 'SaveContact' THEN
     IF COALESCE(Contact_Id, 0) = 0 THEN
       INSERT INTO Contacts (User_Id, ContactType_Id, Address1, Address2, Country_Id, State_Id, City_Id, ZipCode, TelephoneNo,
