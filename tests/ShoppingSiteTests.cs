@@ -56,9 +56,14 @@ namespace Program.Tests
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
 
-            string page = new Browser(Shop).Get("/");
+            Browser b = new Browser(Shop);
+            string page = b.Get("/");
             Assert.Contains("Shop product " + tag, page);
             Assert.Contains("MRP 12.34, discount 1.20 (10 %)", page);
+            // saved without a photo, it shows the placeholder picture
+            byte[] image = b.GetBytes(WebUtility.HtmlDecode(Regex.Match(page, "<img src='([^']+)' alt='Shop product " + tag + "'").Groups[1].Value));
+            Assert.Equal("image/png", b.ContentType);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
             RemoveCatalogue(categoryId, productId);
         }
 
