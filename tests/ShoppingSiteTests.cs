@@ -111,6 +111,7 @@ namespace Program.Tests
         {
             Browser b = SignedIn();
             Assert.Contains("Hello, storeadmin", b.Get("/admin/authorized/dashboard.aspx"));
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Page); // Enter in a text box does not press it
 
             b.Post("/admin/authorized/dashboard.aspx", new Dictionary<string, string>(), "btnSignOut");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
@@ -270,7 +271,7 @@ namespace Program.Tests
                 {
                     string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
                     string type = Regex.Match(m.Value, "type=\"([^\"]*)\"").Groups[1].Value;
-                    if (name == "" || type == "submit" || type == "file" || (type == "checkbox" && !m.Value.Contains("checked")))
+                    if (name == "" || type == "submit" || type == "button" || type == "file" || (type == "checkbox" && !m.Value.Contains("checked")))
                         continue;
                     Match value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
                     fields[WebUtility.HtmlDecode(name)] = value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "on";

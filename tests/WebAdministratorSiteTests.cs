@@ -47,6 +47,7 @@ namespace Program.Tests
             b.Post(new Dictionary<string, string> { { "txtAccountName", "admin@example.org" }, { "txtAccountPwd", "Admin#2026" } }, button: "btnLogin");
             Assert.EndsWith("/Authenticated/Dashboard.aspx", b.Url.AbsolutePath);
             Assert.Equal("Site Administrator", b.Inner("lblLoggedName"));
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Html); // Enter in a text box does not press it
 
             b.Post(null, button: "btnSignOut");
             Assert.EndsWith("/WebAdministrator/Anonymous/Login.aspx", b.Url.AbsolutePath);
@@ -159,6 +160,7 @@ namespace Program.Tests
             Assert.Equal("User successfully updated.", b.Inner("LabelMessage"));
             SelectUser(b, userId);
             Assert.Equal("Ann" + tag + " Lee-Smith", b.Inner("lblLoggedName"));
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Html); // Enter in a text box does not leave the account
 
             // company profile, with the mini-site name checked against the other companies
             string mini = "mini" + tag;
@@ -360,7 +362,7 @@ namespace Program.Tests
                     if (!a.ContainsKey("name")) continue;
                     if (type == "file") files.Add(a["name"]);
                     else if (type == "checkbox") { if (a.ContainsKey("checked")) fields[a["name"]] = "on"; }
-                    else if (type != "submit") fields[a["name"]] = a.ContainsKey("value") ? a["value"] : "";
+                    else if (type != "submit" && type != "button") fields[a["name"]] = a.ContainsKey("value") ? a["value"] : "";
                 }
                 foreach (Match select in Regex.Matches(Html, "<select name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
                 {

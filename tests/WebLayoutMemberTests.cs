@@ -120,9 +120,12 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email, "Hedda");
-            Assert.Contains("Welcome Hedda Member", site.Get("/contactus.aspx"));
+            string page = site.Get("/contactus.aspx");
+            Assert.Contains("Welcome Hedda Member", page);
+            // a plain button, so that Enter in a text box does not press it
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnLogout\"", page);
 
-            string page = site.Post("/contactus.aspx", Form("btnLogout", "Sign out"));
+            page = site.Post("/contactus.aspx", Form("btnLogout", "Sign out"));
             Assert.Contains("Welcome Guest", page);
             Assert.Contains("<h1>Sign in</h1>", site.Get("/product.aspx"));
         }

@@ -151,6 +151,7 @@ namespace Program.Tests
             Assert.Equal(HttpStatusCode.OK, flag.StatusCode);
             Assert.Equal("image/png", flag.Content.Headers.ContentType.MediaType);
 
+            Assert.Contains("WebForm_FireDefaultButton(event, &#39;ctl00_placeholder_content_btnProductDetailSend&#39;)", b.Html); // Enter in the enquiry sends it
             Assert.True(new SiteClient("http://127.0.0.1:8081").BrowserRequires("/motor-" + tag + "-pid-" + product + ".html", "txtSupplierFromContactEmail", "Your e-mail is required."));
 
             b.Post(new Dictionary<string, string> { { "txtSupplierFromContactEmail", "buyer" + tag + "@example.org" }, { "txtProductDetailMessageBody", "Price for 100 motors?" } },

@@ -12,6 +12,7 @@
     <div id="divCompanyIntroduction" runat="server"></div>
     <asp:Button ID="btnContactSupplier" runat="server" Text="Contact supplier" CausesValidation="false" OnClientClick="document.getElementById('enquiry').scrollIntoView(); return false;" />
     <div id="enquiry">
+    <asp:Panel ID="pnlEnquiry" runat="server" DefaultButton="btnProductDetailSend">
         <h2>Send an enquiry to the supplier</h2>
         <asp:ValidationSummary ID="ValidationSummary1" runat="server" ValidationGroup="Enquiry" />
         <div id="divMailSuccess" runat="server"></div>
@@ -25,5 +26,6 @@
         <p>Message: <asp:TextBox ID="txtProductDetailMessageBody" runat="server" TextMode="MultiLine" />
             <asp:RequiredFieldValidator runat="server" ControlToValidate="txtProductDetailMessageBody" ValidationGroup="Enquiry" ErrorMessage="A message is required." Text="*" /></p>
         <asp:Button ID="btnProductDetailSend" runat="server" Text="Send" ValidationGroup="Enquiry" OnClick="btnProductDetailSend_Click" />
+    </asp:Panel>
     </div>
 </asp:Content>

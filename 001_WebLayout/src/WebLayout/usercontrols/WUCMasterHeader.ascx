@@ -5,7 +5,7 @@
     <a id="top_link_myprofile" runat="server" href="/my-personal-detail.html">My profile</a>
     <span id="top_link_register" runat="server"><a href="/registration.aspx">Register</a></span>
     <span id="top_link_signin" runat="server"><a href="/signin.html">Sign in</a></span>
-    <asp:Button ID="btnLogout" runat="server" Text="Sign out" CausesValidation="false" OnClick="btnLogout_Click" />
+    <asp:Button ID="btnLogout" runat="server" Text="Sign out" CausesValidation="false" UseSubmitBehavior="false" OnClick="btnLogout_Click" />
     <asp:TextBox ID="txtSearch" runat="server" list="searchSuggestions" onkeyup="suggestProducts(this)" />
     <datalist id="searchSuggestions"></datalist>
     <script type="text/javascript">
