@@ -167,12 +167,17 @@ namespace Program.Tests
         {
             string tag = Unique();
             string email;
-            int product = Product("Zq" + tag + " pump", Category("Auto " + tag), Supplier(tag, out email));
+            int category = Category("Auto " + tag), supplier = Supplier(tag, out email);
+            int product = Product("Zq" + tag + " pump", category, supplier), valve = Product("Zq" + tag + " valve", category, supplier);
+            // the header's search box asks this service
+            Browser b = new Browser();
+            b.Get("/");
+            Assert.Contains("request.open(\"POST\", \"/Webservices/DBService.asmx/GetCustomers\")", b.Html);
             using (HttpClient http = new HttpClient())
             {
                 HttpResponseMessage r = http.PostAsync("http://127.0.0.1:8081/Webservices/DBService.asmx/GetCustomers",
                     new StringContent("{\"prefix\":\"Zq" + tag + "\",\"searchtype\":\"Product\"}", Encoding.UTF8, "application/json")).Result;
-                Assert.Equal("{\"d\":[\"Zq" + tag + " pump|" + product + "|Product\"]}", r.Content.ReadAsStringAsync().Result);
+                Assert.Equal("{\"d\":[\"Zq" + tag + " pump|" + product + "|Product\",\"Zq" + tag + " valve|" + valve + "|Product\"]}", r.Content.ReadAsStringAsync().Result);
             }
         }
 

@@ -9,19 +9,20 @@
     <asp:TextBox ID="txtSearch" runat="server" list="searchSuggestions" onkeyup="suggestProducts(this)" />
     <datalist id="searchSuggestions"></datalist>
     <script type="text/javascript">
-        // product names starting with the typed text, one a line, from Handlers/search.ashx
+        // product names starting with the typed text, from Webservices/DBService.asmx GetCustomers ("name|id|type" each)
         function suggestProducts(box) {
             if (box.value.length < 2) return;
             var request = new XMLHttpRequest();
-            request.open("GET", "/Handlers/search.ashx?q=" + encodeURIComponent(box.value));
+            request.open("POST", "/Webservices/DBService.asmx/GetCustomers");
+            request.setRequestHeader("Content-Type", "application/json; charset=utf-8");
             request.onload = function () {
                 var list = document.getElementById("searchSuggestions");
                 list.innerHTML = "";
-                request.responseText.split("\n").forEach(function (name) {
-                    if (name.length > 0) { var option = document.createElement("option"); option.value = name; list.appendChild(option); }
+                JSON.parse(request.responseText).d.forEach(function (match) {
+                    var option = document.createElement("option"); option.value = match.split("|")[0]; list.appendChild(option);
                 });
             };
-            request.send();
+            request.send(JSON.stringify({ prefix: box.value, searchtype: "Product" }));
         }
     </script>
     <asp:Button ID="btnSearch" runat="server" Text="Search" CausesValidation="false" />
