@@ -160,7 +160,9 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email);
-            site.Get("/my-personal-detail.html");
+            // no photo yet: the default picture is shown and served
+            string none = Regex.Match(site.Get("/my-personal-detail.html"), "<img src=\"([^\"]+)\" id=\"[^\"]*imgMyPhoto\"").Groups[1].Value;
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, new WebClient().DownloadData(Site + none).Take(4).ToArray());
             byte[] png = Png;
 
             // no photo (a browser sends the upload field empty)
