@@ -56,9 +56,14 @@ namespace Program.Tests
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
 
-            string page = new Browser(Shop).Get("/");
+            Browser b = new Browser(Shop);
+            string page = b.Get("/");
             Assert.Contains("Shop product " + tag, page);
             Assert.Contains("MRP 12.34, discount 1.20 (10 %)", page);
+            // saved without a photo, it shows the placeholder picture
+            byte[] image = b.GetBytes(WebUtility.HtmlDecode(Regex.Match(page, "<img src='([^']+)' alt='Shop product " + tag + "'").Groups[1].Value));
+            Assert.Equal("image/png", b.ContentType);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
             RemoveCatalogue(categoryId, productId);
         }
 
@@ -106,6 +111,7 @@ namespace Program.Tests
         {
             Browser b = SignedIn();
             Assert.Contains("Hello, storeadmin", b.Get("/admin/authorized/dashboard.aspx"));
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Page); // Enter in a text box does not press it
 
             b.Post("/admin/authorized/dashboard.aspx", new Dictionary<string, string>(), "btnSignOut");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
@@ -265,7 +271,7 @@ namespace Program.Tests
                 {
                     string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
                     string type = Regex.Match(m.Value, "type=\"([^\"]*)\"").Groups[1].Value;
-                    if (name == "" || type == "submit" || type == "file" || (type == "checkbox" && !m.Value.Contains("checked")))
+                    if (name == "" || type == "submit" || type == "button" || type == "file" || (type == "checkbox" && !m.Value.Contains("checked")))
                         continue;
                     Match value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
                     fields[WebUtility.HtmlDecode(name)] = value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "on";

@@ -48,8 +48,10 @@ namespace Program.Tests
 
         static string VerificationLink(string email) { return VerificationLinks(email).Single(); }
 
+        /// <summary>Signs in at /signin.html as a browser does (its User-Agent, so the page renders __PREVIOUSPAGE).</summary>
         static string SignIn(SiteClient site, string email, string password)
         {
+            site.UserAgent = SiteClient.Chrome;
             site.Get("/signin.html");
             return site.Post("/signin.html", Form("txtEmailId", email, "txtPassword", password, "btnSubmit", "Sign in"));
         }
@@ -123,9 +125,12 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email, "Hedda");
-            Assert.Contains("Welcome Hedda Member", site.Get("/contactus.aspx"));
+            string page = site.Get("/contactus.aspx");
+            Assert.Contains("Welcome Hedda Member", page);
+            // a plain button, so that Enter in a text box does not press it
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnLogout\"", page);
 
-            string page = site.Post("/contactus.aspx", Form("btnLogout", "Sign out"));
+            page = site.Post("/contactus.aspx", Form("btnLogout", "Sign out"));
             Assert.Contains("Welcome Guest", page);
             Assert.Contains("<h1>Sign in</h1>", site.Get("/product.aspx"));
         }
@@ -160,7 +165,9 @@ namespace Program.Tests
         {
             string email;
             SiteClient site = VerifiedMember(out email);
-            site.Get("/my-personal-detail.html");
+            // no photo yet: the default picture is shown and served
+            string none = Regex.Match(site.Get("/my-personal-detail.html"), "<img src=\"([^\"]+)\" id=\"[^\"]*imgMyPhoto\"").Groups[1].Value;
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, new WebClient().DownloadData(Site + none).Take(4).ToArray());
             byte[] png = Png;
 
             // no photo (a browser sends the upload field empty)
@@ -195,6 +202,10 @@ namespace Program.Tests
                 "txtMobile", "07700 1", "txtZipcode", "M1 1AA", "ddlCountry", "3", "ddlState", "50", "ddlCity", "16", "btnNext", "Next"));
             Assert.Contains("Step 2: company profile", page);
             Assert.Contains(">Manufacturer</option>", page);
+            // the header and the personal details form (which a save posts back) take the new names
+            string details = site.Get("/my-personal-detail.html");
+            Assert.Contains("Welcome Petra Profile", details);
+            Assert.Contains("value=\"Petra\"", details);
 
             string company = "Mills " + Unique();
             site.Post("/profiles.aspx", Form("ddlCountry", "3"));

@@ -143,10 +143,15 @@ namespace Program.Tests
             Assert.Contains(">Pumps " + tag + "</a>", b.Html);
             Assert.Contains("Motors " + tag + "</a>", b.Html);
             Assert.Contains("[Lucknow, Uttar Pradesh, (India)]", b.Html);
+            // the supplier's link opens its mini-site on the b2b address
+            Browser miniSite = new Browser();
+            miniSite.Get("/" + Regex.Match(b.Html, "<a href='([^']+)' target='_blank'>Pumps " + tag + "</a>").Groups[1].Value);
+            Assert.Contains("Welcome to Pumps " + tag, miniSite.Html);
             HttpResponseMessage flag = b.Fetch("/ImageHandler.ashx?file=in.png&file_location=/countryflags&h=20&w=32");
             Assert.Equal(HttpStatusCode.OK, flag.StatusCode);
             Assert.Equal("image/png", flag.Content.Headers.ContentType.MediaType);
 
+            Assert.Contains("WebForm_FireDefaultButton(event, &#39;ctl00_placeholder_content_btnProductDetailSend&#39;)", b.Html); // Enter in the enquiry sends it
             Assert.True(new SiteClient("http://127.0.0.1:8081").BrowserRequires("/motor-" + tag + "-pid-" + product + ".html", "txtSupplierFromContactEmail", "Your e-mail is required."));
 
             b.Post(new Dictionary<string, string> { { "txtSupplierFromContactEmail", "buyer" + tag + "@example.org" }, { "txtProductDetailMessageBody", "Price for 100 motors?" } },
@@ -162,12 +167,17 @@ namespace Program.Tests
         {
             string tag = Unique();
             string email;
-            int product = Product("Zq" + tag + " pump", Category("Auto " + tag), Supplier(tag, out email));
+            int category = Category("Auto " + tag), supplier = Supplier(tag, out email);
+            int product = Product("Zq" + tag + " pump", category, supplier), valve = Product("Zq" + tag + " valve", category, supplier);
+            // the header's search box asks this service
+            Browser b = new Browser();
+            b.Get("/");
+            Assert.Contains("request.open(\"POST\", \"/Webservices/DBService.asmx/GetCustomers\")", b.Html);
             using (HttpClient http = new HttpClient())
             {
                 HttpResponseMessage r = http.PostAsync("http://127.0.0.1:8081/Webservices/DBService.asmx/GetCustomers",
                     new StringContent("{\"prefix\":\"Zq" + tag + "\",\"searchtype\":\"Product\"}", Encoding.UTF8, "application/json")).Result;
-                Assert.Equal("{\"d\":[\"Zq" + tag + " pump|" + product + "|Product\"]}", r.Content.ReadAsStringAsync().Result);
+                Assert.Equal("{\"d\":[\"Zq" + tag + " pump|" + product + "|Product\",\"Zq" + tag + " valve|" + valve + "|Product\"]}", r.Content.ReadAsStringAsync().Result);
             }
         }
 
