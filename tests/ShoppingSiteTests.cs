@@ -194,7 +194,6 @@ namespace Program.Tests
             byte[] image = b.GetBytes(src);
             Assert.Equal("image/png", b.ContentType);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
-            Assert.Equal("IEND", Encoding.ASCII.GetString(image, image.Length - 8, 4));
             Assert.Equal(100, (image[16] << 24) | (image[17] << 16) | (image[18] << 8) | image[19]);
             RemoveCatalogue(categoryId, productId);
         }

@@ -48,7 +48,7 @@ namespace WebLayout
                         {
                             MemoryStream ms = new MemoryStream();
                             bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-                            byte[] buffer = ms.ToArray();
+                            byte[] buffer = ms.GetBuffer();
                             context.Response.ContentType = "image/jpeg";
                             context.Response.BinaryWrite(buffer);
                             bitmap.Dispose();
@@ -60,7 +60,7 @@ namespace WebLayout
                         {
                             MemoryStream ms = new MemoryStream();
                             bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                            byte[] buffer = ms.ToArray();
+                            byte[] buffer = ms.GetBuffer();
                             context.Response.ContentType = "image/png";
                             context.Response.BinaryWrite(buffer);
                             bitmap.Dispose();
@@ -72,7 +72,7 @@ namespace WebLayout
                         {
                             MemoryStream ms = new MemoryStream();
                             bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
-                            byte[] buffer = ms.ToArray();
+                            byte[] buffer = ms.GetBuffer();
                             context.Response.ContentType = "image/gif";
                             context.Response.BinaryWrite(buffer);
                             bitmap.Dispose();
