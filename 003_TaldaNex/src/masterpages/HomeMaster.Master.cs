@@ -55,7 +55,7 @@ namespace TaldaNex.MasterPages
                 {
                     if (System.IO.Directory.Exists(Server.MapPath("/Upload/" + LoggedAccount.Email + "/profileimages")))
                     {
-                        imgProfilepic.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage + "";
+                        imgProfilepic.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage + "";
                     }
                     else
                     {

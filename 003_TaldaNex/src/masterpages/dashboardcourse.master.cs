@@ -171,7 +171,7 @@ namespace TaldaNex.masterpages
                 {
                     if (Directory.Exists(Server.MapPath("/Upload/" + LoggedAccount.Email + "/profileimages")))
                     {
-                        imgProfilepic.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage;
+                        imgProfilepic.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage;
                     }
                     else
                     {

@@ -50,7 +50,7 @@ namespace TaldaNex.masterpages
             {
                 imgLogo_Clck.Attributes["href"] = "/panel/aprendo";
                 a3.HRef = "/perfil/" + RebuildUrl(LoggedAccount.FirstName, 100) + "-" + RebuildUrl(LoggedAccount.LastName, 100) + @"/" + LoggedAccount.User_Id;
-                if (!string.IsNullOrEmpty(LoggedAccount.ProfileImage)) imgProfilepic.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage; else imgProfilepic.ImageUrl = "/img/profileimage.jpg";
+                if (!string.IsNullOrEmpty(LoggedAccount.ProfileImage)) imgProfilepic.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage; else imgProfilepic.ImageUrl = "/img/profileimage.jpg";
 
             }
             else
