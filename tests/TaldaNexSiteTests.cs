@@ -73,7 +73,9 @@ namespace Program.Tests
         public void SignUpRefusesAUsedEmailAndAnEmptyField()
         {
             string email = NewEmail("alta");
-            Assert.Equal("/panel/aprendo", PathOf(SignUp(email, "secreto1").Location));
+            WelbefenVisitor member = SignUp(email, "secreto1");
+            Assert.Equal("/panel/aprendo", PathOf(member.Location));
+            Assert.Contains("src=\"/img/profileimage.jpg\"", member.Get("/community/1").Tag("imgProfile"));
 
             WelbefenVisitor again = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");

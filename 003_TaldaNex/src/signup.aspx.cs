@@ -86,6 +86,7 @@ namespace TaldaNex
             account.Email = email;
             account.FirstName = firstName;
             account.LastName = lastName;
+            account.ProfileImage = string.Empty;
             Session["LoggedUserAccount"] = account;
             Session["usertype"] = "user";
             string redirect = Request.QueryString["redirect"];
