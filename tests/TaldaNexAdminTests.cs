@@ -99,6 +99,7 @@ namespace Program.Tests
                 request.CookieContainer = cookies;
                 request.AllowAutoRedirect = false;
                 request.Timeout = 120000;
+                request.UserAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
                 if (form != null)
                 {
                     request.Method = "POST";
@@ -281,6 +282,7 @@ namespace Program.Tests
             admin.Post(admin.Name(">" + title + "<", "lnkEdit"));
             Assert.Equal("/courselistdetails/" + course, admin.Location);
             Assert.Equal(title, admin.Follow().Value("txt_Coursetilte"));
+            Assert.Equal(4, Regex.Matches(admin.Html, "\\.controltovalidate = ").Count);
             admin.Post(null, "txt_Coursetilte=" + title + " II", "txt_Price=30", "btn_Coursedetals_Update=Guardar");
             DataRow edited = new BLCourse().GetCourse(course).Tables[0].Rows[0];
             Assert.Equal(title + " II", edited["Title"]);
