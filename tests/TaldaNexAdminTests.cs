@@ -302,6 +302,8 @@ namespace Program.Tests
             string title = Unique("Cocina");
             int course = Course(User("Tere"), title);
             int video = Lesson(course, "Sofrito", null);
+            Assert.True(new BLVideoLessons().SaveVideo(new PLVideoLesson { Course_Id = course, Title = "Promo", VideoGroup = "PROMO", FileType = "video",
+                Random_Id = "p" + course, FileName = "promo.mp4", hashed_Id = "p" + course }) > 0);
             Assert.True(new BLVideoLessons().SaveFile(0, course, "Recetas", "abcdefghijkl", "recetas.pdf") > 0);
             int file = Convert.ToInt32(Scalar("SELECT MAX(Id) FROM Attachments WHERE Course_Id = @p0", course));
             Browser admin = Admin();
@@ -310,8 +312,13 @@ namespace Program.Tests
             Assert.Equal("/videoapproval/" + course, admin.Post(admin.Name(">" + title + "<", "lnkcoursetitle", true)).Location);
             admin.Get("/videoapproval/" + course);
             Assert.Contains("Sofrito", admin.Html);
+            Assert.Contains("src='http://127.0.0.1:8090/medias/p" + course + "/file'", admin.Html);
             admin.Post(admin.Name("Sofrito", "lnkApprove"));
             Assert.Equal(1, Status("Videos", "Video_Id", video));
+            Assert.Contains("src='http://127.0.0.1:8090/medias/p" + course + "/file'", admin.Get("/admin/coursedetails/curso/" + course).Html);
+            Assert.Contains("data-hash=\"h" + course + "\"", admin.Get("/admin/lessons/sofrito/" + video).Html);
+            Assert.Contains("lessonvideo.src = 'http://127.0.0.1:8090/medias/' + ", admin.Html);
+            admin.Get("/videoapproval/" + course);
             Assert.Equal(0, Status("Attachments", "Id", file));
             admin.Post(admin.Name("recetas.pdf", "lnkApprove"));
             Assert.Equal(1, Status("Attachments", "Id", file));

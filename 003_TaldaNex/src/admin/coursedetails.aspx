@@ -2,7 +2,8 @@
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <p><a href="/admin/courseslist">Lista de cursos</a></p>
     <h1 id="div_course_title" runat="server"></h1>
-    <div id="div_wistia_player" runat="server"><div id="divhidden_videohashId" runat="server"></div></div>
+    <div id="div_wistia_player" runat="server" visible="false"><span id="divhidden_videohashId" runat="server" style="display:none"></span>
+        <video controls width="560" src='<%= System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] %>/medias/<%= divhidden_videohashId.InnerHtml %>/file'></video></div>
     <div id="div_youtubevideo" runat="server"><iframe id="iframe_youtubelink" runat="server" width="560" height="315"></iframe></div>
     <div id="div_default" runat="server"><img id="img_default" runat="server" alt="" /></div>
     <div id="div_categorylogo" runat="server"><span id="spn_categoryname" runat="server"></span></div>

@@ -3,7 +3,7 @@
     <p><a href="/admin/videoapprovallist">Lecciones por aprobar</a></p>
     <h1 id="spn_coursetitle" runat="server"></h1>
     <div id="Rrepvideo" runat="server">
-        <div id="div_wistia_player" runat="server"></div>
+        <div id="div_wistia_player" runat="server"><video controls width="560" src='<%= System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] %>/medias/<%= hdn_defaulthashvideoId.Value %>/file'></video></div>
         <div id="divpromocontent" runat="server">
             <h2>Promoción</h2>
             <asp:Repeater ID="rptPendingPromoVideosLessons" runat="server" OnItemCommand="rptPending_ItemCommand">
