@@ -201,6 +201,7 @@ namespace Program.Tests
                 Assert.Contains("<h1>" + page.Value + "</h1>", v.Html);
             }
             Assert.Equal("/404", PathOf(new WelbefenVisitor().Get("/about.aspx").Location));
+            Assert.Equal(HttpStatusCode.OK, new WelbefenVisitor().Get("/img/trash.png").Status);
         }
     }
 }
