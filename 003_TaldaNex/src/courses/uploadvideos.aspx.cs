@@ -410,8 +410,8 @@ namespace TaldaNex.courses
                         request2.ContentType = "multipart/form-data; boundary=" + boundary;
                         request2.ContentLength = dataBytes.Length;
                         request2.KeepAlive = false;
-                        request2.Timeout = 120000;
-                        request2.ReadWriteTimeout = 120000;
+                        request2.Timeout = -1;
+                        request2.ReadWriteTimeout = -1;
                         request2.ProtocolVersion = HttpVersion.Version10;
                         request2.AllowWriteStreamBuffering = false;
 
@@ -588,7 +588,6 @@ namespace TaldaNex.courses
                 {
                     ServicePointManager.Expect100Continue = false;
                     var request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["VideoServiceUrl"] + "/v1/medias/" + hashedId + ".json");
-                    request.Timeout = 30000;
                     request.Method = "DELETE";
                     request.Expect = string.Empty;
                     request.Headers.Clear();

@@ -263,7 +263,6 @@ namespace TaldaNex.dashboard
                 {
                     ServicePointManager.Expect100Continue = false;
                     HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] + "/v1/medias/" + hashedId + ".json");
-                    request.Timeout = 30000;
                     request.Method = "DELETE";
                     request.Expect = string.Empty;
                     request.Headers.Clear();
