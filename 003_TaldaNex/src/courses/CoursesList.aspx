@@ -16,7 +16,7 @@
     <h2>Clases</h2>
     <asp:Repeater ID="rptVideoLessonList" runat="server" OnItemDataBound="rptVideoLessonList_ItemDataBound">
         <ItemTemplate>
-            <div id="div_video_data" runat="server" onclick='<%# "video_lessons(" + Eval("Video_Id") + ", \"" + Eval("hashed_Id") + "\", this.innerText, \"\")" %>'>
+            <div id="div_video_data" runat="server" onclick='<%# "video_lessons(" + Eval("Video_Id") + ", \"" + Eval("hashed_Id") + "\", " + HttpUtility.JavaScriptStringEncode(Eval("Title").ToString(), true) + ", \"\")" %>'>
                 <span id="div_traingle" runat="server"></span>
                 <asp:Label ID="lbl_videotitle" runat="server" />
                 <asp:Label ID="lbl_videoduration" runat="server" />

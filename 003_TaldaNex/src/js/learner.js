@@ -68,6 +68,15 @@ function video_lessons(videoId, hashedId, title, percentage) {
         if (video) { video.style.display = 'block'; document.getElementById('lessonvideo').src = videoServiceUrl + '/medias/' + lesson.hashed_Id + '/file'; }
         if (youtube) youtube.style.display = 'none';
     }
+    // The lesson is named as current, and the forward button leads to the lesson after it in the list.
+    var items = document.querySelectorAll('[id*=div_video_data][onclick]'), forward = document.querySelector('[id$=button_forwardonestep]');
+    for (var i = 0; i < items.length; i++)
+        if (items[i].getAttribute('onclick').indexOf('video_lessons(' + videoId + ',') == 0) {
+            if (title) document.querySelector('[id$=divCurrentVideoProgressingTitle]').innerHTML = '<i class="fa fa-caret-right"></i>' + title.replace(/&/g, '&amp;').replace(/</g, '&lt;');
+            document.querySelector('[id$=divCurrentVideoProgressPercentage]').innerHTML = percentage || items[i].querySelector('[id*=divpercentage]').innerHTML;
+            var next = items[i + 1];
+            if (forward) forward.onclick = next ? function () { next.onclick(); } : null;
+        }
     note_list();
 }
 
