@@ -53,7 +53,7 @@
             });
         }
         function archive() {
-            call('action=archive&id=' + current + '&type=' + (currentType == 0 ? 1 : 0), '', function () {
+            call('action=archive&id=' + current, 'type=' + (currentType == 0 ? 1 : 0), function () {
                 document.getElementById('conversation').style.display = 'none';
                 showList('list', currentType);
             });
