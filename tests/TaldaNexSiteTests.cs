@@ -102,6 +102,10 @@ namespace Program.Tests
 
             Assert.Equal("/", PathOf(v.Get("/signout").Location));
             Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
+
+            WelbefenVisitor top = new WelbefenVisitor().Post("/about", "txt_siginemail=" + email, "txt_siginpwd=otra", "btnTopSignIn=Ingresar");
+            Assert.Equal("El correo electrónico o la contraseña no son correctos.", top.Text("lbl_toploginerror"));
+            Assert.Equal("/panel/aprendo", PathOf(top.Post("/about", "txt_siginemail=" + email, "txt_siginpwd=secreto1", "btnTopSignIn=Ingresar").Location));
         }
 
         [Fact]

@@ -31,29 +31,28 @@ namespace TaldaNex
             
         }
 
+        protected void btn_Click(object sender, EventArgs e)
+        {
+            lbl_loginerror.Text = SignIn(txt_chldsinginemail.Value.Trim(), txt_chldsiginpwd.Text, txt_chldsiginCheckbox.Checked);
+        }
+
         /// <summary>
         /// Signs the user in with UserLogin (the password goes hashed, as ResetPassword stores it),
         /// keeps the account in the session and, with "remember me" ticked, the Login cookie;
-        /// then opens the page named by redirect.
+        /// then opens the page named by redirect. Answers the message to show when it cannot; the
+        /// masters' sign-in box calls it too.
         /// </summary>
-        protected void btn_Click(object sender, EventArgs e)
+        public static string SignIn(string email, string password, bool remember)
         {
-            string email = txt_chldsinginemail.Value.Trim();
-            string password = txt_chldsiginpwd.Text;
+            HttpContext context = HttpContext.Current;
             if (email == string.Empty || password == string.Empty)
-            {
-                lbl_loginerror.Text = "Introduce tu correo electrónico y tu contraseña.";
-                return;
-            }
+                return "Introduce tu correo electrónico y tu contraseña.";
             PLUsers usersPLObj = new PLUsers();
             usersPLObj.Email = email;
             usersPLObj.Password = new StringCryptography().GetMD5HashData(password);
             System.Data.DataSet ds = new BLUsers().GetSignInDetails(usersPLObj);
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
-            {
-                lbl_loginerror.Text = "El correo electrónico o la contraseña no son correctos.";
-                return;
-            }
+                return "El correo electrónico o la contraseña no son correctos.";
             System.Data.DataRow row = ds.Tables[0].Rows[0];
             LoggedUserAccount account = new LoggedUserAccount();
             account.User_Id = Convert.ToInt32(row["User_Id"]);
@@ -61,11 +60,11 @@ namespace TaldaNex
             account.FirstName = row["FirstName"].ToString();
             account.LastName = row["LastName"].ToString();
             account.ProfileImage = row["ProfilePhoto"].ToString();
-            Session["LoggedUserAccount"] = account;
-            Session["usertype"] = "user";
+            context.Session["LoggedUserAccount"] = account;
+            context.Session["usertype"] = "user";
 
             HttpCookie loginCookie = new HttpCookie("Login");
-            if (txt_chldsiginCheckbox.Checked)
+            if (remember)
             {
                 loginCookie.Values["email"] = email;
                 loginCookie.Values["password"] = password;
@@ -73,10 +72,11 @@ namespace TaldaNex
             }
             else
                 loginCookie.Expires = DateTime.Now.AddDays(-1);
-            Response.Cookies.Add(loginCookie);
+            context.Response.Cookies.Add(loginCookie);
 
-            string redirect = Request.QueryString["redirect"];
-            Response.Redirect(redirect != null && redirect.StartsWith("/") ? redirect : "/panel/aprendo");
+            string redirect = context.Request.QueryString["redirect"];
+            context.Response.Redirect(redirect != null && redirect.StartsWith("/") ? redirect : "/panel/aprendo");
+            return null;
         }
 
 

@@ -102,6 +102,14 @@ namespace TaldaNex.MasterPages
             }
         }
 
+        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
+
+        // The sign-in box signs in with its own fields, as /login does.
+        protected void btnTopSignIn_Click(object sender, EventArgs e)
+        {
+            lbl_toploginerror.Text = login.SignIn(txt_siginemail.Value.Trim(), txt_siginpwd.Text, txt_siginCheckbox.Checked);
+        }
+
         public string RebuildUrl(string title, int maxLength)
         {
             Match m = Regex.Match(title.ToLower(), @"[\w]+");
