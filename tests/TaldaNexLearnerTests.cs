@@ -171,6 +171,7 @@ namespace Program.Tests
                 WelbefenVisitor member = SignedIn(studentEmail);
                 member.Get("/cursos/cocina/x/" + free);
                 Assert.Contains("src=\"" + promo + "\"", member.Tag("img_default"));
+                Assert.Contains("starrating('" + Regex.Match(member.Html, "<span id=\"([^\"]*star_rating)\"").Groups[1].Value + "');", member.Html);
                 Assert.Contains("div_freeprice", member.Html);
                 Assert.Equal("0", member.Call("enrol", "courseid=" + paid));
                 Assert.Equal("1", member.Call("enrol", "courseid=" + free));

@@ -59,5 +59,6 @@
         }
         var hash = document.getElementById('<%= divhidden_videohashId.ClientID %>');
         if (hash && hash.innerHTML) document.getElementById('promovideo').src = '<%= System.Configuration.ConfigurationManager.AppSettings["VideoServiceUrl"] %>/medias/' + hash.innerHTML + '/file';
+        starrating('<%= star_rating.ClientID %>');
     </script>
 </asp:Content>
