@@ -220,6 +220,8 @@ namespace Program.Tests
                 Assert.Equal("1", v.Call("progress", "videoid=" + lessons[0], "seconds=30"));
                 v.Get("/cursos/m%C3%BAsica/piano/" + lessons[0] + "/clases");
                 Assert.Equal(HttpStatusCode.OK, v.Status);
+                Assert.StartsWith("/*! jQuery v1.10.2", v.Get(Regex.Match(v.Html, "<script src=\"(/Scripts/jquery[^\"]*)\"").Groups[1].Value).Html);
+                Assert.Equal(HttpStatusCode.OK, v.Status);
                 Assert.Contains("\"VideoLink\":\"https://www.youtube.com/embed/7\"", v.Call("lesson", "videoid=" + lessons[0]));
                 Assert.Contains("src=\"https://www.youtube.com/embed/7\"", v.Get("/courses/lessons?lessonid=" + lessons[0]).Tag("iframe_youtubelink"));
 

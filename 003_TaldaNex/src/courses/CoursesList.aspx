@@ -1,5 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/masterpages/homemaster.master" AutoEventWireup="true" CodeBehind="CoursesList.aspx.cs" Inherits="TaldaNex.courses.CoursesList" %>
 <%@ Register Src="~/usercontrols/WUCAddCourseComment.ascx" TagPrefix="uc" TagName="AddCourseComment" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"><script src="/Scripts/jquery-1.10.2.min.js"></script></asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h1 id="div_video_title" runat="server"></h1>
     <p>por <span id="a_createdby" runat="server"></span> <span id="star_rating" runat="server"></span>

@@ -132,10 +132,3 @@ function addcomment(button) {
     learner('reply', { commentid: box.getAttribute('comment_id'), text: box.querySelector('.comment-response-text').value });
     replies(box.querySelector('a'));
 }
-
-// The "next lesson" button that the player page builds reads a lesson's percentage with $(selector).text().
-if (typeof $ == 'undefined')
-    var $ = function (selector) {
-        var element = document.querySelector(selector);
-        return { text: function () { return element ? element.textContent : ''; } };
-    };
