@@ -171,6 +171,7 @@ namespace Program.Tests
                 WelbefenVisitor member = SignedIn(studentEmail);
                 member.Get("/cursos/cocina/x/" + free);
                 Assert.Contains("src=\"" + promo + "\"", member.Tag("img_default"));
+                Assert.Contains("starrating('" + Regex.Match(member.Html, "<span id=\"([^\"]*star_rating)\"").Groups[1].Value + "');", member.Html);
                 Assert.Contains("div_freeprice", member.Html);
                 Assert.Equal("0", member.Call("enrol", "courseid=" + paid));
                 Assert.Equal("1", member.Call("enrol", "courseid=" + free));
@@ -218,6 +219,8 @@ namespace Program.Tests
                 // A YouTube lesson plays in the frame; its lesson list has no duration and still renders.
                 Assert.Equal("1", v.Call("progress", "videoid=" + lessons[0], "seconds=30"));
                 v.Get("/cursos/m%C3%BAsica/piano/" + lessons[0] + "/clases");
+                Assert.Equal(HttpStatusCode.OK, v.Status);
+                Assert.StartsWith("/*! jQuery v1.10.2", v.Get(Regex.Match(v.Html, "<script src=\"(/Scripts/jquery[^\"]*)\"").Groups[1].Value).Html);
                 Assert.Equal(HttpStatusCode.OK, v.Status);
                 Assert.Contains("\"VideoLink\":\"https://www.youtube.com/embed/7\"", v.Call("lesson", "videoid=" + lessons[0]));
                 Assert.Contains("src=\"https://www.youtube.com/embed/7\"", v.Get("/courses/lessons?lessonid=" + lessons[0]).Tag("iframe_youtubelink"));

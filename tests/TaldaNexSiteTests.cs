@@ -73,7 +73,9 @@ namespace Program.Tests
         public void SignUpRefusesAUsedEmailAndAnEmptyField()
         {
             string email = NewEmail("alta");
-            Assert.Equal("/panel/aprendo", PathOf(SignUp(email, "secreto1").Location));
+            WelbefenVisitor member = SignUp(email, "secreto1");
+            Assert.Equal("/panel/aprendo", PathOf(member.Location));
+            Assert.Contains("src=\"/img/profileimage.jpg\"", member.Get("/community/1").Tag("imgProfile"));
 
             WelbefenVisitor again = new WelbefenVisitor().Post("/signup", "txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
@@ -100,6 +102,10 @@ namespace Program.Tests
 
             Assert.Equal("/", PathOf(v.Get("/signout").Location));
             Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
+
+            WelbefenVisitor top = new WelbefenVisitor().Post("/about", "txt_siginemail=" + email, "txt_siginpwd=otra", "btnTopSignIn=Ingresar");
+            Assert.Equal("El correo electrónico o la contraseña no son correctos.", top.Text("lbl_toploginerror"));
+            Assert.Equal("/panel/aprendo", PathOf(top.Post("/about", "txt_siginemail=" + email, "txt_siginpwd=secreto1", "btnTopSignIn=Ingresar").Location));
         }
 
         [Fact]
@@ -211,6 +217,7 @@ namespace Program.Tests
                 Assert.Contains("<h1>" + page.Value + "</h1>", v.Html);
             }
             Assert.Equal("/404", PathOf(new WelbefenVisitor().Get("/about.aspx").Location));
+            Assert.Equal(HttpStatusCode.OK, new WelbefenVisitor().Get("/img/trash.png").Status);
         }
     }
 }

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/masterpages/homemaster.master" AutoEventWireup="true" CodeBehind="CoursesList.aspx.cs" Inherits="TaldaNex.courses.CoursesList" %>
 <%@ Register Src="~/usercontrols/WUCAddCourseComment.ascx" TagPrefix="uc" TagName="AddCourseComment" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server"><script src="/Scripts/jquery-1.10.2.min.js"></script></asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h1 id="div_video_title" runat="server"></h1>
     <p>por <span id="a_createdby" runat="server"></span> <span id="star_rating" runat="server"></span>
@@ -16,7 +17,7 @@
     <h2>Clases</h2>
     <asp:Repeater ID="rptVideoLessonList" runat="server" OnItemDataBound="rptVideoLessonList_ItemDataBound">
         <ItemTemplate>
-            <div id="div_video_data" runat="server" onclick='<%# "video_lessons(" + Eval("Video_Id") + ", \"" + Eval("hashed_Id") + "\", this.innerText, \"\")" %>'>
+            <div id="div_video_data" runat="server" onclick='<%# "video_lessons(" + Eval("Video_Id") + ", \"" + Eval("hashed_Id") + "\", " + HttpUtility.JavaScriptStringEncode(Eval("Title").ToString(), true) + ", \"\")" %>'>
                 <span id="div_traingle" runat="server"></span>
                 <asp:Label ID="lbl_videotitle" runat="server" />
                 <asp:Label ID="lbl_videoduration" runat="server" />

@@ -171,7 +171,7 @@ namespace TaldaNex.masterpages
                 {
                     if (Directory.Exists(Server.MapPath("/Upload/" + LoggedAccount.Email + "/profileimages")))
                     {
-                        imgProfilepic.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage;
+                        imgProfilepic.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage;
                     }
                     else
                     {
@@ -226,6 +226,14 @@ namespace TaldaNex.masterpages
                 Response.Redirect("/cursos");
                 
             }
+        }
+
+        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
+
+        // The sign-in box signs in with its own fields, as /login does.
+        protected void btnTopSignIn_Click(object sender, EventArgs e)
+        {
+            lbl_toploginerror.Text = login.SignIn(txt_siginemail.Value.Trim(), txt_siginpwd.Text, txt_siginCheckbox.Checked);
         }
         #region Rebuild URL method
         /// <summary>
