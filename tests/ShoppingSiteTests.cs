@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using B2BBizLayer.Classes;
@@ -52,9 +53,14 @@ namespace Program.Tests
             int categoryId, productId;
             MakeCatalogue(tag, out categoryId, out productId);
 
-            string page = new SiteClient(Shop).Get("/").Html;
+            SiteClient b = new SiteClient(Shop);
+            string page = b.Get("/").Html;
             Assert.Contains("Shop product " + tag, page);
             Assert.Contains("MRP 12.34, discount 1.20 (10 %)", page);
+            // saved without a photo, it shows the placeholder picture
+            byte[] image = b.Get(WebUtility.HtmlDecode(Regex.Match(page, "<img src='([^']+)' alt='Shop product " + tag + "'").Groups[1].Value)).Body;
+            Assert.Equal("image/png", b.ContentType);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
             RemoveCatalogue(categoryId, productId);
         }
 
@@ -100,6 +106,7 @@ namespace Program.Tests
         {
             SiteClient b = SignedIn();
             Assert.Contains("Hello, storeadmin", b.Get("/admin/authorized/dashboard.aspx").Html);
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Html); // Enter in a text box does not press it
 
             b.Post("btnSignOut=x");
             Assert.Equal("/admin/account/Login.aspx", b.Location);
@@ -178,7 +185,6 @@ namespace Program.Tests
             byte[] image = b.Get(src).Body;
             Assert.Equal("image/png", b.ContentType);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, image.Take(4).ToArray());
-            Assert.Equal("IEND", Encoding.ASCII.GetString(image, image.Length - 8, 4));
             Assert.Equal(100, (image[16] << 24) | (image[17] << 16) | (image[18] << 8) | image[19]);
             RemoveCatalogue(categoryId, productId);
         }

@@ -28,7 +28,12 @@ namespace Program.Tests
         /// <summary>The address of the page held, where Post sends its form.</summary>
         public Uri Url;
         readonly bool follow;
-        string userAgent;
+
+        /// <summary>A browser's User-Agent: Mono renders the validators' script and __PREVIOUSPAGE only for one.</summary>
+        public const string Chrome = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
+
+        /// <summary>The User-Agent sent: none, or Chrome to be served as a browser is.</summary>
+        public string UserAgent;
 
         public SiteClient(string baseUrl, bool follow = false) { BaseUrl = baseUrl.TrimEnd('/'); this.follow = follow; }
 
@@ -45,9 +50,10 @@ namespace Program.Tests
         /// sites render their client-side validation only for a browser).</summary>
         public bool BrowserRequires(string path, string control, string message)
         {
-            userAgent = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
+            string own = UserAgent;
+            UserAgent = Chrome;
             string page = Get(path).Html;
-            userAgent = null;
+            UserAgent = own;
             return page.Contains("ValidatorOnSubmit()") && Regex.Matches(page, @"(\w+)\.controltovalidate = ""\w*_" + control + @""";")
                 .Cast<Match>().Select(m => m.Groups[1].Value)
                 .Any(v => page.Contains(v + ".evaluationfunction = \"RequiredFieldValidatorEvaluateIsValid\"")
@@ -179,7 +185,7 @@ namespace Program.Tests
             var request = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : BaseUrl + path);
             request.CookieContainer = Cookies;
             request.AllowAutoRedirect = follow;
-            request.UserAgent = userAgent;
+            request.UserAgent = UserAgent;
             request.Timeout = 180000;
             if (content != null)
             {

@@ -59,7 +59,7 @@ namespace Program.Tests
 
         static SiteClient SignIn(string email, string password)
         {
-            return new SiteClient(Site).Get("/adminlogin").Post("txt_adminemail=" + email, "txt_adminpwd=" + password, "btnAdminLogin=Ingresar");
+            return new SiteClient(Site) { UserAgent = SiteClient.Chrome }.Get("/adminlogin").Post("txt_adminemail=" + email, "txt_adminpwd=" + password, "btnAdminLogin=Ingresar");
         }
 
         static int User(string firstName, out string email)
@@ -149,6 +149,7 @@ namespace Program.Tests
             admin.Post(admin.Near(">" + title + "<", "lnkEdit"));
             Assert.Equal("/courselistdetails/" + course, admin.Location);
             Assert.Equal(title, admin.Follow().Value("txt_Coursetilte"));
+            Assert.Equal(4, Regex.Matches(admin.Html, "\\.controltovalidate = ").Count);
             admin.Post("txt_Coursetilte=" + title + " II", "txt_Price=30", "btn_Coursedetals_Update=Guardar");
             DataRow edited = new BLCourse().GetCourse(course).Tables[0].Rows[0];
             Assert.Equal(title + " II", edited["Title"]);
@@ -168,6 +169,8 @@ namespace Program.Tests
             string title = Unique("Cocina");
             int course = Course(User("Tere"), title);
             int video = Lesson(course, "Sofrito", null);
+            Assert.True(new BLVideoLessons().SaveVideo(new PLVideoLesson { Course_Id = course, Title = "Promo", VideoGroup = "PROMO", FileType = "video",
+                Random_Id = "p" + course, FileName = "promo.mp4", hashed_Id = "p" + course }) > 0);
             Assert.True(new BLVideoLessons().SaveFile(0, course, "Recetas", "abcdefghijkl", "recetas.pdf") > 0);
             int file = Convert.ToInt32(Scalar("SELECT MAX(Id) FROM Attachments WHERE Course_Id = @p0", course));
             SiteClient admin = Admin();
@@ -176,8 +179,13 @@ namespace Program.Tests
             Assert.Equal("/videoapproval/" + course, admin.Post(admin.Near(">" + title + "<", "lnkcoursetitle", true)).Location);
             admin.Get("/videoapproval/" + course);
             Assert.Contains("Sofrito", admin.Html);
+            Assert.Contains("src='http://127.0.0.1:8090/medias/p" + course + "/file'", admin.Html);
             admin.Post(admin.Near("Sofrito", "lnkApprove"));
             Assert.Equal(1, Status("Videos", "Video_Id", video));
+            Assert.Contains("src='http://127.0.0.1:8090/medias/p" + course + "/file'", admin.Get("/admin/coursedetails/curso/" + course).Html);
+            Assert.Contains("data-hash=\"h" + course + "\"", admin.Get("/admin/lessons/sofrito/" + video).Html);
+            Assert.Contains("lessonvideo.src = 'http://127.0.0.1:8090/medias/' + ", admin.Html);
+            admin.Get("/videoapproval/" + course);
             Assert.Equal(0, Status("Attachments", "Id", file));
             admin.Post(admin.Near("recetas.pdf", "lnkApprove"));
             Assert.Equal(1, Status("Attachments", "Id", file));

@@ -45,7 +45,9 @@ namespace Program.Tests
         public void SignUpRefusesAUsedEmailAndAnEmptyField()
         {
             string email = NewEmail("alta");
-            Assert.Equal("/panel/aprendo", PathOf(SignUp(email, "secreto1").Location));
+            SiteClient member = SignUp(email, "secreto1");
+            Assert.Equal("/panel/aprendo", PathOf(member.Location));
+            Assert.Contains("src=\"/img/profileimage.jpg\"", member.Get("/community/1").Tag("imgProfile"));
 
             SiteClient again = new SiteClient(Site).Get("/signup").Post("txt_chldSingupFirstName=Otra", "txt_chldSingupLastName=Vez",
                 "txt_chldSingupEmail=" + email, "txt_chldSingupPwd=otra1", "btnSignup=Regístrate");
@@ -72,6 +74,10 @@ namespace Program.Tests
 
             Assert.Equal("/", PathOf(v.Get("/signout").Location));
             Assert.Contains("display:block", v.Get("/about").Tag("toploginbox"));
+
+            SiteClient top = new SiteClient(Site).Get("/about").Post("txt_siginemail=" + email, "txt_siginpwd=otra", "btnTopSignIn=Ingresar");
+            Assert.Equal("El correo electrónico o la contraseña no son correctos.", top.Text("lbl_toploginerror"));
+            Assert.Equal("/panel/aprendo", PathOf(top.Get("/about").Post("txt_siginemail=" + email, "txt_siginpwd=secreto1", "btnTopSignIn=Ingresar").Location));
         }
 
         [Fact]
@@ -184,6 +190,7 @@ namespace Program.Tests
                 Assert.Contains("<h1>" + page.Value + "</h1>", v.Html);
             }
             Assert.Equal("/404", PathOf(new SiteClient(Site).Get("/about.aspx").Location));
+            Assert.Equal(HttpStatusCode.OK, new SiteClient(Site).Get("/img/trash.png").Status);
         }
     }
 }

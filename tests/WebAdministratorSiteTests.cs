@@ -43,6 +43,7 @@ namespace Program.Tests
             b.Post("txtAccountName=admin@example.org", "txtAccountPwd=Admin#2026", "btnLogin=x");
             Assert.EndsWith("/Authenticated/Dashboard.aspx", b.Url.AbsolutePath);
             Assert.Equal("Site Administrator", b.Text("lblLoggedName"));
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Html); // Enter in a text box does not press it
 
             b.Post("btnSignOut=x");
             Assert.EndsWith("/WebAdministrator/Anonymous/Login.aspx", b.Url.AbsolutePath);
@@ -147,6 +148,7 @@ namespace Program.Tests
             Assert.Equal("User successfully updated.", b.Text("LabelMessage"));
             SelectUser(b, userId);
             Assert.Equal("Ann" + tag + " Lee-Smith", b.Text("lblLoggedName"));
+            Assert.Matches("<input type=\"button\" name=\"[^\"]*\\$btnSignOut\"", b.Html); // Enter in a text box does not leave the account
 
             // company profile, with the mini-site name checked against the other companies
             string mini = "mini" + tag;
@@ -169,6 +171,7 @@ namespace Program.Tests
             Assert.Equal("Contact successfully updated.", b.Text("LabelContactMessage"));
             string contactId = Regex.Match(b.Html, @"SaveUserContact.aspx\?contact_Id=(\d+)").Groups[1].Value;
 
+            SelectUser(b, other); // the contact opens from its own user's detail page, with another user selected
             b.Get("/WebAdministrator/Authenticated/SaveUserContact.aspx?contact_Id=" + contactId);
             Assert.Equal("1 Main St", b.Value("txtAddress1"));
             b.Post("txtAddress1=2 Side St", "btnSubmit=x");

@@ -55,7 +55,7 @@ namespace TaldaNex.MasterPages
                 {
                     if (System.IO.Directory.Exists(Server.MapPath("/Upload/" + LoggedAccount.Email + "/profileimages")))
                     {
-                        imgProfilepic.ImageUrl = "~/upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage + "";
+                        imgProfilepic.ImageUrl = "~/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage + "";
                     }
                     else
                     {
@@ -100,6 +100,14 @@ namespace TaldaNex.MasterPages
                 Session["LoggedUserAccount"] = new ZennoRio.classes.LoggedUserAccount();
                 Response.Redirect("/cursos");
             }
+        }
+
+        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
+
+        // The sign-in box signs in with its own fields, as /login does.
+        protected void btnTopSignIn_Click(object sender, EventArgs e)
+        {
+            lbl_toploginerror.Text = login.SignIn(txt_siginemail.Value.Trim(), txt_siginpwd.Text, txt_siginCheckbox.Checked);
         }
 
         public string RebuildUrl(string title, int maxLength)
