@@ -139,6 +139,17 @@ namespace Program.Tests
             return Regex.Match(b.Html, @"<td>(\d+)</td>\s*<td>Ann" + tag + " Lee</td>").Groups[1].Value;
         }
 
+        /// <summary>The page loads jQuery and jQuery UI, which its tabs' script calls, and the site serves both as JavaScript.</summary>
+        internal static void LoadsJQueryUI(Browser b)
+        {
+            foreach (string file in new[] { "jquery-1.10.2.min.js", "jquery-ui-1.8.20.min.js" })
+            {
+                HttpResponseMessage script = b.Fetch(Regex.Match(b.Html, "<script type=\"text/javascript\" src=\"([^\"]*/Scripts/" + Regex.Escape(file) + ")\"").Groups[1].Value);
+                Assert.Equal(HttpStatusCode.OK, script.StatusCode);
+                Assert.Equal("application/javascript", script.Content.Headers.ContentType.MediaType);
+            }
+        }
+
         static void SelectUser(Browser b, string userId)
         {
             b.Get("/WebAdministrator/Authenticated/Accounts/ManageUsers.aspx");
@@ -165,6 +176,7 @@ namespace Program.Tests
             // company profile, with the mini-site name checked against the other companies
             string mini = "mini" + tag;
             b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
+            LoadsJQueryUI(b);
             b.Post(new Dictionary<string, string> { { "txtCompanyName", "Co " + tag }, { "txtIntroduction", "We make pumps." }, { "txtCompanyMiniWebName", mini } },
                 button: "btnProfileSubmit", files: new[] { Tuple.Create("fuProfileLogo", "logo.png", Png) });
             Assert.Equal("Co " + tag + " successfully updated.", b.Inner("LabelProfileMessage"));
@@ -272,6 +284,7 @@ namespace Program.Tests
             SelectUser(b, AddUser(b, tag));
 
             b.Get("/WebAdministrator/Authenticated/Accounts/ProductDetail.aspx");
+            LoadsJQueryUI(b);
             Dictionary<string, string> values = PickSampleCategory(b, "ddlPrimaryCategory");
             values["txtPrimaryProductName"] = "Valve " + tag;
             b.Post(values, button: "btnPrimarySubmit", files: new[] { Tuple.Create("FUPrimaryPhoto", "valve.png", Png) });
@@ -374,8 +387,8 @@ namespace Program.Tests
             Assert.Equal(HttpStatusCode.OK, b.Fetch(b.ImageUrl("imgProfileLogo")).StatusCode);
 
             b.Post(new Dictionary<string, string> { { "ddlCountry", "2" } }, target: "ddlCountry");
-            b.Post(new Dictionary<string, string> { { "ddlState", "40" } }, target: "ddlState");
-            Assert.Contains(">Los Angeles</option>", b.Html);
+            b.Post(new Dictionary<string, string> { { "ddlState", "42" } }, target: "ddlState");
+            Assert.Contains(">Houston</option>", b.Html);
         }
 
         /// <summary>A browser for WebForms pages: keeps cookies, reads the form and posts it back.</summary>

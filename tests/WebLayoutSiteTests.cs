@@ -143,6 +143,8 @@ namespace Program.Tests
             Assert.Contains(">Pumps " + tag + "</a>", b.Html);
             Assert.Contains("Motors " + tag + "</a>", b.Html);
             Assert.Contains("[Lucknow, Uttar Pradesh, (India)]", b.Html);
+            Assert.Contains("<div id=\"tabs-product-detail\">", b.Html);
+            WebAdministratorSiteTests.LoadsJQueryUI(b);
             // the supplier's link opens its mini-site on the b2b address
             Browser miniSite = new Browser();
             miniSite.Get("/" + Regex.Match(b.Html, "<a href='([^']+)' target='_blank'>Pumps " + tag + "</a>").Groups[1].Value);

@@ -1,8 +1,13 @@
 <%@ Page Title="Product" Language="C#" MasterPageFile="~/MasterPages/Detailed.master" AutoEventWireup="true" CodeBehind="productdetail.aspx.cs" Inherits="WebLayout.productdetail" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="placeholder_content" runat="server">
     <h1 id="divProductTitle" runat="server"></h1>
+    <div id="tabs-product-detail">
+    <ul><li><a href="#tab-product">Product</a></li><li><a href="#tab-supplier">Supplier</a></li></ul>
+    <div id="tab-product">
     <div id="divZoomBox" runat="server"></div>
     <div id="divProductDetailDescription" runat="server"></div>
+    </div>
+    <div id="tab-supplier">
     <h2>Supplier</h2>
     <div id="divCompanyName" runat="server"></div>
     <div id="divCountry" runat="server"></div>
@@ -10,6 +15,8 @@
     <div>Main products: <span id="divMainProducts" runat="server"></span></div>
     <div>Online showroom: <span id="divOnlineShowroom" runat="server"></span></div>
     <div id="divCompanyIntroduction" runat="server"></div>
+    </div>
+    </div>
     <asp:Button ID="btnContactSupplier" runat="server" Text="Contact supplier" CausesValidation="false" OnClientClick="document.getElementById('enquiry').scrollIntoView(); return false;" />
     <div id="enquiry">
     <asp:Panel ID="pnlEnquiry" runat="server" DefaultButton="btnProductDetailSend">
