@@ -143,7 +143,7 @@ namespace TaldaNex.admin
                 if (filetype == "image")
                 {
                     imagename = Convert.ToString(ds_coursedetails.Tables[0].Rows[row]["Random_Id"]);
-                    imagepath = RootPath + "\\" + teacher_email + "\\courses\\promoimages\\" + imagename;
+                    imagepath = RootPath + "/" + teacher_email + "/courses/promoimages/" + imagename;
                     row = 1;
                     filetype = Convert.ToString(ds_coursedetails.Tables[0].Rows[row]["FileType"]);
                 }
@@ -158,7 +158,7 @@ namespace TaldaNex.admin
                 if (filetype == "image")
                 {
                     imagename = Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["Random_Id"]);
-                    imagepath = RootPath + "\\" + teacher_email + "\\courses\\promoimages\\" + imagename;
+                    imagepath = RootPath + "/" + teacher_email + "/courses/promoimages/" + imagename;
                 }
                 else
                 {
@@ -196,7 +196,7 @@ namespace TaldaNex.admin
             if (!string.IsNullOrEmpty(ds_coursedetails.Tables[0].Rows[0]["ProfilePhoto"].ToString()))
             {
                 string teacher_profileimg_path = Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["ProfilePhoto"]);
-                profileimg_path = RootPath + "\\" + teacher_email + "\\profileimages\\" + teacher_profileimg_path;
+                profileimg_path = RootPath + "/" + teacher_email + "/profileimages/" + teacher_profileimg_path;
                 img_profile.Src = profileimg_path;
             }
             else
