@@ -127,6 +127,17 @@ namespace Program.Tests
             return Regex.Match(b.Html, @"<td>(\d+)</td>\s*<td>Ann" + tag + " Lee</td>").Groups[1].Value;
         }
 
+        /// <summary>The page loads jQuery and jQuery UI, which its tabs' script calls, and the site serves both as JavaScript.</summary>
+        internal static void LoadsJQueryUI(SiteClient b)
+        {
+            foreach (string file in new[] { "jquery-1.10.2.min.js", "jquery-ui-1.8.20.min.js" })
+            {
+                SiteClient script = b.Fetch(Regex.Match(b.Html, "<script type=\"text/javascript\" src=\"([^\"]*/Scripts/" + Regex.Escape(file) + ")\"").Groups[1].Value);
+                Assert.Equal(HttpStatusCode.OK, script.Status);
+                Assert.Equal("application/javascript", script.ContentType.Split(';')[0]);
+            }
+        }
+
         static void SelectUser(SiteClient b, string userId)
         {
             b.Get("/WebAdministrator/Authenticated/Accounts/ManageUsers.aspx");
@@ -152,8 +163,10 @@ namespace Program.Tests
 
             // company profile, with the mini-site name checked against the other companies
             string mini = "mini" + tag;
-            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId).Post(new Dictionary<string, byte[]> { { "fuProfileLogo|logo.png", Png } },
-                "txtCompanyName=Co " + tag, "txtIntroduction=We make pumps.", "txtCompanyMiniWebName=" + mini, "btnProfileSubmit=x");
+            b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
+            LoadsJQueryUI(b);
+            b.Post(new Dictionary<string, byte[]> { { "fuProfileLogo|logo.png", Png } }, "txtCompanyName=Co " + tag, "txtIntroduction=We make pumps.",
+                "txtCompanyMiniWebName=" + mini, "btnProfileSubmit=x");
             Assert.Equal("Co " + tag + " successfully updated.", b.Text("LabelProfileMessage"));
             b.Get("/WebAdministrator/Authenticated/Accounts/UserDetail.aspx?user_Id=" + userId);
             Assert.Equal("Co " + tag, b.Value("txtCompanyName"));
@@ -262,6 +275,7 @@ namespace Program.Tests
             SelectUser(b, AddUser(b, tag));
 
             b.Get("/WebAdministrator/Authenticated/Accounts/ProductDetail.aspx");
+            LoadsJQueryUI(b);
             b.Post(new Dictionary<string, byte[]> { { "FUPrimaryPhoto|valve.png", Png } }, PickSampleCategory(b, "ddlPrimaryCategory"),
                 "txtPrimaryProductName=Valve " + tag, "btnPrimarySubmit=x");
             string productId = Regex.Match(b.Url.Query, @"(?i)product_Id=(\d+)").Groups[1].Value;
@@ -358,8 +372,8 @@ namespace Program.Tests
             Assert.Equal(HttpStatusCode.OK, b.Fetch(b.Src("imgProfileLogo")).Status);
 
             b.Post("ddlCountry=2", "ddlCountry");
-            b.Post("ddlState=40", "ddlState");
-            Assert.Contains(">Los Angeles</option>", b.Html);
+            b.Post("ddlState=42", "ddlState");
+            Assert.Contains(">Houston</option>", b.Html);
         }
     }
 }
