@@ -28,6 +28,7 @@ namespace Program.Tests
         /// <summary>The address of the page held, where Post sends its form.</summary>
         public Uri Url;
         readonly bool follow;
+        bool resource;
 
         /// <summary>A browser's User-Agent: Mono renders the validators' script and __PREVIOUSPAGE only for one.</summary>
         public const string Chrome = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
@@ -42,8 +43,8 @@ namespace Program.Tests
         /// <summary>Goes where the last answer redirects.</summary>
         public SiteClient Follow() { return Get(new Uri(Url, Location).AbsoluteUri); }
 
-        /// <summary>Gets path (an image, a file) with these cookies, keeping the page held.</summary>
-        public SiteClient Fetch(string path) { return new SiteClient(BaseUrl, follow) { Cookies = Cookies }.Get(WebUtility.HtmlDecode(path)); }
+        /// <summary>Gets path (an image, a file, another page) with these cookies, keeping the page held; its status is the caller's to check.</summary>
+        public SiteClient Fetch(string path) { return new SiteClient(BaseUrl, follow) { Cookies = Cookies, resource = true }.Get(WebUtility.HtmlDecode(path)); }
 
         /// <summary>True when path, as a browser gets it, checks control on the client with a required-field
         /// validator that shows message and keeps the form from posting while the field is empty (the
@@ -179,7 +180,7 @@ namespace Program.Tests
                 WebUtility.UrlEncode(f.Substring(f.IndexOf('=') + 1)))), Encoding.UTF8, "application/x-www-form-urlencoded"));
         }
 
-        /// <summary>Gets path, or posts content to it; a server error fails the test.</summary>
+        /// <summary>Gets path, or posts content to it; a server error on a page fails the test.</summary>
         public SiteClient Send(string path, HttpContent content)
         {
             var request = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : BaseUrl + path);
@@ -208,7 +209,7 @@ namespace Program.Tests
                 Body = body.ToArray();
                 Html = Encoding.UTF8.GetString(Body);
             }
-            Assert.True((int)Status < 500, Url + " answered " + (int)Status + ": " + Html);
+            Assert.True(resource || (int)Status < 500, Url + " answered " + (int)Status + ": " + Html);
             return this;
         }
 

@@ -196,7 +196,7 @@ namespace Program.Tests
             Assert.Contains("Step 2: company profile", page);
             Assert.Contains(">Manufacturer</option>", page);
             // the header and the personal details form (which a save posts back) take the new names
-            string details = site.Get("/my-personal-detail.html").Html;
+            string details = site.Fetch("/my-personal-detail.html").Html;
             Assert.Contains("Welcome Petra Profile", details);
             Assert.Contains("value=\"Petra\"", details);
 
