@@ -68,7 +68,8 @@ namespace MiniWebSites
 
         /// <summary>
         /// The last part of MiniWebMaster.ToProductUrlFriendly: the words of the title in lower case,
-        /// joined by '-', up to maxLength characters.
+        /// joined by '-', up to maxLength characters (that one reads its page's Request, which
+        /// BeginRequest has no page for, so it cannot be called here).
         /// </summary>
         private static string ToProductSlug(string title, int maxLength)
         {
