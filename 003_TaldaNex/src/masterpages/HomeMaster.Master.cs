@@ -24,6 +24,7 @@ namespace TaldaNex.MasterPages
                 {
                     Response.Redirect("/404", true);
                 }
+                RembermeCookieBind();
 
                 if (Session["SearchKeyword"] != null)
                 {
