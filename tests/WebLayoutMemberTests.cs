@@ -103,6 +103,7 @@ namespace Program.Tests
 
             SiteClient site = new SiteClient(Site, true);
             Assert.Contains("Invalid email or password.", SignIn(site, email, "wrong"));
+            Assert.Contains("WebForm_FireDefaultButton(event, &#39;ctl00_placeholder_content_SignInControl1_btnSubmit&#39;)", site.Html); // Enter signs in
             Assert.Contains("Welcome Rita Member", SignIn(site, email, Password));
             Assert.Contains("Step 1: personal profile", site.Get("/profiles.aspx").Html);
 
