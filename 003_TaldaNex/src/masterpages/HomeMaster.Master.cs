@@ -103,8 +103,6 @@ namespace TaldaNex.MasterPages
             }
         }
 
-        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
-
         // The sign-in box signs in with its own fields, as /login does.
         protected void btnTopSignIn_Click(object sender, EventArgs e)
         {

@@ -16,6 +16,8 @@ namespace TaldaNex.MasterPages
 
         protected global::System.Web.UI.HtmlControls.HtmlInputCheckBox txt_siginCheckbox;
 
+        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
+
         protected global::System.Web.UI.HtmlControls.HtmlAnchor imgLogo_Clck;
 
         protected global::System.Web.UI.HtmlControls.HtmlInputRadioButton rd_course;

@@ -228,8 +228,6 @@ namespace TaldaNex.masterpages
             }
         }
 
-        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
-
         // The sign-in box signs in with its own fields, as /login does.
         protected void btnTopSignIn_Click(object sender, EventArgs e)
         {

@@ -10,6 +10,7 @@ namespace TaldaNex.masterpages
         protected global::System.Web.UI.HtmlControls.HtmlInputText txt_siginemail;
         protected global::System.Web.UI.WebControls.TextBox txt_siginpwd;
         protected global::System.Web.UI.HtmlControls.HtmlInputCheckBox txt_siginCheckbox;
+        protected global::System.Web.UI.WebControls.Label lbl_toploginerror;
         protected global::System.Web.UI.HtmlControls.HtmlAnchor imgLogo_Clck;
         protected global::System.Web.UI.HtmlControls.HtmlInputRadioButton rd_course;
         protected global::System.Web.UI.HtmlControls.HtmlInputRadioButton rd_profile;
