@@ -130,7 +130,7 @@ namespace Program.Tests
         /// <summary>The page loads jQuery and jQuery UI, which its tabs' script calls, and the site serves both as JavaScript.</summary>
         internal static void LoadsJQueryUI(SiteClient b)
         {
-            foreach (string file in new[] { "jquery-1.10.2.min.js", "jquery-ui-1.8.20.min.js" })
+            foreach (string file in new[] { "jquery-1.7.1.min.js", "jquery-ui-1.8.20.min.js" })
             {
                 SiteClient script = b.Fetch(Regex.Match(b.Html, "<script type=\"text/javascript\" src=\"([^\"]*/Scripts/" + Regex.Escape(file) + ")\"").Groups[1].Value);
                 Assert.Equal(HttpStatusCode.OK, script.Status);
