@@ -83,7 +83,7 @@ namespace MiniWebSites.UserControls
                 case 4:
                     return yr + "th Year";
                 default:
-                    return "1st Year";
+                    return yr > 4 ? yr + "th Year" : "1st Year";
                 
             }
         }
