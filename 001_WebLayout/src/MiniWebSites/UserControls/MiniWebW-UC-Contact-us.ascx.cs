@@ -47,7 +47,7 @@ namespace MiniWebSites.UserControls
                             img.Src = "/Uploads/" + dsminiWebsitePage.Tables[0].Rows[0]["RandomId"].ToString() + "/CompanyLogo/" + dsminiWebsitePage.Tables[0].Rows[0]["CompanyLogo"].ToString();
 
 
-                            divToSupplierInfo.InnerHtml= "<img src='" + dsminiWebsitePage.Tables[0].Rows[0]["MyPhoto"].ToString() + "' height='70' width='70' class='minweb-fieldset-sendmessage-div-right-logo' /><span style='height:15px;margin-top:30px; margin-left:5px;width:200px;text-indent:0px; float:left; color:#32db2d; '>" + dsminiWebsitePage.Tables[0].Rows[0]["FullName"].ToString().Trim()+"</span>";
+                            divToSupplierInfo.InnerHtml= "<img src='" + HttpUtility.HtmlEncode(dsminiWebsitePage.Tables[0].Rows[0]["MyPhoto"].ToString()) + "' height='70' width='70' class='minweb-fieldset-sendmessage-div-right-logo' /><span style='height:15px;margin-top:30px; margin-left:5px;width:200px;text-indent:0px; float:left; color:#32db2d; '>" + HttpUtility.HtmlEncode(dsminiWebsitePage.Tables[0].Rows[0]["FullName"].ToString().Trim())+"</span>";
 
 
                             
@@ -59,7 +59,7 @@ namespace MiniWebSites.UserControls
                         }
 
 
-                        divcompanyname.InnerHtml = dsminiWebsitePage.Tables[0].Rows[0]["CompanyName"].ToString();
+                        divcompanyname.InnerHtml = HttpUtility.HtmlEncode(dsminiWebsitePage.Tables[0].Rows[0]["CompanyName"].ToString());
 
                         int totalProductCounts = dsminiWebsitePage.Tables.Count > 1 ? dsminiWebsitePage.Tables[1].Rows.Count : 0;
 
@@ -104,7 +104,7 @@ namespace MiniWebSites.UserControls
                 case 4:
                     return _year + "th Year";
                 default:
-                    return "1st Year";
+                    return _year > 4 ? _year + "th Year" : "1st Year";
             }
         }
 
@@ -125,8 +125,8 @@ namespace MiniWebSites.UserControls
                 if (ltctrlMetaTags != null)
                 {
                     this.Page.Master.Page.Title = pagetitle;
-                    ltctrlMetaTags.Text += "<meta name ='keywords' content='" + keywords + "' />";
-                    ltctrlMetaTags.Text += "<meta name ='description' content='" + pagedescription + "' />";
+                    ltctrlMetaTags.Text += "<meta name ='keywords' content='" + HttpUtility.HtmlEncode(keywords) + "' />";
+                    ltctrlMetaTags.Text += "<meta name ='description' content='" + HttpUtility.HtmlEncode(pagedescription) + "' />";
 
                 }
             }
@@ -161,6 +161,7 @@ namespace MiniWebSites.UserControls
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -183,9 +184,17 @@ namespace MiniWebSites.UserControls
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@WEB_LOGO", root_URL + "/images/general/logo.png");
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@TOP_MENU_SEPERATOR", root_URL + "/MailTemplates/mailtemplate-images/circle.png");
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@SUPPLIER_NAME", profilename);
-                readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@BOX_MESSAGE", txtProductDetailMessageBody.Text);
+                readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@BOX_MESSAGE", HttpUtility.HtmlEncode(txtProductDetailMessageBody.Text));
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@FACEBOOK_ACCOUNT_ICON", root_URL + "/MailTemplates/mailtemplate-images/facebook.png");
-                SendMessage(txtSupplierFromContactEmail.Text, emailid, "Product Enquiry from TalviVia.com web site", readEmailTemplateContent1);
+                try
+                {
+                    SendMessage(txtSupplierFromContactEmail.Text, emailid, "Product Enquiry from TalviVia.com web site", readEmailTemplateContent1);
+                }
+                catch (Exception)
+                {
+                    divMailSuccess.InnerHtml = "Message could not be sent.";
+                    return;
+                }
 
                 divMailSuccess.InnerHtml = "Message has been sent." ;
                 txtSupplierFromContactEmail.Text = string.Empty;
