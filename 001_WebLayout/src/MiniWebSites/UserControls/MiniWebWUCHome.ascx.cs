@@ -88,7 +88,20 @@ namespace MiniWebSites.UserControls
                 case 2: return yeartoint + "nd Year";
                 case 3: return yeartoint + "rd Year";
                 case 4: return yeartoint + "th Year";
-                default: return "1st Year";
+                default: return yeartoint > 4 ? yeartoint + GetOrdinalSuffix(yeartoint) + " Year" : "1st Year";
+            }
+        }
+
+        private static string GetOrdinalSuffix(int number)
+        {
+            int lastTwo = number % 100;
+            if (lastTwo >= 11 && lastTwo <= 13) return "th";
+            switch (number % 10)
+            {
+                case 1: return "st";
+                case 2: return "nd";
+                case 3: return "rd";
+                default: return "th";
             }
         }
 
@@ -108,8 +121,8 @@ namespace MiniWebSites.UserControls
                 if (ltctrlMetaTags != null)
                 {
                     Page.Master.Page.Title = pageTitle;
-                    ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='keywords' content='" + metaKeyWord + "' />";
-                    ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='description' content='" + metaDesc + "' />";
+                    ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='keywords' content='" + HttpUtility.HtmlAttributeEncode(metaKeyWord) + "' />";
+                    ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='description' content='" + HttpUtility.HtmlAttributeEncode(metaDesc) + "' />";
                 }
             }
         }
