@@ -138,6 +138,12 @@ namespace MiniWebSites.UserControls
                     }
                 default:
                     {
+                        if (intYear > 4)
+                        {
+                            int lastTwo = intYear % 100;
+                            string suffix = (lastTwo >= 11 && lastTwo <= 13) ? "th" : (intYear % 10 == 1 ? "st" : intYear % 10 == 2 ? "nd" : intYear % 10 == 3 ? "rd" : "th");
+                            return intYear + suffix + " Year";
+                        }
                         return "1st Year";
                     }
             }
@@ -162,8 +168,8 @@ namespace MiniWebSites.UserControls
             {
                 this.Page.Master.Page.Title = titleText;
 
-                ltctrlMetaTags.Text += "<meta name ='keywords' content='" + keyWords + "' />";
-                ltctrlMetaTags.Text += "<meta name ='description' content='" + description + "' />";
+                ltctrlMetaTags.Text += "<meta name ='keywords' content='" + System.Web.HttpUtility.HtmlAttributeEncode(keyWords) + "' />";
+                ltctrlMetaTags.Text += "<meta name ='description' content='" + System.Web.HttpUtility.HtmlAttributeEncode(description) + "' />";
             }
         }
         #endregion
