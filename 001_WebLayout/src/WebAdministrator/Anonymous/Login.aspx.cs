@@ -93,7 +93,7 @@ namespace WebAdministrator.Anonymous
         {
             Session["AdminLoginDetails"] = pladminUser;
             string ReturnUrl = Request.QueryString["ReturnUrl"];
-            if (ReturnUrl == null) ReturnUrl = "/WebAdministrator/Authenticated/Dashboard.aspx";
+            if (ReturnUrl == null || !Uri.IsWellFormedUriString(ReturnUrl, UriKind.Relative) || ReturnUrl.StartsWith("//") || ReturnUrl.StartsWith("/\\") || ReturnUrl.Contains("\\")) ReturnUrl = "/WebAdministrator/Authenticated/Dashboard.aspx";
             Response.Redirect(ReturnUrl);
         }
 
