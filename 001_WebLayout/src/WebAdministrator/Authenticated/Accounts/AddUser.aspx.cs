@@ -50,7 +50,7 @@ namespace WebAdministrator.Authenticated.Accounts
                 {
                     bladminUser = new B2BBizLayer.Classes.BLAdminUser();
                     System.Data.DataSet dsUser = bladminUser.SelectUser(userId);
-                    if (dsUser.Tables.Count > 0)
+                    if (dsUser.Tables.Count > 0 && dsUser.Tables[0].Rows.Count > 0)
                     {
                         rfvConfirmPassword.Visible = false;
                         rfvPassword.Visible = false;
@@ -101,7 +101,7 @@ namespace WebAdministrator.Authenticated.Accounts
                 bool isVaidExtension = false;
                 for (int j = 0; j < arrayImageExtensions.Length; j++)
                 {
-                    if (sExtension == "." + arrayImageExtensions[j])
+                    if (string.Equals(sExtension, "." + arrayImageExtensions[j], StringComparison.OrdinalIgnoreCase))
                     {
                         isVaidExtension = true;
                         break;
