@@ -105,8 +105,8 @@ namespace WebAdministrator.Authenticated.Accounts
             }
 
             rptPager.DataSource = pages;
-            if ((total_TotalPage - pageIndex) == 5)
-                rptPager.DataSource = pages.Skip(pageIndex - 5).Take(10).ToList();
+            if (pageIndex > 5)
+                rptPager.DataSource = pages.Skip(Math.Max(0, Math.Min(pageIndex - 5, total_TotalPage - 10))).Take(10).ToList();
             else
                 rptPager.DataSource = pages.Take(10).ToList();
             rptPager.DataBind();
