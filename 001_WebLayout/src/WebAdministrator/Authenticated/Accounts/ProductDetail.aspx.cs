@@ -250,7 +250,7 @@ namespace WebAdministrator.Authenticated.Accounts
                 bool boolImageType = false;
                 for (int i = 0; i < imageTypes.Length; i++)
                 {
-                    if (currentImageType == "." + imageTypes[i].ToString())
+                    if (string.Equals(currentImageType, "." + imageTypes[i].ToString(), StringComparison.OrdinalIgnoreCase))
                     {
                         boolImageType = true;
                         break;
@@ -526,7 +526,7 @@ namespace WebAdministrator.Authenticated.Accounts
         protected void btnSubmitLongDesc_Click(object sender, EventArgs e)
         {
             int product_Id = 0;
-            int.TryParse(Request.QueryString["product_Id"].ToString(), out product_Id);
+            int.TryParse(Request.QueryString["product_Id"], out product_Id);
 
             bladminProduct = new BLAdminProduct();
             int returnValue = bladminProduct.SaveProductLongDescriptionChanges(product_Id, ((TextBox)txtLongDescription).Text);
@@ -621,7 +621,7 @@ namespace WebAdministrator.Authenticated.Accounts
             int itemList_Id = 0;
             int productItem_Id = 0;
 
-            int.TryParse(Request.QueryString["product_Id"].ToString(), out product_Id);
+            int.TryParse(Request.QueryString["product_Id"], out product_Id);
 
             bladminProduct = new BLAdminProduct();
 
@@ -644,7 +644,7 @@ namespace WebAdministrator.Authenticated.Accounts
         {
             int product_Id = 0;
             int productCustomItem_Id = 0;
-            int.TryParse(Request.QueryString["product_Id"].ToString(), out product_Id);
+            int.TryParse(Request.QueryString["product_Id"], out product_Id);
             int.TryParse(hfSelectedAttribute.Value.ToString(), out productCustomItem_Id);
             bladminProduct = new BLAdminProduct();
             lblMessage_CustomItems.Style.Add("display", "block");
@@ -671,7 +671,7 @@ namespace WebAdministrator.Authenticated.Accounts
             if (e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.Item)
             {
                 int product_Id = 0;
-                int.TryParse(Request.QueryString["product_Id"].ToString(), out product_Id);
+                int.TryParse(Request.QueryString["product_Id"], out product_Id);
                 int productCustomItem_Id = 0;
                 int.TryParse(e.CommandArgument.ToString(), out productCustomItem_Id);
                 if (e.CommandName == "EditAttribute")
