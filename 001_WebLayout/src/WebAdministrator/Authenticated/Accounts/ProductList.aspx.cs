@@ -108,9 +108,9 @@ namespace WebAdministrator.Authenticated.Accounts
             }
             rptPager.DataSource = pages;
 
-            if ((pageCount - pageIndex) == 5)
+            if (pageCount > 10)
             {
-                rptPager.DataSource = pages.Skip(pageIndex - 5).Take(10).ToList();
+                rptPager.DataSource = pages.Skip(Math.Max(0, Math.Min(pageIndex - 5, pageCount - 10))).Take(10).ToList();
             }
             else
             {
