@@ -141,7 +141,7 @@ namespace WebAdministrator.Authenticated.Accounts
                 bool fileIsValid = false;
                 for (int i = 0; i < allowedFileTypes.Length; i++)
                 {
-                    if (fileExt == "." + allowedFileTypes[i])
+                    if (string.Equals(fileExt, "." + allowedFileTypes[i], StringComparison.OrdinalIgnoreCase))
                     {
                         fileIsValid = true;
                         break;
@@ -377,7 +377,7 @@ namespace WebAdministrator.Authenticated.Accounts
                 bool fileIsValid = false;
                 for (int i = 0; i < allowedFileTypes.Length; i++)
                 {
-                    if (fileExt == "." + allowedFileTypes[i])
+                    if (string.Equals(fileExt, "." + allowedFileTypes[i], StringComparison.OrdinalIgnoreCase))
                     {
                         fileIsValid = true;
                         break;
