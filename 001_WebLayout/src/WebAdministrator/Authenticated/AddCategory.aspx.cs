@@ -131,11 +131,11 @@ namespace WebAdministrator.Authenticated
 
                 for (int i = 0; i < allowedFileExtentions.Length; i++)
                 {
-                    if (bannerExtension == "." + allowedFileExtentions[i])
+                    if (string.Equals(bannerExtension, "." + allowedFileExtentions[i], StringComparison.OrdinalIgnoreCase))
                     {
                         uploadBannerOk = true;
                     }
-                    if (iconExtension == "." + allowedFileExtentions[i])
+                    if (string.Equals(iconExtension, "." + allowedFileExtentions[i], StringComparison.OrdinalIgnoreCase))
                     {
                         uploadIconOk = true;
                     }
