@@ -185,7 +185,7 @@ namespace WebAdministrator.Authenticated
                 bool valid = false;
                 for (int i = 0; i < format.Length; i++)
                 {
-                    if (invalidBannerImage == "." + format[i])
+                    if (string.Equals(invalidBannerImage, "." + format[i], StringComparison.OrdinalIgnoreCase))
                     {
                         valid = true;
                         break;
