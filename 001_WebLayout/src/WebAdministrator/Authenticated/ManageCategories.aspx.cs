@@ -105,9 +105,9 @@ namespace WebAdministrator.Authenticated
                 }
             }
             rptPager.DataSource = pages;
-            if (pageCount - pageIndex == 5)
+            if (pageIndex > 5)
             {
-                rptPager.DataSource = pages.Skip(pageIndex - 5).Take(10).ToList();
+                rptPager.DataSource = pages.Skip(Math.Max(0, Math.Min(pageIndex - 5, pageCount - 10))).Take(10).ToList();
             }
             else
             {
