@@ -132,9 +132,9 @@ namespace WebAdministrator.Authenticated
             }
             rptPager.DataSource = pages;
 
-            if ((pagecount - pageIndex) == 5)
+            if (pagecount > 10 && pageIndex > 5)
             {
-                rptPager.DataSource = pages.Skip(pageIndex - 5).Take(10).ToList();//skip to 5 previous of pageIndex
+                rptPager.DataSource = pages.Skip(Math.Min(pageIndex - 5, pagecount - 10)).Take(10).ToList();//skip to 5 previous of pageIndex
             }
             else
             {
