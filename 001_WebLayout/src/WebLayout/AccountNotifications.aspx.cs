@@ -6,6 +6,7 @@ using System.Data;
 using System.IO;
 using Utilities.String;
 using System.Net.Mail;
+using System.Security.Cryptography;
 
 namespace WebLayout
 {
@@ -36,7 +37,12 @@ namespace WebLayout
         {
             _userBLObj = new B2BBLFE.Classes.BLFEUser();
             string loggedUserEmailId = GetLoggedEmailId();
-            string MD5String = StringManipulation.GetMD5HashData(loggedUserEmailId);
+            byte[] tokenBytes = new byte[32];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(tokenBytes);
+            }
+            string MD5String = StringManipulation.GetMD5HashData(Convert.ToBase64String(tokenBytes));
             if (_userBLObj.UpdateResendMailVerification(loggedUserEmailId, MD5String) > 0)
             {
                 string fromMailAdmin = "info@portal.example";
