@@ -43,23 +43,32 @@ namespace WebLayout
             message.To.Add(recipientEmailId);
             message.Bcc.Add("admin@directory-portal.example");
             message.CC.Add("info@directory-portal.example");
-            message.From = new System.Net.Mail.MailAddress(txtEmailAddress.Text, txtFirstName.Text + " " + txtLastName.Text, System.Text.Encoding.UTF8);
+            try
+            {
+                message.From = new System.Net.Mail.MailAddress(txtEmailAddress.Text, txtFirstName.Text + " " + txtLastName.Text, System.Text.Encoding.UTF8);
+            }
+            catch (FormatException)
+            {
+                ClientScript.RegisterStartupScript(GetType(), "invalidEmail", "alert('Please enter a valid email address.');", true);
+                return;
+            }
             message.Subject = "DirectoryPortal - " + txtSubject.Text;
             message.SubjectEncoding = System.Text.Encoding.UTF8;
             string body = @"<html><body><form><table cellspacing=""0"" cellpadding=""0"" style=""background-color:#fcfcfc;" +
                         @"color:black;font-size:10pt;font-family:Arial, Helvetica, sans-serif;border:1px solid #CAC19A;" +
                         @"padding:15px;""><tr><td colspan=""2""><pre>Hello Administrator,</pre></td></tr>" +
-                        @"<tr><td  colspan=""2"" style=""height:30px;padding-top:15px;padding-bottom:15px;"">New Enquiry from " + txtFirstName.Text + " "
-                        + txtLastName.Text + " and his/her contact information:-</td></tr>" +
-                        @"<tr><td> First Name:</td><td>" + txtFirstName.Text + "</td></tr>" +
-                        @"<tr><td> Last Name:</td><td>" + txtLastName.Text + "</td></tr>" +
-                        @"<tr><td>City : </td><td>" + txtCity.Text + "</td></tr>" +
-                        @"<tr><td>State : </td><td>" + txtState.Text + "</td></tr>" +
-                        @"<tr><td>Country : </td><td> " + txtCountry.Text + "</td></tr>" +
-                        @"<tr><td>Email : </td><td> " + txtEmailAddress.Text + "</td></tr>" +
-                        @"<tr><td>Zip Code : </td><td> " + txtZipCode.Text + "</td></tr>" +
-                        @"<tr><td>Mobile/Landline : </td><td> " + txtPhoneNo.Text + "</td></tr>" +
-                        @"<tr><td>Graduation Year : </td><td> " + txtGraduationYear.Text + "</td></tr>" +
+                        @"<tr><td  colspan=""2"" style=""height:30px;padding-top:15px;padding-bottom:15px;"">New Enquiry from " + Server.HtmlEncode(txtFirstName.Text) + " "
+                        + Server.HtmlEncode(txtLastName.Text) + " and his/her contact information:-</td></tr>" +
+                        @"<tr><td> First Name:</td><td>" + Server.HtmlEncode(txtFirstName.Text) + "</td></tr>" +
+                        @"<tr><td> Last Name:</td><td>" + Server.HtmlEncode(txtLastName.Text) + "</td></tr>" +
+                        @"<tr><td>City : </td><td>" + Server.HtmlEncode(txtCity.Text) + "</td></tr>" +
+                        @"<tr><td>State : </td><td>" + Server.HtmlEncode(txtState.Text) + "</td></tr>" +
+                        @"<tr><td>Country : </td><td> " + Server.HtmlEncode(txtCountry.Text) + "</td></tr>" +
+                        @"<tr><td>Email : </td><td> " + Server.HtmlEncode(txtEmailAddress.Text) + "</td></tr>" +
+                        @"<tr><td>Zip Code : </td><td> " + Server.HtmlEncode(txtZipCode.Text) + "</td></tr>" +
+                        @"<tr><td>Mobile/Landline : </td><td> " + Server.HtmlEncode(txtPhoneNo.Text) + "</td></tr>" +
+                        @"<tr><td>Graduation Year : </td><td> " + Server.HtmlEncode(txtGraduationYear.Text) + "</td></tr>" +
+                        @"<tr><td>Requirement : </td><td> " + Server.HtmlEncode(txtRequirement.Text) + "</td></tr>" +
             @"</table></form></body></html>";
 
             message.Body = body;
