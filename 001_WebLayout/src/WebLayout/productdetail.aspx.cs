@@ -35,18 +35,18 @@ namespace WebLayout
             {
                 DataSet ds = blProduct.GetProductDetailsWithCompanyProfile(RequestProductId);
                 lblSupplierFromContactEmail.Text = HttpContext.Current.User.Identity.Name;
-                if (ds.Tables.Count > 0)
+                if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 {
                     divProductTitle.InnerHtml = ds.Tables[0].Rows[0]["ProductName"].ToString();
                     String strThumbnailImagePath = "/ImageHandler.ashx?file=" + ds.Tables[0].Rows[0]["PrimaryPhoto"].ToString() + "&file_location=/Uploads/" + ds.Tables[0].Rows[0]["RandomId"].ToString() + "/ProductImages&h=200&w=200";
                     String strNormalImagePath = "/ImageHandler.ashx?file=" + ds.Tables[0].Rows[0]["PrimaryPhoto"].ToString() + "&file_location=/Uploads/" + ds.Tables[0].Rows[0]["RandomId"].ToString() + "/ProductImages&h=400&w=400";
                     divZoomBox.InnerHtml = "<img id=\"zoom_01\"  src=\"" + strThumbnailImagePath + "\" alt=\"\" data-zoom-image=\"" + strNormalImagePath + "\" />";
-                    divCompanyName.InnerHtml = "<a href='" + ToSeoFriendly(ds.Tables[0].Rows[0]["CompanyMiniWebName"].ToString(), 1000) + "' target='_blank'>" + ds.Tables[0].Rows[0]["CompanyName"].ToString() + "</a>";
+                    divCompanyName.InnerHtml = "<a href='" + ToSeoFriendly(ds.Tables[0].Rows[0]["CompanyMiniWebName"].ToString(), 1000) + "' target='_blank'>" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["CompanyName"].ToString()) + "</a>";
                     divCompanyIntroduction.InnerHtml = ds.Tables[0].Rows[0]["CompanyIntroduction"].ToString();                    
                     divCountry.InnerHtml = "[" + ds.Tables[0].Rows[0]["CityName"].ToString() + ", " + ds.Tables[0].Rows[0]["StateName"].ToString() + ", (" + ds.Tables[0].Rows[0]["CountryName"].ToString() + ")] <img src='/ImageHandler.ashx?file=" + ds.Tables[0].Rows[0]["Flagname"].ToString() + "&file_location=/countryflags&h=20&w=32' alt='" + ds.Tables[0].Rows[0]["countryName"].ToString() + "' title='" + ds.Tables[0].Rows[0]["countryName"].ToString() + "' idth='32px' height='20px' class='smallimg' />";
                     divOnlineShowroom.InnerHtml = ds.Tables[0].Rows[0]["TotalProductsCount"].ToString()+" Products";
                     divBusinessType.InnerHtml = ds.Tables[0].Rows[0]["BusinessTypeName"].ToString();
-                    divToSupplierInfo.InnerHtml = "<img src='" + ds.Tables[0].Rows[0]["MyPhoto"].ToString() + "' height='70' width='70' style='float:left; padding:5px;border:1px solid #d5d5d5;background-color:#d2d2d2;' /> <div style='height:15px;margin-top:30px; text-align:left;width:500px;float:left;color:#32db2d;'>" + ds.Tables[0].Rows[0]["FullName"].ToString() + "</div>";
+                    divToSupplierInfo.InnerHtml = "<img src='" + ds.Tables[0].Rows[0]["MyPhoto"].ToString() + "' height='70' width='70' style='float:left; padding:5px;border:1px solid #d5d5d5;background-color:#d2d2d2;' /> <div style='height:15px;margin-top:30px; text-align:left;width:500px;float:left;color:#32db2d;'>" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["FullName"].ToString()) + "</div>";
                     PageNavigationLinkBuild(ds.Tables[1], ds.Tables[0].Rows[0]["productname"].ToString(), ds.Tables[0].Rows[0]["cityName"].ToString(), ds.Tables[0].Rows[0]["StateName"].ToString(), ds.Tables[0].Rows[0]["countryName"].ToString());
                     if (ds.Tables.Count > 2)
                     {
@@ -112,13 +112,13 @@ namespace WebLayout
             }
             HtmlGenericControl hyperLink = ((HtmlGenericControl)Page.Master.FindControl("span_navigation"));
             if (hyperLink != null)
-                hyperLink.InnerHtml = "You're here : <a href='/'>Home</a> " + strCategoryLinkBuild + " <span class='page_nav_seperator'>&nbsp;&nbsp;</span> " + DoSubString(productname, 93);
+                hyperLink.InnerHtml = "You're here : <a href='/'>Home</a> " + strCategoryLinkBuild + " <span class='page_nav_seperator'>&nbsp;&nbsp;</span> " + HttpUtility.HtmlEncode(DoSubString(productname, 93));
             Literal ltctrlMetaTags = ((Literal)Page.Master.FindControl("ltctrlMetaTags"));
             if (ltctrlMetaTags != null)
             {
                 Page.Master.Page.Title = strMetaTitleFinal;
-                ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='keywords' content='" + strMetaKeywordsFinal + "' />";
-                ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='description' content='" + strMetaDescriptionFinal + "' />";
+                ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='keywords' content='" + HttpUtility.HtmlAttributeEncode(strMetaKeywordsFinal) + "' />";
+                ltctrlMetaTags.Text = ltctrlMetaTags.Text + "<meta name ='description' content='" + HttpUtility.HtmlAttributeEncode(strMetaDescriptionFinal) + "' />";
             }
             Control c = Page.Master.FindControl("MasterFooter1");
             HtmlGenericControl divMarqueeText = null;
@@ -195,10 +195,17 @@ namespace WebLayout
                 strMessageTemplate = strMessageTemplate.Replace("@BOX_MESSAGE", HttpUtility.HtmlEncode(txtProductDetailMessageBody.Text));
                 strMessageTemplate = strMessageTemplate.Replace("@FACEBOOK_ACCOUNT_ICON", strBaseMail + "/MailTemplates/mailtemplate-images/facebook.png");
                 GetRequestProductId();
-                SendMessage(txtSupplierFromContactEmail.Text, toMailAddress, "Product Enquiry from TalviVia.com web site", strMessageTemplate);
-                divMailSuccess.InnerHtml = "Message has been sent.";
-                txtSupplierFromContactEmail.Text = string.Empty;
-                txtProductDetailMessageBody.Text = string.Empty;
+                try
+                {
+                    SendMessage(txtSupplierFromContactEmail.Text, toMailAddress, "Product Enquiry from TalviVia.com web site", strMessageTemplate);
+                    divMailSuccess.InnerHtml = "Message has been sent.";
+                    txtSupplierFromContactEmail.Text = string.Empty;
+                    txtProductDetailMessageBody.Text = string.Empty;
+                }
+                catch (SmtpException)
+                {
+                    divMailSuccess.InnerHtml = "Message could not be sent. Please try again later.";
+                }
             }
         }
         private void SendMessage(string _fromMailAddress, string _toMailAddress, string _subjectText, string _mailBodyMessage)
@@ -228,6 +235,7 @@ namespace WebLayout
             catch (System.Exception ex)
             {
                 System.Exception eMail = ex;
+                throw;
             }
         }
     }
