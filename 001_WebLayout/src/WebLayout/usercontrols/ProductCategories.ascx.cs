@@ -344,7 +344,10 @@ namespace WebLayout.usercontrols
                         c1_id = dt.Rows[0]["up3_recID"].ToString();
                         c1_url = " <a href='" + ToSeoFriendly(dt.Rows[0]["up3_name"].ToString(), 200) + "-rid1-" + c1_id + ".html'>" + dt.Rows[0]["up3_name"].ToString() + "</a>";
                     }
-                    divCategoryMenuTitle.InnerHtml = c1_name;
+                    if (divCategoryMenuTitle != null)
+                    {
+                        divCategoryMenuTitle.InnerHtml = c1_name;
+                    }
                     // Trail order is c1_url, c3_url, c2_url, then c1_name. A separator goes only
                     // before a non-empty part, so under rid2 it reads "up1 link > node name".
                     string pageURL = c1_url + (c3_url.Length > 0 ? " <span class='page_nav_seperator'>&nbsp;</span> " : "") + c3_url + (c2_url.Length > 0 ? " <span  class='page_nav_seperator'>&nbsp;</span> " : "") + c2_url + (c1_name.Length > 0 ? " <span  class='page_nav_seperator'>&nbsp;</span> " : "") + c1_name;
@@ -367,9 +370,13 @@ namespace WebLayout.usercontrols
                     {
                         category_meta_description = c1_name + " – Find quality " + c1_name + " manufactures, " + c1_name + " suppliers, " + c1_name + " manufacturers, " + c1_name + " wholesales, " + c1_name + " exporters, " + c1_name + " importers, " + c1_name + " buyers, " + c1_name + " enquiry, " + c1_name + " bulk order, " + c1_name + " shipping. Get detailed information of " + c1_name + " from suppliers, manufactures, exporters, wholesales, importers, buyers, enquiry, bulk order through online business directory – TalviVia.com ";
                     }
-                    if (category_nav_bar.Length == 0)
+                    if (divMarqueeText != null && category_nav_bar.Length == 0)
                     {
                         divMarqueeText.InnerHtml = c1_name + " manufactures, " + c1_name + " suppliers, " + c1_name + " manufacturers, " + c1_name + " wholesales, " + c1_name + " exporters, " + c1_name + " importers, " + c1_name + " buyers, " + c1_name + " enquiry, " + c1_name + " bulk order, " + c1_name + " shipping. Get detailed information of " + c1_name + " from suppliers, manufactures, exporters, wholesales, importers, buyers, enquiry, bulk order through online business directory – TalviVia.com ";
+                    }
+                    else if (divMarqueeText != null)
+                    {
+                        divMarqueeText.InnerHtml = category_nav_bar;
                     }
                     if (category_banner.Length > 0)
                     {
