@@ -101,6 +101,7 @@ namespace WebLayout.usercontrols
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -122,13 +123,22 @@ namespace WebLayout.usercontrols
             int intRowCount = _userBLObj.RegisterAccount(pl_BLFEUser);
             if (intRowCount > 0)
             {
-                _sendVerificationLinkInMail("info@elteza.example", pl_BLFEUser.Email, pl_BLFEUser.Email_VerificationCode, "Dear Customer, Please verify your mail account.", "welcome mail body text", true);
+                try
+                {
+                    _sendVerificationLinkInMail("info@elteza.example", pl_BLFEUser.Email, pl_BLFEUser.Email_VerificationCode, "Dear Customer, Please verify your mail account.", "welcome mail body text", true);
+                }
+                catch (Exception)
+                {
+                    registration_divMessage.Style.Add("display", "block");
+                    registration_divMessage.InnerHtml = "The verification mail could not be sent. Sign in to have it sent again.";
+                    return;
+                }
                 Response.Redirect("UIMessage.aspx?reg=1&emailId=" + txtEmailId.Text, true);
             }
             else
             {
                 registration_divMessage.Style.Add("display", "block");
-                registration_divMessage.InnerHtml = txtEmailId.Text + " already exists. Try another one.";
+                registration_divMessage.InnerHtml = HttpUtility.HtmlEncode(txtEmailId.Text) + " already exists. Try another one.";
             }
         }
     }
