@@ -55,7 +55,9 @@ namespace WebLayout.usercontrols
         {
             LoggedAccount = dsUserDetail.Tables[0];
             string redirectUrl = Request.QueryString["ReturnUrl"];
-            if (redirectUrl == null)
+            Uri relativeUri;
+            if (redirectUrl == null || !Uri.TryCreate(redirectUrl.Trim(), UriKind.Relative, out relativeUri)
+                || redirectUrl.Trim().StartsWith("//") || redirectUrl.Trim().StartsWith("/\\") || redirectUrl.Trim().StartsWith("\\"))
                 redirectUrl = "/";
 
             if (!_userPLObj.HasEmailVerified)
