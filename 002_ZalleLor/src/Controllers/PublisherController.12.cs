@@ -272,7 +272,7 @@ namespace ZalleLor.Controllers
                 {
                     int catg = Convert.ToInt32(CatgId);
 
-                    if (catg != 0)
+                    if (catg != 0 && IsOwnCategory(catg))
                     {
                         List<int> CategoryContentId = ContentRepository.GetCategoryContentId(catg);
                         int CategoryContentCount = CategoryContentId.Count();
@@ -357,7 +357,7 @@ namespace ZalleLor.Controllers
                 if (model.Form.CategoryName != null)
                 {
                     int intResult = ContentRepository.GetCategoryId(model.Form.CategoryName.Trim(), accessAccount.PublisherUserId);
-                    if (intResult == 0)
+                    if (intResult == 0 && IsOwnCategory(model.Form.CategoryId))
                     {
                         int intCatgId = model.Form.CategoryId;
                         Categories Category = ContentRepository.GetCategorybyId(intCatgId);
@@ -413,7 +413,10 @@ namespace ZalleLor.Controllers
                             // Delete the images associated with that content from folders
                             int ContentId = Convert.ToInt32(collection.GetValues("chk")[i]);
                             List<string> AllImagesName = ContentRepository.GetContentImageUrl(ContentId);
-                            if (AllImagesName.Count > 0)
+                            bool isDeleted = ContentRepository.DeleteContent(ContentId);
+                            IsDelete.Add(isDeleted);
+                            ContentRepository.Save();
+                            if (isDeleted && AllImagesName.Count > 0)
                             {
                                 for (int j = 0; j < AllImagesName.Count; j++)
                                 {
@@ -425,9 +428,6 @@ namespace ZalleLor.Controllers
                                     }
                                 }
                             }
-                            bool isDeleted = ContentRepository.DeleteContent(ContentId);
-                            IsDelete.Add(isDeleted);
-                            ContentRepository.Save();
                         }
                         if (IsDelete.Contains(true))
                         {
@@ -465,6 +465,12 @@ namespace ZalleLor.Controllers
 
         #region Content Methods
 
+
+        private bool IsOwnCategory(int categoryId)
+        {
+            Categories category = ContentRepository.GetCategorybyId(categoryId);
+            return category != null && category.PublisherUserId == accessAccount.PublisherUserId;
+        }
 
         private void SetupCategoriesModel(ContentModel model)
         {
