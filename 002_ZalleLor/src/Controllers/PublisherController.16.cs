@@ -55,7 +55,7 @@ namespace ZalleLor.Controllers
         }
         public static bool IsNumeric(string number)
         {
-            var regex = new Regex("[0-9]+");
+            var regex = new Regex("^[0-9]+$");
             return regex.IsMatch(number);
         }
         private bool IsPasswordMatch(string firstPassword, string secondPassword)
