@@ -412,9 +412,17 @@ namespace ZalleLor.Controllers
                 model.RefUser.ParentUserId = accessAccount.PublisherUserId;
                 model.User.CreatedDate = DateTime.Now;
                 isadded = usersRepository.InsertRefUser(model);
-                ModelState.Clear();
-                pagemessage = model.User.Email + " created successfully.";
-                pagemessagetype = "savesuccess";
+                if (isadded)
+                {
+                    ModelState.Clear();
+                    pagemessage = model.User.Email + " created successfully.";
+                    pagemessagetype = "savesuccess";
+                }
+                else
+                {
+                    pagemessagetype = "saveerror";
+                    pagemessage = model.User.Email + " could not be added.";
+                }
             }
         }
 
