@@ -198,10 +198,14 @@ namespace ZalleLor.Controllers
             switch (ActionCommand) 
             {
                 case "delete":
+                    if (model.PageRights == null || !(model.PageRights._delete_private_class || model.PageRights._delete_public_class))
+                    { pagemessage = "You do not have permission to delete classes."; pagemessagetype = "warning"; break; }
+                    var allowedClassIds = classRepository.GetAllClassList(accessAccount.PublisherUserId, string.Empty, model.PageRights).Select(x => x.ClassId).ToList();
                     for (int i = 0; i < TotalCheckedCount; i++)
                     {
                         int ClassId = 0;
                         int.TryParse(formCollection.GetValues("class_checkbox")[i].ToString(), out ClassId);
+                        if (!allowedClassIds.Contains(ClassId)) continue;
                         classRepository.DeleteClass(ClassId);
                         pagemessage = "Changes has been made"; pagemessagetype = "success";
                     }
