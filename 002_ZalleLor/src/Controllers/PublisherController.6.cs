@@ -378,7 +378,7 @@ namespace ZalleLor.Controllers
             {
                 model.OverViewClass = model.OverViewClass.Where(SearchTextSearch => SearchTextSearch.ClassName.ToLower().Contains(searchquery.ToLower()) ||
                     SearchTextSearch.CategoryName.ToLower().Contains(searchquery.ToLower()) ||
-                    SearchTextSearch.ClassDescription.ToLower().Contains(searchquery.ToLower())).ToList();                
+                    (SearchTextSearch.ClassDescription ?? string.Empty).ToLower().Contains(searchquery.ToLower())).ToList();                
             }
 
             // All counts are taken after the rights filter and the search, so they match the
