@@ -476,15 +476,15 @@ namespace ZalleLor.Controllers
                 model.ValidationMessageType = "error";
             }
             Quizzes modelquiz = QuizRepository.GetQuizbyId(QuizId);
-            if (modelquiz.QuizStatus == (int)Enums.Status.Draft)
+            if (modelquiz != null && modelquiz.QuizStatus == (int)Enums.Status.Draft)
             {
                 model.StatusName = "Draft";
             }
-            else if (modelquiz.QuizStatus == (int)Enums.Status.Published)
+            else if (modelquiz != null && modelquiz.QuizStatus == (int)Enums.Status.Published)
             {
                 model.StatusName = "Published";
             }
-            else if (modelquiz.QuizStatus == (int)Enums.Status.YettoPublish)
+            else if (modelquiz != null && modelquiz.QuizStatus == (int)Enums.Status.YettoPublish)
             {
                 model.StatusName = "Yet to Publish";
             }
