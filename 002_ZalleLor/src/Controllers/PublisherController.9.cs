@@ -296,6 +296,8 @@ namespace ZalleLor.Controllers
             model.IsCatgDefault = true;
             var content = ContentRepository.GetContentListById(ContentId).FirstOrDefault();
 
+            if (content == null) return HttpNotFound();
+
             var PublishDate = Convert.ToString(content.PublishedDate);
 
             if (content.ContentStatus == 2 && content.ContentStatus != null)
