@@ -482,6 +482,12 @@ namespace ZalleLor.DAL
                 Classlist = sqldbcontext.Classes.Where(classes => classes.PublisherUserId == PublisherId &&
                                                  (classes.CreatedDate.Value.Year == ToDt.Year && classes.CreatedDate.Value.Month == ToDt.Month && classes.CreatedDate.Value.Day == ToDt.Day)).ToList();
             }
+            else if (!string.IsNullOrEmpty(FromDate) && string.IsNullOrEmpty(ToDate))
+            {
+                // With only FromDate given, the classes created on or after that day are returned.
+                Classlist = sqldbcontext.Classes.Where(classes => classes.PublisherUserId == PublisherId &&
+                                                 (classes.CreatedDate.Value > FromDt || (classes.CreatedDate.Value.Year == FromDt.Year && classes.CreatedDate.Value.Month == FromDt.Month && classes.CreatedDate.Value.Day == FromDt.Day))).ToList();
+            }
             // The classes are already in memory here, so each one runs its own two count queries
             // in the builder.
             var OverviewClasses = Classlist.Select(buildOverviewClassFromDBClass).ToList();
