@@ -235,6 +235,7 @@ namespace ZalleLor.DAL
                              ve.PropertyName, ve.ErrorMessage);
                         }
                     }
+                    throw new System.Data.Entity.Validation.DbEntityValidationException(errorString, e.EntityValidationErrors, e);
                 }
             }
             protected virtual void Dispose(bool disposing)
