@@ -84,7 +84,7 @@ namespace ZalleLor.DAL
                         ClassDesc = c.ClassDescription,
                         ClassType = (bool?)c.ClassType,
                         PublishedDate = c.PublishedDate,
-                        PublisherUserId = (int?)c.PublishedUserId,
+                        PublisherUserId = (int?)c.PublisherUserId,
                         Count = sqldbcontext.ClassSubscriptions.Where(s => s.ClassId == (int?)c.ClassId).Count()
 
 
