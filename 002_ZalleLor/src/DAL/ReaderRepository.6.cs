@@ -65,9 +65,10 @@ namespace ZalleLor.DAL
         public List<QuestionAnswerInfo> GetQuestionAnsInfo(int QuizId, int UserId)
         {
             // Loads every report for this quiz and user, then takes the last in returned order;
-            // there is no OrderBy. With no report, LastQuizRpt is null and reading QuizReportId
-            // throws when the query runs.
+            // there is no OrderBy. With no report, an empty list is returned.
             var LastQuizRpt = sqldbcontext.QuizReports.Where(Reports => Reports.QuizId == QuizId && Reports.CandidateUserId == UserId).ToList().LastOrDefault();
+            if (LastQuizRpt == null)
+                return new List<QuestionAnswerInfo>();
            IQueryable < QuestionAnswerInfo > QuestionAnsInfo = sqldbcontext.QuestionAnswerInfo.Where(QuestAnsInfo => QuestAnsInfo.QuizReportId == LastQuizRpt.QuizReportId);
           return QuestionAnsInfo.ToList();
            
@@ -75,9 +76,11 @@ namespace ZalleLor.DAL
 
         public IEnumerable<QuestionAnswerModel> GetQuestionAns(int QuizId, int UserId)
         {
-            // Picks the latest attempt the same way and throws the same way when the user has no
+            // Picks the latest attempt the same way and returns an empty list when the user has no
             // report for this quiz.
             var LastQuizRpt = sqldbcontext.QuizReports.Where(Reports => Reports.QuizId == QuizId && Reports.CandidateUserId == UserId).ToList().LastOrDefault();
+            if (LastQuizRpt == null)
+                return new List<QuestionAnswerModel>();
             IQueryable<QuestionAnswerInfo> QuestionAnsInfo = sqldbcontext.QuestionAnswerInfo.Where(QuestAnsInfo => QuestAnsInfo.QuizReportId == LastQuizRpt.QuizReportId);
             // Pairs each given answer with all answer options of its question. The inner join to
             // Questions drops rows whose question is not found. CorrectAnswerId takes the default
