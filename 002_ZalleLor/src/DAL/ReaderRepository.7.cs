@@ -153,7 +153,7 @@ namespace ZalleLor.DAL
                                join Cts in sqldbcontext.Contents on Sr.ContentId equals Cts.ContentId
                                join Cls in sqldbcontext.Classes on Sr.ClassId equals Cls.ClassId
                                where Sr.ClassId == cls && Cts.ContentStatus == 1
-                               group new { Sr, Cts, Cls } by Cts.ContentType into grp
+                               group new { Sr, Cts, Cls } by Cls.ClassId into grp
                                select new ReaderClassModel
                                {
                                    ClassId = grp.Key,
@@ -293,7 +293,7 @@ namespace ZalleLor.DAL
         public IQueryable<ReaderAttemptQuiz> ReaderAttemptQuizzes(int ClassId, int ReaderUserId)
         {
               var Get_contents = from a in sqldbcontext.ClassContents
-
+                               where a.ClassId == ClassId
                                select new ReaderAttemptQuiz
                                {
                                    ClassId = a.ClassId,
@@ -312,7 +312,7 @@ namespace ZalleLor.DAL
         public IQueryable<ReaderAttemptQuiz> ReaderAttemptQuizzes(int ClassId, int ReaderUserId,int quizid)
         {
             var Get_contents = from a in sqldbcontext.ClassContents
-
+                               where a.ClassId == ClassId && a.ContentId == quizid
                                select new ReaderAttemptQuiz
                                {
                                    ClassId = a.ClassId,
@@ -362,7 +362,7 @@ namespace ZalleLor.DAL
                                where a.ClassId == ClassId
                                select new ReaderAttemptClass
                                {
-                                   ReaderQuizAttempt=new ReaderAttemptQuiz{ClassId=a.ClassId,QuizId=a.ContentId,QuizLastAttemptDatetime=(DateTime?)LastQuizRpt.RetryDateTime,UserId = ReaderUserId,NumberOfRetry=LastQuizRpt!=null?LastQuizRpt.RetriesAllowed:null}
+                                   ReaderQuizAttempt=new ReaderAttemptQuiz{ClassId=a.ClassId,QuizId=a.ContentId,QuizLastAttemptDatetime=LastQuizRpt!=null?(DateTime?)LastQuizRpt.RetryDateTime:null,UserId = ReaderUserId,NumberOfRetry=LastQuizRpt!=null?LastQuizRpt.RetriesAllowed:null}
                                };
             return Get_contents;
         }
@@ -427,6 +427,8 @@ namespace ZalleLor.DAL
             catch (Exception exp)
             {
                 exp.Message.ToString();
+                sqldbcontext.Entry(rd_fav).State = EntityState.Detached;
+                throw;
             }
            
         }
@@ -441,7 +443,7 @@ namespace ZalleLor.DAL
             var Get_contents = from Rf in sqldbcontext.ReaderFavourites
                                join Sr in sqldbcontext.Contents on Rf.ContentId equals Sr.ContentId
                                where Rf.UserId == userid
-                               group new { Rf, Sr } by Sr.ContentType into grp
+                               group new { Rf, Sr } by Rf.UserId into grp
                                select new ReaderClassModel
                                {
                                    
@@ -539,11 +541,11 @@ namespace ZalleLor.DAL
         public IQueryable<ReaderContentModel> ClassBrowsefromFav(string searchtext, int readerUserId)
         {
             var q = from a in sqldbcontext.Classes
-                    join b in sqldbcontext.Categories on a.PublisherUserId equals b.CategoryId
-                    join c in sqldbcontext.Contents on a.PublisherUserId equals c.ContentId
+                    join b in sqldbcontext.ClassContents on a.ClassId equals b.ClassId
+                    join c in sqldbcontext.Contents on b.ContentId equals c.ContentId
                     join d in sqldbcontext.ContentCategories on c.ContentId equals d.ContentId
-                    join e in sqldbcontext.ReaderFavourites on b.CategoryId equals e.UserId
-                    where a.ClassStatus == (int)ClassStatus.Publish && a.ClassName.Contains(searchtext)
+                    join e in sqldbcontext.ReaderFavourites on c.ContentId equals e.ContentId
+                    where e.UserId == readerUserId && a.ClassStatus == (int)ClassStatus.Publish && a.ClassName.Contains(searchtext)
                     select new ReaderContentModel
                     {
                         ClassId = a.ClassId
