@@ -38,7 +38,7 @@ namespace ZalleLor.DAL
                              FirstName = c.FirstName,
                              LastName = c.LastName,
                              ParentUserId = 0,
-                             RoleId = sqldbcontext.RefUsers.Where(r => r.RefUserId == c.UserId).Select(r => r.RoleId).FirstOrDefault(),
+                             RoleId = sqldbcontext.RefUsers.Where(r => r.ChildUserId == c.UserId).Select(r => r.RoleId).FirstOrDefault(),
                          }).FirstOrDefault();
 
             return users;
@@ -58,7 +58,7 @@ namespace ZalleLor.DAL
                              FirstName = c.FirstName,
                              LastName = c.LastName,
                              ParentUserId = 0,
-                             RoleId = sqldbcontext.RefUsers.Where(r => r.RefUserId == c.UserId).Select(r => r.RoleId).FirstOrDefault(),
+                             RoleId = sqldbcontext.RefUsers.Where(r => r.ChildUserId == c.UserId).Select(r => r.RoleId).FirstOrDefault(),
                          }).FirstOrDefault();
 
             return users;
@@ -130,7 +130,6 @@ namespace ZalleLor.DAL
         public bool InsertUser(ZalleLor.Models.Users model)
         {
             var users= from user in this.sqldbcontext.Users
-                       join refusers in this.sqldbcontext.RefUsers on user.UserId equals refusers.ChildUserId
                        where user.Email == model.Email
                        select user;
             int result = users.Count();
