@@ -86,9 +86,10 @@ namespace TaldaNex.admin
                     string commentedby = Convert.ToString(ds.Tables[0].Rows[0]["RPFirstName"].ToString() + ds.Tables[0].Rows[0]["RPLastName"].ToString());
                     CommentedBy.InnerHtml = HttpUtility.HtmlEncode(commentedby);
                     int coursereview = Convert.ToInt32(ds.Tables[0].Rows[0]["CourseReview_Id"].ToString());
-                    // The button handlers read this id back on postback, so it must still be in
-                    // the session when they run.
+                    // The button handlers read this id back on postback from the page's view
+                    // state, so each open page acts on the review it shows.
                     Session["Coursereview"] = coursereview;
+                    ViewState["Coursereview"] = coursereview;
                 }
                 // Any other PageReview value leaves the back link as declared in the markup.
                 if (Session["PageReview"] != null)
@@ -136,7 +137,7 @@ namespace TaldaNex.admin
         /// </summary>
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
-            objplcoursereview.CourseReview_Id = Convert.ToInt32(Session["Coursereview"].ToString());
+            objplcoursereview.CourseReview_Id = Convert.ToInt32(ViewState["Coursereview"].ToString());
             objplcoursereview.ApprovalStatus = 1;
 
             objplcoursereview.ApprovedDate = DateTime.Now;
@@ -163,7 +164,7 @@ namespace TaldaNex.admin
         /// </summary>
         protected void ImageButton2_Click(object sender, ImageClickEventArgs e)
         {
-            objplcoursereview.CourseReview_Id = Convert.ToInt32(Session["Coursereview"].ToString());
+            objplcoursereview.CourseReview_Id = Convert.ToInt32(ViewState["Coursereview"].ToString());
             objplcoursereview.ApprovalStatus = 2;
             objplcoursereview.ApprovedDate = DateTime.Now;
             int res = objblcoursereview.SetApprovalStatus(objplcoursereview);
