@@ -116,9 +116,19 @@ namespace TaldaNex.admin
 
             DataTable dttabledata = new System.Data.DataTable("RevenueReports");
             //To Export all pages
-            foreach (TableCell cell in gv.HeaderRow.Cells)
+            if (gv.HeaderRow != null)
             {
-                dttabledata.Columns.Add(cell.Text);
+                foreach (TableCell cell in gv.HeaderRow.Cells)
+                {
+                    dttabledata.Columns.Add(cell.Text);
+                }
+            }
+            else
+            {
+                foreach (DataColumn col in ds.Tables[revindex].Columns)
+                {
+                    dttabledata.Columns.Add(col.ColumnName);
+                }
             }
             foreach (GridViewRow row in gv.Rows)
             {
