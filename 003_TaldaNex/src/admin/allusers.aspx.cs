@@ -292,6 +292,7 @@ namespace TaldaNex.admin
              if (ds.Tables[0].Columns.Contains("Title")) ds.Tables[0].Columns["Title"].ColumnName = "Course name";
              if (ds.Tables[0].Columns.Contains("Teachername")) ds.Tables[0].Columns["Teachername"].ColumnName = "Teacher name";
              
+             GridView2.ShowHeaderWhenEmpty = true;
              GridView2.DataSource = ds.Tables[0].DefaultView;
              GridView2.DataBind();
 
