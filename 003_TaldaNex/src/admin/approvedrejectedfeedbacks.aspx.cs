@@ -130,11 +130,12 @@ namespace TaldaNex.admin
                         // 1.
                         if (currentpage == 0) currentpage = 1;
 
-                        // Stepping back a page is considered only on the last page. Both hidden
-                        // fields are updated so later Next and Last clicks use the new bound.
-                        if (currentpage == totalpage)
+                        // Stepping back a page is considered only on the last page of the Rejected
+                        // list, which the approved entry leaves. Both hidden fields are updated so
+                        // later Next and Last clicks use the new bound.
+                        if (currentpage == totalpage && rdaction.SelectedValue == "Rejected")
                         {
-                            int p = (PageSize * (MyInt - 1)) - recordCount;
+                            int p = recordCount - (PageSize * MyInt);
 
                             if (p == 1 || p == -1)
                             {
@@ -161,9 +162,6 @@ namespace TaldaNex.admin
                         {
                             GetFeedbackForApproval(currentpage);
                         }
-
-
-                        GetFeedbackForApproval(currentpage);
                     }
                 }
 
@@ -182,9 +180,9 @@ namespace TaldaNex.admin
                     {
                         if (currentpage == 0) currentpage = 1;
 
-                        if (currentpage == totalpage)
+                        if (currentpage == totalpage && rdaction.SelectedValue == "Accepted")
                         {
-                            int p = (PageSize * (MyInt - 1)) - recordCount;
+                            int p = recordCount - (PageSize * MyInt);
 
                             if (p == 1 || p == -1)
                             {
@@ -295,6 +293,7 @@ namespace TaldaNex.admin
             double dblPageCount = (double)((decimal)recordCount / Convert.ToDecimal(PageSize));
             int pageCount = (int)Math.Ceiling(dblPageCount);
             hf_LastPage.Value = pageCount.ToString();
+            hf_recordCount.Value = recordCount.ToString();
 
             List<ListItem> pages = new List<ListItem>();
 
@@ -706,6 +705,7 @@ namespace TaldaNex.admin
         protected void rdaction_SelectedIndexChanged(object sender, EventArgs e)
         {
             feedbackacceptorreject(1);
+            hf_currentPage.Value = "1";
 
             int tp;
             int.TryParse(hf_LastPage.Value, out tp);
