@@ -323,6 +323,7 @@ namespace TaldaNex.admin
             double dblPageCount = (double)((decimal)recordCount / Convert.ToDecimal(PageSize));
             int pageCount = (int)Math.Ceiling(dblPageCount);
             hf_LastPage.Value = pageCount.ToString();
+            hf_recordCount.Value = recordCount.ToString();
             List<ListItem> pages = new List<ListItem>();
             int startIndex = 1;
             int endIndex = 1;
@@ -582,6 +583,7 @@ namespace TaldaNex.admin
         {
 
             // Value "0" is the "Select" placeholder, which shows pending reviews for all courses.
+            hf_currentPage.Value = "1";
             if (ddlCourses.SelectedItem.Value == "0")
             {
                 GetCourseReviewForApproval(1); // get all records
@@ -638,6 +640,12 @@ namespace TaldaNex.admin
                     rpt_coursesReview.DataSource = ds.Tables[0].DefaultView;
                     rpt_coursesReview.DataBind();
                     PopulatePager(recordCount, pageIndex);
+                }
+                else
+                {
+                    viewCourses.Style.Add("display", "none");
+                    viewCoursesnone.Style.Add("display", "block");
+                    viewCoursesnone.InnerHtml = "<div style='text-align:center;height:90px;line-height:90px;'> No Cursos disponibles.</div>";
                 }
             }
             else
