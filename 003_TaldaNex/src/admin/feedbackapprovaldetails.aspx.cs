@@ -42,9 +42,10 @@ namespace TaldaNex.admin
             string path = null;
             // A missing id converts to 0 and shows nothing. A non-numeric id throws.
             feedbackid = Convert.ToInt32(Request.QueryString["id"]);
-            // The buttons act on this session value, not the query string. Each detail page opened
-            // in the session overwrites it.
+            // The buttons act on the id kept in this page's view state, not the query string, so
+            // other detail pages opened in the session do not change it.
             Session["Feedbackid"] = feedbackid;
+            ViewState["Feedbackid"] = feedbackid;
 
             // Names the listing the admin came from. When it is absent, both buttons stay visible
             // and the back link keeps its markup value.
@@ -157,8 +158,8 @@ namespace TaldaNex.admin
 
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
-            // Throws if the session no longer holds the id, for example after it expires.
-            int feedbackid = Convert.ToInt32(Session["Feedbackid"].ToString());
+            // Throws if the page's view state does not hold the id.
+            int feedbackid = Convert.ToInt32(ViewState["Feedbackid"].ToString());
 
             int approvalstatus = 1;
             
@@ -193,7 +194,7 @@ namespace TaldaNex.admin
 
         protected void ImageButton2_Click(object sender, ImageClickEventArgs e)
         {
-            int feedbackid = Convert.ToInt32(Session["Feedbackid"].ToString());
+            int feedbackid = Convert.ToInt32(ViewState["Feedbackid"].ToString());
 
             int approvalstatus = 2;
             int push_status = 0;
