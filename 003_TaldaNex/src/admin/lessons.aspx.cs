@@ -101,7 +101,7 @@ namespace TaldaNex.admin
                     {
                         string strtitle = Convert.ToString(ds.Tables[0].Rows[0]["Title"]);
                         string strcoursetitle = Convert.ToString(ds.Tables[0].Rows[0]["course_title"]);
-                        div_video_title.InnerHtml = strcoursetitle;
+                        div_video_title.InnerHtml = HttpUtility.HtmlEncode(strcoursetitle);
                         string strvideourl = Convert.ToString(ds.Tables[0].Rows[0]["Video_Id"]);
                         string strvideolink = Convert.ToString(ds.Tables[0].Rows[0]["VideoLink"]);
                         string strvideousername = Convert.ToString(ds.Tables[0].Rows[0]["Email"]);
