@@ -162,7 +162,6 @@ namespace TaldaNex.admin
                             //default binding;
                             GetFeedbackForApproval(currentpageindex);
                         }
-                        GetFeedbackForApproval(currentpageindex);
                     }
                 }
                 else if (e.CommandName.Equals("No"))
