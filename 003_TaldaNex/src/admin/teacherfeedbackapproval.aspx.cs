@@ -263,6 +263,7 @@ namespace TaldaNex.admin
             double pageCount = (double)((decimal)recordCount / Convert.ToDecimal(PageSize));
             int pageCount_new = (int)Math.Ceiling(pageCount);
             hf_LastPage.Value = pageCount_new.ToString();
+            hf_recordCount.Value = recordCount.ToString();
 
 
             List<ListItem> ini_pages = new List<ListItem>();
