@@ -23,7 +23,7 @@ namespace TaldaNex.admin
         private int PageSize = 10;
 
         /// <summary>
-        /// getdetails must run before getcoursedetails, because it stores the user id in Session
+        /// getdetails must run before getcoursedetails, because it stores the user id in ViewState
         /// that getcoursedetails reads.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
@@ -42,10 +42,10 @@ namespace TaldaNex.admin
         {
             int id = 0;
             // Convert.ToInt32 returns 0 for a missing id and throws for non-numeric text. The id
-            // is stored even when 0, and later loads of this page in any tab of the same session
-            // replace it for paging.
+            // is stored even when 0. Paging reads the copy kept in this page's ViewState.
             id = Convert.ToInt32(Request.QueryString["id"]);
             Session["userid"] = id;
+            ViewState["userid"] = id;
             if (id > 0)
             {
                 DataSet ds = objbladmin.Getaregistereduser(id);
@@ -69,7 +69,7 @@ namespace TaldaNex.admin
             objplcoursereview.PageSize = PageSize;
 
             objplcoursereview.ApprovalStatus = 0;
-            id = Convert.ToInt32(Session["userid"]);
+            id = Convert.ToInt32(ViewState["userid"]);
             DataSet ds = objbladmin.Getaregisteredusercourse(pageIndex, PageSize, id);
 
             if (ds != null && ds.Tables[0].Rows.Count > 0)
