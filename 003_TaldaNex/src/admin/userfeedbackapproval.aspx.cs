@@ -71,6 +71,7 @@ namespace TaldaNex.admin
                 // A missing or non-numeric RecordCount leaves recordCount at 0, which produces an
                 // empty pager.
                 Int32.TryParse(ds.Tables[0].Rows[0]["RecordCount"].ToString(), out recordCount);
+                hf_recordCount.Value = recordCount.ToString();
                 viewCourses.Style.Add("display", "block");
                 viewCoursesnone.Style.Add("display", "none");
                 rptfeedback.DataSource = ds.Tables[0].DefaultView;
