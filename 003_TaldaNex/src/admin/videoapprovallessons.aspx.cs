@@ -94,7 +94,7 @@ namespace TaldaNex.admin
             divpromocontent.Visible = true;
             IsPromoVideo = true;
 
-            spn_coursetitle.InnerHtml = ds_pendingvideos.Tables[0].Rows[0]["coursetitle"].ToString();
+            spn_coursetitle.InnerHtml = HttpUtility.HtmlEncode(ds_pendingvideos.Tables[0].Rows[0]["coursetitle"].ToString());
             hdn_defaulthashvideoId.Value = ds_pendingvideos.Tables[0].Rows[0]["hashed_Id"].ToString();
             hdn_defaultvideo.Value = "Promo";
 
@@ -107,7 +107,7 @@ namespace TaldaNex.admin
             divlessonscontent.Visible = true;
             if (!IsPromoVideo)
             {
-                spn_coursetitle.InnerHtml = ds_pendingvideos.Tables[1].Rows[0]["coursetitle"].ToString();
+                spn_coursetitle.InnerHtml = HttpUtility.HtmlEncode(ds_pendingvideos.Tables[1].Rows[0]["coursetitle"].ToString());
                 hdn_defaulthashvideoId.Value = ds_pendingvideos.Tables[1].Rows[0]["hashed_Id"].ToString();
                 hdn_defaultvideo.Value = "Lesson";
             }
