@@ -43,9 +43,9 @@ namespace TaldaNex.courses
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     string Title = Convert.ToString(ds.Tables[0].Rows[0]["Title"]);
-                    title.InnerHtml = Title;
+                    title.InnerText = Title;
                     string CategoryName = Convert.ToString(ds.Tables[0].Rows[0]["CategoryName"]);
-                    cat_name.InnerHtml = CategoryName;
+                    cat_name.InnerText = CategoryName;
                     string Description = Convert.ToString(ds.Tables[0].Rows[0]["CourseDescription"]).Trim();
                     Discription.InnerHtml = Description;
                     
@@ -53,7 +53,7 @@ namespace TaldaNex.courses
 
                     price.InnerText ="$"+Ticket;
                     string languages = Convert.ToString(ds.Tables[0].Rows[0]["Language"]);
-                    Language.InnerHtml = languages;
+                    Language.InnerText = languages;
                     string credential = ds.Tables[0].Rows[0]["TeacherCredentials"].ToString();
 
                 }
