@@ -54,6 +54,7 @@ namespace TaldaNex.courses {
                        
                         load_data();
                     } catch(Exception ex) {
+                        System.Diagnostics.Trace.TraceError(ex.ToString());
                         
                     }
                 }
@@ -130,7 +131,7 @@ namespace TaldaNex.courses {
             string useremail=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["Email"]);
 
             //load Course Title
-            div_course_title.InnerHtml=coursetitle;
+            div_course_title.InnerHtml=HttpUtility.HtmlEncode(coursetitle);
             hdn_coursetitle_url.Value=RebuildUrl(coursetitle,300);
             hdn_Coursetitleforemail.Value=coursetitle;
 
@@ -273,8 +274,8 @@ namespace TaldaNex.courses {
            
             //Load Course Description
             div_course_description.InnerHtml=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["CourseDescription"]);
-            spn_createdby.InnerHtml=firstname+"  "+lastname;
-            spn_headtitle.InnerHtml=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["Headline"]);
+            spn_createdby.InnerHtml=HttpUtility.HtmlEncode(firstname+"  "+lastname);
+            spn_headtitle.InnerHtml=HttpUtility.HtmlEncode(Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["Headline"]));
             
             //load promovideo or image data
             string promovideolink=Convert.ToString(ds_coursedetails.Tables[0].Rows[0]["PromoVideoLink"]);
