@@ -95,10 +95,10 @@ namespace TaldaNex.courses
                 forumdiscussion.HRef = "/fourmdiscussion/" + dsDiscussionDetailAndComments.Tables[0].Rows[0]["course_id"].ToString();
                 imgDiscussionTopicOwnerProfile.Src = "/Upload/" + dsDiscussionDetailAndComments.Tables[0].Rows[0]["Email"].ToString() + "/profileimages/" + dsDiscussionDetailAndComments.Tables[0].Rows[0]["ProfilePhoto"].ToString();
                 imglLoggedProfile_Discussion.Src = "/Upload/" + LoggedAccount.Email + "/profileimages/" + LoggedAccount.ProfileImage;
-                txtDiscussionTopicTitle.InnerHtml = dsDiscussionDetailAndComments.Tables[0].Rows[0]["Title"].ToString();
-                txtDiscussionTopicDescription.InnerHtml = dsDiscussionDetailAndComments.Tables[0].Rows[0]["Description"].ToString();
+                txtDiscussionTopicTitle.InnerText = dsDiscussionDetailAndComments.Tables[0].Rows[0]["Title"].ToString();
+                txtDiscussionTopicDescription.InnerText = dsDiscussionDetailAndComments.Tables[0].Rows[0]["Description"].ToString();
                 lblDiscussionTopicCommentsCount.InnerHtml = dsDiscussionDetailAndComments.Tables[0].Rows[0]["CommentsCount"].ToString() + " Comentarios";
-                lblDiscussionTopicOwnerProfileName.InnerHtml = dsDiscussionDetailAndComments.Tables[0].Rows[0]["FirstName"].ToString() + " " + dsDiscussionDetailAndComments.Tables[0].Rows[0]["LastName"].ToString();
+                lblDiscussionTopicOwnerProfileName.InnerText = dsDiscussionDetailAndComments.Tables[0].Rows[0]["FirstName"].ToString() + " " + dsDiscussionDetailAndComments.Tables[0].Rows[0]["LastName"].ToString();
                 lblDiscussionTopicPublishedDate.InnerHtml = "Publicado el " + dtpublishdate.Day + " de " + MonthArray(dtpublishdate.Month) + ", " + dtpublishdate.Year;
                 btnBackToCommunityList.HRef = "/fourmdiscussion/" + dsDiscussionDetailAndComments.Tables[0].Rows[0]["Course_Id"].ToString();
             }
