@@ -166,7 +166,7 @@ namespace TaldaNex.courses
                     {
                         string LessonTitle = Convert.ToString(videoLesson.Tables[0].Rows[0]["Title"]);
                         string CourseTitle = Convert.ToString(videoLesson.Tables[0].Rows[0]["course_title"]);
-                        div_video_title.InnerHtml = CourseTitle;
+                        div_video_title.InnerHtml = HttpUtility.HtmlEncode(CourseTitle);
                         string videoId = Convert.ToString(videoLesson.Tables[0].Rows[0]["Video_Id"]);
                         string SrcLink = Convert.ToString(videoLesson.Tables[0].Rows[0]["VideoLink"]);
                         string email = Convert.ToString(videoLesson.Tables[0].Rows[0]["Email"]);
@@ -221,7 +221,7 @@ namespace TaldaNex.courses
                         rptVideoLessonList.DataBind();
                     }
                     //For Star Rating
-                    int.TryParse(videoLesson.Tables[0].Rows[0]["User_Id"].ToString(), out courseCreatedUser_Id);
+                    int.TryParse(videoLesson.Tables[0].Rows.Count > 0 ? videoLesson.Tables[0].Rows[0]["User_Id"].ToString() : string.Empty, out courseCreatedUser_Id);
                     if (courseCreatedUser_Id == LoggedAccount.User_Id)
                     {
                         star_rating.Attributes.Add("status", "saved");
