@@ -81,7 +81,7 @@ namespace TaldaNex.dashboard {
                     if(ds.Tables[0].Rows.Count>0) {
                         string videotitle=Convert.ToString(ds.Tables[0].Rows[0]["Title"]);
                         string coursetitle=Convert.ToString(ds.Tables[0].Rows[0]["course_title"]);
-                        div_video_title.InnerHtml=coursetitle;
+                        div_video_title.InnerHtml=HttpUtility.HtmlEncode(coursetitle);
                         string wistiahash=Convert.ToString(ds.Tables[0].Rows[0]["Video_Id"]);
                         string videolink=Convert.ToString(ds.Tables[0].Rows[0]["VideoLink"]);
                         string email=Convert.ToString(ds.Tables[0].Rows[0]["Email"]);
