@@ -44,6 +44,12 @@ namespace TaldaNex.handlers
 
                     if (FileName != "")
                     {
+                        string[] allowedExtensions = { ".jpg", ".jpeg", ".jpe", ".jfif", ".png", ".gif", ".bmp" };
+                        if (Array.IndexOf(allowedExtensions, FileExtension.ToLowerInvariant()) < 0)
+                        {
+                            context.Response.Write("Error: Invalid file type.");
+                            return;
+                        }
 
                         if (System.IO.Directory.Exists(transferDirectory))
                         {
