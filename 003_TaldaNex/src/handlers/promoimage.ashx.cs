@@ -33,6 +33,13 @@ namespace TaldaNex.handlers
                     HttpPostedFile postedFile = context.Request.Files[0];
                     string fileName = postedFile.FileName;
                     string fileExt = Path.GetExtension(fileName);
+                    string[] allowedExts = { ".jpg", ".jpeg", ".jpe", ".jfif", ".png", ".gif", ".bmp", ".webp" };
+                    if (string.IsNullOrEmpty(fileExt) || Array.IndexOf(allowedExts, fileExt.ToLowerInvariant()) < 0)
+                    {
+                        context.Response.StatusCode = 400;
+                        context.Response.Write("Error: invalid file type");
+                        return;
+                    }
 
 
                     string randomId = RandomString(12);
