@@ -90,9 +90,10 @@ namespace Program.Tests
             Assert.Equal(HttpStatusCode.Found, v.Status);
             v.Get("/signout").Get("/login");
             Assert.Contains("value=\"" + email + "\"", v.Tag("txt_chldsinginemail"));
-            Assert.Contains("value=\"secreto1\"", v.Tag("txt_chldsiginpwd"));
+            Assert.DoesNotContain("value=", v.Tag("txt_chldsiginpwd"));
             Assert.Contains("checked", v.Tag("txt_chldsiginCheckbox"));
             Assert.Contains("value=\"" + email + "\"", v.Get("/about").Tag("txt_siginemail")); // the header's box too
+            Assert.DoesNotContain("value=", v.Tag("txt_siginpwd"));
 
             Assert.DoesNotContain("value=", new SiteClient(Site).Get("/login").Tag("txt_chldsiginpwd"));
         }

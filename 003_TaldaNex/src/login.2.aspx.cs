@@ -22,7 +22,6 @@ namespace TaldaNex
                 if (Request.Cookies["Login"] != null)
                 {
                     txt_chldsinginemail.Value = Request.Cookies["Login"].Values[0];
-                    txt_chldsiginpwd.Attributes.Add("value", Request.Cookies["Login"].Values[1]);
                     txt_chldsiginCheckbox.Checked = true;
                 }
                  if (Request.QueryString["redirect"] != null)
