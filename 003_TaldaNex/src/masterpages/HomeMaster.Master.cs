@@ -139,7 +139,6 @@ namespace TaldaNex.MasterPages
             if (aCookie != null)
             {
                 txt_siginemail.Value = aCookie.Values[0];
-                txt_siginpwd.Attributes.Add("value", aCookie.Values[1]);
                 txt_siginCheckbox.Checked = true;
             }
         }
