@@ -93,20 +93,22 @@ namespace TaldaNex.masterpages
                         {
                             string emailid = ds.Tables[0].Rows[0]["Email"].ToString();
                             string strprofileimage = ds.Tables[0].Rows[0]["ProfilePhoto"].ToString();
-                            imglocate.InnerText = LoggedAccount.FirstName + " " + LoggedAccount.LastName;
+                            string first_name = ds.Tables[0].Rows[0]["FirstName"].ToString();
+                            string last_name = ds.Tables[0].Rows[0]["LastName"].ToString();
+                            imglocate.InnerText = first_name + " " + last_name;
                             if (strprofileimage != "")
                             {
                                 if (Directory.Exists(Server.MapPath("/Upload/" + emailid + "/profileimages")))
                                 {
                                     imguser.ImageUrl = "/Upload/" + emailid + "/profileimages/" + strprofileimage;
                                    
-                                    imglocateprofile.HRef = "/perfil/" + RebuildUrl(LoggedAccount.FirstName, 100) + "-" + RebuildUrl(LoggedAccount.LastName, 100) + "/" + LoggedAccount.User_Id;
+                                    imglocateprofile.HRef = "/perfil/" + RebuildUrl(first_name, 100) + "-" + RebuildUrl(last_name, 100) + "/" + user_id;
                                 }
                             }
                             else
                             {
                                 imguser.ImageUrl = "/img/profileimage.jpg";
-                                imglocateprofile.HRef = "/perfil/" + RebuildUrl(LoggedAccount.FirstName, 100) + "-" + RebuildUrl(LoggedAccount.LastName, 100) + "/" + LoggedAccount.User_Id;
+                                imglocateprofile.HRef = "/perfil/" + RebuildUrl(first_name, 100) + "-" + RebuildUrl(last_name, 100) + "/" + user_id;
                             }
                         }
                     }
