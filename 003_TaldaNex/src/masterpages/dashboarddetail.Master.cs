@@ -134,7 +134,6 @@ namespace TaldaNex.masterpages
             if (cookie != null)
             {
                 txt_siginemail.Value = cookie.Values[0].ToString();
-                txt_siginpwd.Attributes.Add("value", cookie.Values[1].ToString());
                 txt_siginCheckbox.Checked = true;
             }
            
