@@ -110,7 +110,7 @@ namespace TaldaNex.usercontrols
                     if (FUResource.HasFile && txtfileTitle.Text != string.Empty && File_Id == 0 || FUResource.HasFile && txtfileTitle.Text != string.Empty && File_Id > 0)
                     {
                         bool saved = false;
-                        for (int count = 0; count <= 5 && !saved; count++)
+                        for (int count = 0; count <= 5 && !saved && !IsBlockedExtension(FUResource.FileName); count++)
                         {
                             string fileName = Path.GetFileName(FUResource.FileName);
                             string fileSize = Path.GetExtension(FUResource.FileName);
@@ -121,13 +121,14 @@ namespace TaldaNex.usercontrols
                             if (!Directory.Exists(directory)) Directory.CreateDirectory(directory);
                             directory = directory + "/" + randomId + fileSize;
                             int result = 0;
-                            if (File_Id > 0)
-                                RemoveFile(File_Id.ToString());
+                            string oldPath = File_Id > 0 ? GetAttachmentPath(File_Id) : string.Empty;
                             result = VideoLessonBLObj.SaveFile(File_Id, course_id, txtfileTitle.Text, randomId, fileName);
 
                             if (result > 0)
                             {
                                 FUResource.SaveAs(directory);
+                                if (oldPath != string.Empty && File.Exists(oldPath))
+                                    File.Delete(oldPath);
                                 ResourceCount++;
                                 text = text + "<tr><td class='upload-video-result-classinfo'>Adjunto : </td><td class='upload-video-result-classtitle'>" + txtfileTitle.Text + "</td><td class='upload-video-result-status'><img src='/img/check.jpg' /></td></tr>";
                                 saved = true;
@@ -202,6 +203,26 @@ namespace TaldaNex.usercontrols
                 }
             }
             return 0;
+        }
+
+        private static readonly string[] _blockedExtensions = { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".axd", ".asax", ".ascx", ".master", ".cshtml", ".vbhtml", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cer", ".cdx", ".idc", ".htr", ".php" };
+
+        private bool IsBlockedExtension(string name)
+        {
+            string ext = Path.GetExtension(name).Trim().TrimEnd('.', ' ').ToLowerInvariant();
+            return ext.IndexOf(':') >= 0 || _blockedExtensions.Contains(ext);
+        }
+
+        private string GetAttachmentPath(int Id)
+        {
+            DataSet ds = VideoLessonBLObj.GetAttachments(Id);
+            if (ds.Tables[0].Rows.Count == 0) return string.Empty;
+            DataRow row = ds.Tables[0].Rows[0];
+            string filename = row["Filename"].ToString();
+            if (filename == "") return string.Empty;
+            int courseId = 0;
+            Int32.TryParse(row["Course_Id"].ToString(), out courseId);
+            return Server.MapPath("/Upload/" + row["Email"].ToString() + "/courses/" + courseId + "/" + row["RandomId"].ToString() + Path.GetExtension(filename));
         }
 
         private DataTable GetLessonResourceTableData(DataTable TableOriginal)
