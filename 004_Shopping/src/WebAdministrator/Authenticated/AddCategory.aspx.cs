@@ -131,11 +131,11 @@ namespace WebAdministrator.Authenticated
                 bool isicon_validext = false;
                 for (int i = 0; i < valid_ext.Length; i++)
                 {
-                    if (banner_ext == "." + valid_ext[i])
+                    if (string.Equals(banner_ext, "." + valid_ext[i], StringComparison.OrdinalIgnoreCase))
                     {
                         isbanner_validext = true;
                     }
-                    if (icon_ext == "." + valid_ext[i])
+                    if (string.Equals(icon_ext, "." + valid_ext[i], StringComparison.OrdinalIgnoreCase))
                     {
                         isicon_validext = true;
                     }
