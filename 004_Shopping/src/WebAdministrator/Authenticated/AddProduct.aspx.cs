@@ -64,7 +64,7 @@ namespace WebAdministrator.Authenticated
 
         /// <summary>
         /// Loads the product named by product_Id. The fields are filled only for a positive id with
-        /// both tables returned, and Rows[0] of each is read without a row check.
+        /// both tables returned and a row in the first; Rows[0] of the second is read without a row check.
         /// </summary>
         private void BindSelectedProduct()
         {
@@ -79,7 +79,7 @@ namespace WebAdministrator.Authenticated
                     this.bladminProduct = new B2BBizLayer.Classes.BLAdminProduct();
 
                     DataSet dSet = this.bladminProduct.SelectProduct(Product_Id);
-                    if (dSet.Tables.Count > 1)
+                    if (dSet.Tables.Count > 1 && dSet.Tables[0].Rows.Count > 0)
                     {
                         this.txtProductName.Text = dSet.Tables[0].Rows[0]["ProductName"].ToString();
                         this.txtShortDescription.Text = dSet.Tables[0].Rows[0]["ShortDescription"].ToString();
