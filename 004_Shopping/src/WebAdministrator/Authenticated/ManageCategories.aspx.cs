@@ -126,9 +126,9 @@ namespace WebAdministrator.Authenticated
             }
 
             rptPager.DataSource = pages;
-            if ((totalPages - pageIndex) == 5)
+            if (totalPages > 10 && pageIndex > 5)
             {
-                rptPager.DataSource = pages.Skip(pageIndex - 5).Take(10).ToList();
+                rptPager.DataSource = pages.Skip(Math.Min(pageIndex - 5, totalPages - 10)).Take(10).ToList();
             }
             else
             {
@@ -162,6 +162,7 @@ namespace WebAdministrator.Authenticated
                     int.TryParse(e.CommandArgument.ToString(), out CID);
 
                     bladminCategory.DeleteCategory(CID);
+                    int.TryParse(ddlPaging.SelectedItem.Value, out pageSize);
 
                     this.BindCategories();
                 }
