@@ -98,9 +98,9 @@ namespace WebAdministrator.Authenticated
         }
 
         /// <summary>
-        /// The current page is added disabled, so it renders without a link. Only the first 10
-        /// pages are listed, unless exactly five pages follow the current one. For example, with 20
-        /// pages and current page 15, Skip(10) lists pages 11 to 20.
+        /// The current page is added disabled, so it renders without a link. At most 10 pages are
+        /// listed; past page 5 the list moves with the current page and stops at the last page.
+        /// For example, with 20 pages and current page 15, Skip(10) lists pages 11 to 20.
         /// </summary>
         private void PopulatePager(int pageIndex, int pageSize, int rowCount)
         {
@@ -122,9 +122,9 @@ namespace WebAdministrator.Authenticated
             }
 
             rptPager.DataSource = pages;
-            if ((totalPages - pageIndex) == 5)
+            if (totalPages > 10 && pageIndex > 5)
             {
-                rptPager.DataSource = pages.Skip(pageIndex - 5).Take(10).ToList();
+                rptPager.DataSource = pages.Skip(Math.Min(pageIndex - 5, totalPages - 10)).Take(10).ToList();
             }
             else
             {
@@ -150,8 +150,8 @@ namespace WebAdministrator.Authenticated
 
                     bladminProduct.DeleteProduct(pID);
 
-                    // Rebinds with this request's field values, which are page 1 and size 10 after
-                    // a delete postback.
+                    // Rebinds page 1 with the page size selected in ddlPaging.
+                    int.TryParse(ddlPaging.SelectedItem.Value, out pageSize);
                     this.BindProducts();
                 }
 
