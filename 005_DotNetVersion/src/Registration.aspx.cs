@@ -129,7 +129,7 @@ namespace DotNetVersion
             }
             catch (Exception)
             {
-
+                throw;
             }
 
         }
