@@ -249,13 +249,13 @@ namespace DLWelbefen.classes
             try
             {
                 dbManager.Open();
-                dbManager.CreateParameters(7);
+                dbManager.CreateParameters(5);
 
                 dbManager.AddParameters(0, "@ActionName", "SaveVideoLessonAsLink");
                 dbManager.AddParameters(1, "@Course_Id", VideoLessonPLObj.Course_Id);
                 dbManager.AddParameters(2, "@Title", VideoLessonPLObj.Title);
-                dbManager.AddParameters(4, "@Random_Id", VideoLessonPLObj.Random_Id);
-                dbManager.AddParameters(5, "@VideoLink", VideoLessonPLObj.VideoLink);
+                dbManager.AddParameters(3, "@Random_Id", VideoLessonPLObj.Random_Id);
+                dbManager.AddParameters(4, "@VideoLink", VideoLessonPLObj.VideoLink);
 
                 return dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "Welbefen_ManageVideoLessons");
             }
