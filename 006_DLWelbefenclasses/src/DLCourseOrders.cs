@@ -46,6 +46,7 @@ namespace DLWelbefen.classes
             }
             catch (Exception ex)
             {
+                throw;
               
             }
             finally
