@@ -92,7 +92,7 @@ namespace B2BDataLayer
                 dbManager.AddParameters(0, "@CallMethod", "SaveUser");
                 dbManager.AddParameters(1, "@EmailID", adminUser.EmailID);
                 dbManager.AddParameters(2, "@EncryptedEmail", StringManipulation.Encrypt(adminUser.EmailID, true));
-                dbManager.AddParameters(3, "@Password1", adminUser.Password1);
+                dbManager.AddParameters(3, "@Password1", StringManipulation.Encrypt(adminUser.Password1, true));
                 return dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_adminusers");
             }
             catch (Exception ex)
