@@ -51,8 +51,9 @@ namespace B2BBizLayer.Classes
                 dlAdminContact = new DLAdminContact();
                 return dlAdminContact.SaveContact(pladminContact);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError(ex.ToString());
                 return 0;
             }
             finally
