@@ -37,7 +37,7 @@ namespace WebLayout
                 lblSupplierFromContactEmail.Text = HttpContext.Current.User.Identity.Name;
                 if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 {
-                    divProductTitle.InnerHtml = ds.Tables[0].Rows[0]["ProductName"].ToString();
+                    divProductTitle.InnerHtml = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["ProductName"].ToString());
                     String strThumbnailImagePath = "/ImageHandler.ashx?file=" + ds.Tables[0].Rows[0]["PrimaryPhoto"].ToString() + "&file_location=/Uploads/" + ds.Tables[0].Rows[0]["RandomId"].ToString() + "/ProductImages&h=200&w=200";
                     String strNormalImagePath = "/ImageHandler.ashx?file=" + ds.Tables[0].Rows[0]["PrimaryPhoto"].ToString() + "&file_location=/Uploads/" + ds.Tables[0].Rows[0]["RandomId"].ToString() + "/ProductImages&h=400&w=400";
                     divZoomBox.InnerHtml = "<img id=\"zoom_01\"  src=\"" + strThumbnailImagePath + "\" alt=\"\" data-zoom-image=\"" + strNormalImagePath + "\" />";

@@ -183,7 +183,7 @@ namespace MiniWebSites.UserControls
                 string emailid = dtcontact.Tables[0].Rows[0]["Email_Id"].ToString();
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@WEB_LOGO", root_URL + "/images/general/logo.png");
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@TOP_MENU_SEPERATOR", root_URL + "/MailTemplates/mailtemplate-images/circle.png");
-                readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@SUPPLIER_NAME", profilename);
+                readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@SUPPLIER_NAME", HttpUtility.HtmlEncode(profilename));
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@BOX_MESSAGE", HttpUtility.HtmlEncode(txtProductDetailMessageBody.Text));
                 readEmailTemplateContent1 = readEmailTemplateContent1.Replace("@FACEBOOK_ACCOUNT_ICON", root_URL + "/MailTemplates/mailtemplate-images/facebook.png");
                 try

@@ -52,8 +52,8 @@ namespace MiniWebSites.UserControls
                             membershipyeardiv.InnerHtml = GetMembershipYearInFormat(ds.Tables[0].Rows[0]["Years"].ToString());
                         }
                         divIntroduction.InnerHtml = ds.Tables[0].Rows[0]["CompanyIntroduction"].ToString();
-                        divCompanyName.InnerHtml = ds.Tables[0].Rows[0]["CompanyName"].ToString();
-                        divPageTitle.InnerHtml = "Welcome to " + ds.Tables[0].Rows[0]["CompanyName"].ToString();
+                        divCompanyName.InnerHtml = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["CompanyName"].ToString());
+                        divPageTitle.InnerHtml = "Welcome to " + HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["CompanyName"].ToString());
 
                         //Code for Page & Footer Navigation Links
                         int totalproductcounts = ds.Tables.Count > 1 ? ds.Tables[1].Rows.Count : 0;

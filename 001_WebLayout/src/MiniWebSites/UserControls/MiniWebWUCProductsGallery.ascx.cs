@@ -50,7 +50,7 @@ namespace MiniWebSites.UserControls
                             divMembershipYear.InnerHtml = GetMembershipYearInFormat(dsCompany.Tables[0].Rows[0]["Years"].ToString());
                         }
                         
-                        divCompanyName.InnerHtml = dsCompany.Tables[0].Rows[0]["CompanyName"].ToString();
+                        divCompanyName.InnerHtml = System.Web.HttpUtility.HtmlEncode(dsCompany.Tables[0].Rows[0]["CompanyName"].ToString());
 
                         PageNavigationLinkBuild(dsCompany.Tables[0].Rows[0]["CompanyName"].ToString());
                     }

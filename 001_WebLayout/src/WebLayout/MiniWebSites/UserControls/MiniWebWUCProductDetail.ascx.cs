@@ -93,7 +93,7 @@ namespace WebLayout.MiniWebSites.UserControls
                 case 4:
                     return membershipyear + "th Year";
                 default:
-                    return "1st Year";
+                    return membershipyear > 4 ? membershipyear + "th Year" : "1st Year";
             }
         }
         private void PageNavigationLinkBuild(string productName , string cityName , string stateName , string countryName)
