@@ -183,10 +183,9 @@ namespace WebLayout.usercontrols
             PopulatePager(pageIndex, pageSize, rowCount);
         }
         /// <summary>
-        /// One item per page, disabled for the current page. At most ten links show. They start at
-        /// pageIndex - 5 only when exactly five pages follow the current one; with 20 pages on page
-        /// 15 that is Skip(10), pages 11 to 20. Otherwise pages 1 to 10 show. A negative Skip count
-        /// counts as zero.
+        /// One item per page, disabled for the current page. At most ten links show. Past page 5
+        /// they start at pageIndex - 5 and stop at the last page; with 20 pages on page 15 that is
+        /// Skip(10), pages 11 to 20. Otherwise pages 1 to 10 show.
         /// </summary>
         private void PopulatePager(int pageIndex, int pageSize, int rowCount)
         {
@@ -202,10 +201,10 @@ namespace WebLayout.usercontrols
             }
             rptTopPaging.DataSource = listItems;
             rptBottomPaging.DataSource = listItems;
-            if ((lastPageIndex - pageIndex) == 5)
+            if (lastPageIndex > 10 && pageIndex > 5)
             {
-                rptTopPaging.DataSource = listItems.Skip(pageIndex - 5).Take(10).ToList();
-                rptBottomPaging.DataSource = listItems.Skip(pageIndex - 5).Take(10).ToList();
+                rptTopPaging.DataSource = listItems.Skip(Math.Min(pageIndex - 5, lastPageIndex - 10)).Take(10).ToList();
+                rptBottomPaging.DataSource = listItems.Skip(Math.Min(pageIndex - 5, lastPageIndex - 10)).Take(10).ToList();
             }
             else
             {
