@@ -134,6 +134,7 @@ namespace WebAdministrator.Authenticated
                     int lintCategoryId = 0;
                     int.TryParse(e.CommandArgument.ToString(), out lintCategoryId);
                     bladminCategory.DeleteCategory(lintCategoryId);
+                    int.TryParse(ddlPaging.SelectedItem.Value, out pageSize);
                     BindCategories();
                 }
             }

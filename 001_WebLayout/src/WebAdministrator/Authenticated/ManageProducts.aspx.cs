@@ -157,6 +157,7 @@ namespace WebAdministrator.Authenticated
                     int pid = 0;
                     int.TryParse(e.CommandArgument.ToString(), out  pid);
                     bladminProduct.DeleteProduct(pid);
+                    int.TryParse(ddlPaging.SelectedItem.Value, out pageSize);
                     BindProducts();
                 }
             }

@@ -132,6 +132,7 @@ namespace WebAdministrator.Authenticated.Accounts
                     int productId = 0;
                     int.TryParse(e.CommandArgument.ToString(), out productId);
                     int response = bladminProduct.DeleteProduct(productId);
+                    int.TryParse(ddlPaging.SelectedItem.Value, out pageSize);
                     BindProducts();
                 }
             }
