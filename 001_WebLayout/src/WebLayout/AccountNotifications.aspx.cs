@@ -50,7 +50,15 @@ namespace WebLayout
                 string memberVerificationCode = MD5String;
                 string strMailSubject = "Dear " + LoggedAccount.Rows[0]["First_Name"] + " " + LoggedAccount.Rows[0]["Last_Name"] + ", Please verify your account";
                 string strMailBody = "welcome mail body text";
-                _sendVerificationLinkInMail(fromMailAdmin, toUserEmailAddress, memberVerificationCode, strMailSubject, strMailBody, true);
+                try
+                {
+                    _sendVerificationLinkInMail(fromMailAdmin, toUserEmailAddress, memberVerificationCode, strMailSubject, strMailBody, true);
+                }
+                catch (Exception)
+                {
+                    ClientScript.RegisterStartupScript(GetType(), "sendError", "alert('The verification mail could not be sent. Please try again later.');", true);
+                    return;
+                }
                 Response.Redirect("UIMessage.aspx?reg=1&emailId=" + loggedUserEmailId, true);
             }
         }
@@ -88,6 +96,7 @@ namespace WebLayout
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
