@@ -368,7 +368,7 @@ namespace ZalleLor.Controllers
                 else if (id != null)
                 {
                     int settingsCatgId = Convert.ToInt32(id);
-                    if (settingsCatgId != 0)
+                    if (settingsCatgId != 0 && IsOwnCategory(settingsCatgId))
                     {
                         List<int> contentIds = ContentRepository.GetCategoryContentId(settingsCatgId);
                         int content_Count = contentIds.Count();
@@ -506,7 +506,7 @@ namespace ZalleLor.Controllers
                 if (model.Form.CategoryName != null)
                 {
                     int catid = ContentRepository.GetCategoryId(model.Form.CategoryName.Trim(), this.accessAccount.PublisherUserId);
-                    if (catid == 0)
+                    if (catid == 0 && IsOwnCategory(model.Form.CategoryId))
                     {
                         #region Edit Category
                         int catId = model.Form.CategoryId;
