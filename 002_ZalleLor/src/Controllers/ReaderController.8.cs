@@ -325,6 +325,7 @@ namespace ZalleLor.Controllers
             // This reads the same latest report row that grading updated with the end time and
             // score.
             var report = ReaderRepository.QuizReportList(QuizId, accessAccount.CurrentUserId).LastOrDefault();
+            if (report == null) return RedirectToAction("ResultPage", "Reader", new { QuizId, ClassId = model.ClassId });
             model.QuizReportForm = new QuizReports();
             model.QuizReportForm.QuizStartTime = report.QuizStartTime;
             model.QuizReportForm.QuizEndTime = report.QuizEndTime;

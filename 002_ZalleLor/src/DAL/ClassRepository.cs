@@ -453,6 +453,7 @@ namespace ZalleLor.DAL
                             ve.PropertyName, ve.ErrorMessage);
                     }
                 }
+                throw new DbEntityValidationException(errorMessages, e.EntityValidationErrors, e);
             }
         }
 
