@@ -130,9 +130,9 @@ namespace TaldaNex.admin
                     {
                         if (currentpageindex == 0)
                             currentpageindex = 1;
-                        if (currentpageindex == lastpageindex)
+                        if (currentpageindex == lastpageindex && rdaction.SelectedValue == "Rejected")
                         {
-                            int flag = (PageSize * (totalpages - 1)) - recordcount;
+                            int flag = recordcount - (PageSize * totalpages);
                             if (flag == 1 || flag == -1)
                             {
                                 currentpageindex = lastpageindex - 1;
@@ -176,9 +176,9 @@ namespace TaldaNex.admin
                     {
                         if (currentpageindex == 0)
                             currentpageindex = 1;
-                        if (currentpageindex == lastpageindex)
+                        if (currentpageindex == lastpageindex && rdaction.SelectedValue == "Accepted")
                         {
-                            int flag = (PageSize * (totalpages - 1)) - recordcount;
+                            int flag = recordcount - (PageSize * totalpages);
                             if (flag == 1 || flag == -1)
                             {
                                 currentpageindex = lastpageindex - 1;
@@ -297,6 +297,7 @@ namespace TaldaNex.admin
             double dblPageCount = (double)(recordCount / Convert.ToDecimal(PageSize));
             int pageCount = (int)Math.Ceiling(dblPageCount);
             hf_LastPage.Value = pageCount.ToString();
+            hf_recordCount.Value = recordCount.ToString();
             List<ListItem> pages = new List<ListItem>();
             int startPageIndex = 1;
             int endPageIndex = 1;
@@ -706,6 +707,7 @@ namespace TaldaNex.admin
         protected void rdaction_SelectedIndexChanged(object sender, EventArgs e)
         {
             feedbackacceptorreject(1);
+            hf_currentPage.Value = "1";
             //drawing of next and previous page
             int lastpageindex;
             int.TryParse(hf_LastPage.Value, out lastpageindex); if (lastpageindex > 1)
