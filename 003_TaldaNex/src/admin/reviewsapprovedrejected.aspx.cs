@@ -161,9 +161,13 @@ namespace TaldaNex.admin
                             objplcoursereview.Course_Id = 0;
 
 
-                            // The "Select" entry means no course filter, so the unfiltered query
-                            // is used.
-                            if (ddlCourses.SelectedItem.Text != "Select")
+                            // A chosen status filter is rebound as it is. Otherwise the "Select"
+                            // entry means no course filter, so the unfiltered query is used.
+                            if (rdaction.SelectedItem != null)
+                            {
+                                reviewsapprovedorrejected(currentPage, rdaction.SelectedItem.Text);
+                            }
+                            else if (ddlCourses.SelectedItem.Text != "Select")
                             {
                                 GetCourseReviewBasedOnSelection(currentPage);
                             }
@@ -210,7 +214,11 @@ namespace TaldaNex.admin
                         objplcoursereview.Course_Id = 0;
 
 
-                        if (ddlCourses.SelectedItem.Text != "Select")
+                        if (rdaction.SelectedItem != null)
+                        {
+                            reviewsapprovedorrejected(currentPage, rdaction.SelectedItem.Text);
+                        }
+                        else if (ddlCourses.SelectedItem.Text != "Select")
                         {
                             GetCourseReviewBasedOnSelection(currentPage);
                         }
@@ -558,6 +566,7 @@ namespace TaldaNex.admin
             // The course filter and the status filter are alternatives, so choosing a course
             // clears the status choice.
             rdaction.ClearSelection();
+            hf_currentPage.Value = "1";
             // Value "0" is the "Select" entry, meaning all courses.
             if (ddlCourses.SelectedItem.Value == "0")
             {
@@ -682,6 +691,7 @@ namespace TaldaNex.admin
         protected void rdaction_SelectedIndexChanged(object sender, EventArgs e)
         {
             string myselectedText = rdaction.SelectedItem.Text;
+            hf_currentPage.Value = "1";
             reviewsapprovedorrejected(1, myselectedText);
             int LastPage = 0;
             int.TryParse(hf_LastPage.Value, out LastPage);
