@@ -282,7 +282,6 @@ namespace TaldaNex.masterpages
             if (LoginCookies != null)
             {
                 txt_siginemail.Value = LoginCookies.Values[0];
-                txt_siginpwd.Attributes.Add("value", LoginCookies.Values[1]);
                 txt_siginCheckbox.Checked = true;
             }
         }
