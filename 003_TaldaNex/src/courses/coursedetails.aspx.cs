@@ -136,7 +136,7 @@ namespace TaldaNex.courses {
             hdn_Coursetitleforemail.Value=coursetitle;
 
             //Assign User Profile page Url
-            a_createdby.InnerHtml=Regex.Replace(firstname,@"\s","")+"  "+Regex.Replace(lastname,@"\s","");
+            a_createdby.InnerHtml=HttpUtility.HtmlEncode(Regex.Replace(firstname,@"\s","")+"  "+Regex.Replace(lastname,@"\s",""));
             a_createdby.HRef="/perfil/"+Regex.Replace(firstname,@"\s","")+"-"+Regex.Replace(lastname,@"\s","")+"/"+userid;
             a_profileurl.HRef="/perfil/"+Regex.Replace(firstname,@"\s","")+"-"+Regex.Replace(lastname,@"\s","")+"/"+userid;
 

@@ -569,7 +569,7 @@ namespace TaldaNex.profile
 
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    lbluser.Text = ds.Tables[0].Rows[0]["FirstName"].ToString() + " " + ds.Tables[0].Rows[0]["LastName"].ToString();
+                    lbluser.Text = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["FirstName"].ToString() + " " + ds.Tables[0].Rows[0]["LastName"].ToString());
                     if (ds.Tables[0].Rows[0]["City"].ToString() != "" && ds.Tables[0].Rows[0]["Country"].ToString() != "")
                     {
                         lbllocation.Text = ds.Tables[0].Rows[0]["City"].ToString() + "-" + ds.Tables[0].Rows[0]["Country"].ToString();
@@ -586,7 +586,7 @@ namespace TaldaNex.profile
                     }
                     string email = ds.Tables[0].Rows[0]["Email"].ToString();
                     string profilephoto = ds.Tables[0].Rows[0]["ProfilePhoto"].ToString();
-                    lbltitle.Text = ds.Tables[0].Rows[0]["Headline"].ToString();
+                    lbltitle.Text = HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["Headline"].ToString());
                     lbldesc.Text = ds.Tables[0].Rows[0]["Description"].ToString();
 
                     if (profilephoto != "")
