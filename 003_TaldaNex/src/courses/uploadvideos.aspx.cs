@@ -297,6 +297,7 @@ namespace TaldaNex.courses
             int.TryParse(Request.QueryString["courseid"].ToString(), out Course_Id);
             string fileName = FUPromoOptionalImage.FileName;
             string extn = Path.GetExtension(fileName);
+            if (!new[] { ".jpg", ".jpeg", ".jpe", ".jfif", ".png", ".gif", ".bmp", ".webp" }.Contains(extn.ToLowerInvariant())) return;
             string uploadedFileName = RandomString(12);
             string physicalUploadFolderPath = Server.MapPath(ConfigurationManager.AppSettings["UploadFolder"]);
 
