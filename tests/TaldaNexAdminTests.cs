@@ -246,9 +246,11 @@ namespace Program.Tests
             admin.Post(admin.Near(WebUtility.HtmlEncode(said), "lnkFeedback", true));
             Assert.Equal("/admin/feedbackaprrovaldetails/" + feedback, admin.Location);
             Assert.Contains(WebUtility.HtmlEncode(said), admin.Follow().Html);
+            new SiteClient(Site) { Cookies = admin.Cookies, UserAgent = SiteClient.Chrome }.Get("/admin/feedbackaprrovaldetails/" + teacherFeedback); // a second tab
             admin.Post("ImageButton2.x=1");
             Assert.Equal("/admin/approvedrejectedfeedbacks", admin.Location);
             Assert.Equal(2, Status("Feedback", "Feedback_Id", feedback));
+            Assert.Equal(1, Status("Feedback", "Feedback_Id", teacherFeedback));
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT IsActive FROM Feedback WHERE Feedback_Id = @p0", feedback)));
         }
 

@@ -170,6 +170,7 @@ namespace Program.Tests
             string mail = SiteClient.Mails("b2b", "Subject: DirectoryPortal - Listing " + tag).FirstOrDefault();
             Assert.NotNull(mail);
             Assert.Contains("To: consultant@directory-portal.example", mail);
+            Assert.Contains("Please list us.", mail);
         }
 
         [Fact]

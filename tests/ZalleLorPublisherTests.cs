@@ -302,12 +302,15 @@ namespace Program.Tests
             string page = b.Get("/Publisher/AllClass").Html;
             Assert.Contains("published <span id=\"published\">1</span>", page);
             Assert.Contains("draft <span id=\"draft\">1</span>", page);
+            b.Send("/Publisher/BuildClass", "ClassModel.ClassId=0", "ClassModel.ClassName=Geology", "ClassModel.ClassType=true", "btnSubmit=save_draft"); // no description
             page = b.Get("/Publisher/AllClass?search=Astro").Html;
             Assert.Contains(">Astronomy</a>", page);
             Assert.DoesNotContain(">Chemistry</a>", page);
             page = b.Get("/Publisher/AllClass?FromDate=" + Today + "&ToDate=" + Today + "&search=Chem").Html;
             Assert.Contains(">Chemistry</a>", page);
             Assert.DoesNotContain(">Astronomy</a>", page);
+            page = b.Get("/Publisher/AllClass?FromDate=" + Today + "&ToDate=").Html;
+            Assert.Contains(">Chemistry</a>", page);
 
             page = b.Send("/Publisher/AllClass", "class_checkbox=" + a, "class_checkbox=" + c, "Bulk Action=Delete", "btnSubmit=apply").Html;
             Assert.Contains("Changes has been made", page);
