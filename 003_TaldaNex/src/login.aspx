@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/masterpages/homemaster.master" AutoEventWireup="true" CodeBehind="login.2.aspx.cs" Inherits="TaldaNex.login" %>
+<%@ Page Language="C#" MasterPageFile="~/masterpages/homemaster.master" AutoEventWireup="true" CodeBehind="login.aspx.cs" Inherits="TaldaNex.login" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h1>Ingresar</h1>
     <p>Correo electrónico: <input type="text" id="txt_chldsinginemail" runat="server" /></p>
