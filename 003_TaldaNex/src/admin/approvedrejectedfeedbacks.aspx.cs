@@ -97,9 +97,9 @@ namespace TaldaNex.admin
                 int.TryParse(hf_recordCount.Value, out recordCount);
 
                 // Decimal division keeps the fraction and the cast then truncates: 23 records / 10
-                // gives 2.3, so MyInt is 2.
+                // gives 2.3, so fullPages is 2.
                 double num = (double)(recordCount / Convert.ToDecimal(PageSize));
-                int MyInt = (int)num;
+                int fullPages = (int)num;
 
                 if (e.CommandName == "Course")
                 {
@@ -119,9 +119,9 @@ namespace TaldaNex.admin
                     // entry id, is used. Convert.ToInt32 throws if it is not numeric.
                     string[] arg = e.CommandArgument.ToString().Split('|');
 
-                    int CourseId = Convert.ToInt32(arg[0].ToString());
+                    int FeedbackId = Convert.ToInt32(arg[0].ToString());
                     int IsActive = 1;
-                    int result = objblcourses.SetApprovalStatus(CourseId, IsActive);
+                    int result = objblcourses.SetApprovalStatus(FeedbackId, IsActive);
 
                     // A result of 0 or less leaves the list as it was, without a rebind.
                     if (result > 0)
@@ -135,7 +135,7 @@ namespace TaldaNex.admin
                         // later Next and Last clicks use the new bound.
                         if (currentpage == totalpage && rdaction.SelectedValue == "Rejected")
                         {
-                            int p = recordCount - (PageSize * MyInt);
+                            int p = recordCount - (PageSize * fullPages);
 
                             if (p == 1 || p == -1)
                             {
@@ -172,17 +172,17 @@ namespace TaldaNex.admin
                     // the entry id.
                     string[] arg = e.CommandArgument.ToString().Split('|');
 
-                    int CourseId = Convert.ToInt32(arg[0].ToString());
+                    int FeedbackId = Convert.ToInt32(arg[0].ToString());
                     int IsActive = 2;
                     int Isisapprove = 0;
-                    int result = objblcourses.SetApprovalStatusforrejected(CourseId, IsActive, Isisapprove);
+                    int result = objblcourses.SetApprovalStatusforrejected(FeedbackId, IsActive, Isisapprove);
                     if (result > 0)
                     {
                         if (currentpage == 0) currentpage = 1;
 
                         if (currentpage == totalpage && rdaction.SelectedValue == "Accepted")
                         {
-                            int p = recordCount - (PageSize * MyInt);
+                            int p = recordCount - (PageSize * fullPages);
 
                             if (p == 1 || p == -1)
                             {

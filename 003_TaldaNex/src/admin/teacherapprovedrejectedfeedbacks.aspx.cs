@@ -105,7 +105,7 @@ namespace TaldaNex.admin
                 int recordcount = 0;
                 int.TryParse(hf_recordCount.Value, out recordcount);
                 double ab = (double)(Convert.ToDecimal(recordcount) / Convert.ToDecimal(PageSize));
-                int totalpages = (int)ab;
+                int fullpages = (int)ab;
                 //showing COurse
                 //collecting course id
                 if (e.CommandName == "Course")
@@ -132,7 +132,7 @@ namespace TaldaNex.admin
                             currentpageindex = 1;
                         if (currentpageindex == lastpageindex && rdaction.SelectedValue == "Rejected")
                         {
-                            int flag = recordcount - (PageSize * totalpages);
+                            int flag = recordcount - (PageSize * fullpages);
                             if (flag == 1 || flag == -1)
                             {
                                 currentpageindex = lastpageindex - 1;
@@ -178,7 +178,7 @@ namespace TaldaNex.admin
                             currentpageindex = 1;
                         if (currentpageindex == lastpageindex && rdaction.SelectedValue == "Accepted")
                         {
-                            int flag = recordcount - (PageSize * totalpages);
+                            int flag = recordcount - (PageSize * fullpages);
                             if (flag == 1 || flag == -1)
                             {
                                 currentpageindex = lastpageindex - 1;

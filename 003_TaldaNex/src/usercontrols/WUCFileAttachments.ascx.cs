@@ -113,13 +113,13 @@ namespace TaldaNex.usercontrols
                         for (int count = 0; count <= 5 && !saved && !IsBlockedExtension(FUResource.FileName); count++)
                         {
                             string fileName = Path.GetFileName(FUResource.FileName);
-                            string fileSize = Path.GetExtension(FUResource.FileName);
+                            string fileExtension = Path.GetExtension(FUResource.FileName);
                             randomId = RandomString(12);
                             Int32.TryParse(Request.QueryString["courseid"].ToString(), out course_id);
                             directory = Server.MapPath(ConfigurationManager.AppSettings["UploadFolder"]);
                             directory = directory + "/" + LoggedAccount.Email + "/courses/" + course_id;
                             if (!Directory.Exists(directory)) Directory.CreateDirectory(directory);
-                            directory = directory + "/" + randomId + fileSize;
+                            directory = directory + "/" + randomId + fileExtension;
                             int result = 0;
                             string oldPath = File_Id > 0 ? GetAttachmentPath(File_Id) : string.Empty;
                             result = VideoLessonBLObj.SaveFile(File_Id, course_id, txtfileTitle.Text, randomId, fileName);
