@@ -94,6 +94,7 @@ namespace Program.Tests
             string signInPage = b.Get("/Account/SignIn").Html;
             Assert.Contains("name=\"Email\" value=\"" + email + "\"", signInPage);
             Assert.Contains("checked", signInPage);
+            Assert.DoesNotContain("secret1", signInPage);
 
             Assert.EndsWith("/", Location(b.Get("/Publisher/SignOut")));
             Assert.EndsWith("/Account/SignIn", Location(b.Get("/Account/MyProfile")));

@@ -623,7 +623,6 @@ namespace ZalleLor.Controllers
 
                 model.RememberMe = true;
                 model.Email = auth.Values[0];
-                model.Password = auth.Values[1];
             }
         }
 
@@ -640,7 +639,6 @@ namespace ZalleLor.Controllers
                 }
 
                 Response.Cookies["Login"]["UserName"] = model.Email;
-                Response.Cookies["Login"]["Password"] = model.RememberMePassword;
                 Response.Cookies["Login"].Expires = DateTime.Now.AddMinutes(20);
             }
         }
