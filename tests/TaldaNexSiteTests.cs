@@ -88,6 +88,7 @@ namespace Program.Tests
             SiteClient v = new SiteClient(Site);
             v.Get("/login").Post("txt_chldsinginemail=" + email, "txt_chldsiginpwd=secreto1", "txt_chldsiginCheckbox=on", "btn=Ingresar");
             Assert.Equal(HttpStatusCode.Found, v.Status);
+            Assert.DoesNotContain("secreto1", v.Cookies.GetCookieHeader(new Uri(Site)));
             v.Get("/signout").Get("/login");
             Assert.Contains("value=\"" + email + "\"", v.Tag("txt_chldsinginemail"));
             Assert.DoesNotContain("value=", v.Tag("txt_chldsiginpwd"));

@@ -66,7 +66,6 @@ namespace TaldaNex
             if (remember)
             {
                 loginCookie.Values["email"] = email;
-                loginCookie.Values["password"] = password;
                 loginCookie.Expires = DateTime.Now.AddDays(30);
             }
             else
