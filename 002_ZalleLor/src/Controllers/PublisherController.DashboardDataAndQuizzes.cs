@@ -519,6 +519,8 @@ namespace ZalleLor.Controllers
                         for (int i = 0; i < count; i++)
                         {
                             int QuizId = Convert.ToInt32(collection.GetValues("chk")[i]);
+                            if (!IsOwnQuiz(QuizId))
+                                continue;
                             //To check whether the filed have the Content added or not
                             List<Contents> listContent = ContentRepository.ContentbyQuizId(QuizId);
                             if (listContent.Count == 0)

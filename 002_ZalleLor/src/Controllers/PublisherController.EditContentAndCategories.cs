@@ -472,6 +472,19 @@ namespace ZalleLor.Controllers
             return category != null && category.PublisherUserId == accessAccount.PublisherUserId;
         }
 
+        private bool IsOwnQuiz(int quizId)
+        {
+            Quizzes quiz = QuizRepository.GetQuizbyId(quizId);
+            return quiz != null && quiz.PublisherUserId == accessAccount.PublisherUserId;
+        }
+
+        private bool IsOwnSubscription(int subscriptionId)
+        {
+            ClassSubscription subscription = QuizRepository.GetClsSubbyId(subscriptionId);
+            Classes subscribedClass = subscription == null ? null : ContentRepository.GetClassbyId(Convert.ToInt32(subscription.ClassId));
+            return subscribedClass != null && subscribedClass.PublisherUserId == accessAccount.PublisherUserId;
+        }
+
         private void SetupCategoriesModel(ContentModel model)
         {
             model.CategoriesSelectList = (from m in ContentRepository.GetCategories(accessAccount.PublisherUserId).ToList()

@@ -537,7 +537,7 @@ namespace ZalleLor.Controllers
 
             if (btnSubmit == "Accept")//Accept Action
             {
-                if (id > 0)
+                if (id > 0 && IsOwnSubscription(id))
                 {
                     var data = QuizRepository.GetClsSubbyId(id);
                     if (data != null)
@@ -554,7 +554,7 @@ namespace ZalleLor.Controllers
 
             if (btnSubmit == "Decline")//Decline Action
             {
-                if (id > 0)
+                if (id > 0 && IsOwnSubscription(id))
                 {
                     var data = QuizRepository.GetClsSubbyId(id);
                     if (data != null)

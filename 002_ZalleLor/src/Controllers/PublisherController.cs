@@ -286,7 +286,7 @@ namespace ZalleLor.Controllers
                 SetMenuProperties("People", "", "Subscribers");
                 model.PageRightsList = GetPageRights();
                 model.SubcribedClasses = new List<SubcribedClasses>();
-                if (SubscriptionId != 0)
+                if (SubscriptionId != 0 && IsOwnSubscription(SubscriptionId))
                 {
                     QuizRepository.DeleteClassSubId(SubscriptionId);
                     QuizRepository.Save();
