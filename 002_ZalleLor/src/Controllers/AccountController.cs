@@ -798,7 +798,7 @@ namespace ZalleLor.Controllers
             {
                 string[] allowedFileTypes = { "image/png", "image/x-png" };
 
-                if (!allowedFileTypes.Contains(Request.Files["ModifyLogo"].ContentType))
+                if (!allowedFileTypes.Contains(Request.Files["ModifyLogo"].ContentType) || Path.GetExtension(Request.Files["ModifyLogo"].FileName).ToLowerInvariant() != ".png")
                 {
                     this.pagemessage += "* Company logo must be in png format.<br/>";
                     isvalid = false;

@@ -328,9 +328,10 @@ namespace ZalleLor.Controllers
             if (Request.Files.Count > 0)
             {
                 var supportedTypes = new[] { "image/png", "image/bmp", "image/jpeg", "image/gif" };
+                var supportedExtensions = new[] { ".png", ".bmp", ".jpg", ".jpeg", ".jpe", ".jfif", ".gif" };
                 if (Request.Files["questionimages"].ContentLength > 0)
                 {
-                    if (!supportedTypes.Contains(Request.Files["questionimages"].ContentType))
+                    if (!supportedTypes.Contains(Request.Files["questionimages"].ContentType) || !supportedExtensions.Contains(System.IO.Path.GetExtension(Request.Files["questionimages"].FileName).ToLowerInvariant()))
                     {
                         pagemessage += "* image must be in png, bmp, jpeg, gif format.<br/>";
                         validation = false;
@@ -362,9 +363,10 @@ namespace ZalleLor.Controllers
             if (Request.Files.Count > 0)
             {
                 var supportedTypes = new[] { "image/png", "image/bmp", "image/jpeg", "image/gif" };
+                var supportedExtensions = new[] { ".png", ".bmp", ".jpg", ".jpeg", ".jpe", ".jfif", ".gif" };
                 if (Request.Files["questionimages"].ContentLength > 0)
                 {
-                    if (!supportedTypes.Contains(Request.Files["questionimages"].ContentType))
+                    if (!supportedTypes.Contains(Request.Files["questionimages"].ContentType) || !supportedExtensions.Contains(System.IO.Path.GetExtension(Request.Files["questionimages"].FileName).ToLowerInvariant()))
                     {
                         validation = false;
                     }
