@@ -9,9 +9,9 @@ namespace ZalleLor.DAL
 {
     public partial class ReaderRepository : IReaderRepository
     {
-        public Users ChangePassword(string Password)
+        public Users ChangePassword(int userid, string Password)
         {
-            return sqldbcontext.Users.Where(e => e.Password == Password).FirstOrDefault();
+            return sqldbcontext.Users.Where(e => e.UserId == userid && e.Password == Password).FirstOrDefault();
         }
 
         public IEnumerable<Users> userinformation(int userid)

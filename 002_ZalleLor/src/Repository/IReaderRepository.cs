@@ -20,7 +20,7 @@ namespace ZalleLor.Repository
         string GetPublisherName(int PublisherUserid);
         int SaveClassChanges(ClassSubscription classObj);
         Users GetUserDetails(int id);
-        Users ChangePassword(string Password);
+        Users ChangePassword(int userid, string Password);
         string GetPassword(int userid);
         /// <summary>
         /// This overload returns its results. The one below with readerUserId returns nothing and
