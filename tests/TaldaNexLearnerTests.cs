@@ -241,6 +241,9 @@ namespace Program.Tests
                 Assert.Equal("do re mi", v.Get("/handlers/AttachmentsDownload.ashx?id=" + file + "&userid=" + student).Html);
                 v.Get("/handlers/courseattachment_zipdownload.ashx?id=" + course + "&userid=" + student);
                 Assert.Equal("PK", Encoding.ASCII.GetString(v.Body, 0, 2));
+                // a visitor who is not signed in is sent to sign in, not given the files
+                Assert.EndsWith("/login", new SiteClient(Site).Get("/handlers/AttachmentsDownload.ashx?id=" + file + "&userid=" + student).Location);
+                Assert.EndsWith("/login", new SiteClient(Site).Get("/handlers/courseattachment_zipdownload.ashx?id=" + course + "&userid=" + student).Location);
                 Assert.Equal(2, videoLessons.GetAttachments(file).Tables[0].Rows[0]["FileCount"]);
 
                 Assert.True(int.Parse(v.Call("progress", "videoid=" + lessons[1], "seconds=120")) > 0);

@@ -6,7 +6,7 @@ using System.IO;
 
 namespace TaldaNex.handlers
 {
-    public class AttachmentsDownload : IHttpHandler
+    public class AttachmentsDownload : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
         BLVideoLessons VideoLessonsBLObj = null;
 
@@ -24,7 +24,15 @@ namespace TaldaNex.handlers
                 int resource_id = 0;
                 int Userid = 0;
                 Int32.TryParse(context.Request.QueryString["id"].ToString(), out resource_id);
-                Int32.TryParse(context.Request.QueryString["userid"].ToString(), out Userid);
+                ZennoRio.classes.LoggedUserAccount account = context.Session["LoggedUserAccount"] as ZennoRio.classes.LoggedUserAccount;
+                ZennoRio.classes.LoggedAdminUserAccount admin = context.Session["LoggedAdminUserAccount"] as ZennoRio.classes.LoggedAdminUserAccount;
+                if (account != null)
+                    Userid = account.User_Id;
+                if (Userid == 0 && (admin == null || admin.AdminUser_Id == 0))
+                {
+                    context.Response.Redirect("/login", true);
+                    return;
+                }
                 int Course_Id = 0;
                 VideoLessonsBLObj = new BLVideoLessons();
                 DataSet ds = VideoLessonsBLObj.GetAttachments(resource_id);

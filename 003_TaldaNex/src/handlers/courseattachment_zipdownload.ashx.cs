@@ -13,7 +13,7 @@ using Ionic.Zip;
 
 namespace TaldaNex.handlers
 {
-    public class courseattachment_zipdownload : IHttpHandler
+    public class courseattachment_zipdownload : IHttpHandler, IRequiresSessionState
     {
         BLWelbefen.classes.BLVideoLessons VideoLessonsBLObj = null;
 
@@ -33,7 +33,13 @@ namespace TaldaNex.handlers
                 int downloadUserId = 0;
 
                 Int32.TryParse(context.Request.QueryString["id"].ToString(), out courseId);
-                Int32.TryParse(context.Request.QueryString["userid"].ToString(), out downloadUserId);
+                LoggedUserAccount account = context.Session["LoggedUserAccount"] as LoggedUserAccount;
+                if (account == null || account.User_Id == 0)
+                {
+                    context.Response.Redirect("/login", true);
+                    return;
+                }
+                downloadUserId = account.User_Id;
 
                 VideoLessonsBLObj = new BLVideoLessons();
                 DataSet ds = VideoLessonsBLObj.GetAttachmentsByCourse(courseId);
