@@ -23,10 +23,10 @@ namespace TaldaNex.handlers
             try
             {
 
-                if (context.Request.Files.Count > 0)
+                if (context.Request.Files.Count > 0 && LoggedAccount.User_Id > 0)
                 {
-                    string EmailId = context.Request.QueryString["EmailId"];
-                    int UserId = Convert.ToInt32(context.Request.QueryString["UserId"]);
+                    string EmailId = LoggedAccount.Email;
+                    int UserId = LoggedAccount.User_Id;
                     HttpPostedFile file = context.Request.Files[0];
                     int FileSize = file.ContentLength;
                     string FileName = System.IO.Path.GetFileName(file.FileName);
