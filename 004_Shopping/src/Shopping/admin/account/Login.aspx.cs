@@ -28,7 +28,7 @@ namespace Shopping.admin.account
 
         protected void btnLogin_Click(object sender, System.EventArgs e)
         {
-            if (txtUserName.Text == "storeadmin" && txtPassword.Text == "<password>")
+            if (txtUserName.Text == System.Configuration.ConfigurationManager.AppSettings["AdminUserName"] && txtPassword.Text == System.Configuration.ConfigurationManager.AppSettings["AdminPassword"])
             {
                 Session["Username"] = txtUserName.Text;
                 // Redirect after successful login.
