@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -28,7 +29,7 @@ namespace Shopping.admin.account
 
         protected void btnLogin_Click(object sender, System.EventArgs e)
         {
-            if (txtUserName.Text == System.Configuration.ConfigurationManager.AppSettings["AdminUserName"] && txtPassword.Text == System.Configuration.ConfigurationManager.AppSettings["AdminPassword"])
+            if (txtUserName.Text == ConfigurationManager.AppSettings["AdminUserName"] && txtPassword.Text == ConfigurationManager.AppSettings["AdminPassword"])
             {
                 Session["Username"] = txtUserName.Text;
                 // Redirect after successful login.
