@@ -304,7 +304,7 @@ namespace TaldaNex.admin
                 m = m.NextMatch();
             }
             // Removes the hyphen left after the last appended word.
-            if (url[url.Length - 1] == '-')
+            if (url.Length > 0 && url[url.Length - 1] == '-')
                 url.Remove(url.Length - 1, 1);
             return url.ToString();
         }

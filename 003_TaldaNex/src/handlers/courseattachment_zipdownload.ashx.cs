@@ -115,7 +115,7 @@ namespace TaldaNex.handlers
                 m = m.NextMatch();
             }
 
-            if (url[url.Length - 1] == '-')
+            if (url.Length > 0 && url[url.Length - 1] == '-')
                 url.Remove(url.Length - 1, 1);
 
             return (url.ToString());
