@@ -44,7 +44,9 @@ namespace TaldaNex.courses
             if (LoggedAccount.User_Id > 0 && Request.QueryString["courseid"] != null)
             {
                 int Course_Id = Convert.ToInt32(Request.QueryString["courseid"].ToString());
-                return true;
+                DataSet ds = new BLCourse().GetMyCourses(Course_Id);
+                if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["User_Id"].ToString() == LoggedAccount.User_Id.ToString())
+                    return true;
             }
             Response.Redirect("/login", true);
             return false;
@@ -208,6 +210,10 @@ namespace TaldaNex.courses
             {
                 int.TryParse(hfPromooptional_image_Id.Value, out poptionalimage_id);
             }
+            if (!IsCourseVideo(promovideo_id))
+                promovideo_id = 0;
+            if (!IsCourseVideo(poptionalimage_id))
+                poptionalimage_id = 0;
             report = "<div class='upload-video-result-box'><table class='upload-video-result-table'><tr><td colspan='3' class='upload-video-result-coursename'>" + divCourseTitle.InnerText + "</td></tr>";
             report += "<tr><td colspan='3' class='upload-video-result-posted-by'> Por " + LoggedAccount.FirstName + " " + LoggedAccount.LastName + "</td></tr>";
             if ((FUNEWPROMO.HasFile && txtPromoVideoTitle.Text != string.Empty && promovideo_id == 0) || (FUNEWPROMO.HasFile && txtPromoVideoTitle.Text != string.Empty && promovideo_id > 0))
@@ -237,6 +243,8 @@ namespace TaldaNex.courses
                      HiddenField hfVideo_Id = ((HiddenField)ri.FindControl("hfVideo_Id"));
                      int video_id = 0;
                      int.TryParse(hfVideo_Id.Value, out video_id);
+                     if (!IsCourseVideo(video_id))
+                         video_id = 0;
                     if ((FUVideo.HasFile && txtVideoTitle.Text != string.Empty && video_id == 0) || (FUVideo.HasFile && txtVideoTitle.Text != string.Empty && video_id > 0))
                     {
                         HttpUploadFile("YOUR_WISTIA_API_PASSWORD", "YOUR_WISTIA_PROJECT_ID", "",
@@ -727,6 +735,18 @@ namespace TaldaNex.courses
             if (ds.Tables[0].Rows[0]["hashed_Id"].ToString() != string.Empty)
                 POSTHttpWebRequestDeleteMediaFile("YOUR_WISTIA_API_PASSWORD", "YOUR_WISTIA_PROJECT_ID", "", "", ds.Tables[0].Rows[0]["hashed_Id"].ToString());
             return true;
+        }
+
+        /// <summary>
+        /// True when the id names no saved row (0 or a new lesson row's negative id) or a video row
+        /// of this page's course.
+        /// </summary>
+        private bool IsCourseVideo(int video_id)
+        {
+            if (video_id <= 0)
+                return true;
+            DataSet ds = new BLCourse().GetVideoDetail(video_id);
+            return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["Course_Id"].ToString() == Request.QueryString["courseid"];
         }
 
         private string RandomString(int size)

@@ -7,7 +7,7 @@ using BLWelbefen.classes;
 
 namespace TaldaNex.handlers
 {
-    public class promoimage : IHttpHandler
+    public class promoimage : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
         #region [Constructor]
 
@@ -27,8 +27,11 @@ namespace TaldaNex.handlers
 
 
                 Int32.TryParse(context.Request.QueryString["courseid"].ToString(), out courseId);
+                ZennoRio.classes.LoggedUserAccount account = context.Session["LoggedUserAccount"] as ZennoRio.classes.LoggedUserAccount;
+                DataSet dsCourse = new BLCourse().GetMyCourses(courseId);
 
-                if (context.Request.Files.Count > 0)
+                if (context.Request.Files.Count > 0 && account != null && dsCourse.Tables.Count > 0 && dsCourse.Tables[0].Rows.Count > 0
+                    && dsCourse.Tables[0].Rows[0]["User_Id"].ToString() == account.User_Id.ToString())
                 {
                     HttpPostedFile postedFile = context.Request.Files[0];
                     string fileName = postedFile.FileName;
