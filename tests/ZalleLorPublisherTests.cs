@@ -417,14 +417,17 @@ namespace Program.Tests
             string title = "Lesson " + Guid.NewGuid().ToString("N").Substring(0, 8);
             Assert.Contains("Please select atleast one category", b.Send("/Publisher/BuildContent", "ContentTitle=" + title, "PageDesc=<p>x</p>", "btnSubmit=SaveDraft").Html);
             string pages = "<p>Page one</p><img src=\"" + image + "\" /><div style=\"page-break-after: always\"><span style=\"display: none;\">&nbsp;</span></div><p>Page two</p>";
-            int contentId = NewContent(b, title, category, 0, pages);
+            int classId = NewClass(b, "Algebra", true, "save_draft", new int[0], new int[0]);
+            int contentId = NewContent(b, title, category, 0, pages, classId);
             string page = b.Get("/Publisher/EditContent?ContentId=" + contentId).Html;
             Assert.Contains("Content published sucessfully", page);
             Assert.Contains("value=\"" + category + "\" checked", page);
+            Assert.Contains("name=\"Assigned_ClassList.ClassId\" value=\"" + classId + "\" checked", page);
 
             page = b.Send("/Publisher/EditContent?ContentId=" + contentId, "ContentTitle=" + title + " b", "PageDesc=" + pages, "Publishon=Today", "chkCatg=" + category,
                 "btnSubmit=SaveDraft").Html;
             Assert.Contains("Content updated successfully", b.Get("/Publisher/AllContent").Html);
+            Assert.DoesNotContain("value=\"" + classId + "\" checked", b.Get("/Publisher/EditContent?ContentId=" + contentId).Html);
             Assert.Contains("<img src=\"" + image + "\" />", b.Get("/Publisher/PreviewContent?ContentId=" + contentId).Html);
             Assert.Contains("<div id=\"page\"><p>Page two</p></div>", b.Get("/Publisher/PreviewContent?page=2").Html);
 

@@ -275,10 +275,10 @@ namespace ZalleLor.Controllers
                 }
                 #region Assign to class
                 #region Insert in ClassContent table                  
+                ContentRepository.DeleteClassCont(ContId);
+                ContentRepository.Save();
                 if (Model.Assigned_ClassList != null && Model.Assigned_ClassList.Count > 0)
                 {
-                    ContentRepository.DeleteClassCont(ContId);
-                    ContentRepository.Save();
                     foreach (var item in Model.Assigned_ClassList)
                     {
                         ClassContents objCont = new ClassContents();
