@@ -214,6 +214,13 @@ namespace Program.Tests
             Assert.Equal(2, Status("CourseReviews", "CourseReview_Id", review));
             DateTime decided = Convert.ToDateTime(Scalar("SELECT ApprovedDate FROM CourseReviews WHERE CourseReview_Id = @p0", review));
             Assert.True((DateTime.Now - decided).Duration() < TimeSpan.FromHours(1), "approval date " + decided);
+
+            // The status chosen in the radio list keeps filtering the next page.
+            for (int i = 0; i < 22; i++)
+                new BLCourseReview().SaveCourseReview(new PLCourseReview { Course_Id = course, User_Id = student, RatingStar = 3, ReviewDescription = "Reseña " + i, ApprovalStatus = 1 + i % 2 });
+            admin.Get("/admin/reviewsapprovedrejected").Post("rdaction", "rdaction=Rejected").Post("lb_Next");
+            Assert.Matches("lblcurrentstatus[_0-9]*\">Rejected<", admin.Html);
+            Assert.DoesNotMatch("lblcurrentstatus[_0-9]*\">Approved<", admin.Html);
         }
 
         [Fact]

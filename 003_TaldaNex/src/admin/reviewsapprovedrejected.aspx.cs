@@ -66,6 +66,12 @@ namespace TaldaNex.admin
         /// <param name="pageindex"></param>
         private void GetCourseReviewForApproval(int pageIndex)
         {
+            // A status chosen in the radio list keeps filtering the pages.
+            if (rdaction.SelectedItem != null)
+            {
+                reviewsapprovedorrejected(pageIndex, rdaction.SelectedItem.Text);
+                return;
+            }
             int RecordCount = 0;
             objplcoursereview.PageIndex = pageIndex;
             objplcoursereview.PageSize = PageSize;
@@ -691,6 +697,7 @@ namespace TaldaNex.admin
         protected void rdaction_SelectedIndexChanged(object sender, EventArgs e)
         {
             string myselectedText = rdaction.SelectedItem.Text;
+            ddlCourses.SelectedIndex = 0;
             hf_currentPage.Value = "1";
             reviewsapprovedorrejected(1, myselectedText);
             int LastPage = 0;
