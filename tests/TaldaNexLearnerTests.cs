@@ -220,6 +220,8 @@ namespace Program.Tests
                 Assert.Equal(HttpStatusCode.OK, v.Status);
                 Assert.StartsWith("/*! jQuery v1.10.2", v.Get(Regex.Match(v.Html, "<script src=\"(/Scripts/jquery[^\"]*)\"").Groups[1].Value).Html);
                 Assert.Equal(HttpStatusCode.OK, v.Status);
+                // A link to a lesson that is gone still opens the page.
+                Assert.Equal(HttpStatusCode.OK, v.Get("/cursos/m%C3%BAsica/piano/" + int.MaxValue + "/clases").Status);
                 Assert.Contains("\"VideoLink\":\"https://www.youtube.com/embed/7\"", v.Call("lesson", "videoid=" + lessons[0]));
                 Assert.Contains("src=\"https://www.youtube.com/embed/7\"", v.Get("/courses/lessons?lessonid=" + lessons[0]).Tag("iframe_youtubelink"));
 

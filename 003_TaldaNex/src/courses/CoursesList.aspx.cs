@@ -229,7 +229,7 @@ namespace TaldaNex.courses
                         rptVideoLessonList.DataBind();
                     }
                     int test;
-                    int.TryParse(ds.Tables[0].Rows[0]["User_Id"].ToString(), out test);
+                    int.TryParse(ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0]["User_Id"].ToString() : string.Empty, out test);
                     if (test == LoggedAccount.User_Id)
                         star_rating.Attributes.Add("status", "saved");
                     else
