@@ -23,9 +23,9 @@ namespace WebAdministrator
 
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             if (!IsPostBack)
             {
-                base.OnLoad(e);
                 PageHeaderTags();
             }
         }

@@ -29,12 +29,9 @@ namespace WebAdministrator
         }
         protected override void OnLoad(EventArgs e)
         {
-            // base.OnLoad is called only on the first request. The Load handlers of derived pages
-            // therefore run only then, while postback events still arrive through their own
-            // handlers.
+            base.OnLoad(e);
             if (!IsPostBack)
             {
-                base.OnLoad(e);
                 // Must follow base.OnLoad, because the derived Page_Load sets BaseMetaKeywords and
                 // BaseMetaDescription while it runs.
                 PageHeaderTags();
