@@ -12,7 +12,8 @@ CREATE PROCEDURE Welbefen_Conversations(
   IN User_Id_One INT,
   IN User_Id_Two INT,
   IN Reply_Message TEXT,
-  IN ReadStatus INT)
+  IN ReadStatus INT,
+  IN TopCount INT)
 BEGIN
   DECLARE vConversationId INT;
   DECLARE vLimit INT DEFAULT 2147483647;
@@ -33,9 +34,9 @@ BEGIN
     VALUES (vConversationId, User_Id_One, Reply_Message, COALESCE(ReadStatus, 0));
 
   ELSEIF ActionName IN ('ListMessage', 'ListMessageTop') THEN
-    -- Newest first; the Top list keeps the 5 latest conversations.
+    -- Newest first; the Top list keeps the TopCount latest conversations.
     IF ActionName = 'ListMessageTop' THEN
-      SET vLimit = 5;
+      SET vLimit = TopCount;
     END IF;
     SELECT cv.Conversation_Id, cv.MessageType, o.User_Id, o.Email, o.FirstName, o.LastName, o.ProfilePhoto,
       lr.Reply_Message, lr.CreatedDate AS LastMessageDate,

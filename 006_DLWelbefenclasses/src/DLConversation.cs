@@ -50,18 +50,19 @@ namespace DLWelbefen.classes
         }
 
         /// <summary>
-        /// The parameters sent here are the same as in GetConversationAccountList; only the action
-        /// name differs.
+        /// The parameters sent here are those of GetConversationAccountList and the count of
+        /// conversations to keep; the action name differs.
         /// </summary>
         public DataSet GetConversationAccountListTop(int Fetchable_User_Id, int MessageType,int TopCount)
         {
             try
             {
                 dbManager.Open();
-                dbManager.CreateParameters(3);
+                dbManager.CreateParameters(4);
                 dbManager.AddParameters(0, "@ActionName", "ListMessageTop");
                 dbManager.AddParameters(1, "@Fetchable_User_Id", Fetchable_User_Id);
                 dbManager.AddParameters(2, "@MessageType", MessageType);
+                dbManager.AddParameters(3, "@TopCount", TopCount);
 
                 return dbManager.ExecuteDataSet(CommandType.StoredProcedure, "Welbefen_Conversations");
 
