@@ -164,7 +164,8 @@ namespace TaldaNex.courses
         /// <returns></returns>
         private bool IsPageValidRequest()
         {
-            if (LoggedAccount.User_Id > 0)
+            DataSet ds = new BLWelbefen.classes.BLCourse().GetMyCourses(Convert.ToInt32(Request.QueryString["courseid"]));
+            if (LoggedAccount.User_Id > 0 && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["User_Id"].ToString() == LoggedAccount.User_Id.ToString())
             {
                 return true;
             }
