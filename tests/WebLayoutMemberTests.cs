@@ -68,6 +68,7 @@ namespace Program.Tests
             Assert.Matches(@"processId=[0-9a-f]{32}&(amp;)?type=email", SiteClient.Mails("b2b", "To: " + email).Single());
 
             Assert.Contains(email + " already exists. Try another one.", Register(new SiteClient(Site, true), email));
+            Assert.Equal(1, new B2BBLFE.Classes.BLFEUser().CheckEmailAvailability(new B2BPLFE.Classes.PLFEUser { Email = email }));
 
             Assert.True(new SiteClient(Site, true).BrowserRequires("/registration.aspx", "txtFirstName", "First name is required."));
 
@@ -179,6 +180,11 @@ namespace Program.Tests
             string photo = Regex.Match(page, "src=\"(/Uploads/[^\"]+/MyPhotos/[^\"]+\\.png)\"").Groups[1].Value;
             Assert.NotEmpty(photo);
             Assert.Equal(png, new WebClient().DownloadData(Site + photo));
+
+            // an empty date of birth keeps the one saved
+            Assert.Contains("User successfully updated.", site.Post(new Dictionary<string, byte[]>(), "txtFirstName=Greta", "txtLastName=Garbo",
+                "rdbtnGender=0", "txtDateOfBirth=", "btnSavePersonalInfo=Save").Html);
+            Assert.Contains("value=\"18/09/1985\"", site.Get("/my-personal-detail.html").Html);
         }
 
         [Fact]

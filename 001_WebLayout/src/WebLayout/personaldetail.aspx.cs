@@ -162,7 +162,8 @@ namespace WebLayout
                 account["First_Name"] = _userPLObj.FirstName;
                 account["Last_Name"] = _userPLObj.LastName;
                 account["Gender"] = _userPLObj.Gender;
-                account["DOB"] = _userPLObj.DateOfBirth;
+                if (_userPLObj.DateOfBirth != DateTime.MinValue)
+                    account["DOB"] = _userPLObj.DateOfBirth;
                 if (_userPLObj.MyPhoto.Length > 0)
                     account["MyPhoto"] = _userPLObj.MyPhoto;
 
@@ -201,12 +202,16 @@ namespace WebLayout
 
         /// <summary>
         /// Expects at least three '/'-separated parts and rebuilds "a/b/c" from the first three, so
-        /// "05/04/2000/x" becomes "05/04/2000". Empty or slash-free text throws
-        /// IndexOutOfRangeException, and parsing follows the current culture's day/month order.
+        /// "05/04/2000/x" becomes "05/04/2000". Empty text gives DateTime.MinValue, which the save
+        /// leaves unset; other slash-free text throws IndexOutOfRangeException, and parsing follows
+        /// the current culture's day/month order.
         /// </summary>
         private DateTime GetDOB(string dobformat)
         {
             char[] delimiterchars = {'/'};
+
+            if (dobformat.Trim().Length == 0)
+                return DateTime.MinValue;
         
             string[] arrDobParts = dobformat.Split(delimiterchars);
 

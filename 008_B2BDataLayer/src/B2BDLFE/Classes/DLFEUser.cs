@@ -57,7 +57,8 @@ namespace B2BDLFE.Classes
                 dbManager.CreateParameters(2);
                 dbManager.AddParameters(0, "@ActionName", "CHECK_EMAIL_AVAILABILITY");
                 dbManager.AddParameters(1, "@Email", _userPLObj.Email);
-                return dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_members");
+                // the procedure selects the number of accounts that hold the email
+                return Convert.ToInt32(dbManager.ExecuteScalar(CommandType.StoredProcedure, "sp_members"));
             }
             catch (Exception)
             {
